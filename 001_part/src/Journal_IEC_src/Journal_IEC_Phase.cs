@@ -1,0 +1,28 @@
+using System;
+using Zaltetra.Journal;
+using dlms_vers_v1;
+using Zaltetra.Data;
+using Zaltetra.Language;
+
+namespace dlms_vers_v2
+{
+    class Journal_IEC_Phase : Journal_IEC
+    {
+        public Journal_IEC_Phase(int CaptionID, int SourceID, String obis, int valCnt)
+        {
+            Init(CaptionID, SourceID);
+            list = new JournalEventList();
+            list.ClearList();
+            this.obis = obis;
+            this.valCnt = valCnt;
+            readCSCD = false;
+        }
+
+        public Journal_IEC_Phase()
+        {
+            list = new JournalEventList();
+            list.ClearList();
+            readCSCD = false;
+        }
+    }
+}

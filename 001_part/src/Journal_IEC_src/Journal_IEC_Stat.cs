@@ -1,0 +1,46 @@
+using System;
+using Zaltetra.Journal;
+using dlms_vers_v1;
+using Zaltetra.Data;
+using Zaltetra.Common;
+
+namespace dlms_vers_v2
+{
+    class Journal_IEC_Stat : Journal_IEC
+    {
+        public Journal_IEC_Stat(int CaptionID, int SourceID, String obis, int valCnt)
+        {
+            Init(CaptionID, SourceID);
+            list = new JournalEventList();
+            list.ClearList();
+            this.obis = obis;
+            this.valCnt = valCnt;
+            readCSCD = false;
+        }
+
+        public Journal_IEC_Stat()
+        {
+            list = new JournalEventList();
+            list.ClearList();
+            readCSCD = false;
+        }
+
+        public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+        {
+            JournalEvent ev = list.GetEvent(EventID);
+            Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+            Int64 val = ev.Values[0];
+            int resQual = (int)val & 0xff;
+            int resStatus = (int)((val >> 8) & 0xff);
+            Zaltetra.Tools.IntToBin((uint)resQual, *(((int*)pValue) + 3), 8, 1);
+            Zaltetra.Tools.IntToBin((uint)resStatus, *(((int*)pValue) + 7), 8, 1);
+
+            Boolean x = (resQual == 0);
+            int t;
+            t = ((resStatus & 0xdf) == 0) ? 1 : 0;
+            *(bool*)(*(((int*)pValue) + 3)) = x;
+            *(sbyte*)(*(((int*)pValue) + 7)) = (sbyte)t;
+            
+        }
+    }
+}

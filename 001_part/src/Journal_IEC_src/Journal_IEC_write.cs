@@ -1,0 +1,33 @@
+using System;
+using Zaltetra.Journal;
+using dlms_vers_v1;
+using Zaltetra.Data;
+
+namespace dlms_vers_v2
+{
+    class Journal_IEC_Write : Journal_IEC
+    {
+        public Journal_IEC_Write(int CaptionID, int SourceID, String obis, int valCnt)
+        {
+            Init(CaptionID, SourceID);
+            list = new JournalEventList();
+            list.ClearList();
+            this.obis = obis;
+            this.valCnt = valCnt;
+            readCSCD = false;
+        }
+
+        public Journal_IEC_Write()
+        {
+            list = new JournalEventList();
+            list.ClearList();
+        }
+
+        public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+        {
+            JournalEvent ev = list.GetEvent(EventID);
+            Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+            Zaltetra.Tools.IntToBin((uint)ev.Values[0], *(((int*)pValue) + 3), *(((int*)pValue) + 2));
+        }
+    }
+}

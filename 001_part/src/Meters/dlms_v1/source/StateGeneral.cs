@@ -1,0 +1,49 @@
+using Zaltetra;
+using Zaltetra.Config;
+using Zaltetra.State;
+using System;
+using dlms_vers_v1;
+using dlms_vers;
+
+namespace dlms_vers_v3
+{
+    partial class StateGeneral
+    {
+        public static StateItem GetItem(int idItem)
+        {
+            StateItem group = new StateItem(idItem, 3500, true);
+            UnsignedEditor global = new UnsignedEditor(0, 50);
+            group.AddViewer(global);
+
+            group.AddGroup(GetGroup(10691, 10204));
+
+ 
+            group.AddGroup(GetGroup(10692, 10692));
+
+            group.AddGroup(GetGroup(10693, 10693));
+
+            return group;
+        }
+
+        public static unsafe StateGroup GetGroup(int groupCaptionId, int valueId)
+        {
+            StateGroup group = new StateGroup(groupCaptionId);
+            group.AddValue(6002);
+            group.OnGetGroupValue += GetPeredEventExecute;
+
+
+            StateParametr work_HH = new StateParametr(valueId, -1);
+            work_HH.AddViewer(0);
+            group.AddParametr(work_HH);
+
+            return group;
+        }
+
+        private static String SecToDT(UInt64  sec)
+        {
+            UInt64 i;
+            i = sec / 3600;
+            return (String.Format("{0}:{1:D2}:{2:D2}", i, (sec - i * 3600) / 60, sec - (sec / 60) * 60));
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Zaltetra.Information
+{
+   public unsafe delegate void GetInformationEventHandler(SESSION Session, INFO_DESC* pInfo, uint Count, void* pProcessCallBack);        
+}

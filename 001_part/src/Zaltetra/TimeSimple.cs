@@ -1,0 +1,9 @@
+namespace Zaltetra
+{
+    internal class TimeSimple : ITPO_Time
+    {
+        public TimeSimple()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Zaltetra.Config;
+using Zaltetra;
+using Tpo.Timers;
+using Tpo.Eng;
+
+namespace dlms_vers_v3
+{
+	class IC1StringParametr
+	{
+		public IC1StringParametr() { }
+	}
+}

@@ -1,0 +1,63 @@
+using System;
+using Zaltetra.Journal;
+using Zaltetra;
+using Tpo.Eng;
+
+namespace dlms_vers_v3
+{
+	class JournalInOutEvents : JournalSpodes
+	{
+		public JournalInOutEvents(int CaptionID, int SourceID, string obis, int valCnt, int maxEvents, int captID)
+		{
+			Init(CaptionID, SourceID);
+			list = new JournalEventList();
+			list.ClearList();
+			this.obis = obis;
+			ValueCnt = valCnt;
+			MaxEvent = maxEvents;
+			CaptEventId = captID;
+		}
+
+		public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+		{
+			JournalEvent ev = list.GetEvent(EventID);
+			Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+			int Events = (int)ev.Values[0];
+
+			byte* pV0 = (byte*)(*(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+			if ((Events & 256) == 0)
+			{
+				*(sbyte*)pV0 = (SByte)1;
+				*(byte*)((byte*)pV0 + 1) = (byte)0;
+			}
+			else
+			{
+				*(sbyte*)pV0 = (SByte)0;
+				*(byte*)((byte*)pV0 + 1) = (byte)1;
+			}
+			byte* pV1 = (byte*)(*(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
+			if ((Events & 512) == 0)
+			{
+				*(sbyte*)pV1 = (SByte)1;
+				*(byte*)((byte*)pV1 + 1) = (byte)0;
+			}
+			else
+			{
+				*(sbyte*)pV1 = (SByte)0;
+				*(byte*)((byte*)pV1 + 1) = (byte)1;
+			}
+			byte* pV2 = (byte*)(*(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
+			if ((Events & 1024) == 0)
+			{
+				*(sbyte*)pV2 = (SByte)1;
+				*(byte*)((byte*)pV2 + 1) = (byte)0;
+			}
+			else
+			{
+				*(sbyte*)pV2 = (SByte)0;
+				*(byte*)((byte*)pV2 + 1) = (byte)1;
+			}
+			Zaltetra.Tools.StrToWchar(SecToDT(ev.Values[1]), *(int*)((byte*)pValue + ((3 * 4 + 3) * sizeof(int))));
+		}
+	};
+}

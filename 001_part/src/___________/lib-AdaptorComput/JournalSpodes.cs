@@ -1,0 +1,54 @@
+using System;
+using Zaltetra.Journal;
+using Zaltetra;
+using Tpo.Eng;
+
+namespace dlms_vers_v3
+{
+	// базовый класс для журналов
+	class JournalSpodes : JSource
+	{
+		protected string obis;
+		protected uint lastIndex;
+		protected JournalEventList list;
+		protected int ValueCnt;
+		protected int MaxEvent;				// максимальное кол. событий, поддерживаемых счетчиком
+		protected int CaptEventId;			// captionId -- первого события журнала
+
+		public static string SecToDT(long sec)
+		{
+			long h = sec / 3600;
+			long m = (sec - h * 3600) / 60;
+			long s = (sec - sec / 60 * 60);
+			string S1 = ((ulong)h) + ":" + ((ulong)m).ToString("D2") + ":" + ((ulong)s).ToString("D2");
+			return S1;
+		}
+
+
+		public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+		{
+			JournalEvent ev = list.GetEvent(EventID);
+
+			Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+			int i = (int)ev.Values[0];
+			if (i >= 1 && i <= MaxEvent)
+			{
+				Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(i + CaptEventId - 1), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+			}
+			else
+			{
+				Zaltetra.Tools.StrToWchar(i.ToString(), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+			}
+			Zaltetra.Tools.StrToWchar(SecToDT(ev.Values[1]), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));		}
+
+		// функция выдачи кода значения 
+		public override unsafe void GetJournalEventCode(int EventID, DATETIME* pEventDT, Int64* pCode)
+		{
+			JournalEvent ev = list.GetEvent(EventID);
+
+			Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+			*pCode = ev.Values[0] + (SourceID <<8);
+		}
+	}
+
+}

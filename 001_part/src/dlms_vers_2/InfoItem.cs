@@ -1,0 +1,17 @@
+using Zaltetra;
+using Zaltetra.Information;
+using Tpo.Settings;
+
+namespace dlms_vers_v1
+{
+    //модель прибора
+    class InfoItemDlmsModel : InfoItem
+    {
+        private string obis;
+    }
+    //модель прибора
+    class InfoItemDlmsModelIec : InfoItem
+    {
+        private string obis;
+    }
+}

@@ -1,0 +1,17 @@
+using Zaltetra.Config;
+using dlms_vers;
+using dlms_vers.Prot;
+
+namespace dlms_vers_v3
+{
+    class ReleParameters
+    {
+        static bool АvailabilityChecked = false;
+        static bool LoadReleAvailable = false;
+        public static unsafe void CheckReleАvailability(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            АvailabilityChecked = false;
+        }
+    }
+   
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+
+namespace Zaltetra.Config
+{
+    class w : ConfigEditor
+    {
+        private List<aa> items = new List<aa>();
+
+        public void AddItem(int captionID, long value)
+        {
+            this.items.Add(new aa(captionID, value));
+        }
+        public override unsafe void GetEditorDesc(EDITOR_DESC* pDesc)
+        {
+            *((sbyte*)pDesc) = 1;
+
+
+            *(int*)(((byte*)pDesc) + 0x10) = this.items.Count;
+        }
+
+        public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)
+        {
+            *((sbyte*)pDesc) = 4;
+            *(int*)(((byte*)pDesc) + 8) = this.items.Count;
+        }
+
+        public override unsafe void GetViewerItemDesc(int itemID, int* pCaptionID)
+        {
+            *(pCaptionID) = this.items[itemID].captionID;
+        }
+    }
+}

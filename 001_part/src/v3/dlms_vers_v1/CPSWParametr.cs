@@ -1,0 +1,9 @@
+using Zaltetra;
+using Zaltetra.Config;
+
+namespace dlms_vers_v1
+{
+    partial class CPSWParametr
+    {
+    }
+}

@@ -1,0 +1,60 @@
+using ce308;
+using TPO;
+using TPO.Config;
+
+namespace v2
+{
+    partial class CLimPItem : ConfigItem
+    {
+        public unsafe CLimPItem(int idItem)
+        {
+            bool flag1 = false;
+            try
+            {
+                this.Init(idItem, 0x3ee, true);
+                this.OldGroup = true;
+                o editor1 = new o(0L, 0xffL);
+                int num1 = this.AddEditor(editor1);
+                ConfigGroup group1 = new ConfigGroup(0x456);
+                group1.AddValue(0x458);
+                ConfigParametr parametr2 = new ConfigParametr(0x457, 2, -1, "DAPON");
+                TPO.Config.ConfigParametr.ExecuteValueHandler method;
+                method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
+                parametr2.OnRead += method;
+                TPO.Config.ConfigParametr.ExecuteValueHandler method2;
+                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
+                parametr2.OnWrite += method2;
+                parametr2.AddEditor(num1);
+                group1.AddParametr(parametr2);
+                this.AddGroup(group1);
+                n editor2 = new n(0.0, 999999999.0, "F3");
+                int num2 = this.AddEditor(editor2);
+                for (int num3 = 0; num3 < 2; num3++)
+                {
+                    ConfigGroup group2 = new ConfigGroup(((num3 == 0) ? 0x3ef : 0x3f0));
+                    group2.AddValue(0x429);
+                    for (int num4 = 0; num4 < 4; num4++)
+                    {
+                        string text1 = ((num3 == 0) ? "LIMPE" : "LIMPI");
+                        parametr2 = new ConfigParametr(num4 + 0x2bd, 2, num3, text1, num3);
+                        method = new TPO.Config.ConfigParametr.ExecuteValueHandler(this.ReadValue);
+                        parametr2.OnRead += method;
+                        method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(this.WriteValue);
+                        parametr2.OnWrite += method2;
+                        parametr2.AddEditor(num2);
+                        group2.AddParametr(parametr2);
+                    }
+                    this.AddGroup(group2);
+                }
+                flag1 = true;
+            }
+            finally
+            {
+                if (!flag1)
+                {
+                    this.Dispose(true);
+                }
+            }
+        }
+    }
+}

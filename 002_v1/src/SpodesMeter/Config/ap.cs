@@ -1,0 +1,18 @@
+using TPO;
+
+namespace TPO.Config
+{
+    partial class ap : ConfigEditor
+    {
+        private long minLimit;
+        private long maxLimit;
+        private string format;
+
+        public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)
+        {
+            byte* raw = (byte*)pDesc;
+            *(sbyte*)raw = 1;
+            *(int*)(raw + 8) = 0;
+        }
+    }
+}

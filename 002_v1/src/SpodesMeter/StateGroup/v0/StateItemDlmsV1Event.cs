@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+
+using System.Collections;
+using TPO;
+using TPO.Config;
+using TPO.State;
+using State = TPO.State;
+using Config = TPO.Config;
+namespace v0
+{
+    partial class StateItemDlmsV1Event
+    {
+        public  unsafe static StateItem GetItem(int idItem)
+        {
+            StateItem item = new StateItem(idItem, 7490, true);
+
+            {
+                State.StateGroup group = new TPO.State.StateGroup(7490);
+                group.AddValue(7491);
+                group.AddValue(7492);
+                group.OnGetGroupValue += new State.StateGroup.GetGroupValueExecute(GetFixedEventExecute);
+                {
+                    ao viewer = new ao();
+                    for (int i = 0; i < 32; i++)
+                    {
+                        viewer.AddItem(5601 + i, 1);
+                    }
+                    viewer.AddItem(4276, 1);
+                    item.AddViewer(viewer);
+                }
+                {
+                    State.StateParametr parametr = new State.StateParametr(7490, -1);
+                    parametr.AddViewer(0);
+                    parametr.AddViewer(0);
+                    group.AddParametr(parametr);
+                }
+                item.AddGroup(group);
+            }
+            return item;
+        }
+        private  unsafe static void EventValueToBuffer(byte* valueBuffer, int val)
+        {
+            int[] array = new int[1];
+            array[0] = val;
+            BitArray array2 = new BitArray(array);
+            bool[] array3 = new bool[array2.Count];
+            array2.CopyTo(array3, 0);
+            for (int i = 0; i < 32; i++)
+            {
+                *(((bool*)valueBuffer)) = array3[i];
+                valueBuffer++;
+            }
+            if (val == 0)
+                *valueBuffer = 1;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using TPO;
+using TPO.Config;
+using TPO.State;
+using State = TPO.State;
+using Config = TPO.Config;
+namespace v0
+{
+    partial class StateItemDlmsV1Pke
+    {
+        public unsafe static StateItem GetItem(int idItem)
+        {
+            StateItem item = new StateItem(idItem, 5821, true);
+            State.StateGroup group = new TPO.State.StateGroup(5821);
+            group.AddValue(6002);   
+            {
+
+                Config.p viewer = new Config.p();
+                for (int i = 0; i < 2; i++)
+                {
+                    viewer.AddItem(7855 + i, 1);
+                }
+                group.OnGetGroupValue += new State.StateGroup.GetGroupValueExecute(GetFixedEventExecute);
+                item.AddViewer(viewer);
+            }
+            for (int i = 0; i < 4; i++)
+            {
+                State.StateParametr parametr;
+                parametr = new TPO.State.StateParametr(5823 + i, 1);
+                group.AddParametr(parametr);
+                parametr.AddViewer(0);
+            }
+            item.AddGroup(group);
+            return item;
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using TPO;
+using TPO.Config;
+using TPO.State;
+using State = TPO.State;
+using Config = TPO.Config;
+
+namespace v0
+{
+    partial class StateItemDlmsV1Pur
+    {
+        public unsafe static StateItem GetItem(int idItem)
+        {
+            StateItem item = new StateItem(idItem, 5376, true);
+
+            State.StateGroup group = new State.StateGroup(5369);
+            group.AddValue(6002);
+
+            {
+                ap viewer = new ap(-10000000000, 10000000000);
+                group.OnGetGroupValue += new State.StateGroup.GetGroupValueExecute(GetFixedEventExecute);
+                item.AddViewer(viewer);
+            }
+
+            {
+                State.StateParametr parametr = new State.StateParametr(5372, -1);
+                group.AddParametr(parametr);
+                parametr.AddViewer(0);
+                
+            }
+            {
+
+                State.StateParametr parametr = new State.StateParametr(5373, -1);
+                group.AddParametr(parametr);
+                parametr.AddViewer(0);
+            }
+
+            item.AddGroup(group);
+            return item;
+        }
+
+    }
+}

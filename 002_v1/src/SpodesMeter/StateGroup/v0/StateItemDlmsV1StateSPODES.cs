@@ -1,0 +1,49 @@
+using TPO;
+using TPO.Config;
+using TPO.State;
+using State = TPO.State;
+using Config = TPO.Config;
+namespace v0
+{
+    partial class StateItemDlmsV1StateSPODES
+    {
+        
+        public  unsafe static StateItem GetItem(int idItem)
+        {
+            StateItem item = new StateItem(idItem, 3750, true);
+
+            {
+                Config.p viewer = new Config.p();
+                for (int i = 0; i < 56; i++)
+                {
+                    viewer.AddItem(3751 + i, 1);
+                }
+                item.AddViewer(viewer);
+            }
+        {
+            State.StateGroup group = new TPO.State.StateGroup(3750);
+            group.AddValue(6002);
+            {
+                State.StateParametr parametr = new State.StateParametr(3750, -1);
+                parametr.AddViewer(0);
+                group.AddParametr(parametr);
+                group.OnGetGroupValue += new State.StateGroup.GetGroupValueExecute(GetSTAT_EventExecute);
+                item.AddGroup(group);
+            }
+        }
+        {
+            ConfigEditor cet = TPO.StateTools.CreateStringEditor();
+            int h1 = item.AddViewer(cet);
+            State.StateGroup group = new TPO.State.StateGroup(445);
+            group.AddValue(6002);
+            State.StateParametr parametr = new State.StateParametr(445, -1);
+            parametr.AddViewer(h1);
+            group.AddParametr(parametr);
+            group.OnGetGroupValue += new State.StateGroup.GetGroupValueExecute(GetTermoExecute);
+            item.AddGroup(group);
+        }
+            return item;
+        }
+
+    }
+}

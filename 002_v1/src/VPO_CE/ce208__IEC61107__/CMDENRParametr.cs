@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using TPO.Config;
+
+namespace v1
+{
+
+  internal class CMDENR_Parametr
+  {
+    public static bool isWrite = false;
+    public unsafe static List<string> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, 
+                                                    int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+    {
+      List<string> retVal = new List<string>();
+      TPOValue* pNewVal = (TPOValue*)ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID);
+
+      if (pNewVal->ValueType == 1)
+      {
+        return retVal;
+      }
+
+      if (ParameterID > 0)
+      {
+        return retVal;
+      }
+
+      int iValue = sender.paramIndex0;
+      if (iValue == 0)
+      {
+        retVal.Add(string.Format("MDENR()"));
+      }
+      else
+      {
+        retVal.Add(string.Format("MDENR({0})", iValue));
+      }
+
+      return retVal;
+    }
+
+    public unsafe static void BeforWriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, 
+                                              Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+    {
+      isWrite = false;
+    }
+    
+  }
+}

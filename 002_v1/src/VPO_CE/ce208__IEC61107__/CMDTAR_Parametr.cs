@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using TPO.Config;
+
+namespace v1
+{
+    class CMDTAR_Parametr
+    {
+        public unsafe static List<string> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID,
+                                                         int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            List<string> retVal = new List<string>();
+            TPOValue* pNewVal = (TPOValue*)ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID);
+
+            if (pNewVal->ValueType == 1)
+            {
+                return retVal;
+            }
+
+            int iValue = sender.paramIndex0;
+            if (iValue == 0)
+            {
+                retVal.Add(string.Format("MDTAR()"));
+            }
+            else
+            {
+                retVal.Add(string.Format("{0}({1})", "MDTAR", iValue));
+            }
+
+
+            return retVal;
+        }
+    }
+}

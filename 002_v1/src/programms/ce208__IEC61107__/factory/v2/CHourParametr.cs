@@ -1,0 +1,19 @@
+using TPO.NativeDll;
+using TPO.Config;
+using System.Windows.Forms;
+using TPO.Data;
+using TPO;
+
+
+namespace v2
+{
+    class CHourParametr
+    {
+
+        public CHourParametr()
+        {
+
+        }
+
+    }
+}

@@ -1,0 +1,9 @@
+using ce308.AlgProt;
+using TPO;
+
+namespace v1
+{
+    class InfoItemDlmsModelIec
+    {
+    }
+}

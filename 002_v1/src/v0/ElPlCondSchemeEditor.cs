@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+
+namespace TPO
+{
+    namespace Config
+    {
+		class ElPlCondSchemeEditor : ConfigEditor
+        {
+            private List<LongListItem> items;
+
+			public void AddItem(int captionID, long value)
+			{
+                this.items.Add(new LongListItem(captionID, value));
+			}
+
+            public override unsafe void GetEditorDesc(EDITOR_DESC* pDesc)
+            {
+				*(sbyte*)pDesc = 11;
+				*(int*)((byte*)pDesc + 16) = this.items.Count;
+			}
+
+			public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)
+			{
+				*(sbyte*)pDesc = 4;
+				*(int*)((byte*)pDesc + 8) = this.items.Count;
+			}
+
+			public override unsafe void GetViewerItemDesc(int itemID, int* pCaptionID)
+			{
+				*pCaptionID = this.items[itemID].captionID;
+			}
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using TPO.Config;
+using TPO.COMMON;
+using TPO.MultiLanguage;
+using System.Collections.Generic;
+
+namespace v1
+{
+	class CDTParametr
+	{
+		public static unsafe List<string> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+		{
+			List<string> result = new List<string>();
+			if (*((byte*)ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0)+24) ==1 ) return result;
+			if (ParameterID != 0) return result;
+
+			result.Add(string.Format("{0}()", "TSUWI"));
+
+			return result;
+
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+using TPO.Config;
+
+namespace v1
+{ 
+	class CHLCParametr
+    {
+        public static unsafe List<string> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void * pProcessCallBack)
+        {    
+            List<string>  list                                          = new List<string>();
+            CFG_PARAM*    pNumPhysCh                                    = (CFG_PARAM*)ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
+            if (((byte)*(byte*)((byte*)pNumPhysCh + 24)) == 1)             
+                return list;
+            if (ParameterID > 0) return list;                              
+            
+            list.Add(string.Format("{0}{1:D2}()", sender.paramName, sender.paramIndex0));
+
+            return list;                
+    	}
+    };
+};

@@ -1,0 +1,128 @@
+using TPO.Config;
+using System.Security.Cryptography;
+using TPO.MultiLanguage;
+using TPO.COMMON;
+
+
+namespace v1
+{
+	partial class CWINItemSpds : ConfigItem
+	{
+
+		public CWINItemSpds(int idItem)
+		{
+			bool _success = false;
+			try
+			{
+				Init(idItem, CAPTION_ID.ID_SETTINGS_WIN_SPDS_DLG, true);
+				InitItem();
+				_success = true;
+			}
+			finally
+			{
+				if (!_success) Dispose();
+			}
+		}
+
+		private unsafe void AddWIN(int* wins_ids, int* wins_id, int* wins_defaults, int eWinNumGr_ID, int epriznak_ID, int eShowDef_ID, int eShowNDef_ID, int* wins_bat_defs)
+		{
+			ConfigParametr param;
+			ConfigGroup win99 = new ConfigGroup(CAPTION_ID.ID_PARAMETER_GENERAL_WIN_GR);
+			win99.AddValue(ValueS.ID_VALUE_MISC_STD_REQUEST_UNI_ITEM);
+			win99.AddValue(ValueS.ID_VALUE_MISC_STD_COMFIRM_ITEM);
+			win99.AddValue(ValueS.ID_VALUE_MISC_KITION_DEFAULT_GROSS_EXP_ITEM);
+			win99.AddValue(ValueS.ID_VALUE_MISC_ASCII_ANSWER_KITION_DEFAULT);
+			win99.AddValue(ValueS.ID_VALUE_MISC_DIR_KASKAD_DEFAULT_GR);
+
+			int i = 0;
+			do
+			{
+				if (i == 12 || i == 23)
+				{
+					i++;
+					continue;
+				}
+				param = new ConfigParametr(wins_ids[i], (byte)TYPEID_S.TS_HEX, -1, string.Format("WIN{0:D2}", wins_id[i]), -1);
+				param.paramIndex3 = wins_defaults[i];
+
+				param.OnRead += WINzz_Parametr.ReadValue;
+				param.OnBeforeExecute += WINzz_Parametr.BeforeWriteValue;
+				param.OnWrite += WINzz_Parametr.WriteValue;
+				param.OnGetToRead += WINzz_Parametr.GetToReadParam;
+				param.OnSetReadData += WINzz_Parametr.SetReadValue;
+
+				param.AddEditor(wins_bat_defs[i]);
+				param.AddEditor(i != 0 ? epriznak_ID : eShowDef_ID);
+				param.AddEditor(i != 0 ? epriznak_ID : eShowDef_ID);
+				param.AddEditor(epriznak_ID);
+				param.AddEditor(eWinNumGr_ID);
+
+				win99.AddParametr(param);
+				i++;
+			}
+			while (i < ConstS.WINZZ_COUNT+1);
+
+			AddGroup(win99);
+		}
+    }
+
+    partial class CWINItem : ConfigItem
+    {
+
+        public CWINItem(int idItem)
+        {
+            bool _success = false;
+            try
+            {
+                Init(idItem, CAPTION_ID.ID_SETTINGS_WIN_GR, true);
+                InitItem();
+                _success = true;
+            }
+            finally
+            {
+                if (!_success) Dispose();
+            }
+        }
+
+        private unsafe void AddWIN(int* wins_ids, int* wins_id, int* wins_defaults, int eWinNumGr_ID, int epriznak_ID, int eShowDef_ID, int eShowNDef_ID, int* wins_bat_defs)
+        {
+            ConfigParametr param;
+            ConfigGroup win99 = new ConfigGroup(CAPTION_ID.ID_PARAMETER_GENERAL_WIN_GR);
+            win99.AddValue(ValueS.ID_VALUE_MISC_STD_REQUEST_UNI_ITEM);
+            win99.AddValue(ValueS.ID_VALUE_MISC_STD_COMFIRM_ITEM);
+            win99.AddValue(ValueS.ID_VALUE_MISC_KITION_DEFAULT_GROSS_EXP_ITEM);
+            win99.AddValue(ValueS.ID_VALUE_MISC_ASCII_ANSWER_KITION_DEFAULT);
+            win99.AddValue(ValueS.ID_VALUE_MISC_DIR_KASKAD_DEFAULT_GR);
+
+            int i = 0;
+            do
+            {
+                if (i == 12 || i == 23)
+                {
+                    i++;
+                    continue;
+                }
+                param = new ConfigParametr(wins_ids[i], (byte)TYPEID_S.TS_HEX, -1, string.Format("WIN{0:D2}", wins_id[i]), -1);
+                param.paramIndex3 = wins_defaults[i];
+
+                param.OnRead += WINzz_Parametr.ReadValue;
+                param.OnBeforeExecute += WINzz_Parametr.BeforeWriteValue;
+                param.OnWrite += WINzz_Parametr.WriteValue;
+                param.OnGetToRead += WINzz_Parametr.GetToReadParam;
+                param.OnSetReadData += WINzz_Parametr.SetReadValue;
+
+                param.AddEditor(wins_bat_defs[i]);
+                param.AddEditor(i != 0 ? epriznak_ID : eShowDef_ID);
+                param.AddEditor(i != 0 ? epriznak_ID : eShowDef_ID);
+                param.AddEditor(epriznak_ID);
+                param.AddEditor(eWinNumGr_ID);
+
+                win99.AddParametr(param);
+                i++;
+            }
+            while (i < ConstS.WINZZ_COUNT_MODIFIED);
+
+            AddGroup(win99);
+        }
+    }
+}

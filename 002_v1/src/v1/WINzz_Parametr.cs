@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using TPO.Config;
+using TPO.COMMON;
+using TPO.MultiLanguage;
+
+namespace v1
+{
+	class WINzz_Parametr
+	{
+		private static int val_cdwin;
+		public static unsafe List<string> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+		{
+			List<string> result = new List<string>();
+            if (*((byte*)ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24) == 1) return result;
+            result.Add(string.Format("{0}()", sender.paramName));
+
+			return result;
+		}
+
+		public static unsafe void BeforeWriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+		{
+			val_cdwin = -1;
+		}
+
+
+	}
+}

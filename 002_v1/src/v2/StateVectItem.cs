@@ -1,0 +1,6 @@
+namespace v2
+{
+    class StateVectItem
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using Zaltetra.Command;
+
+
+namespace dlms_vers_v1
+{
+    class RelayCommandValue : CommandValue
+    {
+        public int relN;
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using Zaltetra.Command;
+
+namespace dlms_vers_v1
+{
+    class ReleBtnCommandValue : CommandValue
+    {
+        public int relN;
+    }
+}
