@@ -1,13 +1,12 @@
 using System;
 
 using dlms_vers;
-using dlms_vers.Prot;
+using static dlms_vers.Prot;
 using System.Runtime.InteropServices;
 
 
-using Zaltetra;
-using Tpo.Info;
-using Zaltetra.Config;
+using TPO;
+using TPO.Config;
 
 namespace dlms_vers_v3
 {
@@ -51,28 +50,28 @@ namespace dlms_vers_v3
 
 
                 ConfigParametr cpProtocol = new ConfigParametr(8181,
-                    Zaltetra.Config.ParameterAccessType.OnlyRead, -1, obiseIC19);
+                    TPO.Config.ParameterAccessType.OnlyRead, -1, obiseIC19);
                 cpProtocol.OnRead += new ConfigParametr.ExecuteValueHandler(CCommsParametr.ReadProtValue);
                 cpProtocol.OnWrite += new ConfigParametr.ExecuteValueHandler(CCommsParametr.WriteProtValue);
                 cpProtocol.AddEditor(editorProtID);
                 _cGroup.AddParametr(cpProtocol);
 
                 ConfigParametr cpTimeOut = new ConfigParametr(8182,
-                Zaltetra.Config.ParameterAccessType.OnlyRead, -1, obiseIC22);
+                TPO.Config.ParameterAccessType.OnlyRead, -1, obiseIC22);
                 cpTimeOut.OnRead += new ConfigParametr.ExecuteValueHandler(CCommsParametr.ReadTimeOutValue);
                 cpTimeOut.OnWrite += new ConfigParametr.ExecuteValueHandler(CCommsParametr.WriteTimeOutValue);
                 cpTimeOut.AddEditor(editorTimeOutID);
                 _cGroup.AddParametr(cpTimeOut);
 
                 ConfigParametr cpAddress = new ConfigParametr(4105,
-                    isFirst ? Zaltetra.Config.ParameterAccessType.Full : Zaltetra.Config.ParameterAccessType.OnlyRead, -1, obiseIC22);
+                    isFirst ? TPO.Config.ParameterAccessType.Full : TPO.Config.ParameterAccessType.OnlyRead, -1, obiseIC22);
                 cpAddress.OnRead += new ConfigParametr.ExecuteValueHandler(CCommsParametr.ReadAddressValue);
                 cpAddress.OnWrite += new ConfigParametr.ExecuteValueHandler(CCommsParametr.WriteAddressValue);
                 cpAddress.AddEditor(editorAddressID);
                 _cGroup.AddParametr(cpAddress);
 
                 ConfigParametr cpBaudRate = new ConfigParametr(4137,
-                    Zaltetra.Config.ParameterAccessType.OnlyRead, -1, obiseIC22);
+                    TPO.Config.ParameterAccessType.OnlyRead, -1, obiseIC22);
                 cpBaudRate.OnRead += new ConfigParametr.ExecuteValueHandler(CCommsParametr.ReadBaudRateValue);
                 cpBaudRate.OnWrite += new ConfigParametr.ExecuteValueHandler(CCommsParametr.WriteBaudRateValue);
                 cpBaudRate.AddEditor(eBaudRateID);
@@ -174,19 +173,19 @@ namespace dlms_vers_v3
 
         partial class StateItemSpodesRele
         {
-            public static unsafe Zaltetra.State.StateItem GetItem(int idItem)
+            public static unsafe TPO.State.StateItem GetItem(int idItem)
             {
-                Zaltetra.State.StateItem _item = new Zaltetra.State.StateItem(idItem, 3853, true);
+                TPO.State.StateItem _item = new TPO.State.StateItem(idItem, 3853, true);
 
                 //Фазы выключены
-                Zaltetra.Config.v viewC32 = new Zaltetra.Config.v();
+                TPO.Config.v viewC32 = new TPO.Config.v();
                 viewC32.AddItem(10751, 1);
                 viewC32.AddItem(10752, 1);
                 viewC32.AddItem(10753, 1);
                 _item.AddViewer(viewC32);
 
                 //Режим работы реле
-                Zaltetra.Config.v viewStatus = new Zaltetra.Config.v();
+                TPO.Config.v viewStatus = new TPO.Config.v();
                 viewStatus.AddItem(10707, 1);
                 viewStatus.AddItem(10708, 1);
                 viewStatus.AddItem(10709, 1);
@@ -194,18 +193,18 @@ namespace dlms_vers_v3
                 viewStatus.AddItem(10636, 0x1);
                 _item.AddViewer(viewStatus);
 
-                Zaltetra.State.StateGroup _group = new Zaltetra.State.StateGroup(3853);
+                TPO.State.StateGroup _group = new TPO.State.StateGroup(3853);
                 _group.AddValue(6002);
 
-                Zaltetra.State.StateParametr spStatusSignal = new Zaltetra.State.StateParametr(10710, 0);
+                TPO.State.StateParametr spStatusSignal = new TPO.State.StateParametr(10710, 0);
                 spStatusSignal.AddViewer(0);
                 _group.AddParametr(spStatusSignal);
 
-                Zaltetra.State.StateParametr spStatus = new Zaltetra.State.StateParametr(10706, 0);
+                TPO.State.StateParametr spStatus = new TPO.State.StateParametr(10706, 0);
                 spStatus.AddViewer(1);
                 _group.AddParametr(spStatus);
 
-                _group.OnGetGroupValue += new Zaltetra.State.StateGroup.GetGroupValueExecute(GetReleState_EventExecute);
+                _group.OnGetGroupValue += new TPO.State.StateGroup.GetGroupValueExecute(GetReleState_EventExecute);
                 _item.AddGroup(_group);
                 return _item;
             }
@@ -264,7 +263,7 @@ namespace dlms_vers_v3
                     pLocal->Month = (short)dateMeter.Month;
                     pLocal->Year = (short)dateMeter.Year;
 
-                    pLocal->DayOfWeek = Zaltetra.Tools.GetDayOfWeek_toTPO(dateMeter);
+                    pLocal->DayOfWeek = TPO.Tools.GetDayOfWeek_toTPO(dateMeter);
                     *pZone = 0;
             }
             public static unsafe DateTime GetDateTimeDLMS(SESSION Session)
@@ -275,7 +274,7 @@ namespace dlms_vers_v3
         #region доп параметры
 
         
-        class InfoSpodes : Zaltetra.Information.InfoItem
+        class InfoSpodes : TPO.Information.InfoItem
         {
            
             String obis = null;

@@ -1,4 +1,4 @@
-using Zaltetra;
+using TPO;
 
 namespace dlms_vers_v2
 {
@@ -37,8 +37,8 @@ namespace dlms_vers_v2
 
         public void CreateCommandSection()
         {
-            Zaltetra.Command.CommandItem _item = new Zaltetra.Command.CommandItem(9, 3104, true);
-            Zaltetra.Config.w eRelayRLoadSilent = new Zaltetra.Config.w();
+            TPO.Command.CommandItem _item = new TPO.Command.CommandItem(9, 3104, true);
+            TPO.Config.w eRelayRLoadSilent = new TPO.Config.w();
             eRelayRLoadSilent.AddItem(8106, 0);   //выкл
             eRelayRLoadSilent.AddItem(8105, 1); //вкл
 

@@ -1,16 +1,15 @@
-using Zaltetra;
-using Zaltetra.Command;
-using Message;
+using TPO;
+using TPO.Command;
 
 namespace dlms_vers_v1
 {
-    class RelayCommandValue : Zaltetra.Command.CommandValue
+    class RelayCommandValue : TPO.Command.CommandValue
     {
         public int relN;
     }
  
     //команды реле подтверждения
-    class ReleBtnCommandValue : Zaltetra.Command.CommandValue
+    class ReleBtnCommandValue : TPO.Command.CommandValue
     {
         public int relN;
     }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Threading;
 
-namespace Zaltetra.Config
+namespace TPO.Config
 {
   internal partial class ConfigGroup
   {

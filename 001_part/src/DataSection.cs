@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-namespace Zaltetra.Data
+namespace TPO.Data
 {
   public partial class DataSection : SectionDict
   {

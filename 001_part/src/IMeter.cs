@@ -1,6 +1,6 @@
 using System.Timers;
 
-namespace Zaltetra
+namespace TPO
 {    
     //Secton
 
@@ -33,15 +33,7 @@ namespace Zaltetra
     }
 
     internal interface ITPO_Time
-    {
-        //Получить часы регистратора.
-        unsafe void GetDateTime(SESSION Session, DT* pGMT, DT* pLocal, byte* pZone, byte* pDst);
-        //Установить часы регистратора.
-        void SetDateTime(SESSION Session, DATETIME GMT, DATETIME Local);
-        //Коррекция часов регистратора.
-        unsafe void TimeCorrection(SESSION Session, CORRECTION* Сorrection);
-       
-    }
+    {}
 
 
 }

@@ -1,4 +1,4 @@
-using Zaltetra.Journal;
+using TPO.Journal;
 
 namespace dlms_vers_v2
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Timers;
 
-namespace Zaltetra
+namespace TPO
 {
     public class ReadReq
     {

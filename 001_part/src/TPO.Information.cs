@@ -1,4 +1,4 @@
-namespace Zaltetra.Information
+namespace TPO.Information
 {
    public unsafe delegate void GetInformationEventHandler(SESSION Session, INFO_DESC* pInfo, uint Count, void* pProcessCallBack);        
 }

@@ -5,7 +5,7 @@ using System.Text;
 using System.Globalization;
 using System.Runtime.InteropServices;
 
-namespace Zaltetra
+namespace TPO
 {
 	class Tools
 	{
@@ -238,7 +238,7 @@ namespace Zaltetra
             }
         }
 
-        public static byte GetDayOfWeek_toZALTETRA(System.DateTime dt)
+        public static byte GetDayOfWeek_toTPO(System.DateTime dt)
         {
             switch (dt.DayOfWeek)
             {

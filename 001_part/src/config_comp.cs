@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Zaltetra.Config
+namespace TPO.Config
 {
   public class ConfigRequest
   {

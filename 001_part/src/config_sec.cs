@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using System;
 using System.Windows.Forms;
-using dlms_vers.Common;
 
-namespace Zaltetra.Config
+namespace TPO.Config
 {
     public class ConfigParametr
     {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace Zaltetra.Data
+namespace TPO.Data
 {
     public class DataItem : TreeItem
     {

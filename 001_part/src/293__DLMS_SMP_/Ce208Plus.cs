@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using Tpi.Data;
-using Zaltetra.Data;
+using TPO.Data;
 
-using dlmstools;
 using dlms_vers_v1;
 
 namespace dlms_vers_v2

@@ -1,6 +1,6 @@
 namespace dlms_vers_v1
 {
-    class InfoItemProducer : Zaltetra.Information.InfoItem
+    class InfoItemProducer : TPO.Information.InfoItem
     {
         private string param;
         private string obis;
@@ -18,7 +18,7 @@ namespace dlms_vers_v1
             if (dlms_vers.Prot.dll.groupValues.TryGetValue(param.Replace("()", ""), out mas) == false)
                 return false;
 
-            Zaltetra.Tools.StrToWchar(mas.Length > 0 ? mas[0] : "", pDesc);
+            TPO.Tools.StrToWchar(mas.Length > 0 ? mas[0] : "", pDesc);
             return true;
         }
     }

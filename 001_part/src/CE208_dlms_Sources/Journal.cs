@@ -6,7 +6,7 @@ namespace dlms_vers_v2
             : base()
         {
             Init(CaptionID, SourceID);
-            list = new Zaltetra.Journal.JournalEventList();
+            list = new TPO.Journal.JournalEventList();
             list.ClearList();
             this.obis = obis;
             this.valCnt = valCnt;
@@ -15,14 +15,14 @@ namespace dlms_vers_v2
         public Journal_IEC_Elock()
             : base()
         {
-            list = new Zaltetra.Journal.JournalEventList();
+            list = new TPO.Journal.JournalEventList();
             list.ClearList();
             readCSCD = false;
         }
         public unsafe override void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
         {
-            Zaltetra.Journal.JournalEvent jEv = list.GetEvent(EventID);
-            Zaltetra.Tools.SetDateToBuffer(pEventDT, jEv.DT);
+            TPO.Journal.JournalEvent jEv = list.GetEvent(EventID);
+            TPO.Tools.SetDateToBuffer(pEventDT, jEv.DT);
             byte* ptr = (byte*)pValue->pText;
             *ptr = 0;
             *(ptr + 1) = 0;
@@ -50,7 +50,7 @@ namespace dlms_vers_v2
             : base()
         {
             Init(CaptionID, SourceID);
-            list = new Zaltetra.Journal.JournalEventList();
+            list = new TPO.Journal.JournalEventList();
             list.ClearList();
             this.obis = obis;
             this.valCnt = valCnt;
@@ -59,16 +59,16 @@ namespace dlms_vers_v2
         public Journal_IEC_Elock2()
             : base()
         {
-            list = new Zaltetra.Journal.JournalEventList();
+            list = new TPO.Journal.JournalEventList();
             list.ClearList();
             readCSCD = false;
         }
         public unsafe override void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
         {
-            Zaltetra.Journal.JournalEvent jEv = list.GetEvent(EventID);
-            Zaltetra.Tools.SetDateToBuffer(pEventDT, jEv.DT);
+            TPO.Journal.JournalEvent jEv = list.GetEvent(EventID);
+            TPO.Tools.SetDateToBuffer(pEventDT, jEv.DT);
             byte* ptr = (byte*)pValue->pText;
-            Zaltetra.Tools.IntToBin((uint)jEv.Values[0], ptr, pValue->nTextLength - 1);
+            TPO.Tools.IntToBin((uint)jEv.Values[0], ptr, pValue->nTextLength - 1);
 
             if (jEv.Values[0] == 0)
                 *(ptr + (pValue->nTextLength - 1)) = (byte)1;
@@ -82,7 +82,7 @@ namespace dlms_vers_v2
             : base()
         {
             Init(CaptionID, SourceID);
-            list = new Zaltetra.Journal.JournalEventList();
+            list = new TPO.Journal.JournalEventList();
             list.ClearList();
             this.obis = obis;
             this.valCnt = valCnt;
@@ -91,17 +91,17 @@ namespace dlms_vers_v2
         public Journal_IEC_Iover()
             : base()
         {
-            list = new Zaltetra.Journal.JournalEventList();
+            list = new TPO.Journal.JournalEventList();
             list.ClearList();
             readCSCD = false;
         }
         public unsafe override void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
         {
-            Zaltetra.Journal.JournalEvent jEv = list.GetEvent(EventID);
-            Zaltetra.Tools.SetDateToBuffer(pEventDT, jEv.DT);
+            TPO.Journal.JournalEvent jEv = list.GetEvent(EventID);
+            TPO.Tools.SetDateToBuffer(pEventDT, jEv.DT);
             byte* ptr = (byte*)pValue->pText;
 
-            Zaltetra.Tools.IntToBin((uint)jEv.Values[0], ptr, 3);
+            TPO.Tools.IntToBin((uint)jEv.Values[0], ptr, 3);
 
             if (jEv.Values[0] == 0)
                 *(ptr + 3) = (byte)1;
@@ -115,7 +115,7 @@ namespace dlms_vers_v2
             : base()
         {
             Init(CaptionID, SourceID);
-            list = new Zaltetra.Journal.JournalEventList();
+            list = new TPO.Journal.JournalEventList();
             list.ClearList();
             this.obis = obis;
             this.valCnt = valCnt;
@@ -124,7 +124,7 @@ namespace dlms_vers_v2
         public Journal_IEC_Rele()
             : base()
         {
-            list = new Zaltetra.Journal.JournalEventList();
+            list = new TPO.Journal.JournalEventList();
             list.ClearList();
             readCSCD = false;
         }
@@ -132,33 +132,33 @@ namespace dlms_vers_v2
 
     class JJournalsDlmsV1IEC
     {
-        public static Zaltetra.Journal.JJournal CreateJournalDenia(int idItem)
+        public static TPO.Journal.JJournal CreateJournalDenia(int idItem)
         {
-            Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, 2455, true);
-            Zaltetra.Journal.JEventValue Ev1;
-            Ev1 = new Zaltetra.Journal.JEventValue(8159, "", Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
+            TPO.Journal.JJournal jJournal = new TPO.Journal.JJournal(idItem, 2455, true);
+            TPO.Journal.JEventValue Ev1;
+            Ev1 = new TPO.Journal.JEventValue(8159, "", TPO.Journal.JEventValue.ViewerTypes.StringTextBox);
             jJournal.AddJEventValue(Ev1);
             jJournal.AddJSource(new Journal_IEC(2455, idItem, "0.0.99.98.0.255", 1, 2466));
             return jJournal;
         }
 
-        public static Zaltetra.Journal.JJournal CreateJournalCorti(int idItem)
+        public static TPO.Journal.JJournal CreateJournalCorti(int idItem)
         {
-            Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, 2456, true);
-            Zaltetra.Journal.JEventValue Ev1;
-            Ev1 = new Zaltetra.Journal.JEventValue(2465, "", Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
+            TPO.Journal.JJournal jJournal = new TPO.Journal.JJournal(idItem, 2456, true);
+            TPO.Journal.JEventValue Ev1;
+            Ev1 = new TPO.Journal.JEventValue(2465, "", TPO.Journal.JEventValue.ViewerTypes.StringTextBox);
             jJournal.AddJEventValue(Ev1);
             jJournal.AddJSource(new Journal_IEC_CORTI(2456, idItem, "0.0.99.98.1.255", 2));
             return jJournal;
         }
 
-        public static Zaltetra.Journal.JJournal CreateJournalWrite(int idItem)
+        public static TPO.Journal.JJournal CreateJournalWrite(int idItem)
         {
-            Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, 2457, true);
-            Zaltetra.Journal.JEventValue Ev;
+            TPO.Journal.JJournal jJournal = new TPO.Journal.JJournal(idItem, 2457, true);
+            TPO.Journal.JEventValue Ev;
             int i;
 
-            Ev = new Zaltetra.Journal.JEventValue(398, "", Zaltetra.Journal.JEventValue.ViewerTypes.ListBox);
+            Ev = new TPO.Journal.JEventValue(398, "", TPO.Journal.JEventValue.ViewerTypes.ListBox);
 
             for (i = 0; i < 8; i++)
                 Ev.AddItem(i + 390);
@@ -168,13 +168,13 @@ namespace dlms_vers_v2
             return jJournal;
         }
 
-        public static Zaltetra.Journal.JJournal CreateJournalPhase(int idItem)
+        public static TPO.Journal.JJournal CreateJournalPhase(int idItem)
         {
-            Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, 2458, true);
-            Zaltetra.Journal.JEventValue Ev;
+            TPO.Journal.JJournal jJournal = new TPO.Journal.JJournal(idItem, 2458, true);
+            TPO.Journal.JEventValue Ev;
             int i;
 
-            Ev = new Zaltetra.Journal.JEventValue(398, "", Zaltetra.Journal.JEventValue.ViewerTypes.ListBox);
+            Ev = new TPO.Journal.JEventValue(398, "", TPO.Journal.JEventValue.ViewerTypes.ListBox);
 
             for (i = 0; i < 12; i++)
                 Ev.AddItem(i + 458);
@@ -184,13 +184,13 @@ namespace dlms_vers_v2
             return jJournal;
         }
 
-        public static Zaltetra.Journal.JJournal CreateJournalJover(int idItem)
+        public static TPO.Journal.JJournal CreateJournalJover(int idItem)
         {
-            Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, 2459, true);
-            Zaltetra.Journal.JEventValue Ev;
+            TPO.Journal.JJournal jJournal = new TPO.Journal.JJournal(idItem, 2459, true);
+            TPO.Journal.JEventValue Ev;
             int i;
 
-            Ev = new Zaltetra.Journal.JEventValue(400, "", Zaltetra.Journal.JEventValue.ViewerTypes.ListBox);
+            Ev = new TPO.Journal.JEventValue(400, "", TPO.Journal.JEventValue.ViewerTypes.ListBox);
 
             for (i = 0; i < 7; i++)
                 Ev.AddItem(i + 481);
@@ -200,15 +200,15 @@ namespace dlms_vers_v2
             return jJournal;
         }
 
-        public static Zaltetra.Journal.JJournal CreateJournalStat(int idItem)
+        public static TPO.Journal.JJournal CreateJournalStat(int idItem)
         {
-            Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, 2460, true);
-            Zaltetra.Journal.JEventValue Ev, Ev2;
+            TPO.Journal.JJournal jJournal = new TPO.Journal.JJournal(idItem, 2460, true);
+            TPO.Journal.JEventValue Ev, Ev2;
             int i;
             uint j;
 
-            Ev = new Zaltetra.Journal.JEventValue(398, "", Zaltetra.Journal.JEventValue.ViewerTypes.ListBox);
-            Ev2 = new Zaltetra.Journal.JEventValue(399, "", Zaltetra.Journal.JEventValue.ViewerTypes.ListBox);
+            Ev = new TPO.Journal.JEventValue(398, "", TPO.Journal.JEventValue.ViewerTypes.ListBox);
+            Ev2 = new TPO.Journal.JEventValue(399, "", TPO.Journal.JEventValue.ViewerTypes.ListBox);
 
             Ev.AddItem(429);
             Ev2.AddItem(428);
@@ -225,24 +225,24 @@ namespace dlms_vers_v2
             return jJournal;
         }
 
-        public static Zaltetra.Journal.JJournal CreateJournalElock(int idItem)
+        public static TPO.Journal.JJournal CreateJournalElock(int idItem)
         {
-            Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, 2461, true);
-            Zaltetra.Journal.JEventValue Ev;
-            Ev = new Zaltetra.Journal.JEventValue(8159, "", Zaltetra.Journal.JEventValue.ViewerTypes.ListBox);
+            TPO.Journal.JJournal jJournal = new TPO.Journal.JJournal(idItem, 2461, true);
+            TPO.Journal.JEventValue Ev;
+            Ev = new TPO.Journal.JEventValue(8159, "", TPO.Journal.JEventValue.ViewerTypes.ListBox);
             Ev.AddItem(401);
             Ev.AddItem(402);
             jJournal.AddJEventValue(Ev);
             jJournal.AddJSource(new Journal_IEC_Elock(2461, idItem, "0.0.99.98.6.255", 1));
             return jJournal;
         }
-        public static Zaltetra.Journal.JJournal CreateJournalElock2(int idItem)
+        public static TPO.Journal.JJournal CreateJournalElock2(int idItem)
         {
-            Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, 2462, true);
-            Zaltetra.Journal.JEventValue Ev;
+            TPO.Journal.JJournal jJournal = new TPO.Journal.JJournal(idItem, 2462, true);
+            TPO.Journal.JEventValue Ev;
             int i;
 
-            Ev = new Zaltetra.Journal.JEventValue(398, "", Zaltetra.Journal.JEventValue.ViewerTypes.ListBox);
+            Ev = new TPO.Journal.JEventValue(398, "", TPO.Journal.JEventValue.ViewerTypes.ListBox);
 
             for (i = 0; i < 6; i++)
                 Ev.AddItem(i + 2200);
@@ -251,13 +251,13 @@ namespace dlms_vers_v2
             jJournal.AddJSource(new Journal_IEC_Elock2(2462, idItem, "0.0.99.98.7.255", 2));
             return jJournal;
         }
-        public static Zaltetra.Journal.JJournal CreateJournalIover(int idItem)
+        public static TPO.Journal.JJournal CreateJournalIover(int idItem)
         {
-            Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, 2464, true);
-            Zaltetra.Journal.JEventValue Ev;
+            TPO.Journal.JJournal jJournal = new TPO.Journal.JJournal(idItem, 2464, true);
+            TPO.Journal.JEventValue Ev;
             int i;
 
-            Ev = new Zaltetra.Journal.JEventValue(2220, "", Zaltetra.Journal.JEventValue.ViewerTypes.ListBox);
+            Ev = new TPO.Journal.JEventValue(2220, "", TPO.Journal.JEventValue.ViewerTypes.ListBox);
 
             for (i = 0; i < 4; i++)
                 Ev.AddItem(i + 2200);
@@ -267,16 +267,16 @@ namespace dlms_vers_v2
             return jJournal;
         }
 
-        public static Zaltetra.Journal.JJournal CreateJournalRele(int idItem)
+        public static TPO.Journal.JJournal CreateJournalRele(int idItem)
         {
-            Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, 2463, true);
-            Zaltetra.Journal.JEventValue Ev1, Ev2, Ev3;
+            TPO.Journal.JJournal jJournal = new TPO.Journal.JJournal(idItem, 2463, true);
+            TPO.Journal.JEventValue Ev1, Ev2, Ev3;
 
             int i;
 
-            Ev1 = new Zaltetra.Journal.JEventValue(4010, "", Zaltetra.Journal.JEventValue.ViewerTypes.ListBox);
-            Ev2 = new Zaltetra.Journal.JEventValue(4011, "", Zaltetra.Journal.JEventValue.ViewerTypes.ListBox);
-            Ev3 = new Zaltetra.Journal.JEventValue(4012, "", Zaltetra.Journal.JEventValue.ViewerTypes.ListBox);
+            Ev1 = new TPO.Journal.JEventValue(4010, "", TPO.Journal.JEventValue.ViewerTypes.ListBox);
+            Ev2 = new TPO.Journal.JEventValue(4011, "", TPO.Journal.JEventValue.ViewerTypes.ListBox);
+            Ev3 = new TPO.Journal.JEventValue(4012, "", TPO.Journal.JEventValue.ViewerTypes.ListBox);
 
             for (i = 0; i < 4; i++)
                 Ev1.AddItem(i + 4002);

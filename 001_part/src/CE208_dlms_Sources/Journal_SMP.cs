@@ -1,13 +1,13 @@
 namespace dlms_vers_v2
 {
-    partial class Journal_SMP : Zaltetra.Journal.JSource
+    partial class Journal_SMP : TPO.Journal.JSource
     {
         protected uint lastIndex;
-        protected Zaltetra.Journal.JournalEventList list;
+        protected TPO.Journal.JournalEventList list;
         unsafe public override void GetJournalEventCode(int EventID, DATETIME* pEventDT, long* pCode)
         {
-            Zaltetra.Journal.JournalEvent jEv = list.GetEvent(EventID);
-            Zaltetra.Tools.SetDateToBuffer(pEventDT, jEv.DT);
+            TPO.Journal.JournalEvent jEv = list.GetEvent(EventID);
+            TPO.Tools.SetDateToBuffer(pEventDT, jEv.DT);
             *pCode = jEv.Values[0] + ((int)SourceID << 8);
         }
         public static string SecToDT(ulong sec)
@@ -20,15 +20,15 @@ namespace dlms_vers_v2
 
         public unsafe override void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
         {
-            Zaltetra.Journal.JournalEvent jEv = list.GetEvent(EventID);
-            Zaltetra.Tools.SetDateToBuffer(pEventDT, jEv.DT);
+            TPO.Journal.JournalEvent jEv = list.GetEvent(EventID);
+            TPO.Tools.SetDateToBuffer(pEventDT, jEv.DT);
             long val = jEv.Values[0];
             string s;
 
             if (val < 126)
-                s = val.ToString() + ". " + Zaltetra.Tools.GetCaption((int)val + 8749);
+                s = val.ToString() + ". " + TPO.Tools.GetCaption((int)val + 8749);
             else if (val > 200 && val < 272)
-                s = val.ToString() + ". " + Zaltetra.Tools.GetCaption((int)val + 10800);
+                s = val.ToString() + ". " + TPO.Tools.GetCaption((int)val + 10800);
             else
                 s = val.ToString() + ". ";
 
@@ -38,19 +38,19 @@ namespace dlms_vers_v2
                 long dt = long.Parse(jEv.TextValue);
             }
 
-            Zaltetra.Tools.StrToWchar(s, pValue->pText);
+            TPO.Tools.StrToWchar(s, pValue->pText);
 
 
 
             switch (jEv.Values[0])
             {
                 case 5:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8901), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8901), pValue->pText1);
+                    TPO.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
                     break;
                 case 6:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8900), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8900), pValue->pText1);
+                    TPO.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
                     break;
 
                 case 7:
@@ -63,8 +63,8 @@ namespace dlms_vers_v2
                 case 25:
                 case 26:
                 case 27:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8902), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8902), pValue->pText1);
+                    TPO.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
                     break;
 
                 case 29:
@@ -84,8 +84,8 @@ namespace dlms_vers_v2
                 case 43:
                 case 44:
                 case 45:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8902), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8902), pValue->pText1);
+                    TPO.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
                     break;
 
                 case 46:
@@ -95,73 +95,73 @@ namespace dlms_vers_v2
                 case 59:
                 case 60:
                 case 92:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8903), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8903), pValue->pText1);
+                    TPO.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
                     break;
 
                 case 91:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8910), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8910), pValue->pText1);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
                     break;
 
                 case 63:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8914), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8914), pValue->pText1);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
                     break;
 
                 case 57:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8909), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8909), pValue->pText1);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
                     break;
 
                 case 61:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8914), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8914), pValue->pText1);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
                     break;
 
                 case 65:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8911), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8911), pValue->pText1);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
                     break;
 
                 case 67:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8906), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8906), pValue->pText1);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
                     break;
 
                 case 69:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8912), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8912), pValue->pText1);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
                     break;
 
                 case 77:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8904), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8904), pValue->pText1);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
                     break;
 
                 case 79:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8905), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8905), pValue->pText1);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
                     break;
 
                 case 81:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8907), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8907), pValue->pText1);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
                     break;
 
                 case 83:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8913), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8913), pValue->pText1);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
                     break;
 
                 case 89:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8908), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8908), pValue->pText1);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
                     break;
 
                 case 122:
-                    Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(8915), pValue->pText1);
-                    Zaltetra.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8915), pValue->pText1);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
                     break;
             }
 
@@ -170,13 +170,13 @@ namespace dlms_vers_v2
 
     class JJournalsDlmsV1SMP
     {
-        public static Zaltetra.Journal.JJournal CreateJournalSmp(int idItem)
+        public static TPO.Journal.JJournal CreateJournalSmp(int idItem)
         {
-            Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, 8158, true);
-            Zaltetra.Journal.JEventValue Ev1, Ev2, Ev3;
-            Ev1 = new Zaltetra.Journal.JEventValue(8159, "", Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
-            Ev2 = new Zaltetra.Journal.JEventValue(8160, "", Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
-            Ev3 = new Zaltetra.Journal.JEventValue(8161, "", Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
+            TPO.Journal.JJournal jJournal = new TPO.Journal.JJournal(idItem, 8158, true);
+            TPO.Journal.JEventValue Ev1, Ev2, Ev3;
+            Ev1 = new TPO.Journal.JEventValue(8159, "", TPO.Journal.JEventValue.ViewerTypes.StringTextBox);
+            Ev2 = new TPO.Journal.JEventValue(8160, "", TPO.Journal.JEventValue.ViewerTypes.StringTextBox);
+            Ev3 = new TPO.Journal.JEventValue(8161, "", TPO.Journal.JEventValue.ViewerTypes.StringTextBox);
             jJournal.AddJEventValue(Ev1);
             jJournal.AddJEventValue(Ev2);
             jJournal.AddJEventValue(Ev3);

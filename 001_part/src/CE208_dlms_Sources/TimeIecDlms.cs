@@ -2,7 +2,7 @@ using System;
 
 namespace dlms_vers_v2
 {
-    class TimeIecDlms : Zaltetra.ITPO_Time
+    class TimeIecDlms : TPO.ITPO_Time
     {
         public virtual unsafe void GetDateTime(SESSION Session, DT* pGMT, DT* pLocal, byte* pZone, byte* pDst)
         {
@@ -15,7 +15,7 @@ namespace dlms_vers_v2
             pLocal->nDay = (short)dt.Day;
             pLocal->nMonth = (short)dt.Month;
             pLocal->nYear = (short)dt.Year;
-            pLocal->nDayOfWeek = Zaltetra.Tools.GetDayOfWeek_toTPO(dt);
+            pLocal->nDayOfWeek = TPO.Tools.GetDayOfWeek_toTPO(dt);
             *pDst = 0;
             *pZone = 0;
         }

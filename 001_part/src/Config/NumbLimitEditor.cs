@@ -1,4 +1,4 @@
-namespace Zaltetra.Config
+namespace TPO.Config
 {
     unsafe partial class NumbLimitEditor : ConfigEditor
     {

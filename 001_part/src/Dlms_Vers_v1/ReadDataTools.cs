@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Zaltetra;
-using Zaltetra.Data;
+using TPO;
+using TPO.Data;
 using dlms_vers;
-using dlms_vers.Prot;
+using static dlms_vers.Prot;
 
 namespace dlms_vers_v1
 {
@@ -22,7 +22,7 @@ namespace dlms_vers_v1
         #endregion
         #region FIND ENTITY
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-        public static Boolean FindByProfilDTII(Zaltetra.Data.CData entity)
+        public static Boolean FindByProfilDTII(TPO.Data.CData entity)
         {
             return entity.DT == dtFind;
         }
@@ -34,7 +34,7 @@ namespace dlms_vers_v1
         }
         #endregion
         #region INDEXES
-        public static CData FindByTarifID(List<Zaltetra.Data.CData> list, int tarifID)
+        public static CData FindByTarifID(List<TPO.Data.CData> list, int tarifID)
         {
             for (int i = 0; i < list.Count; i++)
             {
@@ -204,7 +204,7 @@ namespace dlms_vers_v1
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-        public static unsafe bool FindByMoreThenDtAndNothing(Zaltetra.Data.CData entity)
+        public static unsafe bool FindByMoreThenDtAndNothing(TPO.Data.CData entity)
         {
             DateTime dt = entity.DT;
             dt = new DateTime(dt.Year, dt.Month, dt.Day, 0, 0, 0);
@@ -218,10 +218,10 @@ namespace dlms_vers_v1
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-        public static Boolean FindByProfilDTYearMonth(Zaltetra.Data.CData entity)
+        public static Boolean FindByProfilDTYearMonth(TPO.Data.CData entity)
         {
-            return (Zaltetra.Tools.GetDay(entity.DT).Month == dtFind.Month &&
-                Zaltetra.Tools.GetDay(entity.DT).Year == dtFind.Year);
+            return (TPO.Tools.GetDay(entity.DT).Month == dtFind.Month &&
+                TPO.Tools.GetDay(entity.DT).Year == dtFind.Year);
         }
         public static List<CData> FindIndexListDlmsV1Months(int mcid, DateTime dt, List<DateTime> dtList, List<CData> datas)
         {
@@ -232,25 +232,25 @@ namespace dlms_vers_v1
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-        private static Boolean FindMCIDbyInterval(Zaltetra.Data.CData entity)
+        private static Boolean FindMCIDbyInterval(TPO.Data.CData entity)
         {
             return (entity.MCID >= minMC && entity.MCID <= maxMC);
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-        private static Boolean FindMCIDbyInterval40(Zaltetra.Data.CData40 entity)
+        private static Boolean FindMCIDbyInterval40(TPO.Data.CData40 entity)
         {
             return entity.MCID >= minMC && entity.MCID <= maxMC;
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-        private static Boolean FindByDT_MCID(Zaltetra.Data.CData entity)
+        private static Boolean FindByDT_MCID(TPO.Data.CData entity)
         {
             return (entity.MCID == minMC && entity.DT == dtFind);
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-        private static Boolean FindByProfilDT_MCID(Zaltetra.Data.CData entity)
+        private static Boolean FindByProfilDT_MCID(TPO.Data.CData entity)
         {
             TimeSpan times = new TimeSpan(0, 0, 0, 1);
             DateTime dt1 = entity.DT - times;
@@ -259,13 +259,13 @@ namespace dlms_vers_v1
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-        private static Boolean FindByProfilDT(Zaltetra.Data.CData entity)
+        private static Boolean FindByProfilDT(TPO.Data.CData entity)
         {
-            return (Zaltetra.Tools.GetDay(entity.DT) == dtFind);
+            return (TPO.Tools.GetDay(entity.DT) == dtFind);
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-        private static Boolean FindByProfilDTMin(Zaltetra.Data.CData entity)
+        private static Boolean FindByProfilDTMin(TPO.Data.CData entity)
         {
             TimeSpan times = new TimeSpan(0, 0, 0, 1);
             DateTime dt1 = entity.DT - times;
@@ -274,7 +274,7 @@ namespace dlms_vers_v1
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-        private static Boolean FindByProfilDtMunusTaver(Zaltetra.Data.CData entity)
+        private static Boolean FindByProfilDtMunusTaver(TPO.Data.CData entity)
         {
             DateTime dt1 = entity.DT;
             dt1 = new DateTime(dt1.Year, dt1.Month, dt1.Day, dt1.Hour, dt1.Minute, 0);
@@ -283,7 +283,7 @@ namespace dlms_vers_v1
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-        private static Boolean FindByDT_MCID_DLMSV1(Zaltetra.Data.CData entity)
+        private static Boolean FindByDT_MCID_DLMSV1(TPO.Data.CData entity)
         {
             if (entity.MCID == minMC && entity.DT == dtFind)
             {

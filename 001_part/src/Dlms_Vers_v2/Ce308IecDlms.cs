@@ -1,8 +1,8 @@
-using Zaltetra;
-using Zaltetra.Config;
-using Zaltetra.Command;
-using Zaltetra.State;
-using Zaltetra.Data;
+using TPO;
+using TPO.Config;
+using TPO.Command;
+using TPO.State;
+using TPO.Data;
 using dlms_vers_v1;
 
 namespace dlms_vers_v2
@@ -13,14 +13,14 @@ namespace dlms_vers_v2
         private ReadDataSMPQual readDataQual;
         private ReadDataSMPCurrent readCurrData;
         private ReadDataSMPArchiv readArchivData;
-        private ZALTETRA_Meter _meter = new ZALTETRA_Meter();
+        private TPO_Meter _meter = new TPO_Meter();
         #endregion
 
         public Ce308IecDlms()
         {
         }
 
-        public virtual ZALTETRA_Meter Meter
+        public virtual TPO_Meter Meter
         {
             get { return _meter; }
             set { _meter = value; }
@@ -60,7 +60,7 @@ namespace dlms_vers_v2
         {
             CommandItem cit = new CommandItem(9, 3104, true);
 
-            Zaltetra.Config.w ra_cfg = new w();
+            TPO.Config.w ra_cfg = new w();
 
             ra_cfg.AddItem(8106, 0L);
             ra_cfg.AddItem(8105, 1L);
@@ -74,9 +74,9 @@ namespace dlms_vers_v2
 
         public virtual void CreateDataSection()
         {
-            Meter.AddTreeItem(1310, true, -1, Zaltetra.SectionType.DATA);
-            Meter.AddTreeItem(1311, true, -1, Zaltetra.SectionType.DATA);
-            Meter.AddTreeItem(1312, true, -1, Zaltetra.SectionType.DATA);
+            Meter.AddTreeItem(1310, true, -1, TPO.SectionType.DATA);
+            Meter.AddTreeItem(1311, true, -1, TPO.SectionType.DATA);
+            Meter.AddTreeItem(1312, true, -1, TPO.SectionType.DATA);
             readDataQual = new ReadDataSMPQual();
             readCurrData = new ReadDataSMPCurrent();
             readArchivData = new ReadDataSMPArchiv();

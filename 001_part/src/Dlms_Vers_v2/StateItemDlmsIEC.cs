@@ -1,6 +1,6 @@
-using Zaltetra.State;
-using Zaltetra.Config;
-using Zaltetra.Data;
+using TPO.State;
+using TPO.Config;
+using TPO.Data;
 
 namespace dlms_vers_v2
 {
@@ -12,7 +12,7 @@ namespace dlms_vers_v2
                                     3853,
                                     true);
 
-            Zaltetra.Config.v cfg_Rele = new v();
+            TPO.Config.v cfg_Rele = new v();
 
             cfg_Rele.AddItem(8103, 1L);
             cfg_Rele.AddItem(8104, 1L);

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Zaltetra.Data;
-using Zaltetra.Config;
-using dlms_vers.Prot;
+using TPO.Data;
+using TPO.Config;
+using static dlms_vers.Prot;
 using dlms_vers;
 
 namespace dlms_vers_v3

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Zaltetra.Data;
-using dlms_vers.Prot;
+using TPO.Data;
+using static dlms_vers.Prot;
 using dlms_vers;
 
 namespace dlms_vers_v3

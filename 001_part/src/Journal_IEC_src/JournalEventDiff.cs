@@ -1,7 +1,7 @@
 using System;
-using Zaltetra.Data;
+using TPO.Data;
 
-namespace Zaltetra.Journal
+namespace TPO.Journal
 {
     class JournalEventDifU
     {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Zaltetra.Data;
+using TPO.Data;
 
-namespace Zaltetra.Journal
+namespace TPO.Journal
 {
     class JournalEventYearBreakList
     {

@@ -1,7 +1,7 @@
 using System;
-using Zaltetra.Journal;
+using TPO.Journal;
 using dlms_vers_v1;
-using Zaltetra.Data;
+using TPO.Data;
 
 namespace dlms_vers_v2
 {
@@ -17,14 +17,14 @@ namespace dlms_vers_v2
         public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
         {
             JournalEvent ev = list.GetEvent(EventID);
-            Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
-            Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(codeCaption), *(((int*)pValue) + 3));
+            TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
+            TPO.Tools.StrToWchar(TPO.Tools.GetCaption(codeCaption), *(((int*)pValue) + 3));
         }
 
         public override unsafe void GetJournalEventCode(int EventID, DATETIME* pEventDT, Int64* pCode)
         {
             JournalEvent ev = list.GetEvent(EventID);
-            Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+            TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
             *pCode = ev.Values[0] + (SourceID << 8);
         }
     }

@@ -1,7 +1,7 @@
 using System;
-using Zaltetra.Journal;
+using TPO.Journal;
 using dlms_vers_v1;
-using Zaltetra.Data;
+using TPO.Data;
 
 namespace dlms_vers_v2
 {
@@ -27,9 +27,9 @@ namespace dlms_vers_v2
         public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
         {
             JournalEvent ev = list.GetEvent(EventID);
-            Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+            TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
             sbyte arr = (sbyte)ev.Values[0];
-            Zaltetra.Tools.StrToWchar((arr).ToString(), *(((int*)pValue) + 3));
+            TPO.Tools.StrToWchar((arr).ToString(), *(((int*)pValue) + 3));
         }
     }
 }

@@ -1,8 +1,7 @@
 using System;
-using Zaltetra.Journal;
+using TPO.Journal;
 using dlms_vers_v1;
-using Zaltetra.Data;
-using Zaltetra.Language;
+using TPO.Data;
 
 namespace dlms_vers_v2
 {

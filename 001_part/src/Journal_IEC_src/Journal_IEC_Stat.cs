@@ -1,8 +1,7 @@
 using System;
-using Zaltetra.Journal;
+using TPO.Journal;
 using dlms_vers_v1;
-using Zaltetra.Data;
-using Zaltetra.Common;
+using TPO.Data;
 
 namespace dlms_vers_v2
 {
@@ -28,12 +27,12 @@ namespace dlms_vers_v2
         public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
         {
             JournalEvent ev = list.GetEvent(EventID);
-            Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+            TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
             Int64 val = ev.Values[0];
             int resQual = (int)val & 0xff;
             int resStatus = (int)((val >> 8) & 0xff);
-            Zaltetra.Tools.IntToBin((uint)resQual, *(((int*)pValue) + 3), 8, 1);
-            Zaltetra.Tools.IntToBin((uint)resStatus, *(((int*)pValue) + 7), 8, 1);
+            TPO.Tools.IntToBin((uint)resQual, *(((int*)pValue) + 3), 8, 1);
+            TPO.Tools.IntToBin((uint)resStatus, *(((int*)pValue) + 7), 8, 1);
 
             Boolean x = (resQual == 0);
             int t;

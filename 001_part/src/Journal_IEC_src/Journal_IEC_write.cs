@@ -1,7 +1,7 @@
 using System;
-using Zaltetra.Journal;
+using TPO.Journal;
 using dlms_vers_v1;
-using Zaltetra.Data;
+using TPO.Data;
 
 namespace dlms_vers_v2
 {
@@ -26,8 +26,8 @@ namespace dlms_vers_v2
         public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
         {
             JournalEvent ev = list.GetEvent(EventID);
-            Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
-            Zaltetra.Tools.IntToBin((uint)ev.Values[0], *(((int*)pValue) + 3), *(((int*)pValue) + 2));
+            TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
+            TPO.Tools.IntToBin((uint)ev.Values[0], *(((int*)pValue) + 3), *(((int*)pValue) + 2));
         }
     }
 }

@@ -1,12 +1,12 @@
 using System.Runtime.InteropServices;
-using Zaltetra.Command;
-using Zaltetra.Config;
-using Zaltetra.Data;
-using Zaltetra.Information;
-using Zaltetra.Journal;
-using Zaltetra.State;
+using TPO.Command;
+using TPO.Config;
+using TPO.Data;
+using TPO.Information;
+using TPO.Journal;
+using TPO.State;
 
-namespace Zaltetra
+namespace TPO
 {
     internal class TPO_Meter
     {

@@ -1,4 +1,4 @@
-namespace Zaltetra
+namespace TPO
 {
     internal class TimeSimple : ITPO_Time
     {

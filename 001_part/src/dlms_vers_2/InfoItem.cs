@@ -1,6 +1,5 @@
-using Zaltetra;
-using Zaltetra.Information;
-using Tpo.Settings;
+using TPO;
+using TPO.Information;
 
 namespace dlms_vers_v1
 {

@@ -1,5 +1,5 @@
-using Zaltetra;
-using Zaltetra.Journal;
+using TPO;
+using TPO.Journal;
 
 namespace dlms_vers_v3
 {
@@ -19,7 +19,7 @@ namespace dlms_vers_v3
         }
     }
 
-    class JournalYearBreak : Zaltetra.Journal.JSource
+    class JournalYearBreak : TPO.Journal.JSource
     {
         protected int _id;
         protected string _obis;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing.Design;
 using System.Xml.Schema;
 
-namespace Zaltetra.Config
+namespace TPO.Config
 {
     public unsafe delegate void ValuesStateUpdatedHandler(
         object sender,

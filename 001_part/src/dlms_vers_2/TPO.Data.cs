@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Zaltetra.Data
+namespace TPO.Data
 {
     public delegate uint GetDataLastIndexEventHandler();
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System;
-using Zaltetra;
-using Zaltetra.Config;
+using TPO;
+using TPO.Config;
 
 namespace dlms_vers_v1
 {

@@ -1,8 +1,7 @@
-using Zaltetra;
-using Zaltetra.Config;
-using Zaltetra.Command;
-using Zaltetra.Data;
-using Zaltetra.Journals;
+using TPO;
+using TPO.Config;
+using TPO.Command;
+using TPO.Data;
 using dlms_vers_v0;
 namespace dlms_vers_v1
 {
@@ -12,13 +11,13 @@ namespace dlms_vers_v1
         ReadDataCurrent308 readCurrData;
         ReadDataArhiv readDataArhiv;
         ReadDataPrf readDataPrf;
-        ZALTETRA_Meter _meter;
+        TPO_Meter _meter;
         public Ce308DlmsV1()
         {
-            _meter = new ZALTETRA_Meter();
+            _meter = new TPO_Meter();
 
         }
-        public ZALTETRA_Meter Meter
+        public TPO_Meter Meter
         {
             get
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Zaltetra;
-using Zaltetra.Data;
+using TPO;
+using TPO.Data;
 
 namespace dlms_vers_v1
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Zaltetra;
+using TPO;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Text;

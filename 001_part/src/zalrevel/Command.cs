@@ -1,6 +1,5 @@
-using Zaltetra.Device;
 
-namespace Zaltetra.Command
+namespace TPO.Command
 {
     class CommandSection : SectionDict
     {

@@ -1,11 +1,10 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
-using Zaltetra.Device;
-using Zaltetra.Config;
-using Zaltetra;
+using TPO.Config;
+using TPO;
 
-namespace Zaltetra.State
+namespace TPO.State
 {
     public class StateParametr : IDisposable
     {

@@ -1,5 +1,5 @@
 using System;
-using ce308.Prot;
+using static ce308.Prot;
 using TPO;
 using TPO.Journal;
 using TPO.Journal;

@@ -1,6 +1,6 @@
 using System;
 using TPO;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace v0
 {

@@ -3,7 +3,7 @@ using TPO.Config;
 using TPO.Data;
 using TPO.State;
 using TPO;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace v2
 {

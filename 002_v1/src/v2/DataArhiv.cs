@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using TPO;
 using TPO.Config;
 using TPO.Data;
-using TPO.Utils;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace v2
 {

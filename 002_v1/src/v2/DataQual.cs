@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using TPO;
 using TPO.Data;
 using TPO.Config;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace v2
 {

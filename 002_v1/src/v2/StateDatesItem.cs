@@ -2,7 +2,7 @@ using System;
 using TPO.Config;
 using TPO.Data;
 using TPO.State;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace v2
 {

@@ -1,7 +1,7 @@
 using TPO.Config;
 using TPO.Data;
 using TPO.State;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace v2
 {

@@ -1,7 +1,5 @@
-using Tpi.Data;
-using Zaltetra.Data;
+using TPO.Data;
 
-using dlmstools;
 using dlms_vers_v1;
 
 namespace dlms_vers_v2

@@ -1,6 +1,6 @@
 using System;
-using Zaltetra;
-using Zaltetra.Journal;
+using TPO;
+using TPO.Journal;
 
 namespace dlms_vers_v2
 {

@@ -1,5 +1,5 @@
 using System;
-using Zaltetra.Config;
+using TPO.Config;
 using dlms_vers_v1;
 
 

@@ -1,5 +1,5 @@
-using Zaltetra;
-using Zaltetra.Config;
+using TPO;
+using TPO.Config;
 using dlms_vers_v1;
 using dlms_vers;
 
@@ -22,13 +22,13 @@ namespace dlms_vers_v3
 
         int CreateEditorTimeDaylySwitch()
         {
-            Zaltetra.Config.DateTimeEditor dailyTimeEditor = new Zaltetra.Config.DateTimeEditor("HH:mm");
+            TPO.Config.DateTimeEditor dailyTimeEditor = new TPO.Config.DateTimeEditor("HH:mm");
             return AddEditor(dailyTimeEditor);
         }
 
         int CreateEditorTarifDaylySwitch()
         {
-            Zaltetra.Config.DropDownEditor tarifEditor = new DropDownEditor();
+            TPO.Config.DropDownEditor tarifEditor = new DropDownEditor();
             for (int i = 0; i < 9; ++i)
             {
 
@@ -45,7 +45,7 @@ namespace dlms_vers_v3
         }
         int CreateEditorStartSeson()
         {
-            return AddEditor(new Zaltetra.Config.DateTimeEditor("dd.MM"));
+            return AddEditor(new TPO.Config.DateTimeEditor("dd.MM"));
         }
 
         int CreateEditorUsePriznak()
@@ -55,12 +55,12 @@ namespace dlms_vers_v3
 
         int CreateEditorWeekName()
         {
-            return AddEditor(new Zaltetra.Config.UnsignedEditor(0, 20));
+            return AddEditor(new TPO.Config.UnsignedEditor(0, 20));
         }
 
         int CreateEditorGrf()
         {
-            Zaltetra.Config.DropDownEditor tarifEditor = new DropDownEditor();
+            TPO.Config.DropDownEditor tarifEditor = new DropDownEditor();
             tarifEditor.AddItem(700, 0);
             for (int i = 310; i <= 341; ++i)
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace Zaltetra.Config
+namespace TPO.Config
 {
     class DoubleUpDownEditor : ConfigEditor
     {

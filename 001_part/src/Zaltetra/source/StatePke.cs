@@ -1,7 +1,6 @@
 using System;
-using Tpo.Tools;
-using Zaltetra.Config;
-using Zaltetra.State;
+using TPO.Config;
+using TPO.State;
 using dlms_vers_v1;
 using dlms_vers;
 

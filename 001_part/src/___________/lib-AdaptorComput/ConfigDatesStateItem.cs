@@ -1,7 +1,6 @@
-using Zaltetra.State;
-using Zaltetra;
-using Zaltetra.Config;
-using Tpo.Eng;
+using TPO.State;
+using TPO;
+using TPO.Config;
 
 
 namespace dlms_vers_v3

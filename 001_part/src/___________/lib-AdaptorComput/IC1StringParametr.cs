@@ -1,7 +1,5 @@
-using Zaltetra.Config;
-using Zaltetra;
-using Tpo.Timers;
-using Tpo.Eng;
+using TPO.Config;
+using TPO;
 
 namespace dlms_vers_v3
 {

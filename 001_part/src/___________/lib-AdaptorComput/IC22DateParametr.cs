@@ -1,8 +1,6 @@
-using Zaltetra.Config;
-using Zaltetra;
-using Tpo.Timers;
-using Zaltetra.State;
-using Tpo.Eng;
+using TPO.Config;
+using TPO;
+using TPO.State;
 
 namespace dlms_vers_v3
 {

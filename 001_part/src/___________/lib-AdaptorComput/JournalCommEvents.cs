@@ -1,7 +1,6 @@
 using System;
-using Zaltetra.Journal;
-using Zaltetra;
-using Tpo.Eng;
+using TPO.Journal;
+using TPO;
 
 namespace dlms_vers_v3
 {
@@ -22,16 +21,16 @@ namespace dlms_vers_v3
 		public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
 		{
 			JournalEvent ev = list.GetEvent(EventID);
-			Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+			TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
 			int eventType = (int)ev.Values[0];
 			if (eventType >= 1 && eventType <= MaxEvent)
 			{
-				Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(eventType + CaptEventId - 1), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(eventType + CaptEventId - 1), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
 			}
-			Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption((int)ev.Values[1]+4109), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(TPO.Tools.GetCaption((int)ev.Values[1]+4109), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
 			Int64 l = ev.Values[2];
-			Zaltetra.Tools.StrToWchar(l.ToString(), *(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
-			Zaltetra.Tools.StrToWchar(SecToDT(ev.Values[3]), *(int*)((byte*)pValue + ((3 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(l.ToString(), *(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(SecToDT(ev.Values[3]), *(int*)((byte*)pValue + ((3 * 4 + 3) * sizeof(int))));
 }
 	};
 }

@@ -1,7 +1,6 @@
 using System;
-using Zaltetra.Journal;
-using Zaltetra;
-using Tpo.Eng;
+using TPO.Journal;
+using TPO;
 
 namespace dlms_vers_v3
 {
@@ -21,7 +20,7 @@ namespace dlms_vers_v3
 		public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
 		{
 			JournalEvent ev = list.GetEvent(EventID);
-			Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+			TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
 			int Events = (int)ev.Values[0];
 
 			byte* pV0 = (byte*)(*(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
@@ -57,7 +56,7 @@ namespace dlms_vers_v3
 				*(sbyte*)pV2 = (SByte)0;
 				*(byte*)((byte*)pV2 + 1) = (byte)1;
 			}
-			Zaltetra.Tools.StrToWchar(SecToDT(ev.Values[1]), *(int*)((byte*)pValue + ((3 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(SecToDT(ev.Values[1]), *(int*)((byte*)pValue + ((3 * 4 + 3) * sizeof(int))));
 		}
 	};
 }

@@ -1,6 +1,5 @@
-using Zaltetra.Journal;
-using Zaltetra;
-using Tpo.Eng;
+using TPO.Journal;
+using TPO;
 
 namespace dlms_vers_v3
 {

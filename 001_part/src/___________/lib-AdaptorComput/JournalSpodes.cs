@@ -1,7 +1,6 @@
 using System;
-using Zaltetra.Journal;
-using Zaltetra;
-using Tpo.Eng;
+using TPO.Journal;
+using TPO;
 
 namespace dlms_vers_v3
 {
@@ -29,24 +28,24 @@ namespace dlms_vers_v3
 		{
 			JournalEvent ev = list.GetEvent(EventID);
 
-			Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+			TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
 			int i = (int)ev.Values[0];
 			if (i >= 1 && i <= MaxEvent)
 			{
-				Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(i + CaptEventId - 1), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(i + CaptEventId - 1), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
 			}
 			else
 			{
-				Zaltetra.Tools.StrToWchar(i.ToString(), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(i.ToString(), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
 			}
-			Zaltetra.Tools.StrToWchar(SecToDT(ev.Values[1]), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));		}
+			TPO.Tools.StrToWchar(SecToDT(ev.Values[1]), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));		}
 
 		// функция выдачи кода значения 
 		public override unsafe void GetJournalEventCode(int EventID, DATETIME* pEventDT, Int64* pCode)
 		{
 			JournalEvent ev = list.GetEvent(EventID);
 
-			Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+			TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
 			*pCode = ev.Values[0] + (SourceID <<8);
 		}
 	}

@@ -1,7 +1,6 @@
 using System;
-using Zaltetra.Journal;
-using Zaltetra;
-using Tpo.Eng;
+using TPO.Journal;
+using TPO;
 
 namespace dlms_vers_v3
 {
@@ -20,41 +19,41 @@ namespace dlms_vers_v3
 
 		private static unsafe void SetAllNull(JournalEvent ev, EVENT_VALUE* pValue, UInt32 Count)
 		{
-			Zaltetra.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
-			Zaltetra.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
-			Zaltetra.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((3 * 4 + 3) * sizeof(int))));
-			Zaltetra.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((4 * 4 + 3) * sizeof(int))));
-			Zaltetra.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((5 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((3 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((4 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((5 * 4 + 3) * sizeof(int))));
 		}
 
 		private static unsafe void SetLimU(JournalEvent ev, EVENT_VALUE* pValue, UInt32 Count)
 		{
 			double d = ev.FloatValues[1];
-			Zaltetra.Tools.StrToWchar(d.ToString("G6"), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(d.ToString("G6"), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
 		}
 
 		private static unsafe void SetLim(JournalEvent ev, EVENT_VALUE* pValue, UInt32 Count)
 		{
 			double d = ev.FloatValues[2];
-			Zaltetra.Tools.StrToWchar(d.ToString("G4"), *(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(d.ToString("G4"), *(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
 		}
 
 		private static unsafe void SetValueU(JournalEvent ev, EVENT_VALUE* pValue, UInt32 Count)
 		{
 			double d = ev.FloatValues[1];
-			Zaltetra.Tools.StrToWchar(d.ToString("G6"), *(int*)((byte*)pValue + ((3 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(d.ToString("G6"), *(int*)((byte*)pValue + ((3 * 4 + 3) * sizeof(int))));
 		}
 
 		private static unsafe void SetDepth(JournalEvent ev, EVENT_VALUE* pValue, UInt32 Count)
 		{
 			double d = ev.FloatValues[2];
-			Zaltetra.Tools.StrToWchar(d.ToString("G4"), *(int*)((byte*)pValue + ((4 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(d.ToString("G4"), *(int*)((byte*)pValue + ((4 * 4 + 3) * sizeof(int))));
 		}
 
 		private static unsafe void SetTime(JournalEvent ev, EVENT_VALUE* pValue, UInt32 Count)
 		{
 			double d = ev.FloatValues[3];
-			Zaltetra.Tools.StrToWchar(d.ToString("F2"), *(int*)((byte*)pValue + ((5 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(d.ToString("F2"), *(int*)((byte*)pValue + ((5 * 4 + 3) * sizeof(int))));
 		}
 
 		private static double GetVolta(JournalEvent ev)
@@ -81,15 +80,15 @@ namespace dlms_vers_v3
 		{
 			JournalEvent ev = list.GetEvent(EventID);
 
-			Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+			TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
 			int eventType = (int)ev.Values[0];
 			if (eventType >= 1 && eventType <= MaxEvent)
 			{
-				Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(eventType + CaptEventId - 1), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(eventType + CaptEventId - 1), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
 			}
 			else
 			{
-				Zaltetra.Tools.StrToWchar(eventType.ToString(), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(eventType.ToString(), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
 			}
 			SetAllNull(ev, pValue, Count);
 			switch (eventType-1)
@@ -137,7 +136,7 @@ namespace dlms_vers_v3
 						break;
 					}
 			}
-			Zaltetra.Tools.StrToWchar(SecToDT(ev.Values[4]), *(int*)((byte*)pValue + ((6 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(SecToDT(ev.Values[4]), *(int*)((byte*)pValue + ((6 * 4 + 3) * sizeof(int))));
 		}
 	}
 }

@@ -1,6 +1,5 @@
-using Zaltetra.Journal;
-using Zaltetra;
-using Tpo.Eng;
+using TPO.Journal;
+using TPO;
 
 namespace dlms_vers_v3
 {
@@ -19,20 +18,20 @@ namespace dlms_vers_v3
 		public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
 		{
 			JournalEvent ev = list.GetEvent(EventID);
-			Zaltetra.Tools.SetDateToBuffer(pEventDT, ev.DT);
+			TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
 			int obj= (int)ev.Values[0];
 			if (obj >= 1)
-				Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(obj + 10449), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(obj + 10449), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
 
 			int atr = (int)ev.Values[1];
 			if (atr > 0)
-				Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(atr + 4109), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(atr + 4109), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
 			// от имени микропрограммы
 			else if (atr == 0 && obj == 68)
-				Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(7971), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(7971), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
 			else
-				Zaltetra.Tools.StrToWchar("---", *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
-			Zaltetra.Tools.StrToWchar(SecToDT(ev.Values[2]), *(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar("---", *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(SecToDT(ev.Values[2]), *(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
 		}
 	};
 }

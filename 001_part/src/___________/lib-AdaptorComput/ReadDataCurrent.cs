@@ -1,6 +1,5 @@
-using Zaltetra.Data;
-using Zaltetra;
-using Tpo.Eng;
+using TPO.Data;
+using TPO;
 
 namespace dlms_vers_v3
 {

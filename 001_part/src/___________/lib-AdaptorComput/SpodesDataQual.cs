@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Zaltetra.Data;
-using Tpo.Eng;
-using Zaltetra;
+using TPO.Data;
+using TPO;
 
 namespace dlms_vers_v3
 {

@@ -1,7 +1,6 @@
-using Zaltetra.State;
-using Tpo.Eng;
-using Zaltetra;
-using Zaltetra.Config;
+using TPO.State;
+using TPO;
+using TPO.Config;
 
 namespace dlms_vers_v3
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Zaltetra.Data;
+using TPO.Data;
 using System.Runtime.InteropServices;
 namespace dlms_vers_v1
 {
@@ -64,12 +64,12 @@ namespace dlms_vers_v1
 
         private static unsafe void SetValueToDayData(string val, CData data, DateTime DTcurr, int cntInLST, [MarshalAs(UnmanagedType.U1)]bool isByDate, void* pProcessCallBack)
         {
-            double value = Zaltetra.Tools.ToDouble(val);
+            double value = TPO.Tools.ToDouble(val);
             SetValueToDayData(value, data, DTcurr, cntInLST, isByDate, pProcessCallBack);
         }
         private static unsafe void SetValueToDayData40(string val, CData40 data, DateTime DTcurr, int cntInLST, [MarshalAs(UnmanagedType.U1)]bool isByDate, void* pProcessCallBack)
         {
-            double value = Zaltetra.Tools.ToDouble(val);
+            double value = TPO.Tools.ToDouble(val);
             SetValueToDayData40(value, data, DTcurr, cntInLST, isByDate, pProcessCallBack);
         }
     }

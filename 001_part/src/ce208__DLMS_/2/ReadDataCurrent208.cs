@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Zaltetra.Data;
+using TPO.Data;
 namespace dlms_vers_v1
 {
     partial class ReadDataCurrent208

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Zaltetra.Data;
+using TPO.Data;
 using dlms_vers_v1;
 namespace dlms_vers_v2
 {

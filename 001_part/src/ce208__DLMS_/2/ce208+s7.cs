@@ -1,4 +1,4 @@
-using Zaltetra;
+using TPO;
 namespace dlms_vers_v2
 {
     class ce208SmpS7 : IMeter

@@ -1,8 +1,8 @@
-using Zaltetra.Config;
+using TPO.Config;
 using dlms_vers;
-using dlms_vers.Prot;
-using CEditorDay = Zaltetra.Config.w;
-using CEditorTime = Zaltetra.Config.w;
+using static dlms_vers.Prot;
+using CEditorDay = TPO.Config.w;
+using CEditorTime = TPO.Config.w;
 
 namespace dlms_vers_v3
 {

@@ -1,8 +1,8 @@
-using Zaltetra.Config;
-using CEditorTime = Zaltetra.Config.w;
-using CEditorDay = Zaltetra.Config.w;
-using CEditorHour = Zaltetra.Config.w;
-using CEditorBool = Zaltetra.Config.w;
+using TPO.Config;
+using CEditorTime = TPO.Config.w;
+using CEditorDay = TPO.Config.w;
+using CEditorHour = TPO.Config.w;
+using CEditorBool = TPO.Config.w;
 
 namespace dlms_vers_v3
 {

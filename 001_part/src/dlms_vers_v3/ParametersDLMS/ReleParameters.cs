@@ -1,6 +1,6 @@
-using Zaltetra.Config;
+using TPO.Config;
 using dlms_vers;
-using dlms_vers.Prot;
+using static dlms_vers.Prot;
 
 namespace dlms_vers_v3
 {

@@ -1,5 +1,5 @@
 using System;
-using Zaltetra;
+using TPO;
 
 
 namespace dlms_vers_v0

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Zaltetra.Config;
+using TPO.Config;
 
 namespace dlms_vers_v1
 {

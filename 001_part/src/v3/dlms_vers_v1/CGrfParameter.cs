@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Zaltetra.Config;
+using TPO.Config;
 using System.Runtime.InteropServices;
 
 namespace dlms_vers_v1

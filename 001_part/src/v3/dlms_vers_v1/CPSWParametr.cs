@@ -1,5 +1,5 @@
-using Zaltetra;
-using Zaltetra.Config;
+using TPO;
+using TPO.Config;
 
 namespace dlms_vers_v1
 {

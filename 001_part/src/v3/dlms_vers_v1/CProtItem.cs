@@ -1,5 +1,5 @@
-using Zaltetra;
-using Zaltetra.Config;
+using TPO;
+using TPO.Config;
 namespace dlms_vers_v1
 {
     partial class CProtItem : ConfigItem
@@ -22,15 +22,15 @@ namespace dlms_vers_v1
             }
         }
 
-        private unsafe Zaltetra.Config.ConfigGroup CreateACSESSGroup(int ePSW_ID, int ePSW_User_ID)
+        private unsafe TPO.Config.ConfigGroup CreateACSESSGroup(int ePSW_ID, int ePSW_User_ID)
         {
-            Zaltetra.Config.ConfigGroup grp = new Zaltetra.Config.ConfigGroup(4101);
+            TPO.Config.ConfigGroup grp = new TPO.Config.ConfigGroup(4101);
             grp.AddValue(6002);
-            Zaltetra.Config.ConfigParametr data = new Zaltetra.Config.ConfigParametr(4103, ParameterAccessType.Write, -1);
+            TPO.Config.ConfigParametr data = new TPO.Config.ConfigParametr(4103, ParameterAccessType.Write, -1);
             data.AddEditor(ePSW_ID);
             data.OnWrite += new ConfigParametr.ExecuteValueHandler(CPSWParametr.WriteAdminValue);
             grp.AddParametr(data);
-            data = new Zaltetra.Config.ConfigParametr(4104, ParameterAccessType.Write, -1);
+            data = new TPO.Config.ConfigParametr(4104, ParameterAccessType.Write, -1);
 
             data.AddEditor(ePSW_User_ID);
             data.OnWrite += new ConfigParametr.ExecuteValueHandler(CPSWParametr.WriteUserValue);
@@ -38,23 +38,23 @@ namespace dlms_vers_v1
             return grp;
         }
 
-        private unsafe Zaltetra.Config.ConfigGroup CreateCommGroup(int groupCaptionID)
+        private unsafe TPO.Config.ConfigGroup CreateCommGroup(int groupCaptionID)
         {
             int i;
-            Zaltetra.Config.ConfigGroup grp = new Zaltetra.Config.ConfigGroup(groupCaptionID);
+            TPO.Config.ConfigGroup grp = new TPO.Config.ConfigGroup(groupCaptionID);
             grp.AddValue(6002);
 
             i = 0;
 
             string[] obis_Strid = new string[] { "0.0.20.0.0.255", "0.1.20.0.1.255", "0.0.20.0.1.255" };
-            Zaltetra.Config.w x = new Zaltetra.Config.w();
+            TPO.Config.w x = new TPO.Config.w();
             for (i = 0; i < 2; ++i)
             {
                 x.AddItem(i + 8183, i);
             }
             int xe = AddEditor(x);
 
-            ConfigParametr data = new Zaltetra.Config.ConfigParametr(20055, ParameterAccessType.ReadWrite, -1, obis_Strid[0]);
+            ConfigParametr data = new TPO.Config.ConfigParametr(20055, ParameterAccessType.ReadWrite, -1, obis_Strid[0]);
             data.OnRead += new ConfigParametr.ExecuteValueHandler(ReadProtValue);
             data.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteProtValue);
             data.AddEditor(xe);

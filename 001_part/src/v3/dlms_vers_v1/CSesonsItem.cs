@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
-using Zaltetra;
-using Zaltetra.Config;
+using TPO;
+using TPO.Config;
 
 namespace dlms_vers_v1
 {

@@ -1,9 +1,8 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
-using Zaltetra.Device;
 
-namespace Zaltetra.Data
+namespace TPO.Data
 {
     public class CData40
     {

@@ -6,10 +6,10 @@ using System.Runtime.CompilerServices;
 
 using System.Threading;
 using System.Windows.Forms;
-using ce308.Prot;
-using ZALTETRA;
+using static ce308.Prot;
+using TPO;
 
-namespace ZALTETRA.Config
+namespace TPO.Config
 {
 	internal partial class ConfigGroup
 	{

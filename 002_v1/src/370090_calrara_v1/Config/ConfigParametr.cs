@@ -4,9 +4,9 @@ using System.Collections.Generic;
 
 using System.Runtime.CompilerServices;
 
-using ZALTETRA;
+using TPO;
 
-namespace ZALTETRA.Config
+namespace TPO.Config
 {
 	public class ConfigParametr
 	{

@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Collections;
-using TPO.Tools;
+using static TPO.Tools;
 using TPO.Journal;
-using ce308.Prot;
-using TPO.Properties;
+using static ce308.Prot;
 
 namespace v1
 {

@@ -6,10 +6,8 @@ using Ce308m;
 using GroupIecOld;
 using TPO;
 using TPO.Data;
-using TPO.Language;
 using v1;
 using v2;
-using Vlg;
 
 internal partial class Module1
 {

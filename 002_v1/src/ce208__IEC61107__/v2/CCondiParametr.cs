@@ -1,7 +1,6 @@
 using ce208AIf;
-using ce308.Prot;
-using ce308.Main;
-using ZALTETRA.Drivers.Common.DevTypes;
+using static ce308.Prot;
+using TPO.Drivers.Common.DevTypes;
 
 namespace v2 {
     internal class CCondiParametr {

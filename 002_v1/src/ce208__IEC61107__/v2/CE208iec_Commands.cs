@@ -1,5 +1,5 @@
 using ce308.AlgProt;
-using ce308.Prot;
+using static ce308.Prot;
 using System;
 using TPO;
 using TPO.Command;

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-using ZALTETRA.Data;
+using TPO.Data;
 using ce208AIf;
-using ZALTETRA.Drivers.Common;
+using TPO.Drivers.Common;
 using v1;
-using ce308.Prot;
-using ZALTETRA;
-using ZALTETRA.Config;
+using static ce308.Prot;
+using TPO;
+using TPO.Config;
 
 	namespace v2 {
 	
@@ -14,8 +14,8 @@ using ZALTETRA.Config;
 	{
 		public DataCurrent() { }
 
-		public unsafe ZALTETRA.Data.DataItem CreateItem(int id, int captID) {
-			ZALTETRA.Data.DataItem dataItem = new ZALTETRA.Data.DataItem(id, captID, true);
+		public unsafe TPO.Data.DataItem CreateItem(int id, int captID) {
+			TPO.Data.DataItem dataItem = new TPO.Data.DataItem(id, captID, true);
 			dataItem.InitDataItem(isCurrent: true, isFact: false, 4, 6, 1);
             AddArhiveChanelAndValue(dataItem);
             dataItem.OnGetData    += new GetDataItemEventHandler(GetCurrent);
@@ -24,8 +24,8 @@ using ZALTETRA.Config;
 			return dataItem;
 		}
 
-        public unsafe ZALTETRA.Data.DataItem CreateItemECM(int id, int captID) {
-			ZALTETRA.Data.DataItem dataItem = new ZALTETRA.Data.DataItem(id, captID, true);
+        public unsafe TPO.Data.DataItem CreateItemECM(int id, int captID) {
+			TPO.Data.DataItem dataItem = new TPO.Data.DataItem(id, captID, true);
 			dataItem.InitDataItem(isCurrent: true, isFact: false, 7, 4, 1);
             AddArhiveChanelAndValue(dataItem);
 			dataItem.OnGetData += new GetDataItemEventHandler(GetCurrentECM);
@@ -34,9 +34,9 @@ using ZALTETRA.Config;
             return dataItem;
         }
 		
-		public unsafe ZALTETRA.Data.DataItem CreateItemECD(int id, int captID)
+		public unsafe TPO.Data.DataItem CreateItemECD(int id, int captID)
 		{
-			ZALTETRA.Data.DataItem dataItem = new ZALTETRA.Data.DataItem(id, captID, true);
+			TPO.Data.DataItem dataItem = new TPO.Data.DataItem(id, captID, true);
 			dataItem.InitDataItem(isCurrent: true, isFact: false, 7, 3, 1);
             AddArhiveChanelAndValue(dataItem);
 			dataItem.OnGetData += new GetDataItemEventHandler(GetCurrentECD);
@@ -45,30 +45,30 @@ using ZALTETRA.Config;
             return dataItem;
 		}
 		
-		public unsafe ZALTETRA.Data.DataItem CreateItemAPC(int id, int captID)
+		public unsafe TPO.Data.DataItem CreateItemAPC(int id, int captID)
 		{
-			ZALTETRA.Data.DataItem dataItem = new ZALTETRA.Data.DataItem(id, captID, true);
+			TPO.Data.DataItem dataItem = new TPO.Data.DataItem(id, captID, true);
 			dataItem.InitDataItem(isCurrent: true, isFact: false, 7, 4, 1);
 			dataItem.AddTarif(6002);
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(2448, 3, 57, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(2449, 3, 61, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(2453, 3, 65, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(2454, 3, 69, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(2448, 3, 57, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(2449, 3, 61, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(2453, 3, 65, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(2454, 3, 69, 10));
 			dataItem.OnGetData += new GetDataItemEventHandler(GetCurrentAPC);
 			dataItem.OnGetDataLastIndex += new GetDataLastIndexEventHandler(GetDataLastIndexOne);
 			dataItem.OnGetData40 += new GetDataItem40EventHandler(GetCurrentAPC40);
 			return dataItem;
 		}
 		
-		public unsafe ZALTETRA.Data.DataItem CreateItemEAVE(int id, int captID)
+		public unsafe TPO.Data.DataItem CreateItemEAVE(int id, int captID)
 		{
-			ZALTETRA.Data.DataItem dataItem = new ZALTETRA.Data.DataItem(id, captID, true);
+			TPO.Data.DataItem dataItem = new TPO.Data.DataItem(id, captID, true);
 			dataItem.InitDataItem(isCurrent: false, isFact: false, 7, 1, 30);
 			dataItem.AddTarif(6002);
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(8221, 3, 1, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(8222, 3, 2, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(8223, 3, 3, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(8224, 3, 4, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(8221, 3, 1, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(8222, 3, 2, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(8223, 3, 3, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(8224, 3, 4, 10));
 			dataItem.OnGetDataInfo += new GetDataInfoEventHandler(GeTAVERDataInfo);
 			dataItem.OnGetData += new GetDataItemEventHandler(GetCurrentEAVE);
 			dataItem.OnGetDataLastIndex += new GetDataLastIndexEventHandler(GetDataLastIndexOne);
@@ -76,15 +76,15 @@ using ZALTETRA.Config;
 			return dataItem;
 		}
 		
-		public unsafe ZALTETRA.Data.DataItem CreateItemPAVE(int id, int captID)
+		public unsafe TPO.Data.DataItem CreateItemPAVE(int id, int captID)
 		{
-			ZALTETRA.Data.DataItem dataItem = new ZALTETRA.Data.DataItem(id, captID, true);
+			TPO.Data.DataItem dataItem = new TPO.Data.DataItem(id, captID, true);
 			dataItem.InitDataItem(isCurrent: false, isFact: false, 7, 1, 30);
 			dataItem.AddTarif(6002);
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(2448, 3, 57, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(2449, 3, 61, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(2453, 3, 65, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(2454, 3, 69, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(2448, 3, 57, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(2449, 3, 61, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(2453, 3, 65, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(2454, 3, 69, 10));
 			dataItem.OnGetDataInfo += new GetDataInfoEventHandler(GeTAVERDataInfo);
 			dataItem.OnGetData += new GetDataItemEventHandler(GetCurrentPAVE);
 			dataItem.OnGetDataLastIndex += new GetDataLastIndexEventHandler(GetDataLastIndexOne);
@@ -92,46 +92,46 @@ using ZALTETRA.Config;
 			return dataItem;
 		}
 		
-		public unsafe ZALTETRA.Data.DataItem CreateItemCMax(int id, int captID)
+		public unsafe TPO.Data.DataItem CreateItemCMax(int id, int captID)
 		{
-			ZALTETRA.Data.DataItem dataItem = new ZALTETRA.Data.DataItem(id, captID, true);
+			TPO.Data.DataItem dataItem = new TPO.Data.DataItem(id, captID, true);
 			dataItem.InitDataItem(isCurrent: true, isFact: false, 2, 6, 1);
 			int num = 0;
 			do {
 				dataItem.AddTarif(num + 701);
 				num++;
 			}while (num < 5);
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(2448, 3, 57, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(2449, 3, 61, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(2453, 3, 65, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(2454, 3, 69, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(2448, 3, 57, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(2449, 3, 61, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(2453, 3, 65, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(2454, 3, 69, 10));
 			dataItem.OnGetData += new GetDataItemEventHandler(GetCurrentMaximum);
 			dataItem.OnGetDataLastIndex += new GetDataLastIndexEventHandler(GetDataLastIndexOne);
             dataItem.OnGetData40 += new GetDataItem40EventHandler(GetCurrentMaximum40);
             return dataItem;
 		}
 
-		public static void AddArhiveChanelAndValue(ZALTETRA.Data.DataItem item) {
+		public static void AddArhiveChanelAndValue(TPO.Data.DataItem item) {
 			item.AddTarif(1200);
 			int num = 1;
 			do {
 				item.AddTarif(num + 700);
 				num++;
 			}while (num<6);
-			item.AddMC(new ZALTETRA.Data.DataMC(8221, 3, 1, 10));
-			item.AddMC(new ZALTETRA.Data.DataMC(8222, 3, 2, 10));
-			item.AddMC(new ZALTETRA.Data.DataMC(8223, 3, 3, 10));
-			item.AddMC(new ZALTETRA.Data.DataMC(8224, 3, 4, 10));
+			item.AddMC(new TPO.Data.DataMC(8221, 3, 1, 10));
+			item.AddMC(new TPO.Data.DataMC(8222, 3, 2, 10));
+			item.AddMC(new TPO.Data.DataMC(8223, 3, 3, 10));
+			item.AddMC(new TPO.Data.DataMC(8224, 3, 4, 10));
 		}
 
-		public unsafe ZALTETRA.Data.DataItem CreateItemEN3(int id, int captID) {
-			ZALTETRA.Data.DataItem dataItem = new ZALTETRA.Data.DataItem(id, captID, true);
+		public unsafe TPO.Data.DataItem CreateItemEN3(int id, int captID) {
+			TPO.Data.DataItem dataItem = new TPO.Data.DataItem(id, captID, true);
 			dataItem.InitDataItem(isCurrent: true, isFact: false, 6, 6, 1);
 			dataItem.AddTarif(6002);
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(8221, 3, 1, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(8222, 3, 2, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(8223, 3, 3, 10));
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(8224, 3, 4, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(8221, 3, 1, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(8222, 3, 2, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(8223, 3, 3, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(8224, 3, 4, 10));
 			dataItem.OnGetData += new GetDataItemEventHandler(GetCurrentEN3);
 			dataItem.OnGetDataLastIndex += new GetDataLastIndexEventHandler(GetDataLastIndexOne);
             dataItem.OnGetData40 += new GetDataItem40EventHandler(GetCurrentEN3_40);
@@ -346,7 +346,7 @@ using ZALTETRA.Config;
         }
     }
 	
-    internal partial class CInterfaceItem : ZALTETRA.Config.ConfigItem
+    internal partial class CInterfaceItem : TPO.Config.ConfigItem
     {
         public CInterfaceItem(int ID)
         {
@@ -369,7 +369,7 @@ using ZALTETRA.Config;
         }
     }
 
-    internal class CInterfaceListGenReadItem : ZALTETRA.Config.ConfigItem
+    internal class CInterfaceListGenReadItem : TPO.Config.ConfigItem
     {
         public CInterfaceListGenReadItem(int ID)
         {
@@ -391,20 +391,20 @@ using ZALTETRA.Config;
         }
 
         private unsafe void AddAccessGeneralReadGroup() {
-        	ZALTETRA.Config.ConfigGroup configGroup = new ZALTETRA.Config.ConfigGroup(2672);
+        	TPO.Config.ConfigGroup configGroup = new TPO.Config.ConfigGroup(2672);
 			AddGroup(configGroup);
             configGroup.AddValue(2688);
-            ZALTETRA.Config.r optionStrings = new ZALTETRA.Config.r();
+            TPO.Config.r optionStrings = new TPO.Config.r();
             optionStrings.AddItem(2741, 0L);
             optionStrings.AddItem(2740, 1L);
             optionStrings.AddItem(2742, 2L);
 			int editor = AddEditor(optionStrings);
 			int num = 0;
 			do {
-				ZALTETRA.Config.ConfigParametr configParametr = new ZALTETRA.Config.ConfigParametr(num + 2650, (byte)2, 3, "LISTI");
-				configParametr.OnRead += new ZALTETRA.Config.ConfigParametr.ExecuteValueHandler(CCondiParametr.ReadListRValue);
-				configParametr.OnWrite += new ZALTETRA.Config.ConfigParametr.ExecuteValueHandler(CCondiParametr.WriteListRValue);
-				configParametr.OnBeforeExecute += new ZALTETRA.Config.ConfigParametr.ExecuteValueHandler(CCondiParametr.BeforeWriteList);
+				TPO.Config.ConfigParametr configParametr = new TPO.Config.ConfigParametr(num + 2650, (byte)2, 3, "LISTI");
+				configParametr.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CCondiParametr.ReadListRValue);
+				configParametr.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CCondiParametr.WriteListRValue);
+				configParametr.OnBeforeExecute += new TPO.Config.ConfigParametr.ExecuteValueHandler(CCondiParametr.BeforeWriteList);
 				configParametr.AddEditor(editor);
 				configGroup.AddParametr(configParametr);
 				num++;
@@ -413,7 +413,7 @@ using ZALTETRA.Config;
 	}
 }
 
-namespace ZALTETRA.Config {
+namespace TPO.Config {
     internal class CaptionValue {
         public int captionID;
         public long value;

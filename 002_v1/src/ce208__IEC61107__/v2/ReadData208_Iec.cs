@@ -1,30 +1,30 @@
 using System;
 using System.Collections.Generic;
 using ce208AIf;
-using ZALTETRA.Drivers.Common;
-using ZALTETRA.Data;
-using ZALTETRA.Drivers.Common.DevTypes;
+using TPO.Drivers.Common;
+using TPO.Data;
+using TPO.Drivers.Common.DevTypes;
 using GroupIecOld;
-using ce308.Prot;
+using static ce308.Prot;
 using GroupIec;
 using v1;
 
 namespace v2 {
     internal partial class ReadData208IecQual {
         public ReadData208IecQual() { }
-        public unsafe ZALTETRA.Data.DataItem CreateItem(int id, int captID)
+        public unsafe TPO.Data.DataItem CreateItem(int id, int captID)
         {
-            ZALTETRA.Data.DataItem dataItem = new ZALTETRA.Data.DataItem(id, captID, true);
+            TPO.Data.DataItem dataItem = new TPO.Data.DataItem(id, captID, true);
             dataItem.InitDataItem(isCurrent: false, isFact: false, valueType: 0, periodType: 6, 1);
             dataItem.AddTarif(6002);
 
-            dataItem.AddMC(new ZALTETRA.Data.DataMC(9373, 3, 26));
-            dataItem.AddMC(new ZALTETRA.Data.DataMC(9374, 3, 33));
-            dataItem.AddMC(new ZALTETRA.Data.DataMC(9375, 3, 57, 10));
-            dataItem.AddMC(new ZALTETRA.Data.DataMC(9376, 3, 22));
-            dataItem.AddMC(new ZALTETRA.Data.DataMC(9377, 3, 40));
-            dataItem.AddMC(new ZALTETRA.Data.DataMC(9378, 3, 14, 10));
-            dataItem.AddMC(new ZALTETRA.Data.DataMC(9379, 3, 6, 10));
+            dataItem.AddMC(new TPO.Data.DataMC(9373, 3, 26));
+            dataItem.AddMC(new TPO.Data.DataMC(9374, 3, 33));
+            dataItem.AddMC(new TPO.Data.DataMC(9375, 3, 57, 10));
+            dataItem.AddMC(new TPO.Data.DataMC(9376, 3, 22));
+            dataItem.AddMC(new TPO.Data.DataMC(9377, 3, 40));
+            dataItem.AddMC(new TPO.Data.DataMC(9378, 3, 14, 10));
+            dataItem.AddMC(new TPO.Data.DataMC(9379, 3, 6, 10));
 
             dataItem.OnGetData   += new GetDataItemEventHandler(GetData);
             dataItem.OnGetDataLastIndex  += new GetDataLastIndexEventHandler(GetDataLastIndexOne);

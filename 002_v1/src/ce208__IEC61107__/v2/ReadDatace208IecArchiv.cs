@@ -3,17 +3,17 @@ using System.Collections.Generic;
 using ce208AIf;
 using GroupIec;
 using GroupIecOld;
-using ZALTETRA.Data;
-using ZALTETRA.Drivers.Common;
+using TPO.Data;
+using TPO.Drivers.Common;
 using v1;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace v2 {
 	internal partial class ReadDatace208IecArchiv {
         public ReadDatace208IecArchiv() { }
 
-        public unsafe ZALTETRA.Data.DataItem CreateItem(int id, int captID, int valueType, int periodType, bool isFact) {
-			ZALTETRA.Data.DataItem dataItem = new ZALTETRA.Data.DataItem(id, captID, true);
+        public unsafe TPO.Data.DataItem CreateItem(int id, int captID, int valueType, int periodType, bool isFact) {
+			TPO.Data.DataItem dataItem = new TPO.Data.DataItem(id, captID, true);
 			dataItem.InitDataItem(isCurrent: true, isFact: false, (sbyte)valueType, (byte)periodType, 1);
 			dataItem.AddTarif(1200);
 			int num = 1;
@@ -22,7 +22,7 @@ namespace v2 {
 				num++;
 			}while (num<6);
 
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(captID, 3, 1, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(captID, 3, 1, 10));
 
 			switch (id - 9) {
 				case 0:
@@ -41,21 +41,21 @@ namespace v2 {
 			return dataItem;
 		}
 
-        public unsafe ZALTETRA.Data.DataItem CreateItemProfile(int id, int captID) {
-			ZALTETRA.Data.DataItem dataItem = new ZALTETRA.Data.DataItem(id, captID, true);
+        public unsafe TPO.Data.DataItem CreateItemProfile(int id, int captID) {
+			TPO.Data.DataItem dataItem = new TPO.Data.DataItem(id, captID, true);
 			dataItem.InitDataItem(isCurrent: false, isFact: false, valueType: 1, periodType: 1, 30);
 			dataItem.AddTarif(6002);
-			dataItem.AddMC(new ZALTETRA.Data.DataMC(2448, 3, 57, 10));
+			dataItem.AddMC(new TPO.Data.DataMC(2448, 3, 57, 10));
 			dataItem.OnGetDataInfo += new GetDataInfoEventHandler(GeTAVERDataInfo);
 			dataItem.OnGetData += new GetDataItemEventHandler(GetPRF);
             return dataItem;
         }
 
-        public unsafe ZALTETRA.Data.DataItem CreateItemProfile25(int id, int captID) {
-            ZALTETRA.Data.DataItem dataItem = new ZALTETRA.Data.DataItem(id, captID, true);
+        public unsafe TPO.Data.DataItem CreateItemProfile25(int id, int captID) {
+            TPO.Data.DataItem dataItem = new TPO.Data.DataItem(id, captID, true);
             dataItem.InitDataItem(isCurrent: false, isFact: false, valueType: 1, periodType: 1, 30);
             dataItem.AddTarif(6002);
-            dataItem.AddMC(new ZALTETRA.Data.DataMC(2448, 3, 57, 10));
+            dataItem.AddMC(new TPO.Data.DataMC(2448, 3, 57, 10));
             dataItem.OnGetDataInfo += new GetDataInfoEventHandler(GeTAVERDataInfo);
             dataItem.OnGetData += new GetDataItemEventHandler(GetPRF25);
             return dataItem;

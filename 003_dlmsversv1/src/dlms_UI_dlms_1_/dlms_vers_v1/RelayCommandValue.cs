@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Zaltetra.Command;
+using TPO.Command;
 
 
 namespace dlms_vers_v1

@@ -1,8 +1,6 @@
-using Zaltetra.Journal;
-using Zaltetra;
-using Tpo.Tools;
-using Tpo.SectionValue;
-using Zaltetra.Config;
+using TPO.Journal;
+using TPO;
+using TPO.Config;
 using dlms_vers_v1;
 
 namespace dlms_vers_v3

@@ -1,9 +1,8 @@
 using System;
-using Zaltetra;
-using Zaltetra.Config;
-using Tpo.Tools;
-using Zaltetra.State;
-using Zaltetra.Command;
+using TPO;
+using TPO.Config;
+using TPO.State;
+using TPO.Command;
 using dlms_vers_v1;
 
 
@@ -106,9 +105,9 @@ namespace dlms_vers_v3
         public virtual void CreateCommandSection()
         {
             // Включение/отключение реле
-            Zaltetra.Command.CommandItem cti_1 = new Zaltetra.Command.CommandItem(9, 3104, true);
+            TPO.Command.CommandItem cti_1 = new TPO.Command.CommandItem(9, 3104, true);
 
-            Zaltetra.Config.DropDownEditor rele_value = new Zaltetra.Config.DropDownEditor();
+            TPO.Config.DropDownEditor rele_value = new TPO.Config.DropDownEditor();
             rele_value.AddItem(8106, 0);
             rele_value.AddItem(8105, 1);
 
@@ -121,9 +120,9 @@ namespace dlms_vers_v3
 
 
             // Cброс нарастающих итогов
-            Zaltetra.Command.CommandItem cti_7 = new Zaltetra.Command.CommandItem(90, 20041, true);
+            TPO.Command.CommandItem cti_7 = new TPO.Command.CommandItem(90, 20041, true);
 
-            Zaltetra.Config.CheckListEditor value_1 = new Zaltetra.Config.CheckListEditor();
+            TPO.Config.CheckListEditor value_1 = new TPO.Config.CheckListEditor();
             value_1.AddItem(20043, 1);
             value_1.AddItem(20039, 1);
             CntResetCommandValue value = new CntResetCommandValue(20042, cti_7.AddEditor(value_1));
@@ -172,23 +171,23 @@ namespace dlms_vers_v3
 
         public virtual void CreateJournalSection()
         {
-            Zaltetra.Journal.JJournal j_u;
-            Zaltetra.Journal.JJournal j_q;
-            Zaltetra.Journal.JJournal j_q_2;
-            Zaltetra.Journal.JJournal j_g;
-            Zaltetra.Journal.JJournal j_g_2;
-            Zaltetra.Journal.JJournal j_cl;
-            Zaltetra.Journal.JJournal j_cl_2;
-            Zaltetra.Journal.JJournal j_apparat;
-            Zaltetra.Journal.JJournal j_akb;
-            Zaltetra.Journal.JJournal j_ec;
-            Zaltetra.Journal.JJournal j_qual;
+            TPO.Journal.JJournal j_u;
+            TPO.Journal.JJournal j_q;
+            TPO.Journal.JJournal j_q_2;
+            TPO.Journal.JJournal j_g;
+            TPO.Journal.JJournal j_g_2;
+            TPO.Journal.JJournal j_cl;
+            TPO.Journal.JJournal j_cl_2;
+            TPO.Journal.JJournal j_apparat;
+            TPO.Journal.JJournal j_akb;
+            TPO.Journal.JJournal j_ec;
+            TPO.Journal.JJournal j_qual;
 
-            Zaltetra.Journal.JJournal j308_diff_U;
-            Zaltetra.Journal.JJournal j_up_u;
-            Zaltetra.Journal.JJournal j_break_u;
-            Zaltetra.Journal.JJournal j_Counts;
-            Zaltetra.Journal.JJournal j_Times;
+            TPO.Journal.JJournal j308_diff_U;
+            TPO.Journal.JJournal j_up_u;
+            TPO.Journal.JJournal j_break_u;
+            TPO.Journal.JJournal j_Counts;
+            TPO.Journal.JJournal j_Times;
 
 
             j_u = Module1.CreateJournalU(0);

@@ -1,9 +1,8 @@
-using Zaltetra;
-using Zaltetra.Config;
-using Zaltetra.Command;
-using Zaltetra.Journal;
-using Zaltetra.State;
-using Tpo.Tools;
+using TPO;
+using TPO.Config;
+using TPO.Command;
+using TPO.Journal;
+using TPO.State;
 using dlms_vers_v1;
 using dlms_vers;
 

@@ -1,6 +1,6 @@
-using Zaltetra;
-using Zaltetra.Config;
-using Zaltetra.State;
+using TPO;
+using TPO.Config;
+using TPO.State;
 using System;
 using dlms_vers_v1;
 using dlms_vers;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-namespace Zaltetra.Config
+namespace TPO.Config
 {
     internal class ConfigItem : TreeItem, IDisposable
     {

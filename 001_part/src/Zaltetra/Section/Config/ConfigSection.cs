@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
-namespace Zaltetra.Config
+namespace TPO.Config
 {
 	internal class ConfigSection : SectionDict
 	{

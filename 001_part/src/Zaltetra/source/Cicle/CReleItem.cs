@@ -1,6 +1,6 @@
 using System;
-using Zaltetra;
-using Zaltetra.Config;
+using TPO;
+using TPO.Config;
 using dlms_vers_v1;
 using dlms_vers;
 

@@ -1,4 +1,4 @@
-namespace Zaltetra
+namespace TPO
 {
     class PrfDecode
     {

@@ -2,7 +2,7 @@ using System;
 using TPO;
 using TPO.Config;
 using TPO.Journal;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace v2
 {
@@ -17,9 +17,9 @@ namespace v2
 		protected Boolean readCSCD;
 		protected int codeCaption;
 
-		public unsafe override void GetJournalEvents(TPOServer.SESSION Session,
-										  TPOServer.DATETIME StartDT,
-										  TPOServer.DATETIME EndDT,
+		public unsafe override void GetJournalEvents(SESSION Session,
+										  DATETIME StartDT,
+										  DATETIME EndDT,
 										  uint* pCount, void* pProcessCallBack)
 		{
 			if (dll.IsGroupRead)
@@ -34,8 +34,8 @@ namespace v2
 			}
 		}
 		
-		public unsafe override void GetJournalEventDesc(int EventID, TPOServer.DATETIME* pEventDT,
-										TPOServer.EVENT_VALUE* pValue, uint Count)
+		public unsafe override void GetJournalEventDesc(int EventID, DATETIME* pEventDT,
+										EVENT_VALUE* pValue, uint Count)
 		{
 
 			JournalEvent journalEvent = list.GetEvent(EventID);
@@ -46,7 +46,7 @@ namespace v2
 			
 		}
 
-		public unsafe override void GetJournalEventCode(int EventID, TPOServer.DATETIME* pEventDT, long* pCode)
+		public unsafe override void GetJournalEventCode(int EventID, DATETIME* pEventDT, long* pCode)
 		{
 			JournalEvent journalEvent = list.GetEvent(EventID);
 			DateTime dt = journalEvent.GetDT();

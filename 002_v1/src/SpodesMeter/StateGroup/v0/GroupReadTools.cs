@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ce308.Prot;
+using static ce308.Prot;
 using System.Runtime.InteropServices;
 
 namespace v0

@@ -1,5 +1,4 @@
-using ce308_.Z_smalls.ce208_IEC61107_.GroupIecOld;
-using ce308.Prot;
+using static ce308.Prot;
 using System;
 using System.Collections.Generic;
 using TPO;

@@ -1,9 +1,8 @@
 using ce308.AlgProt;
-using ce308.Prot;
+using static ce308.Prot;
 using TPO;
 using TPO.Config;
 using TPO.State;
-using TPO_Lib;
 
 namespace v2
 {

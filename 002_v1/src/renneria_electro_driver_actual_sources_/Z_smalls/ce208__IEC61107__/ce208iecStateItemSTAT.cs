@@ -1,4 +1,4 @@
-using ce308.Prot;
+using static ce308.Prot;
 using System.Globalization;
 using TPO;
 using TPO.Config;

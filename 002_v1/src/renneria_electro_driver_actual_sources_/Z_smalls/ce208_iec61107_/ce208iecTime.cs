@@ -1,6 +1,6 @@
 using System;
 using ce308.AlgProt;
-using ce308.Prot;
+using static ce308.Prot;
 using TPO;
 
 namespace v2

@@ -2,8 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using TPO.Journal;
-using ceSOLVITRA.Prot;
-using TPO.Tools;
+using static ce308.Prot;
+using static TPO.Tools;
 
 namespace v1
 {

@@ -2,7 +2,7 @@ using System;
 using TPO;
 using TPO.Config;
 using TPO.Journal;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace v2
 {
@@ -29,8 +29,8 @@ namespace v2
 			this.readCSCD = false;
 		}
 
-		public unsafe override void GetJournalEventDesc(int EventID, TPOServer.DATETIME* pEventDT,
-										TPOServer.EVENT_VALUE* pValue, uint Count)
+		public unsafe override void GetJournalEventDesc(int EventID, DATETIME* pEventDT,
+										EVENT_VALUE* pValue, uint Count)
 		{
 			JournalEvent journalEvent = list.GetEvent(EventID);
 			DateTime dt = journalEvent.GetDT();

@@ -1,8 +1,7 @@
 using TPO;
 using TPO.Config;
 using TPO.Journal;
-using ce308.Prot;
-using TPO.Journal.Filters;
+using static ce308.Prot;
 
 namespace v2
 {

@@ -1,14 +1,14 @@
 namespace dlms_vers_v1
 {
-    class Ce208Dlmsv1 : Zaltetra.IMeter
+    class Ce208Dlmsv1 : TPO.IMeter
     {
         ReadDataQual readDataQual;
         ReadDataCurrent208 readCurrData;
         ReadDataArhiv readDataArhiv;
         ReadDataPrf readDataPrf;
-        Zaltetra.TPO_Meter _meter = new Zaltetra.TPO_Meter();
+        TPO.TPO_Meter _meter = new TPO.TPO_Meter();
 
-        public virtual Zaltetra.TPO_Meter Meter
+        public virtual TPO.TPO_Meter Meter
         {
             get { return _meter; }
             set { _meter = value; }
@@ -31,17 +31,17 @@ namespace dlms_vers_v1
 
         public virtual void CreateConfigSection()
         {
-            int tarifTree = Meter.AddTreeItem(885, true, -1, Zaltetra.SectionType.CONFIG);
+            int tarifTree = Meter.AddTreeItem(885, true, -1, TPO.SectionType.CONFIG);
             Meter.AddItem(new CActivateTarifItem(94, false), tarifTree);
 
-            int activeTree = Meter.AddTreeItem(887, true, tarifTree, Zaltetra.SectionType.CONFIG);
-            int passiveTree = Meter.AddTreeItem(888, true, tarifTree, Zaltetra.SectionType.CONFIG);
+            int activeTree = Meter.AddTreeItem(887, true, tarifTree, TPO.SectionType.CONFIG);
+            int passiveTree = Meter.AddTreeItem(888, true, tarifTree, TPO.SectionType.CONFIG);
             Meter.AddItem(new CGrfItemDlmsV1(95, 0), activeTree);
             Meter.AddItem(new CSesonsItem(96, 0, false), activeTree);
             Meter.AddItem(new CGrfItemDlmsV1(98, 1), passiveTree);
             Meter.AddItem(new CSesonsItem(99, 1, false), passiveTree);
 
-            int prfTree = Meter.AddTreeItem(4516, true, -1, Zaltetra.SectionType.CONFIG);
+            int prfTree = Meter.AddTreeItem(4516, true, -1, TPO.SectionType.CONFIG);
             Meter.AddItem(CPrfItem.CreateActiveItem(887, 14), prfTree);
             Meter.AddItem(CPrfItem.CreatePassiveItem(888, 24), prfTree);
 
@@ -50,13 +50,13 @@ namespace dlms_vers_v1
 
         public virtual void CreateCommandSection()
         {
-            int releTree = Meter.AddTreeItem(3134, true, -1, Zaltetra.SectionType.COMMAND);
-            int btnTree = Meter.AddTreeItem(3115, true, -1, Zaltetra.SectionType.COMMAND);
+            int releTree = Meter.AddTreeItem(3134, true, -1, TPO.SectionType.COMMAND);
+            int btnTree = Meter.AddTreeItem(3115, true, -1, TPO.SectionType.COMMAND);
 
             for (int i = 1; i <= 4; i++)
             {
-                Zaltetra.Command.CommandItem releCommand = new Zaltetra.Command.CommandItem(i + 6, i + 6 + 3094, true);
-                Zaltetra.Config.ChoiceEditor releEditor = new Zaltetra.Config.ChoiceEditor();
+                TPO.Command.CommandItem releCommand = new TPO.Command.CommandItem(i + 6, i + 6 + 3094, true);
+                TPO.Config.ChoiceEditor releEditor = new TPO.Config.ChoiceEditor();
                 releEditor.AddItem(3107, 0);
                 releEditor.AddItem(3108, 1);
                 RelayCommandValue releValue = new RelayCommandValue(3134, releCommand.AddEditor(releEditor), i);
@@ -64,13 +64,13 @@ namespace dlms_vers_v1
                 Meter.AddItem(releCommand, releTree);
             }
 
-            Zaltetra.Config.ChoiceEditor btnEditor = new Zaltetra.Config.ChoiceEditor();
+            TPO.Config.ChoiceEditor btnEditor = new TPO.Config.ChoiceEditor();
             btnEditor.AddItem(3117, 0);
             btnEditor.AddItem(3118, 1);
 
             for (int i = 1; i <= 4; i++)
             {
-                Zaltetra.Command.CommandItem btnCommand = new Zaltetra.Command.CommandItem(i + 20, i + 20 + 3080, true);
+                TPO.Command.CommandItem btnCommand = new TPO.Command.CommandItem(i + 20, i + 20 + 3080, true);
                 ReleBtnCommandValue btnValue = new ReleBtnCommandValue(3116, btnCommand.AddEditor(btnEditor), i);
                 btnCommand.AddValue(btnValue);
                 Meter.AddItem(btnCommand, btnTree);
@@ -84,9 +84,9 @@ namespace dlms_vers_v1
             readDataArhiv = new ReadDataArhiv();
             readDataPrf = new ReadDataPrf();
 
-            Meter.AddTreeItem(1310, true, -1, Zaltetra.SectionType.DATA);
-            Meter.AddTreeItem(1311, true, -1, Zaltetra.SectionType.DATA);
-            Meter.AddTreeItem(1312, true, -1, Zaltetra.SectionType.DATA);
+            Meter.AddTreeItem(1310, true, -1, TPO.SectionType.DATA);
+            Meter.AddTreeItem(1311, true, -1, TPO.SectionType.DATA);
+            Meter.AddTreeItem(1312, true, -1, TPO.SectionType.DATA);
 
             Meter.AddItem(readDataQual.CreateItem208(20), 2);
             Meter.AddItem(readCurrData.CreateItem(5, 1307), 0);

@@ -2,11 +2,11 @@ using System;
 
 namespace dlms_vers_v3
 {
-    class Ce208Spodes : Zaltetra.IMeter
+    class Ce208Spodes : TPO.IMeter
     {
-        Zaltetra.TPO_Meter _meter = new Zaltetra.TPO_Meter();
+        TPO.TPO_Meter _meter = new TPO.TPO_Meter();
 
-        public virtual Zaltetra.TPO_Meter Meter
+        public virtual TPO.TPO_Meter Meter
         {
             get { return _meter; }
             set { _meter = value; }
@@ -37,14 +37,14 @@ namespace dlms_vers_v3
 
         public virtual void CreateStateSection()
         {
-            Zaltetra.State.StateItem generalItem = StateGeneral.GetItem(0);
+            TPO.State.StateItem generalItem = StateGeneral.GetItem(0);
             Meter.AddItem(generalItem, -1);
             Meter.AddItem(StateItemSpodesRele.GetItem(75), -1);
-            Zaltetra.State.StateItem datesItem = ConfigDatesStateItem.GetItem(1);
+            TPO.State.StateItem datesItem = ConfigDatesStateItem.GetItem(1);
             Meter.AddItem(datesItem, -1);
-            Zaltetra.State.StateItem coverItem = StateOpenCover.GetItem(2);
+            TPO.State.StateItem coverItem = StateOpenCover.GetItem(2);
             Meter.AddItem(coverItem, -1);
-            Zaltetra.State.StateItem pkeItem = StatePke.GetItem(3);
+            TPO.State.StateItem pkeItem = StatePke.GetItem(3);
             Meter.AddItem(pkeItem, -1);
         }
 
@@ -53,11 +53,11 @@ namespace dlms_vers_v3
             Meter.AddItem(new CPrfItem(43), -1);
             Meter.AddItem(new CTimeItem(0), -1);
 
-            int tarifTree = Meter.AddTreeItem(885, true, -1, Zaltetra.SectionType.CONFIG);
+            int tarifTree = Meter.AddTreeItem(885, true, -1, TPO.SectionType.CONFIG);
             Meter.AddItem(new dlms_vers_v1.CActivateTarifItem(94, true), tarifTree);
 
-            int activeTree = Meter.AddTreeItem(887, true, tarifTree, Zaltetra.SectionType.CONFIG);
-            int passiveTree = Meter.AddTreeItem(888, true, tarifTree, Zaltetra.SectionType.CONFIG);
+            int activeTree = Meter.AddTreeItem(887, true, tarifTree, TPO.SectionType.CONFIG);
+            int passiveTree = Meter.AddTreeItem(888, true, tarifTree, TPO.SectionType.CONFIG);
             Meter.AddItem(new dlms_vers_v1.CGrfItem(95, 0), activeTree);
             Meter.AddItem(new dlms_vers_v1.CSesonsItem(96, 0, true), activeTree);
             Meter.AddItem(new dlms_vers_v1.CGrfItem(98, 1), passiveTree);
@@ -72,16 +72,16 @@ namespace dlms_vers_v3
 
         public virtual void CreateCommandSection()
         {
-            Zaltetra.Command.CommandItem releCommand = new Zaltetra.Command.CommandItem(9, 3104, true);
-            Zaltetra.Config.ChoiceEditor releEditor = new Zaltetra.Config.ChoiceEditor();
+            TPO.Command.CommandItem releCommand = new TPO.Command.CommandItem(9, 3104, true);
+            TPO.Config.ChoiceEditor releEditor = new TPO.Config.ChoiceEditor();
             releEditor.AddItem(8106, 0);
             releEditor.AddItem(8105, 1);
             RelayLoadCommandValue releValue = new RelayLoadCommandValue(3134, releCommand.AddEditor(releEditor));
             releCommand.AddValue(releValue);
             Meter.AddItem(releCommand, -1);
 
-            Zaltetra.Command.CommandItem resetCommand = new Zaltetra.Command.CommandItem(90, 20041, true);
-            Zaltetra.Config.FlagListEditor resetEditor = new Zaltetra.Config.FlagListEditor();
+            TPO.Command.CommandItem resetCommand = new TPO.Command.CommandItem(90, 20041, true);
+            TPO.Config.FlagListEditor resetEditor = new TPO.Config.FlagListEditor();
             resetEditor.AddItem(20043, 1);
             resetEditor.AddItem(20039, 1);
             CntResetCommandValue resetValue = new CntResetCommandValue(20042, resetCommand.AddEditor(resetEditor));
@@ -95,10 +95,10 @@ namespace dlms_vers_v3
             ReadDataCurrent dataCurrent = new ReadDataCurrent();
             SpodesDataArchiv dataArchiv = new SpodesDataArchiv();
 
-            Meter.AddTreeItem(1310, true, -1, Zaltetra.SectionType.DATA);
-            Meter.AddTreeItem(1311, true, -1, Zaltetra.SectionType.DATA);
-            Meter.AddTreeItem(1312, true, -1, Zaltetra.SectionType.DATA);
-            Meter.AddTreeItem(1313, true, -1, Zaltetra.SectionType.DATA);
+            Meter.AddTreeItem(1310, true, -1, TPO.SectionType.DATA);
+            Meter.AddTreeItem(1311, true, -1, TPO.SectionType.DATA);
+            Meter.AddTreeItem(1312, true, -1, TPO.SectionType.DATA);
+            Meter.AddTreeItem(1313, true, -1, TPO.SectionType.DATA);
 
             Meter.AddItem(dataCurrent.CreateItem(5, 8709), 0);
             Meter.AddItem(dataQual.CreateItem208(20), 2);
@@ -124,7 +124,7 @@ namespace dlms_vers_v3
 
         public virtual void CreateJournalSection()
         {
-            Zaltetra.Journal.JJournal journal;
+            TPO.Journal.JJournal journal;
 
             journal = Module1.CreateSpodesJournal6(0);
             Meter.AddItem(journal, -1);

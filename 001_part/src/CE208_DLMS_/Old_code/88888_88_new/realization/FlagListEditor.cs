@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Zaltetra.Config
+namespace TPO.Config
 {
     class FlagListEditor : ConfigEditor
     {

@@ -1,20 +1,20 @@
-using Zaltetra.State;
+using TPO.State;
 
 namespace dlms_vers_v0
 {
     partial class StateItemDlmsV1ImpPered
     {
-        public static Zaltetra.State.StateItem GetItem(int idItem)
+        public static TPO.State.StateItem GetItem(int idItem)
         {
-            Zaltetra.State.StateItem item = new StateItem(idItem, 453, true);
+            TPO.State.StateItem item = new StateItem(idItem, 453, true);
 
-            Zaltetra.State.StateGroup group = new StateGroup(453);
+            TPO.State.StateGroup group = new StateGroup(453);
             group.AddValue(6002);
             group.OnGetGroupValue += new StateGroup.GetGroupValueExecute(GetPeredEventExecute);
 
-            Zaltetra.State.StateParametr param;
+            TPO.State.StateParametr param;
 
-            Zaltetra.Config.NumberEditor PereConf = new Zaltetra.Config.NumberEditor(0, 50);
+            TPO.Config.NumberEditor PereConf = new TPO.Config.NumberEditor(0, 50);
             item.AddViewer(PereConf);
        
 

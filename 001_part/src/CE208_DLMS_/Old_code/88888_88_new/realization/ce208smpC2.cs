@@ -1,13 +1,13 @@
 namespace dlms_vers_v2
 {
-    class ce208smpC2 : Zaltetra.IMeter
+    class ce208smpC2 : TPO.IMeter
     {
         ReadDataSMPQual readDataQual;
         ReadDataSMPCurrent readCurrData;
         ReadDataSMPArchiv readArchivData;
-        Zaltetra.TPO_Meter _meter = new Zaltetra.TPO_Meter();
+        TPO.TPO_Meter _meter = new TPO.TPO_Meter();
 
-        public virtual Zaltetra.TPO_Meter Meter
+        public virtual TPO.TPO_Meter Meter
         {
             get { return _meter; }
             set { _meter = value; }
@@ -32,8 +32,8 @@ namespace dlms_vers_v2
 
         public virtual void CreateCommandSection()
         {
-            Zaltetra.Command.CommandItem releCommand = new Zaltetra.Command.CommandItem(9, 3104, true);
-            Zaltetra.Config.ChoiceEditor releEditor = new Zaltetra.Config.ChoiceEditor();
+            TPO.Command.CommandItem releCommand = new TPO.Command.CommandItem(9, 3104, true);
+            TPO.Config.ChoiceEditor releEditor = new TPO.Config.ChoiceEditor();
             releEditor.AddItem(8106, 0);
             releEditor.AddItem(8105, 1);
             dlms_vers_v1.RelayLoadSMPCommandValue releValue = new dlms_vers_v1.RelayLoadSMPCommandValue(3134, releCommand.AddEditor(releEditor));
@@ -43,9 +43,9 @@ namespace dlms_vers_v2
 
         public virtual void CreateDataSection()
         {
-            Meter.AddTreeItem(1310, true, -1, Zaltetra.SectionType.DATA);
-            Meter.AddTreeItem(1311, true, -1, Zaltetra.SectionType.DATA);
-            Meter.AddTreeItem(1312, true, -1, Zaltetra.SectionType.DATA);
+            Meter.AddTreeItem(1310, true, -1, TPO.SectionType.DATA);
+            Meter.AddTreeItem(1311, true, -1, TPO.SectionType.DATA);
+            Meter.AddTreeItem(1312, true, -1, TPO.SectionType.DATA);
 
             readDataQual = new ReadDataSMPQual();
             readCurrData = new ReadDataSMPCurrent();

@@ -1,10 +1,10 @@
 using System;
-using Zaltetra.Config;
-using Zaltetra.Command;
+using TPO.Config;
+using TPO.Command;
 
 namespace dlms_vers_v1
 {
-    class InfoItemConst : Zaltetra.Information.InfoItem
+    class InfoItemConst : TPO.Information.InfoItem
     {
         int valueID;
         public override unsafe void GetReadParam(string* val)
@@ -24,7 +24,7 @@ namespace dlms_vers_v1
 
     }
 
-    class InfoItemSimple : Zaltetra.Information.InfoItem
+    class InfoItemSimple : TPO.Information.InfoItem
     {
         String param;
         String obis;
@@ -41,13 +41,13 @@ namespace dlms_vers_v1
             if (!dlms_vers.Prot.dll.groupValues.TryGetValue(param.Replace("()", ""), out data))
                 return false;
 
-            Zaltetra.Tools.StrToWchar(data.Length == 0 ? "" : data[0], pDesc);
+            TPO.Tools.StrToWchar(data.Length == 0 ? "" : data[0], pDesc);
             return true;
         }
 
     }
 
-    class InfoMODEL : Zaltetra.Information.InfoItem
+    class InfoMODEL : TPO.Information.InfoItem
     {
         String param;
         String obis;
@@ -59,7 +59,7 @@ namespace dlms_vers_v1
 
     }
 
-    class InfoSCSD : Zaltetra.Information.InfoItem
+    class InfoSCSD : TPO.Information.InfoItem
     {
         String param;
         String obis;
@@ -76,7 +76,7 @@ namespace dlms_vers_v1
                 return false;
 
             String[] parts = (data.Length == 0 ? "" : data[0]).Split(new Char[] { ',' });
-            Zaltetra.Tools.StrToWchar(parts[0] + "," + parts[1], pDesc);
+            TPO.Tools.StrToWchar(parts[0] + "," + parts[1], pDesc);
             return true;
         }
     }

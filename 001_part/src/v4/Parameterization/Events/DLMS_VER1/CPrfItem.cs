@@ -1,6 +1,6 @@
 using System.Windows.Forms;
-using Zaltetra;
-using Zaltetra.Config;
+using TPO;
+using TPO.Config;
 
 namespace dlms_vers_v1
 {
@@ -78,7 +78,7 @@ namespace dlms_vers_v1
 
         int AddEditorActivateNow()
         {
-            Zaltetra.Config.w week_day = new Zaltetra.Config.w();
+            TPO.Config.w week_day = new TPO.Config.w();
             week_day.AddItem(4635, 0L);
             week_day.AddItem(4636, 1L);
             return AddEditor(week_day);
@@ -92,21 +92,21 @@ namespace dlms_vers_v1
 
         int AddEditorPhase()
         {
-            Zaltetra.Config.w pEditor = new Zaltetra.Config.w();
+            TPO.Config.w pEditor = new TPO.Config.w();
             pEditor.AddItem(1215, 0L);
             pEditor.AddItem(1216, 1L);
             pEditor.AddItem(1219, 2L);
             return AddEditor(pEditor);
         }
 
-        unsafe Zaltetra.Config.ConfigGroup CreateGroupTAVERActive(int eTAVER_ID)
+        unsafe TPO.Config.ConfigGroup CreateGroupTAVERActive(int eTAVER_ID)
         {
             ConfigParametr data;
-            Zaltetra.Config.ConfigGroup grp = new Zaltetra.Config.ConfigGroup(4520);
+            TPO.Config.ConfigGroup grp = new TPO.Config.ConfigGroup(4520);
 
             grp.AddValue(6002);
 
-            data = new Zaltetra.Config.ConfigParametr(4305, ParameterAccessType.Read, -1);
+            data = new TPO.Config.ConfigParametr(4305, ParameterAccessType.Read, -1);
             data.OnRead += new ConfigParametr.ExecuteValueHandler(ReadTaverValue);
             data.AddEditor(eTAVER_ID);
 
@@ -114,10 +114,10 @@ namespace dlms_vers_v1
             return grp;
         }
 
-        unsafe Zaltetra.Config.ConfigGroup CreateGroupTAVERPassive(int eTAVER_ID)
+        unsafe TPO.Config.ConfigGroup CreateGroupTAVERPassive(int eTAVER_ID)
         {
             ConfigParametr data;
-            Zaltetra.Config.ConfigGroup grp = new Zaltetra.Config.ConfigGroup(4520);
+            TPO.Config.ConfigGroup grp = new TPO.Config.ConfigGroup(4520);
             grp.AddValue(6002);
 
             data = new ConfigParametr(4305, ParameterAccessType.Write, -1);
@@ -129,17 +129,17 @@ namespace dlms_vers_v1
             return grp;
         }
 
-        private unsafe Zaltetra.Config.ConfigGroup CreateGroupPRFActive(int eNameProf_ID, int eIdFaz_ID, int eCondProf_ID)
+        private unsafe TPO.Config.ConfigGroup CreateGroupPRFActive(int eNameProf_ID, int eIdFaz_ID, int eCondProf_ID)
         {
             ConfigParametr data;
-            Zaltetra.Config.ConfigGroup grp = new Zaltetra.Config.ConfigGroup(4364);
+            TPO.Config.ConfigGroup grp = new TPO.Config.ConfigGroup(4364);
             grp.AddValue(4361);
             grp.AddValue(4389);
             grp.AddValue(4363);
 
             for (int i = 0; i < 6; ++i)
             {
-                data = new Zaltetra.Config.ConfigParametr((long)(i + 4510), ParameterAccessType.Read, 0);
+                data = new TPO.Config.ConfigParametr((long)(i + 4510), ParameterAccessType.Read, 0);
                 data.OnRead += new ConfigParametr.ExecuteValueHandler(ReadPrfValue);
                 data.AddEditor(eNameProf_ID);
                 data.AddEditor(eIdFaz_ID);
@@ -149,17 +149,17 @@ namespace dlms_vers_v1
             return grp;
         }
 
-        unsafe Zaltetra.Config.ConfigGroup CreateGroupPRFPassive(int eNameProf_ID, int eIdFaz_ID, int eCondProf_ID)
+        unsafe TPO.Config.ConfigGroup CreateGroupPRFPassive(int eNameProf_ID, int eIdFaz_ID, int eCondProf_ID)
         {
             ConfigParametr data;
-            Zaltetra.Config.ConfigGroup grp = new Zaltetra.Config.ConfigGroup(4364);
+            TPO.Config.ConfigGroup grp = new TPO.Config.ConfigGroup(4364);
             grp.AddValue(4361);
             grp.AddValue(4389);
             grp.AddValue(4363);
 
             for (int i = 0; i < 6; ++i)
             {
-                data = new Zaltetra.Config.ConfigParametr((long)(i + 4510), ParameterAccessType.Write, 0);
+                data = new TPO.Config.ConfigParametr((long)(i + 4510), ParameterAccessType.Write, 0);
                 data.OnWrite += new ConfigParametr.ExecuteValueHandler(WritePrfValue);
                 data.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(BeforeWritePrfValue);
                 data.AddEditor(eNameProf_ID);
@@ -171,14 +171,14 @@ namespace dlms_vers_v1
             return grp;
         }
 
-        private unsafe Zaltetra.Config.ConfigGroup CreateGroupReadDataLastActivate(int editorTime)
+        private unsafe TPO.Config.ConfigGroup CreateGroupReadDataLastActivate(int editorTime)
         {
-            Zaltetra.Config.ConfigParametr data;
-            Zaltetra.Config.ConfigGroup grp = new Zaltetra.Config.ConfigGroup(450);
+            TPO.Config.ConfigParametr data;
+            TPO.Config.ConfigGroup grp = new TPO.Config.ConfigGroup(450);
             grp.AddValue(451);
-            data = new Zaltetra.Config.ConfigParametr(4632, ParameterAccessType.Read, -1, "0.0.96.2.1.255");
+            data = new TPO.Config.ConfigParametr(4632, ParameterAccessType.Read, -1, "0.0.96.2.1.255");
 
-            data.OnRead += new Zaltetra.Config.ConfigParametr.ExecuteValueHandler(ReadDataLastActivate);
+            data.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(ReadDataLastActivate);
 
             data.AddEditor(editorTime);
 
@@ -186,16 +186,16 @@ namespace dlms_vers_v1
             return grp;
         }
 
-        private unsafe Zaltetra.Config.ConfigGroup CreateGroupActivate(int editorTime, int activEditor_ID)
+        private unsafe TPO.Config.ConfigGroup CreateGroupActivate(int editorTime, int activEditor_ID)
         {
-            Zaltetra.Config.ConfigParametr cConfigParametr;
-            Zaltetra.Config.ConfigGroup cGrp = new Zaltetra.Config.ConfigGroup(450);
+            TPO.Config.ConfigParametr cConfigParametr;
+            TPO.Config.ConfigGroup cGrp = new TPO.Config.ConfigGroup(450);
             cGrp.AddValue(4634);
             cGrp.AddValue(451);
 
-            cConfigParametr = new Zaltetra.Config.ConfigParametr(4633, ParameterAccessType.ReadWrite, -1, "0.0.96.2.6.255");
-            cConfigParametr.OnRead += new Zaltetra.Config.ConfigParametr.ExecuteValueHandler(ReadActivate);
-            cConfigParametr.OnWrite += new Zaltetra.Config.ConfigParametr.ExecuteValueHandler(WriteActivate);
+            cConfigParametr = new TPO.Config.ConfigParametr(4633, ParameterAccessType.ReadWrite, -1, "0.0.96.2.6.255");
+            cConfigParametr.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(ReadActivate);
+            cConfigParametr.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(WriteActivate);
 
             cConfigParametr.AddEditor(activEditor_ID);
             cConfigParametr.AddEditor(editorTime);

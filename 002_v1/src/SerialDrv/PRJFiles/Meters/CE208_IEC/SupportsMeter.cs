@@ -3,7 +3,7 @@ using v2;
 using v3;
 using TPO;
 
-class SupportMeters
+partial class SupportMeters
 {
     static Ce208Dlmsv1 MeterCe208DlmsV1;
 

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using ce308;
-using MrDLL308;
-using ZALTETRA.Journal;
-using ZALTETRA.Data;
-using ZALTETRA.Report;
+using TPO.Journal;
+using TPO.Data;
 
-namespace ZALTETRA.Journal
+namespace TPO.Journal
 {
     class JournalEventDifU
     {

@@ -1,8 +1,7 @@
 using System;
-using ZALTETRA.Journal;
+using TPO.Journal;
 using ce308;
-using ZALTETRA;
-using ZALTETRA.MainForms;
+using TPO;
 
 namespace v2
 {

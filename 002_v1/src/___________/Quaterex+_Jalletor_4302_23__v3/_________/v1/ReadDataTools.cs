@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ZALTETRA.Data;
+using TPO.Data;
 using ce308;
-using ZALTETRA.Report;
 namespace v1
 {
     class ReadDataTools

@@ -3,7 +3,6 @@ using TPO;
 using TPO.Information;
 using TPO.Config;
 using TPO.Command;
-using TPO.Ports;
 
 namespace v1
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using TPO.Config;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace TPO.Command
 {

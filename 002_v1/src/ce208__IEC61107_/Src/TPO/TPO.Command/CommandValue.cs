@@ -1,4 +1,4 @@
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace TPO.Command
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace TPO.Information
 {

@@ -1,5 +1,4 @@
-using ce308.Prot;
-using ce308.Locale;
+using static ce308.Prot;
 using TPO.Config;
 
 namespace TPO.Information
@@ -7,7 +6,7 @@ namespace TPO.Information
     /// <summary>
     /// Пункт информации, предоставляющий информацию об иедином параметре в сектории информации
     /// </summary>
-    public class InfoItem
+    public partial class InfoItem
     {        
         /// <summary>
         /// Текст запроса данных у DLL драйвера

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.ExceptionServices;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace TPO.Journal
 {

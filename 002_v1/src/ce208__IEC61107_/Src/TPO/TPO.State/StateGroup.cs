@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace TPO.State
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using TPO.Config;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace TPO.State
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.ExceptionServices;
 using System.Collections.Generic;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace TPO.State
 {

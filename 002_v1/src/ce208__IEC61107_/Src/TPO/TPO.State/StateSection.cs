@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Win32;
-using ce308.Locale;
-using ce308.Form.ConfigElements;
-using ce308.Bitmaps;
-using ce308.Form;
-using ce308.Prot;
+using static ce308.Prot;
 using TPO.Config;
 
 namespace TPO.State

@@ -1,6 +1,6 @@
 using System;
 using TPO.Data;
-using ce308.Prot;
+using static ce308.Prot;
 
 namespace v1
 {

@@ -1,6 +1,5 @@
 using ce308.AlgProt;
 using System;
-using TPO.Info;
 
 namespace v1
 {

@@ -1,8 +1,7 @@
-using ce308.Prot;
+using static ce308.Prot;
 using TPO;
 using TPO.Config;
 using TPO.State;
-using TPO_Lib;
 
 namespace v2
 {

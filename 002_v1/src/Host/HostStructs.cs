@@ -1,0 +1,358 @@
+using System.Runtime.InteropServices;
+
+// The host program's structures and handles, as the driver's code uses them. The host allocates them and
+// hands pointers to the driver's exports (Module1); where the code calls one field by several names, the
+// names share one offset. Offsets that the code reads through raw pointers are kept as the code gives them.
+
+/// <summary>Connection of the host to one meter: the meter's address (identification) and password.</summary>
+public unsafe struct SESSION
+{
+	public char* Address;
+	public char* Password;
+}
+
+public struct SESSION2
+{
+	public SESSION Session;
+}
+
+public struct HWND__
+{
+	public int unused;
+}
+
+public struct HINSTANCE__
+{
+	public int unused;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 12)]
+public struct DATETIME
+{
+	[FieldOffset(0)] public short Year;
+	[FieldOffset(0)] public short year;
+	[FieldOffset(2)] public short Month;
+	[FieldOffset(2)] public short month;
+	[FieldOffset(4)] public short Day;
+	[FieldOffset(4)] public short day;
+	[FieldOffset(6)] public short Hour;
+	[FieldOffset(6)] public short hour;
+	[FieldOffset(8)] public short Minute;
+	[FieldOffset(8)] public short minute;
+	[FieldOffset(10)] public short Second;
+	[FieldOffset(10)] public short second;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 16)]
+public struct DT
+{
+	[FieldOffset(0)] public short Year;
+	[FieldOffset(0)] public short nYear;
+	[FieldOffset(2)] public short Month;
+	[FieldOffset(2)] public short nMonth;
+	[FieldOffset(4)] public short Day;
+	[FieldOffset(4)] public short Date;
+	[FieldOffset(4)] public short nDay;
+	[FieldOffset(6)] public short Hour;
+	[FieldOffset(6)] public short nHour;
+	[FieldOffset(8)] public short Minute;
+	[FieldOffset(8)] public short nMinute;
+	[FieldOffset(10)] public short Second;
+	[FieldOffset(10)] public short nSecond;
+	[FieldOffset(12)] public short MiliSecond;
+	[FieldOffset(12)] public short MSeconds;
+	[FieldOffset(12)] public short nMilliseconds;
+	[FieldOffset(14)] public short DayOfWeek;
+	[FieldOffset(14)] public short nDayOfWeek;
+}
+
+/// <summary>Clock correction asked by the host, in seconds (sign gives the direction).</summary>
+public struct CORRECTION
+{
+	public int Seconds;
+}
+
+/// <summary>What SearchEx finds: the meter's identification and its device id in the driver.</summary>
+public unsafe struct DEVICE_INFORMATION
+{
+	public int DeviceID;
+	public fixed char Address[32];
+	public fixed char Type[32];
+}
+
+public struct ITEM_DESC
+{
+	public int itemID;
+	public int captionID;
+	[MarshalAs(UnmanagedType.U1)] public bool useArchive;
+	public sbyte itemType;
+}
+
+public struct ITEM_DESC40
+{
+	public int itemID;
+	public int captionID;
+	[MarshalAs(UnmanagedType.U1)] public bool useArchive;
+	public sbyte itemType;
+	public sbyte sectionType;
+	public int parentID;
+}
+
+public unsafe struct INFO_DESC
+{
+	public int ItemID;
+	public int Length;
+	public char* pText;
+	public int Result;
+}
+
+public struct CONFIG_DESC
+{
+	public int GroupCount;
+}
+
+public struct GROUP_DESC
+{
+	public int captionID;
+	public int paramCount;
+	public int valueCount;
+}
+
+public struct GROUP_DESC40
+{
+	public int captionID;
+	public int paramCount;
+	public int valueCount;
+	[MarshalAs(UnmanagedType.U1)] public bool visible;
+	public sbyte version;
+}
+
+public struct PARAMETER_DESC
+{
+	public int captionID;
+	public byte ParamType;
+}
+
+public struct PARAMETER_DESC40
+{
+	public int captionID;
+	public byte ParamType;
+	public byte Visible;
+	public sbyte version;
+}
+
+/// <summary>
+/// One configuration value of the host (stride 32): its key, then the value. Numbers are in Value, a text
+/// goes into the host's buffer pText of TextLength characters, a date into DT.
+/// </summary>
+[StructLayout(LayoutKind.Explicit, Size = 32)]
+public unsafe struct VALUE
+{
+	[FieldOffset(0)] public int ConfigID;
+	[FieldOffset(4)] public int GroupID;
+	[FieldOffset(8)] public int ParameterID;
+	[FieldOffset(12)] public int ValueID;
+	[FieldOffset(16)] public long Value;
+	[FieldOffset(16)] public double DoubleValue;
+	[FieldOffset(16)] public char* pText;
+	[FieldOffset(16)] public DATETIME DT;
+	[FieldOffset(24)] public byte change;
+	[FieldOffset(28)] public byte Error;
+	[FieldOffset(29)] public byte ValueType;
+	[FieldOffset(30)] public short TextLength;
+
+	public int isError()
+	{
+		return Error;
+	}
+}
+
+public struct REFRESH_VIEW
+{
+	public sbyte Refresh;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 32)]
+public unsafe struct EDITOR_DESC
+{
+	[FieldOffset(0)] public sbyte type;
+	[FieldOffset(1)] public byte fmask;
+	[FieldOffset(8)] public DATETIME* minLimit;
+	[FieldOffset(8)] public double minValue;
+	[FieldOffset(16)] public int itemCount;
+	[FieldOffset(16)] public DATETIME* maxLimit;
+	[FieldOffset(16)] public double maxValue;
+	[FieldOffset(24)] public char* maskFormat;
+}
+
+public struct EDITOR_ITEM_DESC
+{
+	public int captionID;
+	public long value;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 24)]
+public unsafe struct VIEWER_DESC
+{
+	[FieldOffset(0)] public sbyte type;
+	[FieldOffset(0)] public sbyte ViewerType;
+	[FieldOffset(0)] public sbyte wStructType;
+	[FieldOffset(1)] public byte Align;
+	[FieldOffset(2)] public byte WorkMode;
+	[FieldOffset(4)] public int captionWidth;
+	[FieldOffset(4)] public int idHost;
+	[FieldOffset(8)] public int ItemsCount;
+	[FieldOffset(16)] public char* format;
+}
+
+public struct STATE_GROUP_DESC
+{
+	public int captionID;
+	public int paramCount;
+	public int valueCount;
+}
+
+/// <summary>One state value (stride 32): its key, the value and the text buffer of the host.</summary>
+[StructLayout(LayoutKind.Explicit, Size = 32)]
+public unsafe struct STATE_VALUE
+{
+	[FieldOffset(0)] public int StateID;
+	[FieldOffset(4)] public int GroupID;
+	[FieldOffset(8)] public int ParametrID;
+	[FieldOffset(8)] public int paramID;
+	[FieldOffset(12)] public int ValueID;
+	[FieldOffset(12)] public int valueID;
+	[FieldOffset(16)] public long Value;
+	[FieldOffset(16)] public double DoubleValue;
+	[FieldOffset(16)] public char* pText;
+	[FieldOffset(24)] public int TextLength;
+	[FieldOffset(28)] public int Error;
+}
+
+public struct COMMAND_VALUE
+{
+	public int ValueID;
+	public int Reserved;
+	public long Value;
+}
+
+public struct COMMAND_VALUE_DESC
+{
+	public int captionID;
+	public int editorID;
+}
+
+public struct JOURNAL_SOURCE_DESC
+{
+	public int captionID;
+	public int sourceID;
+}
+
+public struct EVENT_VALUE_DESC
+{
+	public int captionID;
+	public int format;
+	public int itemCount;
+	public int viewer;
+}
+
+/// <summary>One value of a journal event: the host's text buffer and its length in characters.</summary>
+[StructLayout(LayoutKind.Explicit, Size = 32)]
+public unsafe struct EVENT_VALUE
+{
+	[FieldOffset(0)] public int ValueID;
+	[FieldOffset(8)] public int nTextLength;
+	[FieldOffset(16)] public char* pText;
+	[FieldOffset(16)] public char* pText1;
+	[FieldOffset(24)] public char* pText2;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 40)]
+public struct DATA
+{
+	[FieldOffset(0)] public int MCID;
+	[FieldOffset(4)] public int TariffID;
+	[FieldOffset(8)] public int DataID;
+	[FieldOffset(12)] public int State;
+	[FieldOffset(16)] public double Value;
+	[FieldOffset(24)] public DATETIME Time;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 48)]
+public struct DATA40
+{
+	[FieldOffset(0)] public int MCID;
+	[FieldOffset(4)] public int TariffID;
+	[FieldOffset(8)] public int DataID;
+	[FieldOffset(12)] public int State;
+	[FieldOffset(16)] public double Value;
+	[FieldOffset(24)] public DATETIME Time;
+	[FieldOffset(36)] [MarshalAs(UnmanagedType.U1)] public bool OldDataFl;
+	[FieldOffset(40)] public uint Index;
+}
+
+public struct DATA_EX
+{
+	public DATA40 Data;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 8)]
+public struct DATA_INFO
+{
+	[FieldOffset(0)] public int DataID;
+	[FieldOffset(4)] public byte ValueType;
+	[FieldOffset(4)] public byte Depth;
+	[FieldOffset(4)] public byte totalCountLen;
+	[FieldOffset(5)] public byte PeriodType;
+	[FieldOffset(5)] public byte ChanelsCount;
+	[FieldOffset(5)] public byte IsVirtualAreaFixInc;
+	[FieldOffset(6)] public ushort PeriodCount;
+	[FieldOffset(6)] public ushort Period;
+	[FieldOffset(6)] public ushort areaFixLen;
+}
+
+public struct DATA_DESC
+{
+	public int MCcount;
+	public int tariffCount;
+	public sbyte notFixed;
+	public byte ValueType;
+	public byte PeriodType;
+	public ushort PeriodCount;
+}
+
+public struct MC_DESC
+{
+	public int captionID;
+	public int MCID;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 20)]
+public struct MC_INFO
+{
+	[FieldOffset(0)] public int DataID;
+	[FieldOffset(4)] public int MC;
+	[FieldOffset(8)] public int PQGroup;
+	[FieldOffset(8)] public int PNumber;
+	[FieldOffset(12)] public int PQType;
+	[FieldOffset(12)] public int ParamLen;
+	[FieldOffset(16)] public int PQMSU;
+	[FieldOffset(16)] public int ParamType;
+}
+
+public struct TARIFF_DESC
+{
+	public int captionID;
+	public int index;
+}
+
+public struct AP_DESC
+{
+	public int captionID;
+	public int index;
+}
+
+public struct SEASON_CHANGE_DT
+{
+	public DATETIME DT;
+}
