@@ -15,7 +15,6 @@ namespace GroupIec { class __p14 {} }
 namespace DevConn { class __p15 {} }
 namespace ProcessUnit100 { class __p16 {} }
 namespace PhaseInfoVer100 { class __p17 {} }
-namespace Ce308m { class __p18 {} }
 namespace dlms_vers { public class Prot { public static Protocol dll; } public class Protocol { public static bool CloseByError; } }
 public unsafe delegate void BeforeExecuteItemHendler(SESSION Session, byte Action, int ConfigID, System.Collections.Generic.Dictionary<string, System.IntPtr> cValueList, void* pProcessCallBack);
 public struct COND_PROF_PART {}
@@ -32,6 +31,5 @@ public struct ReadCirclBuf {}
 public struct SelAccessParams {}
 public enum SnumbsLength { SingleFormat, StandardFormat, DoubleFormat }
 namespace GroupIecOld { public class GroupValue {} }
-namespace TPO.State { public partial class StateGroup { public unsafe delegate void GetGroupValueExecute(object sender, SESSION Session, System.Collections.Generic.List<System.IntPtr> pValue, void* pProcessCallBack, bool* IsOpenSes); } }
 namespace TPO.Config { partial class ReleEditor { class Item { public int captionID; public Item(int a, long b){} } } partial class PercentValueEditor { class Item { public int captionID; public Item(int a, long b){} } } }
 namespace TPO.Information { public partial class InfoItem { public unsafe virtual void GetReadParam(string* s){} public unsafe virtual bool SetReadParam(char* s){return false;} public unsafe virtual void GetInfo(SESSION s, char* c){} public virtual void GetReadParam(out string s){s=null;} } }

@@ -444,5 +444,54 @@ namespace TPO
 
             return string.Format("{0}:{1:D2}:{2:D2}", ((UInt64)hour), ((UInt64)min), (UInt64)sec1);
         }
+            public static DateTime GetDay(DateTime dt)
+        {
+            DateTime aux = new DateTime(dt.Year, dt.Month, dt.Day, 0, 0, 0);
+            return aux;
+        }
+
+        static Dictionary<int, string> captions;
+
+        /// <summary>Текст заголовка из таблицы заголовков драйвера; отсутствующий id возвращается числом.</summary>
+        public static string GetCaption(int captionID)
+        {
+            if (captions == null)
+            {
+                Dictionary<int, string> table = new Dictionary<int, string>();
+                using (System.IO.Stream stream = typeof(Tools).Assembly.GetManifestResourceStream("ce308.captions.txt"))
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(stream, Encoding.UTF8))
+                {
+                    string line;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        int tab = line.IndexOf('\t');
+                        int id;
+                        if (tab > 0 && int.TryParse(line.Substring(0, tab), out id))
+                            table[id] = line.Substring(tab + 1);
+                    }
+                }
+                captions = table;
+            }
+            string text;
+            return captions.TryGetValue(captionID, out text) ? text : captionID.ToString();
+        }
+
+        unsafe public static void StrToWchar(string str, WCHAR* buffer)
+        {
+            int i;
+            for (i = 0; i < str.Length; i++)
+                buffer[i] = str[i];
+            buffer[i] = '\0';
+        }
+
+        public static DateTime ToDateTime(DATETIME dt)
+        {
+            return new DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
+        }
+
+        unsafe public static void IntToBin(UInt32 val, byte* lpBuf, int len, int start)
+        {
+            IntToBin(val, lpBuf + start, len);
+        }
     }
 }

@@ -225,7 +225,7 @@ namespace TPO.Config
 		}
 	}
 
-	internal class ConfigSection : SectionDict
+	internal partial class ConfigSection : SectionDict
 	{
 		int cntItems;
 		Dictionary<string, System.IntPtr> cValueList;
@@ -562,6 +562,27 @@ namespace TPO
 		{
 			Command.AddItem(item);
 			commandTree.AddItem(item, parentIndex);
+		}
+
+		//----------------------------------------------------------------
+		public void AddItem(State.StateItem item)
+		{
+			AddItem(item, -1);
+		}
+
+		public void AddItem(Config.ConfigItem item)
+		{
+			AddItem(item, -1);
+		}
+
+		public void AddItem(Journal.JJournal item)
+		{
+			AddItem(item, -1);
+		}
+
+		public void AddItem(Command.CommandItem item)
+		{
+			AddItem(item, -1);
 		}
 
 		//----------------------------------------------------------------

@@ -142,8 +142,12 @@ public struct PARAMETER_DESC40
 }
 
 /// <summary>
-/// One configuration value of the host (stride 32): its key, then the value. Numbers are in Value, a text
-/// goes into the host's buffer pText of TextLength characters, a date into DT.
+/// One configuration value of the host (stride 32): its key (ConfigID, GroupID, ParameterID, ValueID), then the
+/// value, whose kind the value's editor gives: an integer, list value or flag in Value, a real number in
+/// DoubleValue, a text in the host's buffer pText (TextLength characters with the terminating zero), a date/time
+/// in the host's DATETIME at pDateTime. Byte 24 is the value's error flag: the host sets it to 1 for a value that
+/// is not to be read or written, the driver sets it to 1 when the meter refused or lacks the value, else 0.
+/// CFG_PARAM, TPOValue, ConfigValue and param are the same record under the names other files use.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 32)]
 public unsafe struct VALUE
@@ -155,16 +159,41 @@ public unsafe struct VALUE
 	[FieldOffset(16)] public long Value;
 	[FieldOffset(16)] public double DoubleValue;
 	[FieldOffset(16)] public char* pText;
-	[FieldOffset(16)] public DATETIME DT;
-	[FieldOffset(24)] public byte change;
-	[FieldOffset(28)] public byte Error;
-	[FieldOffset(29)] public byte ValueType;
-	[FieldOffset(30)] public short TextLength;
+	[FieldOffset(16)] public DATETIME* pDateTime;
+	[FieldOffset(24)] public byte Error;
+	[FieldOffset(28)] public int TextLength;
 
 	public int isError()
 	{
 		return Error;
 	}
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 32)]
+public unsafe struct CFG_PARAM
+{
+	[FieldOffset(0)] public VALUE Value;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 32)]
+public unsafe struct TPOValue
+{
+	[FieldOffset(0)] public VALUE Data;
+	[FieldOffset(24)] public byte ValueType;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 32)]
+public unsafe struct ConfigValue
+{
+	[FieldOffset(0)] public VALUE Data;
+	[FieldOffset(24)] public byte Value;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 32)]
+public unsafe struct param
+{
+	[FieldOffset(0)] public VALUE Data;
+	[FieldOffset(24)] public byte change;
 }
 
 public struct REFRESH_VIEW
@@ -212,7 +241,11 @@ public struct STATE_GROUP_DESC
 	public int valueCount;
 }
 
-/// <summary>One state value (stride 32): its key, the value and the text buffer of the host.</summary>
+/// <summary>
+/// One state value (stride 32): its key, then the value as the value's viewer shows it: a text in the host's buffer
+/// pText (TextLength characters with the terminating zero), or an integer / list item value in Value.
+/// Error is set to 1 when the meter gave no value.
+/// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 32)]
 public unsafe struct STATE_VALUE
 {
@@ -223,7 +256,6 @@ public unsafe struct STATE_VALUE
 	[FieldOffset(12)] public int ValueID;
 	[FieldOffset(12)] public int valueID;
 	[FieldOffset(16)] public long Value;
-	[FieldOffset(16)] public double DoubleValue;
 	[FieldOffset(16)] public char* pText;
 	[FieldOffset(24)] public int TextLength;
 	[FieldOffset(28)] public int Error;
@@ -256,15 +288,18 @@ public struct EVENT_VALUE_DESC
 	public int viewer;
 }
 
-/// <summary>One value of a journal event: the host's text buffer and its length in characters.</summary>
-[StructLayout(LayoutKind.Explicit, Size = 32)]
+/// <summary>
+/// One value of a journal event (an array element, stride 24): the host's buffer pText and its length in
+/// characters (or bytes, for flag lists: one byte per flag). The 32-bit original read the buffer pointer as an int
+/// at byte 12 of each 16-byte element; here it is the pointer field pText of element i (pText1 is the same field).
+/// </summary>
+[StructLayout(LayoutKind.Explicit, Size = 24)]
 public unsafe struct EVENT_VALUE
 {
 	[FieldOffset(0)] public int ValueID;
 	[FieldOffset(8)] public int nTextLength;
 	[FieldOffset(16)] public char* pText;
 	[FieldOffset(16)] public char* pText1;
-	[FieldOffset(24)] public char* pText2;
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 40)]

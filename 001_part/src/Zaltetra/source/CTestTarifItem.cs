@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TPO;
 using TPO.Config;
 using dlms_vers_v1;
@@ -222,8 +224,10 @@ namespace dlms_vers_v3
             }
         }
 
-        private static unsafe void ReadActiveSesValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        private static unsafe void ReadActiveSesValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
         {
+
+            ConfigRequest configRequest = new ConfigRequest(ConfigID, GroupID, ParameterID, cValueList);
             if (configRequest.ParameterID <= 0)
             {
                 DLMSClasses* textDlmsObject;
@@ -234,8 +238,9 @@ namespace dlms_vers_v3
                 }
             }
         }
-        private static unsafe void ReadPasiveSesValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        private static unsafe void ReadPasiveSesValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
         {
+            ConfigRequest configRequest = new ConfigRequest(ConfigID, GroupID, ParameterID, cValueList);
             if (configRequest.ParameterID <= 0)
             {
                 DLMSClasses* textDlmsObject;
@@ -247,8 +252,10 @@ namespace dlms_vers_v3
             }
         }
 
-        private static unsafe void ReadActiveWeekValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        private static unsafe void ReadActiveWeekValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
         {
+
+            ConfigRequest configRequest = new ConfigRequest(ConfigID, GroupID, ParameterID, cValueList);
             if (configRequest.ParameterID <= 0)
             {
                 DLMSClasses* textDlmsObject;
@@ -259,8 +266,9 @@ namespace dlms_vers_v3
                 }
             }
         }
-        private static unsafe void ReadPasiveWeekValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        private static unsafe void ReadPasiveWeekValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
         {
+            ConfigRequest configRequest = new ConfigRequest(ConfigID, GroupID, ParameterID, cValueList);
             if (configRequest.ParameterID <= 0)
             {
                 DLMSClasses* textDlmsObject;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TPO.Config;
 using dlms_vers;
 using static dlms_vers.Prot;
@@ -8,7 +10,7 @@ namespace dlms_vers_v3
     {
         static bool АvailabilityChecked = false;
         static bool LoadReleAvailable = false;
-        public static unsafe void CheckReleАvailability(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        public static unsafe void CheckReleАvailability(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
         {
             АvailabilityChecked = false;
         }

@@ -73,6 +73,11 @@ namespace TPO
 			ItemDesc->parentID = parentList[ItemID];
 		}
 
+		public unsafe void GetItemDescription(int ItemID, ITEM_DESC* ItemDesc)
+		{
+			itemsList[ItemID].GetItemDescription(ItemDesc);
+		}
+
 		public int GetParentIDByItemID(TreeItem item)
 		{
 			int tmp = itemsList.IndexOf(item);

@@ -50,6 +50,11 @@ namespace TPO
 			itemsDict.Add(item.ItemID, item);
 		}
 
+		public TreeItem GetItem(int ItemID)
+		{
+			return itemsDict[ItemID];
+		}
+
 		protected void OnDelete()
 		{
 

@@ -916,7 +916,7 @@ internal partial class Module1
 	internal unsafe static int GetDeviceDescription(int* pCaptionID, int* SupportDeviceCount)
 	{
 		*pCaptionID = 11000;
-		*SupportDeviceCount = 3;
+		*SupportDeviceCount = SupportMeters.Count;
 		return 0;
 	}
 

@@ -160,17 +160,17 @@ namespace TPO.State
             if (handler != (StateValueExecute)null)
                 handler(Session, values, pProcessCallBack);
 
-            if (!needOpenSession && ce308.Prot.Module1.cn)
+            if (!needOpenSession && Module1.cn)
             {
                 ce308.Prot.dll.CloseSes();
 
-                ce308.Prot.Module1.cn = false;
+                Module1.cn = false;
             }
 
-            if (needOpenSession && !ce308.Prot.Module1.cn)
+            if (needOpenSession && !Module1.cn)
             {
                 ce308.Prot.dll.OpenSesWhithIdentif(Session, true);      // все ок, теперь драйвер открывает сессию
-                ce308.Prot.Module1.cn = true;
+                Module1.cn = true;
             }
 
             for (int i = 0; i < groupsList.Count; i++)

@@ -174,6 +174,7 @@ namespace TPO.State
         {
 
             Module1.cn = false;           
+            Module1.co = false;
 
             ce308.Protocol.CloseByError = true;
             
@@ -221,10 +222,15 @@ namespace TPO.State
 
             stateValuesPtr.Clear();
 
-            if (ce308.Prot.Module1.cn)
+            if (Module1.cn)
             {
                ce308.Prot.dll.CloseSes();      
            }
+
+            if (Module1.co)
+            {
+                dlms_vers.Prot.dll.dlms_CloseSession(Session);
+            }
         }
 	}
 }

@@ -1,0 +1,8 @@
+internal partial class Module1
+{
+	/// <summary>Сессия IEC открыта при чтении состояния (закрывается секцией состояний)</summary>
+	internal static bool cn;
+
+	/// <summary>Сессия DLMS открыта при чтении состояния (закрывается секцией состояний)</summary>
+	internal static bool co;
+}

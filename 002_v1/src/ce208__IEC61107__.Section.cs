@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using static ce308.Prot;
+
+namespace TPO.Config
+{
+	internal partial class ConfigItem
+	{
+		//----------------------------------------------------------------
+		public ConfigGroup GetGroup(Int32 GroupID)
+		{
+			return groupList[GroupID];
+		}
+
+		//----------------------------------------------------------------
+		public unsafe void GetEditorDesc(Int32 EditorID, EDITOR_DESC* pDesc)
+		{
+			editorList[EditorID].GetEditorDesc(pDesc);
+		}
+
+		//----------------------------------------------------------------
+		public unsafe void GetEditorItemDesc(Int32 EditorID, Int32 ItemID, EDITOR_ITEM_DESC* pDesc)
+		{
+			editorList[EditorID].GetEditorItemDesc(ItemID, pDesc);
+		}
+
+		//----------------------------------------------------------------
+		// Групповое чтение: параметры всех групп пункта читаются одним запросом F, ответы раздаются параметрам
+		public unsafe void ExecuteValueReadGroupDLMS(SESSION Session, byte Action, Int32 ConfigID, Dictionary<string, System.IntPtr> cValueList, void* pProcessCallBack, bool* IsOpenSes)
+		{
+			List<string> toRead = new List<string>();
+			for (int i = 0; i < groupList.Count; i++)
+				toRead.AddRange(GetGroup(i).GetToReadParam(Session, Action, ConfigID, i, cValueList, pProcessCallBack, IsOpenSes));
+
+			if (!*IsOpenSes)
+			{
+				dll.OpenSesWhithIdentif(Session, true);
+				*IsOpenSes = true;
+			}
+
+			dll.groupValues.Clear();
+			string request = "";
+			foreach (string param in toRead)
+			{
+				if (request.Length + param.Length > GROUP_REQUEST_LENGTH)
+				{
+					dll.ReadFastWithERR(Session, request);
+					request = "";
+				}
+				request += param;
+			}
+			if (request.Length > 0)
+				dll.ReadFastWithERR(Session, request);
+
+			for (int i = 0; i < groupList.Count; i++)
+				GetGroup(i).SetToReadParam(Session, Action, ConfigID, i, cValueList, pProcessCallBack, IsOpenSes);
+		}
+
+		const int GROUP_REQUEST_LENGTH = 120;
+	}
+
+	internal partial class ConfigSection
+	{
+		//----------------------------------------------------------------
+		public static unsafe VALUE* GetValueFomDict(Dictionary<string, System.IntPtr> values, int ConfigID, int GroupID, int ParameterID)
+		{
+			return GetValueFomDict(values, ConfigID, GroupID, ParameterID, 0);
+		}
+
+		//----------------------------------------------------------------
+		// Признак значения параметра (байт 24 записи VALUE); если значения нет в списке - defaultValue
+		public static unsafe bool GetBooleanValueFomDict(Dictionary<string, System.IntPtr> values, int ConfigID, int GroupID, int ParameterID, bool defaultValue)
+		{
+			VALUE* p = GetValueFomDict(values, ConfigID, GroupID, ParameterID, 0);
+			if (p == null)
+				return defaultValue;
+			return p->isError() == 1;
+		}
+
+		//----------------------------------------------------------------
+		public unsafe void BeforExecuteValue(SESSION Session, byte Action, VALUE* pValue, uint Count, void* pProcessCallBack)
+		{
+			CreateValueList(pValue, Count);
+			foreach (KeyValuePair<int, TreeItem> item in itemsDict)
+			{
+				if (HasValues(item.Key))
+					((ConfigItem)item.Value).BeforExecuteValue(Session, Action, item.Key, cValueList, pProcessCallBack);
+			}
+		}
+
+		//----------------------------------------------------------------
+		public unsafe void ExecuteValue(SESSION Session, byte Action, VALUE* pValue, uint Count, void* pProcessCallBack)
+		{
+			CreateValueList(pValue, Count);
+			bool isOpenSes = false;
+			foreach (KeyValuePair<int, TreeItem> item in itemsDict)
+			{
+				if (HasValues(item.Key))
+					((ConfigItem)item.Value).ExecuteValue(Session, Action, item.Key, cValueList, pProcessCallBack, &isOpenSes);
+			}
+			if (isOpenSes)
+				dll.CloseSes();
+		}
+
+		//----------------------------------------------------------------
+		public unsafe void ExecuteValue40(SESSION Session, byte Action, VALUE* pValue, uint Count, void* pProcessCallBack, REFRESH_VIEW* pView)
+		{
+			CreateValueList(pValue, Count);
+			bool isOpenSes = false;
+			foreach (KeyValuePair<int, TreeItem> item in itemsDict)
+			{
+				if (HasValues(item.Key))
+					((ConfigItem)item.Value).ExecuteValue40(Session, Action, item.Key, cValueList, pProcessCallBack, pView, &isOpenSes);
+			}
+			if (isOpenSes)
+				dll.CloseSes();
+		}
+
+		//----------------------------------------------------------------
+		bool HasValues(int ConfigID)
+		{
+			foreach (KeyValuePair<string, IntPtr> kvp in cValueList)
+			{
+				if (IsKeyValueContane(kvp.Key, ConfigID, -1, -1, -1))
+					return true;
+			}
+			return false;
+		}
+	}
+}
