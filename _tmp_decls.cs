@@ -32,4 +32,3 @@ public struct SelAccessParams {}
 public enum SnumbsLength { SingleFormat, StandardFormat, DoubleFormat }
 namespace GroupIecOld { public class GroupValue {} }
 namespace TPO.Config { partial class ReleEditor { class Item { public int captionID; public Item(int a, long b){} } } partial class PercentValueEditor { class Item { public int captionID; public Item(int a, long b){} } } }
-namespace TPO.Information { public partial class InfoItem { public unsafe virtual void GetReadParam(string* s){} public unsafe virtual bool SetReadParam(char* s){return false;} public unsafe virtual void GetInfo(SESSION s, char* c){} public virtual void GetReadParam(out string s){s=null;} } }

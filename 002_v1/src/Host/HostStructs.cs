@@ -98,12 +98,13 @@ public struct ITEM_DESC40
 	public int parentID;
 }
 
+/// <summary>One information item asked by the host (ItemID) and answered by the driver: its caption and text.</summary>
 public unsafe struct INFO_DESC
 {
 	public int ItemID;
-	public int Length;
+	public int CaptionID;
 	public char* pText;
-	public int Result;
+	public int Length;
 }
 
 public struct CONFIG_DESC

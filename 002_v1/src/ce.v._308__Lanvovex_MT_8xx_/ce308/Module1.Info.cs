@@ -1,0 +1,14 @@
+internal partial class Module1
+{
+	internal unsafe static int GetInfoCount(int DeviceID, int* pCount)
+	{
+		SupportMeters.GetMeter(DeviceID).Meter.Info.GetInfoCount(pCount);
+		return 0;
+	}
+
+	internal unsafe static int GetInformation(SESSION Session, int DeviceID, INFO_DESC* pInfo, uint Count, void* pProcessCallBack)
+	{
+		SupportMeters.GetMeter(DeviceID).Meter.Info.GetInformation(Session, pInfo, Count, pProcessCallBack);
+		return 0;
+	}
+}
