@@ -16,22 +16,15 @@ namespace DevConn { class __p15 {} }
 namespace ProcessUnit100 { class __p16 {} }
 namespace PhaseInfoVer100 { class __p17 {} }
 namespace Ce308m { class __p18 {} }
-namespace dlms_vers { public class Prot { public static Protocol dll; } public class Protocol { public static bool CloseByError; } }
 public unsafe delegate void BeforeExecuteItemHendler(SESSION Session, byte Action, int ConfigID, System.Collections.Generic.Dictionary<string, System.IntPtr> cValueList, void* pProcessCallBack);
-public struct COND_PROF_PART {}
 class Ce208DlmsSpodes : TPO.IMeter { public TPO.TPO_Meter Meter {get;set;} public void CreateInfoSection(){} public void CreateStateSection(){} public void CreateConfigSection(){} public void CreateCommandSection(){} public void CreateDataSection(){} public void CreateFuncSection(){} public void CreateTimeSection(){} public void CreateJournalSection(){} }
-public struct DLMSClasses {}
 public enum DateInArhiv { DateInDw, DateInDm, dia_current, dia_fixed, dia_interval, dayFix, dayBy, monthFix }
 public enum EnergyInArhiv { EnergyDw, EnergyDm, EIA_current, EIA_fixed, EIA_fact, enArhCurrent, enArhSumm }
 public class EditorListItem { public EditorListItem(int a, long b){} }
 public class LongListItem { public LongListItem(int a, long b){} }
 public enum InfoDateType { Date, String, Version, DateTime, Time, Serial, Text, SerialNumber }
 class Journal_VOLTAPOW : TPO.Journal.JSource {}
-public enum ProtocolSettings { GroupRead=1, Plc=2 }
-public struct ReadCirclBuf {}
-public struct SelAccessParams {}
 public enum SnumbsLength { SingleFormat, StandardFormat, DoubleFormat }
-namespace GroupIecOld { public class GroupValue {} }
 namespace TPO.State { public partial class StateGroup { public unsafe delegate void GetGroupValueExecute(object sender, SESSION Session, System.Collections.Generic.List<System.IntPtr> pValue, void* pProcessCallBack, bool* IsOpenSes); } }
 namespace TPO.Config { partial class ReleEditor { class Item { public int captionID; public Item(int a, long b){} } } partial class PercentValueEditor { class Item { public int captionID; public Item(int a, long b){} } } }
 namespace TPO.Information { public partial class InfoItem { public unsafe virtual void GetReadParam(string* s){} public unsafe virtual bool SetReadParam(char* s){return false;} public unsafe virtual void GetInfo(SESSION s, char* c){} public virtual void GetReadParam(out string s){s=null;} } }

@@ -157,6 +157,15 @@ namespace GroupIecOld
 			return num;
 		}
 
+		public string GetValues(string Param, int ValueIndex) {
+			for (int i = 0; i < this.GroupValueItems.Count; i++) {
+				if (this.GroupValueItems[i].Param == Param && this.GroupValueItems[i].ValueIndex == ValueIndex) {
+					return this.GroupValueItems[i].Value;
+				}
+			}
+			return "";
+		}
+
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsErrorInValue(string Param, int ValueNumber) {
 			int i = 0;
