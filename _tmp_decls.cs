@@ -1,4 +1,3 @@
-namespace ce308.AlgProt { class __p1 {} }
 namespace TPO.COMMON { class __p2 {} }
 namespace TPO.MultiLanguage { class __p3 {} }
 namespace TPO.TPOComponents { class __p4 {} }

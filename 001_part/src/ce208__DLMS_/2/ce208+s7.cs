@@ -1,4 +1,6 @@
 using TPO;
+using Command = TPO.Command;
+using Config = TPO.Config;
 namespace dlms_vers_v2
 {
     class ce208SmpS7 : IMeter
