@@ -1,9 +1,3 @@
-namespace ce308.AlgProt { class __p1 {} }
-namespace TPO.COMMON { class __p2 {} }
-namespace TPO.MultiLanguage { class __p3 {} }
-namespace TPO.TPOComponents { class __p4 {} }
-namespace TPO.Lang { class __p5 {} }
-namespace TPO.NativeDll { class __p6 {} }
 namespace TPO.Transport { class __p7 {} }
 namespace TPO.IO { class __p8 {} }
 namespace TPO.Virtual { class __p9 {} }
@@ -23,9 +17,6 @@ class Ce208DlmsSpodes : TPO.IMeter { public TPO.TPO_Meter Meter {get;set;} publi
 public struct DLMSClasses {}
 public enum DateInArhiv { DateInDw, DateInDm, dia_current, dia_fixed, dia_interval, dayFix, dayBy, monthFix }
 public enum EnergyInArhiv { EnergyDw, EnergyDm, EIA_current, EIA_fixed, EIA_fact, enArhCurrent, enArhSumm }
-public class EditorListItem { public EditorListItem(int a, long b){} }
-public class LongListItem { public LongListItem(int a, long b){} }
-public enum InfoDateType { Date, String, Version, DateTime, Time, Serial, Text, SerialNumber }
 class Journal_VOLTAPOW : TPO.Journal.JSource {}
 public enum ProtocolSettings { GroupRead=1, Plc=2 }
 public struct ReadCirclBuf {}
@@ -33,5 +24,4 @@ public struct SelAccessParams {}
 public enum SnumbsLength { SingleFormat, StandardFormat, DoubleFormat }
 namespace GroupIecOld { public class GroupValue {} }
 namespace TPO.State { public partial class StateGroup { public unsafe delegate void GetGroupValueExecute(object sender, SESSION Session, System.Collections.Generic.List<System.IntPtr> pValue, void* pProcessCallBack, bool* IsOpenSes); } }
-namespace TPO.Config { partial class ReleEditor { class Item { public int captionID; public Item(int a, long b){} } } partial class PercentValueEditor { class Item { public int captionID; public Item(int a, long b){} } } }
 namespace TPO.Information { public partial class InfoItem { public unsafe virtual void GetReadParam(string* s){} public unsafe virtual bool SetReadParam(char* s){return false;} public unsafe virtual void GetInfo(SESSION s, char* c){} public virtual void GetReadParam(out string s){s=null;} } }

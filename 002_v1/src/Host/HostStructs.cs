@@ -172,6 +172,14 @@ public struct REFRESH_VIEW
 	public sbyte Refresh;
 }
 
+/// <summary>
+/// An editor of a configuration or command value (TPO.EDITOR_TYPE in type). The fields after type depend on it:
+/// list kinds give itemCount (the items come one by one in EDITOR_ITEM_DESC); integer numbers minLong/maxLong,
+/// real numbers minValue/maxValue, both with the display format in maskFormat (empty: none); texts and passwords
+/// minLength/maxLength in characters; dates minLimit/maxLimit and the mask in maskFormat. min = max = 0: no limit.
+/// fmask holds the kind's flags (PARAM_FLAGS of a number). minLimit, maxLimit and maskFormat are buffers of the host:
+/// it points them at its DATETIME and character buffers before every GetEditorDesc (the driver writes through them).
+/// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 32)]
 public unsafe struct EDITOR_DESC
 {
@@ -179,29 +187,39 @@ public unsafe struct EDITOR_DESC
 	[FieldOffset(1)] public byte fmask;
 	[FieldOffset(8)] public DATETIME* minLimit;
 	[FieldOffset(8)] public double minValue;
+	[FieldOffset(8)] public long minLong;
+	[FieldOffset(8)] public int minLength;
 	[FieldOffset(16)] public int itemCount;
 	[FieldOffset(16)] public DATETIME* maxLimit;
 	[FieldOffset(16)] public double maxValue;
+	[FieldOffset(16)] public long maxLong;
+	[FieldOffset(16)] public int maxLength;
 	[FieldOffset(24)] public char* maskFormat;
 }
 
+/// <summary>One item of a list editor: its caption and the value it stands for.</summary>
 public struct EDITOR_ITEM_DESC
 {
 	public int captionID;
 	public long value;
 }
 
+/// <summary>
+/// A viewer of a state value (TPO.VIEWER_TYPE in type; Align, ViewerType and wStructType are the names the code
+/// gives that byte). List viewers give the count of items in ItemsCount (captions come one by one through
+/// GetViewerItemDesc), the others 0; a date viewer gives its mask in format, a buffer of the host.
+/// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 24)]
 public unsafe struct VIEWER_DESC
 {
 	[FieldOffset(0)] public sbyte type;
 	[FieldOffset(0)] public sbyte ViewerType;
 	[FieldOffset(0)] public sbyte wStructType;
-	[FieldOffset(1)] public byte Align;
-	[FieldOffset(2)] public byte WorkMode;
-	[FieldOffset(4)] public int captionWidth;
-	[FieldOffset(4)] public int idHost;
+	[FieldOffset(0)] public byte Align;
 	[FieldOffset(8)] public int ItemsCount;
+	[FieldOffset(8)] public int WorkMode;
+	[FieldOffset(8)] public int captionWidth;
+	[FieldOffset(8)] public int idHost;
 	[FieldOffset(16)] public char* format;
 }
 

@@ -63,12 +63,12 @@ namespace v1
             int amount;
             if (group_activPassiv == 0)
             {
-                Activ = TPO.TPASSIVE;
+                Activ = TPO.T.TPASSIVE;
                 amount = 0;
             }
             else
             {
-                Activ = TPO.TACTIVE;
+                Activ = TPO.T.TACTIVE;
                 amount = 1;
             }
 

@@ -6,7 +6,7 @@ namespace TPO
     {
 		class ElPlCondSchemeEditor : ConfigEditor
         {
-            private List<LongListItem> items;
+            private List<LongListItem> items = new List<LongListItem>();
 
 			public void AddItem(int captionID, long value)
 			{
@@ -17,6 +17,12 @@ namespace TPO
             {
 				*(sbyte*)pDesc = 11;
 				*(int*)((byte*)pDesc + 16) = this.items.Count;
+			}
+
+			public override unsafe void GetEditorItemDesc(int itemID, EDITOR_ITEM_DESC* pDesc)
+			{
+				pDesc->captionID = this.items[itemID].captionID;
+				pDesc->value = this.items[itemID].value;
 			}
 
 			public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)

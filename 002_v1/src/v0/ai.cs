@@ -6,7 +6,7 @@ namespace TPO
     {
 		class ByteListEditor : ConfigEditor
         {
-            private List<ByteListItem> items;
+            private List<ByteListItem> items = new List<ByteListItem>();
         
 			public void AddItem(int captionID, byte value)
 			{

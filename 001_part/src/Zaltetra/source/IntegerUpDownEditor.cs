@@ -11,6 +11,22 @@ namespace TPO.Config
 
         // Методы
 
+        public DoubleUpDownEditor(Double minLimit, Double maxLimit, String format)
+        {
+            this.minLimit = minLimit;
+            this.maxLimit = maxLimit;
+            this.format = format;
+        }
+
+        public override unsafe void GetEditorDesc(EDITOR_DESC* pDesc)
+        {
+            pDesc->type = (sbyte)EDITOR_TYPE.etDOUBLE;
+            pDesc->fmask = 0;
+            pDesc->minValue = minLimit;
+            pDesc->maxValue = maxLimit;
+            Tools.StrToWchar(format ?? "", pDesc->maskFormat);
+        }
+
         public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)
         {
             pDesc->wStructType = 1;

@@ -18,6 +18,12 @@ namespace TPO.Config
             *(int*)(((byte*)pDesc) + 0x10) = this.items.Count;
         }
 
+        public override unsafe void GetEditorItemDesc(int itemID, EDITOR_ITEM_DESC* pDesc)
+        {
+            pDesc->captionID = this.items[itemID].captionID;
+            pDesc->value = this.items[itemID].value;
+        }
+
         public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)
         {
             *((sbyte*)pDesc) = 4;

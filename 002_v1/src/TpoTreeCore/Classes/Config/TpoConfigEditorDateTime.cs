@@ -4,6 +4,14 @@ namespace TPO.Config
 {
 	public class DateTimeEditor : ConfigEditor
 	{
+		/// <summary>Date/time editor with the mask format (e.g. "dd.MM.yy", "HH:mm"); the meters keep years 2000..2099.</summary>
+		public DateTimeEditor(string format)
+		{
+			this.format = format;
+			this.minLimit = new DateTime(2000, 1, 1);
+			this.maxLimit = new DateTime(2099, 12, 31, 23, 59, 59);
+		}
+
 		public static unsafe void SetDateToBuffer(DATETIME* buffer, DateTime dt)
 		{
 			(*buffer).Year = (short)dt.Year;

@@ -4,7 +4,7 @@ namespace TPO.Config
 {
     class FlagListEditor : ConfigEditor
     {
-        List<EditorListItem> items;
+        List<EditorListItem> items = new List<EditorListItem>();
 
         public void AddItem(int captionID, long value)
         {
@@ -15,6 +15,12 @@ namespace TPO.Config
         {
             *(byte*)pDesc = 10;
             *(int*)((byte*)pDesc + 16) = items.Count;
+        }
+
+        public override unsafe void GetEditorItemDesc(int itemID, EDITOR_ITEM_DESC* pDesc)
+        {
+            pDesc->captionID = items[itemID].captionID;
+            pDesc->value = items[itemID].value;
         }
 
         public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using TPO.TPOComponents;
 using TPO;
-using TPO.Lang;
 using TPO.Config;
 
 namespace v1

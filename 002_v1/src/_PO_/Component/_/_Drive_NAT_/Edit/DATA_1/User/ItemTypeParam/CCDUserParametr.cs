@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using TPO.TPOComponents;
 using TPO;
-using TPO.Lang;
 using TPO.Config;
 using v1;
 namespace v1

@@ -1,0 +1,49 @@
+namespace TPO.Config
+{
+    // The editor kinds of the DLMS meters under the names their items use; each is one of the base kinds:
+    // w (one of a list), FlagListEditor (flags), NumbLimitEditor (integer), z (text).
+
+    /// <summary>One of a list (relay modes, tariffs, seasons).</summary>
+    class DropDownEditor : w
+    {
+    }
+
+    /// <summary>One of a list (command choices: relay on/off, button lock).</summary>
+    class ChoiceEditor : w
+    {
+    }
+
+    /// <summary>Flags viewer (relay and phase states).</summary>
+    class v : FlagListEditor
+    {
+    }
+
+    /// <summary>Flags (what a reset command clears).</summary>
+    class CheckListEditor : FlagListEditor
+    {
+    }
+
+    /// <summary>Signed integer.</summary>
+    class IntegerEditor : NumbLimitEditor
+    {
+        public IntegerEditor(long minLimit, long maxLimit) : base(minLimit, maxLimit) { }
+    }
+
+    /// <summary>Unsigned integer.</summary>
+    class UnsignedEditor : NumbLimitEditor
+    {
+        public UnsignedEditor(long minLimit, long maxLimit) : base(minLimit, maxLimit) { }
+    }
+
+    /// <summary>Integer (time-out in seconds, HDLC address).</summary>
+    class ai : NumbLimitEditor
+    {
+        public ai(long minLimit, long maxLimit) : base(minLimit, maxLimit) { }
+    }
+
+    /// <summary>Text viewer of minLimit..maxLimit characters.</summary>
+    class Viewer : z
+    {
+        public Viewer(long minLimit, long maxLimit) : base(minLimit, maxLimit) { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace TPO.Config
+{
+    /// <summary>Flags viewer (the meter's event flags).</summary>
+    class ao : FlagListEditor
+    {
+    }
+}

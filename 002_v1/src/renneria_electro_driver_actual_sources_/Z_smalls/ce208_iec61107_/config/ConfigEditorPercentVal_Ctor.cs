@@ -1,0 +1,11 @@
+namespace TPO.Config
+{
+    partial class PercentEditor
+    {
+        public PercentEditor(long minLimit, long maxLimit)
+        {
+            this.minLimit = minLimit;
+            this.maxLimit = maxLimit;
+        }
+    }
+}
