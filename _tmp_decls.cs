@@ -9,8 +9,6 @@ namespace GroupIec { class __p14 {} }
 namespace DevConn { class __p15 {} }
 namespace ProcessUnit100 { class __p16 {} }
 namespace PhaseInfoVer100 { class __p17 {} }
-public unsafe delegate void BeforeExecuteItemHendler(SESSION Session, byte Action, int ConfigID, System.Collections.Generic.Dictionary<string, System.IntPtr> cValueList, void* pProcessCallBack);
-class Ce208DlmsSpodes : TPO.IMeter { public TPO.TPO_Meter Meter {get;set;} public void CreateInfoSection(){} public void CreateStateSection(){} public void CreateConfigSection(){} public void CreateCommandSection(){} public void CreateDataSection(){} public void CreateFuncSection(){} public void CreateTimeSection(){} public void CreateJournalSection(){} }
 public enum DateInArhiv { DateInDw, DateInDm, dia_current, dia_fixed, dia_interval, dayFix, dayBy, monthFix }
 public enum EnergyInArhiv { EnergyDw, EnergyDm, EIA_current, EIA_fixed, EIA_fact, enArhCurrent, enArhSumm }
 class Journal_VOLTAPOW : TPO.Journal.JSource {}

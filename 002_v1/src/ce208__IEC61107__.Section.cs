@@ -4,6 +4,8 @@ using static ce308.Prot;
 
 namespace TPO.Config
 {
+	public unsafe delegate void BeforeExecuteItemHendler(SESSION Session, byte Action, int ConfigID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack);
+
 	internal partial class ConfigItem
 	{
 		//----------------------------------------------------------------

@@ -1,5 +1,6 @@
 using TPO;
 using TPO.Default;
+using Information = TPO.Information;
 
 namespace v3
 {
