@@ -23,6 +23,8 @@ unsafe class Program
 			case "devices": return Devices();
 			case "tree": return Tree(device);
 			case "settings": return Check(Module1.ShowSetting(null, null), "ShowSetting");
+			case "connect": return Connect(device);
+			case "info": return Info(device);
 			default:
 				Console.Error.WriteLine("unknown job " + args[0]);
 				return 2;
@@ -40,6 +42,53 @@ unsafe class Program
 	{
 		if (result != 0)
 			Console.WriteLine("{0} failed: {1}", call, result);
+		return result;
+	}
+
+	// The stand-in for the host's protocol DLL and communications DLL (stubs/), next to the program.
+	const string ProtocolFile = "libmeterstub.so";
+
+	static SESSION OpenSession()
+	{
+		SESSION session;
+		session.Address = (char*)Marshal.StringToHGlobalUni(Environment.GetEnvironmentVariable("METER_ADDRESS") ?? "");
+		session.Password = (char*)Marshal.StringToHGlobalUni(Environment.GetEnvironmentVariable("METER_PASSWORD") ?? "");
+		fixed (char* file = ProtocolFile)
+		{
+			if (Check(Module1.SetProtocol(file), "SetProtocol") != 0 || Check(Module1.SetCommunications(file), "SetCommunications") != 0)
+				Environment.Exit(1);
+		}
+		return session;
+	}
+
+	static int Connect(int device)
+	{
+		SESSION session = OpenSession();
+		DEVICE_INFORMATION information;
+		if (Check(Module1.SearchEx(session, &information), "SearchEx") != 0)
+			return 1;
+		Console.WriteLine("found: address {0}, type {1}, device {2}", new string(information.Address), new string(information.Type), information.DeviceID);
+		Check(Module1.Disconnect(session, device), "Disconnect");
+		SESSION2 session2;
+		session2.Session = session;
+		return Check(Module1.CloseSession2(session2), "CloseSession2");
+	}
+
+	static int Info(int device)
+	{
+		SESSION session = OpenSession();
+		int count;
+		Module1.GetInfoCount(device, &count);
+		INFO_DESC* info = stackalloc INFO_DESC[count];
+		for (int i = 0; i < count; i++)
+		{
+			info[i].ItemID = i;
+			info[i].Length = 256;
+			info[i].pText = (char*)Marshal.AllocHGlobal(256 * sizeof(char));
+		}
+		int result = Check(Module1.GetInformation(session, device, info, (uint)count, null), "GetInformation");
+		for (int i = 0; i < count; i++)
+			Console.WriteLine("{0} \"{1}\": {2}", info[i].CaptionID, Caption(info[i].CaptionID), new string(info[i].pText));
 		return result;
 	}
 
