@@ -25,7 +25,6 @@ public enum EnergyInArhiv { EnergyDw, EnergyDm, EIA_current, EIA_fixed, EIA_fact
 public class EditorListItem { public EditorListItem(int a, long b){} }
 public class LongListItem { public LongListItem(int a, long b){} }
 public enum InfoDateType { Date, String, Version, DateTime, Time, Serial, Text, SerialNumber }
-class Journal_VOLTAPOW : TPO.Journal.JSource {}
 public enum ProtocolSettings { GroupRead=1, Plc=2 }
 public struct ReadCirclBuf {}
 public struct SelAccessParams {}

@@ -45,12 +45,12 @@ namespace dlms_vers_v2
             switch (jEv.Values[0])
             {
                 case 5:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8901), pValue->pText1);
-                    TPO.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8901), pValue[1].pText);
+                    TPO.Tools.StrToWchar(jEv.TextValue, pValue[2].pText);
                     break;
                 case 6:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8900), pValue->pText1);
-                    TPO.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8900), pValue[1].pText);
+                    TPO.Tools.StrToWchar(jEv.TextValue, pValue[2].pText);
                     break;
 
                 case 7:
@@ -63,8 +63,8 @@ namespace dlms_vers_v2
                 case 25:
                 case 26:
                 case 27:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8902), pValue->pText1);
-                    TPO.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8902), pValue[1].pText);
+                    TPO.Tools.StrToWchar(jEv.TextValue, pValue[2].pText);
                     break;
 
                 case 29:
@@ -84,8 +84,8 @@ namespace dlms_vers_v2
                 case 43:
                 case 44:
                 case 45:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8902), pValue->pText1);
-                    TPO.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8902), pValue[1].pText);
+                    TPO.Tools.StrToWchar(jEv.TextValue, pValue[2].pText);
                     break;
 
                 case 46:
@@ -95,73 +95,73 @@ namespace dlms_vers_v2
                 case 59:
                 case 60:
                 case 92:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8903), pValue->pText1);
-                    TPO.Tools.StrToWchar(jEv.TextValue, pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8903), pValue[1].pText);
+                    TPO.Tools.StrToWchar(jEv.TextValue, pValue[2].pText);
                     break;
 
                 case 91:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8910), pValue->pText1);
-                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8910), pValue[1].pText);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue[2].pText);
                     break;
 
                 case 63:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8914), pValue->pText1);
-                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8914), pValue[1].pText);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue[2].pText);
                     break;
 
                 case 57:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8909), pValue->pText1);
-                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8909), pValue[1].pText);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue[2].pText);
                     break;
 
                 case 61:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8914), pValue->pText1);
-                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8914), pValue[1].pText);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue[2].pText);
                     break;
 
                 case 65:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8911), pValue->pText1);
-                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8911), pValue[1].pText);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue[2].pText);
                     break;
 
                 case 67:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8906), pValue->pText1);
-                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8906), pValue[1].pText);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue[2].pText);
                     break;
 
                 case 69:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8912), pValue->pText1);
-                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8912), pValue[1].pText);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue[2].pText);
                     break;
 
                 case 77:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8904), pValue->pText1);
-                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8904), pValue[1].pText);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue[2].pText);
                     break;
 
                 case 79:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8905), pValue->pText1);
-                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8905), pValue[1].pText);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue[2].pText);
                     break;
 
                 case 81:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8907), pValue->pText1);
-                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8907), pValue[1].pText);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue[2].pText);
                     break;
 
                 case 83:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8913), pValue->pText1);
-                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8913), pValue[1].pText);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue[2].pText);
                     break;
 
                 case 89:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8908), pValue->pText1);
-                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8908), pValue[1].pText);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue[2].pText);
                     break;
 
                 case 122:
-                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8915), pValue->pText1);
-                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue->pText2);
+                    TPO.Tools.StrToWchar(TPO.Tools.GetCaption(8915), pValue[1].pText);
+                    TPO.Tools.StrToWchar(SecToDT(ulong.Parse(jEv.TextValue)), pValue[2].pText);
                     break;
             }
 

@@ -14,11 +14,26 @@ namespace dlms_vers_v2
         protected int codeCaption;
         protected bool readCSCD;
 
+        public Journal_IEC()
+        {
+        }
+
+        public Journal_IEC(int CaptionID, int SourceID, String obis, int valCnt, int codeCaption)
+        {
+            Init(CaptionID, SourceID);
+            list = new JournalEventList();
+            list.ClearList();
+            this.obis = obis;
+            this.valCnt = valCnt;
+            this.codeCaption = codeCaption;
+            readCSCD = false;
+        }
+
         public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
         {
             JournalEvent ev = list.GetEvent(EventID);
             TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
-            TPO.Tools.StrToWchar(TPO.Tools.GetCaption(codeCaption), *(((int*)pValue) + 3));
+            TPO.Tools.StrToWchar(TPO.Tools.GetCaption(codeCaption), pValue->pText);
         }
 
         public override unsafe void GetJournalEventCode(int EventID, DATETIME* pEventDT, Int64* pCode)

@@ -29,7 +29,7 @@ namespace dlms_vers_v2
             JournalEvent ev = list.GetEvent(EventID);
             TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
             sbyte arr = (sbyte)ev.Values[0];
-            TPO.Tools.StrToWchar((arr).ToString(), *(((int*)pValue) + 3));
+            TPO.Tools.StrToWchar((arr).ToString(), pValue->pText);
         }
     }
 }

@@ -31,14 +31,14 @@ namespace dlms_vers_v2
             Int64 val = ev.Values[0];
             int resQual = (int)val & 0xff;
             int resStatus = (int)((val >> 8) & 0xff);
-            TPO.Tools.IntToBin((uint)resQual, *(((int*)pValue) + 3), 8, 1);
-            TPO.Tools.IntToBin((uint)resStatus, *(((int*)pValue) + 7), 8, 1);
+            TPO.Tools.IntToBin((uint)resQual, (byte*)pValue->pText, 8, 1);
+            TPO.Tools.IntToBin((uint)resStatus, (byte*)pValue[1].pText, 8, 1);
 
             Boolean x = (resQual == 0);
             int t;
             t = ((resStatus & 0xdf) == 0) ? 1 : 0;
-            *(bool*)(*(((int*)pValue) + 3)) = x;
-            *(sbyte*)(*(((int*)pValue) + 7)) = (sbyte)t;
+            *(bool*)(pValue->pText) = x;
+            *(sbyte*)(pValue[1].pText) = (sbyte)t;
             
         }
     }

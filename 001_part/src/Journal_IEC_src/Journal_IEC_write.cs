@@ -27,7 +27,7 @@ namespace dlms_vers_v2
         {
             JournalEvent ev = list.GetEvent(EventID);
             TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
-            TPO.Tools.IntToBin((uint)ev.Values[0], *(((int*)pValue) + 3), *(((int*)pValue) + 2));
+            TPO.Tools.IntToBin((uint)ev.Values[0], (byte*)pValue->pText, pValue->nTextLength);
         }
     }
 }

@@ -8,6 +8,27 @@ namespace dlms_vers_v3
     {
         protected JournalEventDiffList _list;
 
+        public JournalDifU(int CaptionID, int SourceID)
+        {
+            Init(CaptionID, SourceID);
+            _list = new JournalEventDiffList();
+        }
+
+        /// <summary>Время, [вид отклонения Index - список 20018 у CE308], маркер (список 20019), значения</summary>
+        public unsafe override void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+        {
+            JournalEventDifU je = _list.GetEvent(EventID);
+            int k = 1;
+
+            Tools.SetDateToBuffer(pEventDT, je.StartDT);
+            Tools.SetDateToBuffer((DATETIME*)pValue[0].pText, je.StartDT);
+            if (Count > 8)
+                Tools.IntToBin(1u << je.Index, (byte*)pValue[k].pText, pValue[k++].nTextLength);
+            Tools.IntToBin((uint)je.Marker, (byte*)pValue[k].pText, pValue[k++].nTextLength);
+            for (int i = 0; k < Count; i++)
+                *(double*)pValue[k++].pText = je.Values[i];
+        }
+
         public unsafe override void GetJournalEventCode(int EventID, DATETIME* pEventDT, long* pCode)
         {
             *pCode = SourceID << 8;
@@ -24,6 +45,26 @@ namespace dlms_vers_v3
         protected int _id;
         protected string _obis;
         protected JournalEventYearBreakList _list;
+
+        /// <param name="id">0 - время прерываний (текст), 1 - число прерываний</param>
+        public JournalYearBreak(int CaptionID, int SourceID, string obis, int id)
+        {
+            Init(CaptionID, SourceID);
+            _obis = obis;
+            _id = id;
+            _list = new JournalEventYearBreakList();
+        }
+
+        public unsafe override void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+        {
+            JournalEventYearBreak ev = _list.GetEvent(EventID);
+
+            Tools.SetDateToBuffer(pEventDT, ev.Dt);
+            if (_id == 0)
+                Tools.StrToWchar(Tools.SecToDT(ev.BreakTime), pValue[0].pText);
+            else
+                *(long*)pValue[0].pText = ev.BreakCount;
+        }
 
         /// <summary>
         /// Реализация для формы описания журнала: заполняет по индексу даты и коды событий

@@ -184,64 +184,64 @@ namespace v3
             switch (journalID - 1)
             {
                 case 0:
-                    return Module1.fv(hex8, hex32, 3560, 5341);
+                    return Module1.FormatFlagsCombined(hex8, hex32, 3560, 5341);
                 case 1:
-                    return Module1.fp(hex8, hex32, 3550);
+                    return Module1.FormatCaption(hex8, hex32, 3550);
                 case 2:
                     return Tools.GetCaption(5342);
                 case 3:
-                    return Module1.fp(hex8, hex32, 5380);
+                    return Module1.FormatCaption(hex8, hex32, 5380);
                 case 4:
-                    return Module1.fp(hex8, hex32, 7830);
+                    return Module1.FormatCaption(hex8, hex32, 7830);
                 case 5:
-                    return Module1.fo(hex8, hex32, 7800, 100);
+                    return Module1.FormatFlags(hex8, hex32, 7800, 100);
                 case 6:
-                    return Module1.fp(hex8, hex32, 7820);
+                    return Module1.FormatCaption(hex8, hex32, 7820);
                 case 7:
-                    return Module1.fw(hex8);
+                    return Module1.FormatPhaseState(hex8);
                 case 8:
-                    return Module1.fx(hex8);
+                    return Module1.FormatPhaseStates(hex8);
                 case 9:
-                    return Module1.fo(hex8, hex32, 7844, 7849);
+                    return Module1.FormatFlags(hex8, hex32, 7844, 7849);
                 case 10:
-                    return Module1.fu(hex8, hex32, 7865, 7857);
+                    return Module1.FormatText(hex8, hex32, 7865, 7857);
                 case 11:
-                    return Module1.fu(hex8, hex32, 7865, 7858);
+                    return Module1.FormatText(hex8, hex32, 7865, 7858);
                 case 12:
-                    return Module1.ft(hex8, hex32);
+                    return Module1.FormatStateDuration(hex8, hex32);
                 case 13:
-                    return Module1.fp(hex8, hex32, 7830);
+                    return Module1.FormatCaption(hex8, hex32, 7830);
                 case 14:
                 case 15:
-                    return Module1.fp(hex8, hex32, 5350);
+                    return Module1.FormatCaption(hex8, hex32, 5350);
                 case 16:
-                    return Module1.fp(hex8, hex32, 7880);
+                    return Module1.FormatCaption(hex8, hex32, 7880);
                 case 17:
-                    return Module1.fo(hex8, hex32, 7870, 100);
+                    return Module1.FormatFlags(hex8, hex32, 7870, 100);
                 case 18:
-                    return Module1.fo(hex8, hex32, 7860, 7859);
+                    return Module1.FormatFlags(hex8, hex32, 7860, 7859);
                 case 19:
-                    return Module1.fp(hex8, hex32, 5351);
+                    return Module1.FormatCaption(hex8, hex32, 5351);
                 case 20:
-                    return Module1.fp(hex8, hex32, 5350);
+                    return Module1.FormatCaption(hex8, hex32, 5350);
                 case 21:
-                    return Module1.fp(hex8, hex32, 3570);
+                    return Module1.FormatCaption(hex8, hex32, 3570);
                 case 22:
-                    return Module1.fp(hex8, hex32, 5370);
+                    return Module1.FormatCaption(hex8, hex32, 5370);
                 case 23:
                 case 24:
                 case 25:
                 case 26:
-                    return Module1.fr(hex8);
+                    return Module1.FormatCode(hex8);
                 case 27:
                 case 28:
-                    return Module1.fq(hex8, hex32);
+                    return Module1.FormatCounter(hex8, hex32);
                 case 29:
-                    return Module1.fp(hex8, hex32, 3575);
+                    return Module1.FormatCaption(hex8, hex32, 3575);
                 case 30:
                     return Tools.GetCaption(5342);
                 case 31:
-                    return Module1.fo(hex8, hex32, 5377, 100);
+                    return Module1.FormatFlags(hex8, hex32, 5377, 100);
                 case 32:
                 case 33:
                     return Tools.GetCaption((hex8 >> 6) + 5001);

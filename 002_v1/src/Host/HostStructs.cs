@@ -280,10 +280,12 @@ public struct JOURNAL_SOURCE_DESC
 	public int sourceID;
 }
 
-public struct EVENT_VALUE_DESC
+/// <summary>Description of a journal event value: caption, viewer (0 Int64, 1 double, 2 text, 3 date-time, 4 flag list),
+/// list item count and the value's format text (written into the host's buffer format).</summary>
+public unsafe struct EVENT_VALUE_DESC
 {
 	public int captionID;
-	public int format;
+	public char* format;
 	public int itemCount;
 	public int viewer;
 }
@@ -292,6 +294,9 @@ public struct EVENT_VALUE_DESC
 /// One value of a journal event (an array element, stride 24): the host's buffer pText and its length in
 /// characters (or bytes, for flag lists: one byte per flag). The 32-bit original read the buffer pointer as an int
 /// at byte 12 of each 16-byte element; here it is the pointer field pText of element i (pText1 is the same field).
+/// What the driver writes into the buffer follows the value's viewer (EVENT_VALUE_DESC.viewer): Int64TextBox - a long,
+/// DoubleTextBox - a double, StringTextBox - zero-terminated text, DateTimePicker - a DATETIME, ListBox - one byte
+/// per list item (1 = set).
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 24)]
 public unsafe struct EVENT_VALUE

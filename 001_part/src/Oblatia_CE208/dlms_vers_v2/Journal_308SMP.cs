@@ -36,7 +36,7 @@ namespace dlms_vers_v2
                 eventValue = long.Parse(ev.TextValue);
             else
                 eventValue = 0;
-            Tools.StrToWchar(txt, ((int*)pValue)[3]);
+            Tools.StrToWchar(txt, pValue[0].pText);
 
             switch (ev.Values[0])
             {
@@ -44,14 +44,14 @@ namespace dlms_vers_v2
                     GetJournal_201_EventDesc(ev, eventValue, pValue);
                     break;
                 case 203:
-                    Tools.StrToWchar(ev.TextValue, ((int*)pValue)[7]);
+                    Tools.StrToWchar(ev.TextValue, pValue[1].pText);
                     break;
                 case 206:
                     if (eventValue == 0x01)
                         txt = "Переход на лето";
                     else
                         txt = "Переход на зиму";
-                    Tools.StrToWchar(txt, ((int*)pValue)[7]);
+                    Tools.StrToWchar(txt, pValue[1].pText);
                     break;
                 case 209:
                 case 210:
@@ -72,15 +72,15 @@ namespace dlms_vers_v2
                     break;
                 case 217:
                     if (eventValue == 0x40)
-                        Tools.StrToWchar(Tools.GetCaption(10944), ((int*)pValue)[7]);
+                        Tools.StrToWchar(Tools.GetCaption(10944), pValue[1].pText);
                     else
-                        Tools.StrToWchar(Tools.GetCaption(10943), ((int*)pValue)[7]);
+                        Tools.StrToWchar(Tools.GetCaption(10943), pValue[1].pText);
                     break;
                 case 218:
                     if (eventValue == 0x40)
-                        Tools.StrToWchar(Tools.GetCaption(10945), ((int*)pValue)[7]);
+                        Tools.StrToWchar(Tools.GetCaption(10945), pValue[1].pText);
                     else
-                        Tools.StrToWchar("", ((int*)pValue)[7]);
+                        Tools.StrToWchar("", pValue[1].pText);
                     break;
                 case 219:
                     GetJournal_219_EventDesc(ev, eventValue, pValue);
@@ -128,7 +128,7 @@ namespace dlms_vers_v2
                     break;
                 case 235:
                     txt = "Величина коррекции: " + ((sbyte)eventValue).ToString() + " сек";
-                    Tools.StrToWchar(txt, ((int*)pValue)[7]);
+                    Tools.StrToWchar(txt, pValue[1].pText);
                     break;
                 case 236:
                     GetJournal_236_EventDesc(ev, eventValue, pValue);
@@ -177,16 +177,16 @@ namespace dlms_vers_v2
                     GetJournal_251_EventDesc(ev, eventValue, pValue);
                     break;
                 case 252:
-                    Tools.StrToWchar("Дата расчетного периода", ((int*)pValue)[7]);
+                    Tools.StrToWchar("Дата расчетного периода", pValue[1].pText);
                     break;
                 case 253:
-                    Tools.StrToWchar("Номер \"общего\" тарифа", ((int*)pValue)[7]);
+                    Tools.StrToWchar("Номер \"общего\" тарифа", pValue[1].pText);
                     break;
                 case 254:
-                    Tools.StrToWchar("№ тарифа внешнего управления " + ev.TextValue, ((int*)pValue)[7]);
+                    Tools.StrToWchar("№ тарифа внешнего управления " + ev.TextValue, pValue[1].pText);
                     break;
                 case 255:
-                    Tools.StrToWchar("№ события " + ev.TextValue, ((int*)pValue)[7]);
+                    Tools.StrToWchar("№ события " + ev.TextValue, pValue[1].pText);
                     break;
                 case 256:
                     GetJournal_256_EventDesc(ev, eventValue, pValue);
@@ -271,7 +271,7 @@ namespace dlms_vers_v2
                 else if (eventValue == 0x03)
                     txt = txt + "по команде + кнопка";
             }
-            Tools.StrToWchar(txt, ((int*)pValue)[7]);
+            Tools.StrToWchar(txt, pValue[1].pText);
         }
 
         private unsafe void GetJournal_215_EventDesc(JournalEvent ev, long eventValue, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
@@ -294,47 +294,47 @@ namespace dlms_vers_v2
             else
                 S2 = S2 + ": " + Src1;
 
-            Tools.StrToWchar(S0 + "; " + S1 + "; " + S2, ((int*)pValue)[7]);
+            Tools.StrToWchar(S0 + "; " + S1 + "; " + S2, pValue[1].pText);
         }
 
         private unsafe void GetJournal_216_EventDesc(JournalEvent ev, long eventValue, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
         {
             long addr = ev.Values[0];
-            Tools.StrToWchar(addr.ToString() + " " + Tools.GetCaption(10890), ((int*)pValue)[3]);
+            Tools.StrToWchar(addr.ToString() + " " + Tools.GetCaption(10890), pValue[0].pText);
             if (eventValue == 4)
-                Tools.StrToWchar(Tools.GetCaption(10942), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10942), pValue[1].pText);
             else if (eventValue == 1)
-                Tools.StrToWchar(Tools.GetCaption(10940), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10940), pValue[1].pText);
             else if (eventValue == 2)
-                Tools.StrToWchar(Tools.GetCaption(10941), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10941), pValue[1].pText);
             else if (eventValue == 0x40)
-                Tools.StrToWchar(Tools.GetCaption(10939), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10939), pValue[1].pText);
         }
 
         private unsafe void GetJournal_217_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
             if (eventValue == 0x40)
-                Tools.StrToWchar(Tools.GetCaption(10944), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10944), pValue[1].pText);
             else
-                Tools.StrToWchar(Tools.GetCaption(10943), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10943), pValue[1].pText);
         }
         private unsafe void GetJournal_267_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
             if (eventValue == 0x40)
-                Tools.StrToWchar(Tools.GetCaption(10973), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10973), pValue[1].pText);
             else
-                Tools.StrToWchar(Tools.GetCaption(10972), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10972), pValue[1].pText);
         }
         private unsafe void GetJournal_218_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
             if (eventValue == 0x40)
-                Tools.StrToWchar(Tools.GetCaption(10945), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10945), pValue[1].pText);
             else
-                Tools.StrToWchar("", ((int*)pValue)[7]);
+                Tools.StrToWchar("", pValue[1].pText);
         }
         private unsafe void GetJournal_222_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
-            Tools.StrToWchar(Tools.GetCaption(10948), ((int*)pValue)[7]);
+            Tools.StrToWchar(Tools.GetCaption(10948), pValue[1].pText);
             string S = "";
             if (eventValue == 0x40)
                 S = S + "Прекращение анализа КЭ";
@@ -347,21 +347,21 @@ namespace dlms_vers_v2
                 if ((eventValue & 0x04) != 0)
                     S = S + "Не соответствует по уст. откл. напряжения,";
             }
-            Tools.StrToWchar(S, ((int*)pValue)[7]);
+            Tools.StrToWchar(S, pValue[1].pText);
         }
         private unsafe void GetJournal_Lim_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
             if (eventValue == 0x40)
-                Tools.StrToWchar(Tools.GetCaption(10949), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10949), pValue[1].pText);
             else
-                Tools.StrToWchar(Tools.GetCaption(10950), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10950), pValue[1].pText);
         }
         private unsafe void GetJournal_226_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
             if (eventValue == 0x40)
-                Tools.StrToWchar(Tools.GetCaption(10952), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10952), pValue[1].pText);
             else
-                Tools.StrToWchar(Tools.GetCaption(10951), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10951), pValue[1].pText);
         }
         private unsafe void GetJournal_227_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -374,25 +374,25 @@ namespace dlms_vers_v2
                 txt = txt + "Превышение лимита 2; ";
             if ((eventValue & 0x04) != 0)
                 txt = txt + "Превышение лимита 3; ";
-            Tools.StrToWchar(txt, ((int*)pValue)[7]);
+            Tools.StrToWchar(txt, pValue[1].pText);
         }
         private unsafe void GetJournal_228_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
             if (eventValue == 0x01)
-                Tools.StrToWchar(Tools.GetCaption(10958), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10958), pValue[1].pText);
             else if (eventValue == 0x02)
-                Tools.StrToWchar(Tools.GetCaption(10959), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10959), pValue[1].pText);
             else if (eventValue == 0x03)
-                Tools.StrToWchar(Tools.GetCaption(10960), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10960), pValue[1].pText);
             else
-                Tools.StrToWchar(Tools.GetCaption(10957), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10957), pValue[1].pText);
         }
         private unsafe void GetJournal_229_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
             if (eventValue == 0x40)
-                Tools.StrToWchar(Tools.GetCaption(10962), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10962), pValue[1].pText);
             else
-                Tools.StrToWchar(Tools.GetCaption(10961), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10961), pValue[1].pText);
         }
         private unsafe void GetJournal_232_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -405,14 +405,14 @@ namespace dlms_vers_v2
             else if (eventValue == 3)
                 str = "Порт: доп.";
 
-            Tools.StrToWchar(str, ((int*)pValue)[7]);
+            Tools.StrToWchar(str, pValue[1].pText);
         }
         private unsafe void GetJournal_264_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
             if (eventValue == 0x40)
-                Tools.StrToWchar(Tools.GetCaption(10971), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10971), pValue[1].pText);
             else
-                Tools.StrToWchar(Tools.GetCaption(10970), ((int*)pValue)[7]);
+                Tools.StrToWchar(Tools.GetCaption(10970), pValue[1].pText);
         }
         private unsafe void GetJournal_234_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -438,7 +438,7 @@ namespace dlms_vers_v2
             dt = dt.AddSeconds(eventValue & 0xFFFFFFFF);
             txt = txt + string.Format("{0:D2}.{1:D2}.{2:D2} {3:D2}:{4:D2}:{5:D2}", dt.Day, dt.Month, dt.Year, dt.Hour, dt.Minute, dt.Second);
 
-            Tools.StrToWchar(txt, ((int*)pValue)[7]);
+            Tools.StrToWchar(txt, pValue[1].pText);
         }
         private unsafe void GetJournal_236_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -457,7 +457,7 @@ namespace dlms_vers_v2
             if (src == 3)
                 str = str + "порт: доп. ";
 
-            Tools.StrToWchar(str, ((int*)pValue)[7]);
+            Tools.StrToWchar(str, pValue[1].pText);
         }
         private unsafe void GetJournal_240_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -483,7 +483,7 @@ namespace dlms_vers_v2
             if (dst == 3)
                 txt = txt + "для порта доп. ";
 
-            Tools.StrToWchar(txt, ((int*)pValue)[7]);
+            Tools.StrToWchar(txt, pValue[1].pText);
         }
         private unsafe void GetJournal_268_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -495,7 +495,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + ", ";
                 txt = txt + "пароля 2";
             }
-            Tools.StrToWchar("Изменение: " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменение: " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_272_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -510,7 +510,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + ", ";
                 txt = txt + "трансформатора напряжения";
             }
-            Tools.StrToWchar("Изменение коэффициентов: " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменение коэффициентов: " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_261_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -525,7 +525,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + "; ";
                 txt = txt + "величина суточного потребления сверх кредита";
             }
-            Tools.StrToWchar("Изменены: " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменены: " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_260_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -550,7 +550,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + "; ";
                 txt = txt + "% лимита 1";
             }
-            Tools.StrToWchar(txt, ((int*)pValue)[7]);
+            Tools.StrToWchar(txt, pValue[1].pText);
         }
         private unsafe void GetJournal_271_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -569,7 +569,7 @@ namespace dlms_vers_v2
                 i++;
             }
             while (i < 8);
-            Tools.StrToWchar("Изменение приоритетов " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменение приоритетов " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_262_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -588,7 +588,7 @@ namespace dlms_vers_v2
                 i++;
             }
             while (i < 8);
-            Tools.StrToWchar("Изменена стоимость ЭЭ по: " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменена стоимость ЭЭ по: " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_237_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -608,7 +608,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + "; ";
                 txt = txt + "Изменена дата/время перехода";
             }
-            Tools.StrToWchar(txt, ((int*)pValue)[7]);
+            Tools.StrToWchar(txt, pValue[1].pText);
         }
         private unsafe void GetJournal_239_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -623,7 +623,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + "; ";
                 txt = txt + "Изменение настроек звукового сигнала";
             }
-            Tools.StrToWchar(txt, ((int*)pValue)[7]);
+            Tools.StrToWchar(txt, pValue[1].pText);
         }
         private unsafe void GetJournal_238_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -648,7 +648,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + "; ";
                 txt = txt + "Зав. номер";
             }
-            Tools.StrToWchar(txt, ((int*)pValue)[7]);
+            Tools.StrToWchar(txt, pValue[1].pText);
         }
         private unsafe void GetJournal_241_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -663,7 +663,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + "; ";
                 txt = txt + "Изменены условия срабатывания";
             }
-            Tools.StrToWchar(txt, ((int*)pValue)[7]);
+            Tools.StrToWchar(txt, pValue[1].pText);
         }
         private unsafe void GetJournal_245_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -683,7 +683,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + ", ";
                 txt = txt + "уровни частоты";
             }
-            Tools.StrToWchar("Изменены: " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменены: " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_246_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -698,7 +698,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + ", ";
                 txt = txt + "задержки срабатывания";
             }
-            Tools.StrToWchar("Изменения: " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменения: " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_247_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -713,7 +713,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + ", ";
                 txt = txt + "времени контроля";
             }
-            Tools.StrToWchar("Изменения: " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменения: " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_248_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -733,7 +733,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + ", ";
                 txt = txt + "исключит. дни";
             }
-            Tools.StrToWchar("Изменения: " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменения: " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_249_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -748,7 +748,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + ", ";
                 txt = txt + "признак активации";
             }
-            Tools.StrToWchar("Изменения: " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменения: " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_270_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -764,13 +764,13 @@ namespace dlms_vers_v2
                 txt = txt + "гистерезиса тока";
             }
             long addr = ev.Values[0];
-            Tools.StrToWchar(addr.ToString() + " Изменение гистерезисов и порога сравнения измерительных каналов", ((int*)pValue)[3]);
+            Tools.StrToWchar(addr.ToString() + " Изменение гистерезисов и порога сравнения измерительных каналов", pValue[0].pText);
             if ((eventValue & 0x04) != 0)
             {
                 if (txt.Length > 0) txt = txt + ", ";
                 txt = txt + "порога сравнения измерительных каналов";
             }
-            Tools.StrToWchar("Изменение: " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменение: " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_263_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -795,7 +795,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + ", ";
                 txt = txt + "пороговое значение перенапряжения";
             }
-            Tools.StrToWchar("Изменены: " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменены: " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_257_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -823,7 +823,7 @@ namespace dlms_vers_v2
                 }
                 txt = "Режимы тарификации: " + txt;
             }
-            Tools.StrToWchar(txt, ((int*)pValue)[7]);
+            Tools.StrToWchar(txt, pValue[1].pText);
         }
         private unsafe void GetJournal_256_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -850,7 +850,7 @@ namespace dlms_vers_v2
                 txt = txt + "выполнена очистка данных профилей";
                 txt = "Изменены: " + txt;
             }
-            Tools.StrToWchar(txt, ((int*)pValue)[7]);
+            Tools.StrToWchar(txt, pValue[1].pText);
         }
         private unsafe void GetJournal_259_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -870,7 +870,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + "; ";
                 txt = txt + "интервал интегрирования";
             }
-            Tools.StrToWchar("Изменены: " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменены: " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_258_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -892,17 +892,17 @@ namespace dlms_vers_v2
                 i++;
             }
             while (i < 7);
-            Tools.StrToWchar("Изменены: " + txt, ((int*)pValue)[7]);
+            Tools.StrToWchar("Изменены: " + txt, pValue[1].pText);
         }
         private unsafe void GetJournal_219_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
             Tools.StrToWchar(string.Format("Глубина провала: {0:F2} %; Длительность: {1} сек",
-                (eventValue >> 8) / 100.0, eventValue & 0xFF), ((int*)pValue)[7]);
+                (eventValue >> 8) / 100.0, eventValue & 0xFF), pValue[1].pText);
         }
         private unsafe void GetJournal_220_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
             Tools.StrToWchar(string.Format("Величина перенапряжения: {0:F2} В; Длительность: {1} сек",
-                (eventValue >> 8) / 100.0, eventValue & 0xFF), ((int*)pValue)[7]);
+                (eventValue >> 8) / 100.0, eventValue & 0xFF), pValue[1].pText);
         }
         private unsafe void GetJournal_221_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -917,12 +917,12 @@ namespace dlms_vers_v2
             if ((V & 0x04) != 0)
                 txt = txt + ", отсутсвовала батарейка";
 
-            Tools.StrToWchar(txt, ((int*)pValue)[7]);
+            Tools.StrToWchar(txt, pValue[1].pText);
         }
         private unsafe void GetJournal_251_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
             Tools.StrToWchar(string.Format("Величина пополнения: {0:F2}, пароль {1};",
-                ((((Int32)eventValue) / 100.0)), ((eventValue >> 32) + 1)), ((int*)pValue)[7]);
+                ((((Int32)eventValue) / 100.0)), ((eventValue >> 32) + 1)), pValue[1].pText);
         }
         private unsafe void GetJournal_230_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
         {
@@ -945,7 +945,7 @@ namespace dlms_vers_v2
                 if (txt.Length > 0) txt = txt + ", ";
                 txt = txt + "отсутсвовала батарейки";
             }
-            Tools.StrToWchar(string.Format("{0}; счетчик срабатываний: {1}", txt, cnt), ((int*)pValue)[7]);
+            Tools.StrToWchar(string.Format("{0}; счетчик срабатываний: {1}", txt, cnt), pValue[1].pText);
         }
 
         private unsafe void GetJournal_201_EventDesc(JournalEvent ev, long eventValue, EVENT_VALUE* pValue)
@@ -990,7 +990,7 @@ namespace dlms_vers_v2
                 txt = txt + Tools.GetCaption(10907);
             }
 
-            Tools.StrToWchar(txt, ((int*)pValue)[7]);
+            Tools.StrToWchar(txt, pValue[1].pText);
             return;
         }
     }

@@ -25,12 +25,12 @@ namespace dlms_vers_v3
 			int eventType = (int)ev.Values[0];
 			if (eventType >= 1 && eventType <= MaxEvent)
 			{
-				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(eventType + CaptEventId - 1), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(eventType + CaptEventId - 1), pValue[0].pText);
 			}
-			TPO.Tools.StrToWchar(TPO.Tools.GetCaption((int)ev.Values[1]+4109), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(TPO.Tools.GetCaption((int)ev.Values[1]+4109), pValue[1].pText);
 			Int64 l = ev.Values[2];
-			TPO.Tools.StrToWchar(l.ToString(), *(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
-			TPO.Tools.StrToWchar(SecToDT(ev.Values[3]), *(int*)((byte*)pValue + ((3 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(l.ToString(), pValue[2].pText);
+			TPO.Tools.StrToWchar(SecToDT(ev.Values[3]), pValue[3].pText);
 }
 	};
 }

@@ -23,7 +23,7 @@ namespace dlms_vers_v3
 			TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
 			int Events = (int)ev.Values[0];
 
-			byte* pV0 = (byte*)(*(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+			byte* pV0 = (byte*)pValue[0].pText;
 			if ((Events & 256) == 0)
 			{
 				*(sbyte*)pV0 = (SByte)1;
@@ -34,7 +34,7 @@ namespace dlms_vers_v3
 				*(sbyte*)pV0 = (SByte)0;
 				*(byte*)((byte*)pV0 + 1) = (byte)1;
 			}
-			byte* pV1 = (byte*)(*(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
+			byte* pV1 = (byte*)pValue[1].pText;
 			if ((Events & 512) == 0)
 			{
 				*(sbyte*)pV1 = (SByte)1;
@@ -45,7 +45,7 @@ namespace dlms_vers_v3
 				*(sbyte*)pV1 = (SByte)0;
 				*(byte*)((byte*)pV1 + 1) = (byte)1;
 			}
-			byte* pV2 = (byte*)(*(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
+			byte* pV2 = (byte*)pValue[2].pText;
 			if ((Events & 1024) == 0)
 			{
 				*(sbyte*)pV2 = (SByte)1;
@@ -56,7 +56,7 @@ namespace dlms_vers_v3
 				*(sbyte*)pV2 = (SByte)0;
 				*(byte*)((byte*)pV2 + 1) = (byte)1;
 			}
-			TPO.Tools.StrToWchar(SecToDT(ev.Values[1]), *(int*)((byte*)pValue + ((3 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(SecToDT(ev.Values[1]), pValue[3].pText);
 		}
 	};
 }

@@ -14,6 +14,21 @@ namespace dlms_vers_v3
 		protected int MaxEvent;				// максимальное кол. событий, поддерживаемых счетчиком
 		protected int CaptEventId;			// captionId -- первого события журнала
 
+		public JournalSpodes()
+		{
+		}
+
+		public JournalSpodes(int CaptionID, int SourceID, string obis, int valCnt, int maxEvents, int captID)
+		{
+			Init(CaptionID, SourceID);
+			list = new JournalEventList();
+			list.ClearList();
+			this.obis = obis;
+			ValueCnt = valCnt;
+			MaxEvent = maxEvents;
+			CaptEventId = captID;
+		}
+
 		public static string SecToDT(long sec)
 		{
 			long h = sec / 3600;
@@ -32,13 +47,13 @@ namespace dlms_vers_v3
 			int i = (int)ev.Values[0];
 			if (i >= 1 && i <= MaxEvent)
 			{
-				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(i + CaptEventId - 1), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(i + CaptEventId - 1), pValue[0].pText);
 			}
 			else
 			{
-				TPO.Tools.StrToWchar(i.ToString(), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(i.ToString(), pValue[0].pText);
 			}
-			TPO.Tools.StrToWchar(SecToDT(ev.Values[1]), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));		}
+			TPO.Tools.StrToWchar(SecToDT(ev.Values[1]), pValue[1].pText);		}
 
 		// функция выдачи кода значения 
 		public override unsafe void GetJournalEventCode(int EventID, DATETIME* pEventDT, Int64* pCode)

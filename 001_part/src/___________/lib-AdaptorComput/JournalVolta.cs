@@ -19,41 +19,41 @@ namespace dlms_vers_v3
 
 		private static unsafe void SetAllNull(JournalEvent ev, EVENT_VALUE* pValue, UInt32 Count)
 		{
-			TPO.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
-			TPO.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
-			TPO.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((3 * 4 + 3) * sizeof(int))));
-			TPO.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((4 * 4 + 3) * sizeof(int))));
-			TPO.Tools.StrToWchar("----", *(int*)((byte*)pValue + ((5 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar("----", pValue[1].pText);
+			TPO.Tools.StrToWchar("----", pValue[2].pText);
+			TPO.Tools.StrToWchar("----", pValue[3].pText);
+			TPO.Tools.StrToWchar("----", pValue[4].pText);
+			TPO.Tools.StrToWchar("----", pValue[5].pText);
 		}
 
 		private static unsafe void SetLimU(JournalEvent ev, EVENT_VALUE* pValue, UInt32 Count)
 		{
 			double d = ev.FloatValues[1];
-			TPO.Tools.StrToWchar(d.ToString("G6"), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(d.ToString("G6"), pValue[1].pText);
 		}
 
 		private static unsafe void SetLim(JournalEvent ev, EVENT_VALUE* pValue, UInt32 Count)
 		{
 			double d = ev.FloatValues[2];
-			TPO.Tools.StrToWchar(d.ToString("G4"), *(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(d.ToString("G4"), pValue[2].pText);
 		}
 
 		private static unsafe void SetValueU(JournalEvent ev, EVENT_VALUE* pValue, UInt32 Count)
 		{
 			double d = ev.FloatValues[1];
-			TPO.Tools.StrToWchar(d.ToString("G6"), *(int*)((byte*)pValue + ((3 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(d.ToString("G6"), pValue[3].pText);
 		}
 
 		private static unsafe void SetDepth(JournalEvent ev, EVENT_VALUE* pValue, UInt32 Count)
 		{
 			double d = ev.FloatValues[2];
-			TPO.Tools.StrToWchar(d.ToString("G4"), *(int*)((byte*)pValue + ((4 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(d.ToString("G4"), pValue[4].pText);
 		}
 
 		private static unsafe void SetTime(JournalEvent ev, EVENT_VALUE* pValue, UInt32 Count)
 		{
 			double d = ev.FloatValues[3];
-			TPO.Tools.StrToWchar(d.ToString("F2"), *(int*)((byte*)pValue + ((5 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(d.ToString("F2"), pValue[5].pText);
 		}
 
 		private static double GetVolta(JournalEvent ev)
@@ -84,11 +84,11 @@ namespace dlms_vers_v3
 			int eventType = (int)ev.Values[0];
 			if (eventType >= 1 && eventType <= MaxEvent)
 			{
-				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(eventType + CaptEventId - 1), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(eventType + CaptEventId - 1), pValue[0].pText);
 			}
 			else
 			{
-				TPO.Tools.StrToWchar(eventType.ToString(), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(eventType.ToString(), pValue[0].pText);
 			}
 			SetAllNull(ev, pValue, Count);
 			switch (eventType-1)
@@ -136,7 +136,7 @@ namespace dlms_vers_v3
 						break;
 					}
 			}
-			TPO.Tools.StrToWchar(SecToDT(ev.Values[4]), *(int*)((byte*)pValue + ((6 * 4 + 3) * sizeof(int))));
+			TPO.Tools.StrToWchar(SecToDT(ev.Values[4]), pValue[6].pText);
 		}
 	}
 }

@@ -21,17 +21,17 @@ namespace dlms_vers_v3
 			TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
 			int obj= (int)ev.Values[0];
 			if (obj >= 1)
-				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(obj + 10449), *(int*)((byte*)pValue + ((0 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(obj + 10449), pValue[0].pText);
 
 			int atr = (int)ev.Values[1];
 			if (atr > 0)
-				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(atr + 4109), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(atr + 4109), pValue[1].pText);
 			// от имени микропрограммы
 			else if (atr == 0 && obj == 68)
-				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(7971), *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar(TPO.Tools.GetCaption(7971), pValue[1].pText);
 			else
-				TPO.Tools.StrToWchar("---", *(int*)((byte*)pValue + ((1 * 4 + 3) * sizeof(int))));
-			TPO.Tools.StrToWchar(SecToDT(ev.Values[2]), *(int*)((byte*)pValue + ((2 * 4 + 3) * sizeof(int))));
+				TPO.Tools.StrToWchar("---", pValue[1].pText);
+			TPO.Tools.StrToWchar(SecToDT(ev.Values[2]), pValue[2].pText);
 		}
 	};
 }

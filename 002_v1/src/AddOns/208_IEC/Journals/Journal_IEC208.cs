@@ -42,7 +42,7 @@ namespace v2
 			DateTime dt = journalEvent.GetDT();
 
 			Tools.SetDateToBuffer(pEventDT, dt);
-			Tools.StrToWchar(Tools.GetCaption(codeCaption), *(int*)(((byte*)pValue) + 12));
+			Tools.StrToWchar(Tools.GetCaption(codeCaption), pValue->pText);
 			
 		}
 

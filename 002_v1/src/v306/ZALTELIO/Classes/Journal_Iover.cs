@@ -39,7 +39,7 @@ namespace v2
 
 			byte* tmp;
 
-			tmp = (byte*)*(int*)(((byte*)pValue) + 12);
+			tmp = (byte*)pValue->pText;
 
             Tools.IntToBin((uint)journalEvent.GetValues()[0], tmp, 3);
 

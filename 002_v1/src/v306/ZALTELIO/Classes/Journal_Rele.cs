@@ -27,5 +27,15 @@ namespace v2
 			list.ClearList();
 			this.readCSCD = false;
 		}
+
+		/// <summary>Флаги входов/выходов, выходов и сигналов (значения записи v0, v1, v2)</summary>
+		public unsafe override void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+		{
+			JournalEvent journalEvent = list.GetEvent(EventID);
+
+			Tools.SetDateToBuffer(pEventDT, journalEvent.GetDT());
+			for (int i = 0; i < Count && i < 3; i++)
+				Tools.IntToBin((uint)journalEvent.GetValues()[i], (byte*)pValue[i].pText, pValue[i].nTextLength);
+		}
 	}
 }

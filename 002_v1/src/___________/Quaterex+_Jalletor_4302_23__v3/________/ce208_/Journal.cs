@@ -131,6 +131,21 @@ namespace TPO.Journal
             return false;
         }
 
+        public void AddEvent(DateTime dt, int numbVal, String textValue)
+        {
+            eventsList.Add(new JournalEvent(dt, numbVal, textValue));
+        }
+
+        public void AddEvent(DateTime dt, int numbVal, Int32 value, double floatValue, String textValue)
+        {
+            eventsList.Add(new JournalEvent(dt, numbVal, value, floatValue, textValue));
+        }
+
+        public void AddEvent(DateTime dt, int numbVal, List<Int64> valuesArray, List<double> floatValuesArray, String textValue)
+        {
+            eventsList.Add(new JournalEvent(dt, numbVal, valuesArray, floatValuesArray, textValue));
+        }
+
         public bool AddEvent(JournalEvent ev, DateTime StartDT, DateTime EndDT)
         {
             if (ev.InInterval(StartDT, EndDT))

@@ -28,7 +28,7 @@ namespace v2
         {
             DateTime dt = this.list.GetEvent(EventID).GetDT();
             Tools.SetDateToBuffer(pEventDT, dt);
-            Tools.StrToWchar(Tools.GetCaption(codeCaption), *(int*)(((byte*)pValue) + 12));
+            Tools.StrToWchar(Tools.GetCaption(codeCaption), pValue->pText);
         }
 
         public override unsafe void GetJournalEventCode(int EventID, DATETIME* pEventDT, long* pCode)
@@ -75,7 +75,7 @@ namespace v2
             Tools.SetDateToBuffer(pEventDT, dt);
             int numbVal = EV.GetValues()[0];
             string str = numbVal.ToString();
-            Tools.StrToWchar(str, *(int*)(((byte*)pValue) + 12));
+            Tools.StrToWchar(str, pValue->pText);
         }
     }
 
@@ -105,8 +105,8 @@ namespace v2
             JournalEvent EV = this.list.GetEvent(EventID);
             DateTime dt = EV.GetDT();
             Tools.SetDateToBuffer(pEventDT, dt);
-            byte* pData = (byte*)*(int*)(((byte*)pValue) + 12);
-            Tools.IntToBin((uint)EV.GetValues()[0], pData, *(int*)(((byte*)pValue) + 8));
+            byte* pData = (byte*)pValue->pText;
+            Tools.IntToBin((uint)EV.GetValues()[0], pData, pValue->nTextLength);
         }
     }
 
@@ -131,6 +131,13 @@ namespace v2
             list.ClearList();
             readCSCD = false;
         }
+
+        public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+        {
+            JournalEvent EV = this.list.GetEvent(EventID);
+            Tools.SetDateToBuffer(pEventDT, EV.GetDT());
+            Tools.IntToBin((uint)EV.GetValues()[0], (byte*)pValue->pText, pValue->nTextLength);
+        }
     }
 
     class Journal_IEC_Jover : Journal_IEC
@@ -153,6 +160,13 @@ namespace v2
             list = new JournalEventList();
             list.ClearList();
             readCSCD = false;
+        }
+
+        public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+        {
+            JournalEvent EV = this.list.GetEvent(EventID);
+            Tools.SetDateToBuffer(pEventDT, EV.GetDT());
+            Tools.IntToBin((uint)EV.GetValues()[0], (byte*)pValue->pText, pValue->nTextLength);
         }
     }
 
@@ -183,8 +197,8 @@ namespace v2
             JournalEvent EV = this.list.GetEvent(EventID);
             DateTime dt = EV.GetDT();
             Tools.SetDateToBuffer(pEventDT, dt);
-            byte* pData = (byte*)*(int*)(((byte*)pValue) + 12);
-            byte* pData2 = (byte*)*(int*)(((byte*)pValue) + 28);
+            byte* pData = (byte*)pValue->pText;
+            byte* pData2 = (byte*)pValue[1].pText;
             int valShunt = EV.GetValues()[0];
             int valRack = EV.GetValues()[1];
             Tools.IntToBin((uint)valShunt, pData, 8, 1);
@@ -222,7 +236,7 @@ namespace v2
         {
             DateTime dt = this.list.GetEvent(EventID).GetDT();
             Tools.SetDateToBuffer(pEventDT, dt);
-            byte* pData = (byte*)*(int*)(((byte*)pValue) + 12);
+            byte* pData = (byte*)pValue->pText;
             *((sbyte*)pData) = (sbyte)0;
             *((sbyte*)pData + 1) = (sbyte)0;
             int valueRack = ce308.Prot.dll.Info.Skop.V2;
@@ -275,10 +289,10 @@ namespace v2
             JournalEvent EV = list.GetEvent(EventID);
             DateTime dt = EV.GetDT();
             Tools.SetDateToBuffer(pEventDT, dt);
-            byte* paraPtr = *(byte**)(((byte*)pValue) + 12);
-            Tools.IntToBin((uint)EV.GetValues()[0], paraPtr, *(int*)(((byte*)pValue) + 8) - 1);
+            byte* paraPtr = (byte*)pValue->pText;
+            Tools.IntToBin((uint)EV.GetValues()[0], paraPtr, pValue->nTextLength - 1);
             byte valEl = (byte)(EV.GetValues()[0] == 0 ? 1 : 0);
-            *(byte*)(((byte*)paraPtr) + (*(int*)(((byte*)pValue) + 8) - 1)) = valEl;
+            *(byte*)(((byte*)paraPtr) + (pValue->nTextLength - 1)) = valEl;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace TPO.Journal
 {
@@ -13,6 +14,33 @@ namespace TPO.Journal
         private string hex32;
 
         private int[] values; //-- если журнал с уставками, первый индекс - значение, второй - старая уставка, третий - новая
+
+        // значения записи журнала DLMS (буферы 0.0.99.98.N.255)
+        public Int64[] Values;
+        public double[] FloatValues;
+        public String TextValue;
+
+        public DateTime DT { get { return dt; } }
+        public int NumbVal { get { return numbVal; } }
+
+        public JournalEvent(DateTime dt, int numbVal, String textValue)
+            : this(dt, numbVal, new List<Int64> { 0 }, new List<double> { 0 }, textValue)
+        {
+        }
+
+        public JournalEvent(DateTime dt, int numbVal, Int64 value, double floatValue, String textValue)
+            : this(dt, numbVal, new List<Int64> { value }, new List<double> { floatValue }, textValue)
+        {
+        }
+
+        public JournalEvent(DateTime dt, int numbVal, List<Int64> valuesArray, List<double> floatValuesArray, String textValue)
+        {
+            this.dt = dt;
+            this.numbVal = numbVal;
+            this.Values = valuesArray.ToArray();
+            this.FloatValues = floatValuesArray.ToArray();
+            this.TextValue = textValue;
+        }
 
         public JournalEvent(uint numbInCash, int jrnNumber, DateTime dt, int numbVal, int hex8, string hex32)
         {
