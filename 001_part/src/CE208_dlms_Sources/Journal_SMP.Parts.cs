@@ -30,18 +30,4 @@ namespace dlms_vers_v2
             TPO.Tools.StrToWchar(ev.TextValue, pValue[1].pText);
         }
     }
-
-    /// <summary>
-    /// Исполнения счётчика (CSSD V2, "SCSD_()") с одним датчиком вскрытия (журнал Elock, 002: v2.Journal_IEC_Elock
-    /// перечисляет те же значения 3030, 3031, 3033, 3034, 3087, 3088; соответствие имён числам внутри набора не известно)
-    /// </summary>
-    static class Skop
-    {
-        public const int CE208SMPA103_CE208SMPA104 = 3030;
-        public const int CE208SMPA101 = 3031;
-        public const int CE208SMPA102 = 3033;
-        public const int CE208SMPA301 = 3034;
-        public const int CE208SMPA302 = 3087;
-        public const int CE208SMPA303 = 3088;
-    }
 }
