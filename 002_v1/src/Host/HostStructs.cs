@@ -244,6 +244,8 @@ public struct STATE_GROUP_DESC
 /// <summary>
 /// One state value (stride 32): its key, then the value as the value's viewer shows it: a text in the host's buffer
 /// pText (TextLength characters with the terminating zero), or an integer / list item value in Value.
+/// A number viewer with a fractional format gets DoubleValue; a date-time viewer gets the host's DATETIME buffer
+/// pDateTime filled; a flags viewer (one flag per item) gets one byte per item (1 = set) in the host's buffer pText.
 /// Error is set to 1 when the meter gave no value.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 32)]
@@ -257,6 +259,8 @@ public unsafe struct STATE_VALUE
 	[FieldOffset(12)] public int valueID;
 	[FieldOffset(16)] public long Value;
 	[FieldOffset(16)] public char* pText;
+	[FieldOffset(16)] public double DoubleValue;
+	[FieldOffset(16)] public DATETIME* pDateTime;
 	[FieldOffset(24)] public int TextLength;
 	[FieldOffset(28)] public int Error;
 }

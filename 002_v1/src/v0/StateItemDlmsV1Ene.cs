@@ -45,5 +45,42 @@ namespace v0
 		{
 			maxEvent = 20;
 		}
+
+		/// <summary>
+		/// Энергия, зафиксированная по событиям: группа g (0..3) - FIXEg+1(k), запись k (параметр, до 20):
+		/// "v0,...,v12,s13,s14" - 15 полей, по полю на значение, текстом. Ответ ошибкой - записей больше нет.
+		/// </summary>
+		private static unsafe void GetFixedEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+		{
+			int energy = ((StateGroup)sender).GroupID;
+			Dictionary<int, string[]> records = new Dictionary<int, string[]>();
+			for (int i = 0; i < values.Count; i++)
+			{
+				STATE_VALUE* v = StateSection.GetValue(values[i]);
+				int k = v->ParametrID;
+				string[] fields;
+				if (k >= maxEvent)
+				{
+					StateTools.SetError(v);
+					continue;
+				}
+				if (!records.TryGetValue(k, out fields))
+				{
+					string record = StateTools.ReadValue(string.Format("FIXE{0}({1})", energy + 1, k + 1));
+					if (record == null)
+					{
+						maxEvent = k;
+						StateTools.SetError(v);
+						continue;
+					}
+					fields = StateTools.Fields(record);
+					records[k] = fields;
+				}
+				if (v->ValueID < fields.Length)
+					StateTools.SetText(v, fields[v->ValueID]);
+				else
+					StateTools.SetError(v);
+			}
+		}
     };
 };

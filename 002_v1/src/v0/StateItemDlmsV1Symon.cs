@@ -82,7 +82,7 @@ namespace v0
             while (true)
             { 
                 isGoing = false;
-                errCount = maxLength - wayStep;
+                errCount = maxLength - wayStep + 1;
 
                 if (wayStep == 1) currentParamName = paramName + "()";
                 else              currentParamName = string.Format("{0}({1},{2})", paramName, wayStep, errCount);
@@ -121,6 +121,28 @@ namespace v0
                 while (idx < values.Count);
             }
             return null;
+        }
+
+        /// <summary>
+        /// Список CNT1_ (до 12 записей "c,d"): значение i - запись i; параметр 0 - c (текущий), 1 - d (за сутки)
+        /// </summary>
+        private static unsafe void GetCNT1Execute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            List<string> list = dll.IsPLC ? GetListPLC(Session, "CNT1_", 12) : GetList(Session, "CNT1_", 12);
+            for (int p = 0; p < 2; p++)
+            {
+                for (int i = 0; i < 12; i++)
+                {
+                    STATE_VALUE* v = GetState(p, i, values);
+                    if (v == null)
+                        continue;
+                    string[] fields = i < list.Count ? list[i].Split(',') : new string[0];
+                    if (p < fields.Length)
+                        TPO.StateTools.SetNumber(v, long.Parse(fields[p]));
+                    else
+                        TPO.StateTools.SetError(v);
+                }
+            }
         }
     };
 };

@@ -1,3 +1,5 @@
+using TPO;
+using System.Collections.Generic;
 using System;
 using TPO.Config;
 using TPO.Data;
@@ -6,7 +8,7 @@ using static ce308.Prot;
 
 namespace v2
 {
-    partial class StateDatesItem
+    unsafe partial class StateDatesItem
     {
         static char[] splitChars = new char[] { '.' };
 
@@ -80,6 +82,55 @@ namespace v2
             for (int i = 1; i < dateSplit.Length; i += 1)
                 formatDate += ("." + int.Parse(dateSplit[i]).ToString("D2"));
             return formatDate;
+        }
+
+        /// <summary>
+        /// Указатели архивов POINT() - "a,b,c,d": поле i - параметр i (472..475), текстом
+        /// </summary>
+        private static unsafe void GetPointerEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            string point = StateTools.ReadValue("POINT()");
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                string[] fields = point == null ? new string[0] : StateTools.Fields(point);
+                if (v->ParametrID < fields.Length)
+                    StateTools.SetText(v, fields[v->ParametrID]);
+                else
+                    StateTools.SetError(v);
+            }
+        }
+
+        private static unsafe void GetDatemEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            SetDates(Session, values, "DATEM", 36);
+        }
+
+        private static unsafe void GetDatedEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            SetDates(Session, values, "DATED", 128);
+        }
+
+        private static unsafe void GetPrfDatesEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            SetDates(Session, values, "DATEP", 255);
+        }
+
+        /// <summary>
+        /// Список дат listName (записи "d.m.yy"): значение i - дата i в виде "dd.mm.yy"
+        /// </summary>
+        internal static unsafe void SetDates(SESSION Session, List<IntPtr> values, string listName, int maxLength)
+        {
+            List<string> list = dll.IsPLC ? v0.StateItemDlmsV1Symon.GetListPLC(Session, listName, maxLength)
+                                          : v0.StateItemDlmsV1Symon.GetList(Session, listName, maxLength);
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                if (v->ValueID < list.Count)
+                    StateTools.SetText(v, FormatDate(list[v->ValueID]));
+                else
+                    StateTools.SetError(v);
+            }
         }
     }
 }

@@ -1,3 +1,6 @@
+using TPO;
+using System;
+using System.Collections.Generic;
 using TPO.Config;
 using TPO.Data;
 using TPO.State;
@@ -5,7 +8,7 @@ using static ce308.Prot;
 
 namespace v2
 {
-    partial class StateItemStat
+    unsafe partial class StateItemStat
     {
         public static StateItem GetItem(int idItem)
         {
@@ -76,6 +79,63 @@ namespace v2
             TPO.StateTools.AddSimpleGroup(item, 1193, 1193, "V_BAT");
             TPO.StateTools.AddSimpleGroup(item, 1195, 1195, "TSTOF");
             return item;
+        }
+
+        /// <summary>
+        /// STAT_() - "w0,w1,w2" шестнадцатеричные: w0 - 14 бит состояния (значение 3750, пункты 1170..1183),
+        /// w1, w2 - по 3 флага (значения 1700, 1701, пункты 1190, 1191, 2205)
+        /// </summary>
+        private static unsafe void GetSTAT_EventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            string stat = StateTools.ReadValue("STAT_()");
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                string[] fields = stat == null ? new string[0] : StateTools.Fields(stat);
+                if (v->ValueID >= fields.Length)
+                    StateTools.SetError(v);
+                else
+                    StateTools.SetItems(v, StateTools.ParseHex(fields[v->ValueID]) & StateTools.BitMask(v->ValueID == 0 ? 14 : 3));
+            }
+        }
+
+        /// <summary>
+        /// CPHAS() - шестнадцатеричное: по 2 бита состояния на фазу (фаза f - биты 2f, 2f+1);
+        /// пункт фазы f с состоянием s - 4f+s (пункты 458..469)
+        /// </summary>
+        private static unsafe void GetCPHASEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            string cphas = StateTools.ReadValue("CPHAS()");
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                if (cphas == null)
+                {
+                    StateTools.SetError(v);
+                    continue;
+                }
+                ulong phases = StateTools.ParseHex(cphas);
+                ulong mask = 0;
+                for (int f = 0; f < 3; f++)
+                    mask |= 1UL << (4 * f + (int)((phases >> (2 * f)) & 3));
+                StateTools.SetItems(v, mask);
+            }
+        }
+
+        /// <summary>
+        /// COVER() - шестнадцатеричное: бит i - вскрытие i (пункты 481..487)
+        /// </summary>
+        private static unsafe void GetCOVEREventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            string cover = StateTools.ReadValue("COVER()");
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                if (cover == null)
+                    StateTools.SetError(v);
+                else
+                    StateTools.SetItems(v, StateTools.ParseHex(cover) & StateTools.BitMask(7));
+            }
         }
     }
 }

@@ -1,3 +1,6 @@
+using TPO;
+using System;
+using System.Collections.Generic;
 using TPO.Config;
 using TPO.Data;
 using TPO.State;
@@ -5,7 +8,7 @@ using static ce308.Prot;
 
 namespace v2
 {
-    partial class StateTarifCheckItem
+    unsafe partial class StateTarifCheckItem
     {
         static char[] splitChars = new char[] { '.' };
 
@@ -30,6 +33,23 @@ namespace v2
             parameter.AddViewer(idViewerDesc);
             return item;
 
+        }
+
+        /// <summary>
+        /// Тариф по суточному графику на время счётчика: тариф t - пункт t-1 (8670..8684)
+        /// </summary>
+        private static unsafe void GetTarifEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            string watch = StateTools.ReadValue("WATCH()");
+            int tarif = watch == null ? 0 : CurrentStateItem.GetScheduleTariff(Session, StateTools.ParseWatch(watch));
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                if (tarif < 1 || tarif > 15)
+                    StateTools.SetError(v);
+                else
+                    StateTools.SetItem(v, tarif - 1);
+            }
         }
     }
 }

@@ -31,6 +31,20 @@ namespace v0
             return true; 
         }
 
+        /// <summary>
+        /// Групповое чтение списка параметров: значение i-го ответа относится к i-му параметру списка
+        /// </summary>
+        public static List<ReadValue> ReadValues(SESSION Session, List<string> list)
+        {
+            List<ReadValue> readList = new List<ReadValue>();
+            dll.valuesArr.Clear();
+            if (!DoReadGroup(Session, list))
+                return readList;
+            for (int i = 0; i < list.Count && i < dll.valuesArr.Count; i++)
+                readList.Add(new ReadValue(GetParam(list[i]), dll.valuesArr[i]));
+            return readList;
+        }
+
         public static string GetReadValue(string param, int index, List<ReadValue> readList)
         {
             int _i1 = 0;

@@ -1,3 +1,6 @@
+using static ce308.Prot;
+using System;
+using System.Collections.Generic;
 using TPO;
 using TPO.Config;
 using TPO.State;
@@ -180,6 +183,69 @@ namespace v0
             }
           
             return item;
+        }
+
+        // Списки дат архивов LSTnn: 01 - сутки, 02 - месяцы, 03 - годы (как в ReadDataArhiv), 04 - профиль, 05 - максимумы.
+        // Запись списка: "dd.mm.yy" или "dd.mm.yy,hh:mm:ss".
+
+        private static unsafe void GetDatemEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            SetListDates(Session, values, "LST02", 40, false);
+        }
+
+        private static unsafe void GetDatedEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            SetListDates(Session, values, "LST01", 128, false);
+        }
+
+        private static unsafe void GetDatYearEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            SetListDates(Session, values, "LST03", 10, false);
+        }
+
+        private static unsafe void GetDatPrfEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            SetListDates(Session, values, "LST04", 256, false);
+        }
+
+        private static unsafe void GetDatPrfSpodesEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            SetListDates(Session, values, "LST04", 256, true);
+        }
+
+        private static unsafe void GetDatMaxEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            SetListDates(Session, values, "LST05", 13, false);
+        }
+
+        /// <summary>
+        /// Значение i - запись i списка: параметр 0 - дата записи (с временем, если withTime), параметр 1 - время записи
+        /// </summary>
+        private static unsafe void SetListDates(SESSION Session, List<IntPtr> values, string listName, int maxLength, bool withTime)
+        {
+            List<string> list = dll.IsPLC ? StateItemDlmsV1Symon.GetListPLC(Session, listName, maxLength)
+                                          : StateItemDlmsV1Symon.GetList(Session, listName, maxLength);
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                if (v->ValueID >= list.Count)
+                {
+                    StateTools.SetError(v);
+                    continue;
+                }
+                string[] fields = StateTools.Fields(list[v->ValueID]);
+                if (v->ParametrID == 0)
+                {
+                    string text = StateTools.FormatDate(fields[0]);
+                    if (withTime && fields.Length > 1)
+                        text += " " + fields[1];
+                    StateTools.SetText(v, text);
+                }
+                else if (fields.Length > 1)
+                    StateTools.SetText(v, fields[1]);
+                else
+                    StateTools.SetError(v);
+            }
         }
     }
 }

@@ -54,5 +54,27 @@ namespace v0
             if (val == 0)
                 *valueBuffer = 1;
         }
+
+        /// <summary>
+        /// Зафиксированные события EVENT(): два шестнадцатеричных слова событий через запятую (значения 7491, 7492).
+        /// Бит i слова - событие с кодом i+1 (пункт 5601+i); слово 0 - пункт "нет событий".
+        /// Просмотрщик флагов получает по байту на пункт в буфере хоста.
+        /// </summary>
+        private static unsafe void GetFixedEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            string events = StateTools.ReadValue("EVENT()");
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                string[] fields = events == null ? new string[0] : StateTools.Fields(events);
+                if (v->ValueID >= fields.Length)
+                {
+                    StateTools.SetError(v);
+                    continue;
+                }
+                EventValueToBuffer((byte*)v->pText, (int)(uint)StateTools.ParseHex(fields[v->ValueID]));
+                v->Error = 0;
+            }
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TPO;
 using TPO.Config;
 using TPO.State;
@@ -31,6 +33,31 @@ namespace v0
             }
             item.AddGroup(group);
             return item;
+        }
+
+        /// <summary>
+        /// Показатели качества PKEST(): шестнадцатеричное слово, бит (заголовок параметра - 5823) = 1 - показатель
+        /// вне нормы (пункт 7856), 0 - в норме (пункт 7855)
+        /// </summary>
+        private static unsafe void GetFixedEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            SetPkeStates((State.StateGroup)sender, values);
+        }
+
+        internal static unsafe void SetPkeStates(State.StateGroup group, List<IntPtr> values)
+        {
+            string pke = StateTools.ReadValue("PKEST()");
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                if (pke == null)
+                {
+                    StateTools.SetError(v);
+                    continue;
+                }
+                int bit = group.GetParametr(v->ParametrID).CaptionID - 5823;
+                StateTools.SetItem(v, (int)((StateTools.ParseHex(pke) >> bit) & 1));
+            }
         }
     }
 }

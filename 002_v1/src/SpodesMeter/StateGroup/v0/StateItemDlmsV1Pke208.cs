@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TPO;
 using TPO.Config;
 using TPO.State;
@@ -38,6 +40,14 @@ namespace v0
             item.AddGroup(group); 
            
             return item;
+        }
+
+        /// <summary>
+        /// Показатели качества PKEST() (параметры 5823 и 5827 - биты 0 и 4)
+        /// </summary>
+        private static unsafe void GetFixedEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            StateItemDlmsV1Pke.SetPkeStates((State.StateGroup)sender, values);
         }
     }
 }

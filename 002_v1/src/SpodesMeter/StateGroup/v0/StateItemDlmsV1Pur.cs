@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TPO;
 using TPO.Config;
 using TPO.State;
@@ -38,5 +40,22 @@ namespace v0
             return item;
         }
 
+
+        /// <summary>
+        /// Предоплата PRPAY(): два числа через запятую - параметры 5372 и 5373
+        /// </summary>
+        private static unsafe void GetFixedEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            string pay = StateTools.ReadValue("PRPAY()");
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                string[] fields = pay == null ? new string[0] : StateTools.Fields(pay);
+                if (v->ParametrID >= fields.Length)
+                    StateTools.SetError(v);
+                else
+                    StateTools.SetNumber(v, (long)Math.Round(StateTools.ParseDouble(fields[v->ParametrID])));
+            }
+        }
     }
 }

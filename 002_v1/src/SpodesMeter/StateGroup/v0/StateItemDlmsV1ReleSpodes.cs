@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TPO;
 using TPO.Config;
 using TPO.State;
@@ -43,6 +45,42 @@ namespace v0
             item.AddGroup(group);
         }
             return item;
+        }
+
+        /// <summary>
+        /// Состояние реле 1..4: RELE_(n) -> "s,c,m": значение 3858 - состояние выхода s (как в StateItemDlmsV1Rele),
+        /// 3859 - состояние управления c (0..2, пункты 3855..3857), 3860 - режим управления m текстом
+        /// </summary>
+        private static unsafe void GetRele_EventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            List<ReadValue> readList = StateItemDlmsV1Rele.ReadReleStates(Session, ((State.StateGroup)sender).ParameterCount);
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                string rele = GroupReadTools.GetReadValue("RELE_", v->ParametrID, readList);
+                string[] fields = StateTools.IsError(rele) ? new string[0] : StateTools.Fields(rele);
+                if (v->ValueID >= fields.Length)
+                {
+                    StateTools.SetError(v);
+                    continue;
+                }
+                switch (v->ValueID)
+                {
+                    case 0:
+                        StateTools.SetItem(v, StateItemDlmsV1Rele.ReleStateItem(fields[0]));
+                        break;
+                    case 1:
+                        int c = int.Parse(fields[1]);
+                        if (c >= 0 && c <= 2)
+                            StateTools.SetItem(v, c);
+                        else
+                            StateTools.SetError(v);
+                        break;
+                    default:
+                        StateTools.SetText(v, fields[2]);
+                        break;
+                }
+            }
         }
     }
 }

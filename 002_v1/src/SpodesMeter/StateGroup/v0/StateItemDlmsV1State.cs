@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TPO;
 using TPO.Config;
 using TPO.State;
@@ -33,5 +35,13 @@ namespace v0
             return item;
         }
 
+
+        /// <summary>
+        /// Слово состояния STAT_(): бит i - пункт i просмотрщика (56 пунктов)
+        /// </summary>
+        private static unsafe void GetSTAT_EventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            StateTools.SetStatusWord(values, 56);
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TPO;
 using TPO.Config;
 using TPO.State;
@@ -45,5 +47,29 @@ namespace v0
             return item;
         }
 
+
+        /// <summary>
+        /// Слово состояния STAT_(): бит i - пункт i просмотрщика (56 пунктов)
+        /// </summary>
+        private static unsafe void GetSTAT_EventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            StateTools.SetStatusWord(values, 56);
+        }
+
+        /// <summary>
+        /// Температура TERMO() - текстом, как её даёт счётчик
+        /// </summary>
+        private static unsafe void GetTermoExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            string termo = StateTools.ReadValue("TERMO()");
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                if (termo == null)
+                    StateTools.SetError(v);
+                else
+                    StateTools.SetText(v, termo);
+            }
+        }
     }
 }

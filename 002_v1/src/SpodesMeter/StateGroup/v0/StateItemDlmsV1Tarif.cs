@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TPO;
 using TPO.Config;
 using TPO.State;
@@ -34,6 +36,14 @@ namespace v0
         private static ConfigEditor CreateStringEditor()
         {
             return new TPO.Config.q(0, 0);
+        }
+
+        /// <summary>
+        /// Состояние тарифов - младшие 13 бит слова состояния STAT_() (пункты 3751..3763)
+        /// </summary>
+        private static unsafe void GetSTAT_EventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            StateTools.SetStatusWord(values, 13);
         }
     }
 }

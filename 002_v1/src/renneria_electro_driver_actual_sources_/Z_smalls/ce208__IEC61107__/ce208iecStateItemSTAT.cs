@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using static ce308.Prot;
 using System.Globalization;
 using TPO;
@@ -6,7 +8,7 @@ using TPO.State;
 
 namespace v2
 {
-    partial class StateItemCE208iecSTAT
+    unsafe partial class StateItemCE208iecSTAT
     {
         public static StateItem GetItem(int idItem)
         {
@@ -46,6 +48,20 @@ namespace v2
                 *model = int.Parse(dll.valuesArr[0], NumberStyles.HexNumber);
             }
             *isDVKZ = dll.ReadWithError("STAMP()") == 0;
+        }
+
+        /// <summary>
+        /// Состояние: биты 0..31 слова STAT_() (или "5001" группового чтения) - пункты 9400..9431;
+        /// пункт 9432 - счётчик отвечает на STAMP() (ДКВЗ есть), пункт 9433 - не отвечает
+        /// </summary>
+        private static unsafe void GetSTAT_EventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            int state, model;
+            bool isDKVZ;
+            GetStateAndIsDKVZ(Session, &state, &isDKVZ, &model);
+            ulong mask = (uint)state | (isDKVZ ? 1UL << 32 : 1UL << 33);
+            for (int i = 0; i < values.Count; i++)
+                StateTools.SetItems(StateSection.GetValue(values[i]), mask);
         }
     }
 }

@@ -1,10 +1,11 @@
+using System.Collections.Generic;
 using TPO;
 using TPO.State;
 using System;
 
 namespace v2
 {
-    partial class StateDates208IecItem
+    unsafe partial class StateDates208IecItem
     {
         static char[] splitChars = new char[]{'.'};
         public static StateItem GetItem(int idItem)
@@ -65,6 +66,41 @@ namespace v2
                 str2 = str2 + "." + int.Parse(strArray[i]).ToString("D2");
             }
             return str2;
+        }
+
+        private static unsafe void GetDatemEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            StateDatesItem.SetDates(Session, values, "DATEM", 36);
+        }
+
+        private static unsafe void GetDatedEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            StateDatesItem.SetDates(Session, values, "DATED", 128);
+        }
+
+        private static unsafe void GetPrfDatesEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            StateDatesItem.SetDates(Session, values, "DATEP", 255);
+        }
+
+        /// <summary>
+        /// Даты профиля 25: список DAT25 (до 12 записей "d.m.yy") одной строкой, через "; "
+        /// </summary>
+        private static unsafe void GetPrf25DatesEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            List<string> list = ce308.Prot.dll.IsPLC ? v0.StateItemDlmsV1Symon.GetListPLC(Session, "DAT25", 12)
+                                                     : v0.StateItemDlmsV1Symon.GetList(Session, "DAT25", 12);
+            string text = "";
+            for (int i = 0; i < list.Count; i++)
+                text += (i > 0 ? "; " : "") + FormatDate(list[i]);
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                if (list.Count == 0)
+                    StateTools.SetError(v);
+                else
+                    StateTools.SetText(v, text);
+            }
         }
     }
 }

@@ -112,6 +112,15 @@ namespace TPO.State
         }
 
         /// <summary>
+        /// ID просмотрщика значения параметра по ID (индексу) значения
+        /// </summary>
+        /// <param name="valueID">ID значения</param>
+        public int GetViewer(int valueID)
+        {
+            return viewersList[valueID];
+        }
+
+        /// <summary>
         /// очистка памяти от объектов применяемых в классе
         /// </summary>
         [HandleProcessCorruptedStateExceptions]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using TPO;
 using TPO.Config;
@@ -69,6 +70,14 @@ namespace v2
 			int x1 = x.hh * 60 + x.mm;
 
 			return x1.CompareTo(y1);
+		}
+
+		/// <summary>
+		/// Текущее состояние - как у CE308 IEC (CurrentStateItem.SetCurrentState)
+		/// </summary>
+		private static unsafe void GetStateEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+		{
+			CurrentStateItem.SetCurrentState(Session, values);
 		}
 	}
 
