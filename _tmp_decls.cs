@@ -20,8 +20,6 @@ public unsafe delegate void BeforeExecuteItemHendler(SESSION Session, byte Actio
 public struct COND_PROF_PART {}
 class Ce208DlmsSpodes : TPO.IMeter { public TPO.TPO_Meter Meter {get;set;} public void CreateInfoSection(){} public void CreateStateSection(){} public void CreateConfigSection(){} public void CreateCommandSection(){} public void CreateDataSection(){} public void CreateFuncSection(){} public void CreateTimeSection(){} public void CreateJournalSection(){} }
 public struct DLMSClasses {}
-public enum DateInArhiv { DateInDw, DateInDm, dia_current, dia_fixed, dia_interval, dayFix, dayBy, monthFix }
-public enum EnergyInArhiv { EnergyDw, EnergyDm, EIA_current, EIA_fixed, EIA_fact, enArhCurrent, enArhSumm }
 public class EditorListItem { public EditorListItem(int a, long b){} }
 public class LongListItem { public LongListItem(int a, long b){} }
 public enum InfoDateType { Date, String, Version, DateTime, Time, Serial, Text, SerialNumber }

@@ -30,13 +30,13 @@ namespace TPO.Data
         {
         }
 
-        public void InitDataItem([MarshalAs(UnmanagedType.U1)] bool isFixedPeriod, [MarshalAs(UnmanagedType.U1)] bool readByMC, sbyte ValueType, byte PeriodType, ushort PeriodCount)
+        public void InitDataItem([MarshalAs(UnmanagedType.U1)] bool isCurrent, [MarshalAs(UnmanagedType.U1)] bool isFact, sbyte valueType, byte periodType, ushort PeriodCount)
         {
-            this.ValueType = (byte)ValueType;
-            this.PeriodType = PeriodType;
+            this.ValueType = (byte)valueType;
+            this.PeriodType = periodType;
             this.PeriodCount = PeriodCount;
-            this.isFixedPeriod = isFixedPeriod;
-            this.readByMC = readByMC;
+            this.isFixedPeriod = isCurrent;
+            this.readByMC = isFact;
             this.TarifsList = new List<int>();
             this.MCList = new List<DataMC>();
         }

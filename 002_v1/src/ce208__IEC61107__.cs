@@ -705,7 +705,7 @@ namespace v1
 	}
 
 	//----------------------------------------------------------------
-	internal partial class ReadDataPrf
+	internal unsafe partial class ReadDataPrf
 	{
 		bool spodes;
 

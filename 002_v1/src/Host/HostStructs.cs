@@ -331,6 +331,11 @@ public struct DATA_EX
 	public DATA40 Data;
 }
 
+/// <summary>
+/// Interval of a data item that the host asks (stride 8): DataID, then what the driver answers: the value type
+/// (byte 4), the period type (byte 5, 1 = minutes, 3 = day, 4 = month, ...) and the period length (short 6, e.g.
+/// the averaging time of a profile in minutes). The readers call these three fields by several names.
+/// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 8)]
 public struct DATA_INFO
 {
@@ -338,12 +343,21 @@ public struct DATA_INFO
 	[FieldOffset(4)] public byte ValueType;
 	[FieldOffset(4)] public byte Depth;
 	[FieldOffset(4)] public byte totalCountLen;
+	[FieldOffset(4)] public byte Partition;
+	[FieldOffset(4)] public byte zonnumused;
+	[FieldOffset(4)] public byte fixInterval;
 	[FieldOffset(5)] public byte PeriodType;
 	[FieldOffset(5)] public byte ChanelsCount;
 	[FieldOffset(5)] public byte IsVirtualAreaFixInc;
+	[FieldOffset(5)] public byte InfoMask;
+	[FieldOffset(5)] public byte intervalType;
+	[FieldOffset(5)] public sbyte unit;
 	[FieldOffset(6)] public ushort PeriodCount;
-	[FieldOffset(6)] public ushort Period;
-	[FieldOffset(6)] public ushort areaFixLen;
+	[FieldOffset(6)] public short Period;
+	[FieldOffset(6)] public short areaFixLen;
+	[FieldOffset(6)] public short Tarif;
+	[FieldOffset(6)] public short taver;
+	[FieldOffset(6)] public short countInterval;
 }
 
 public struct DATA_DESC
@@ -362,17 +376,22 @@ public struct MC_DESC
 	public int MCID;
 }
 
+/// <summary>
+/// Measuring channel of a data item (stride 20): DataID, the channel index (MC), then what the driver answers:
+/// PQGroup (= ParamType), PQType (= PNumber, the quantity) and PQMSU (= ParamLen), in the order of the
+/// DataMC constructor (ReadDataPaver.GetPAVERMCInfo answers 3 / 57 / 10 for DataMC(7930, 3, 57, 10)).
+/// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 20)]
 public struct MC_INFO
 {
 	[FieldOffset(0)] public int DataID;
 	[FieldOffset(4)] public int MC;
 	[FieldOffset(8)] public int PQGroup;
-	[FieldOffset(8)] public int PNumber;
+	[FieldOffset(8)] public int ParamType;
 	[FieldOffset(12)] public int PQType;
-	[FieldOffset(12)] public int ParamLen;
+	[FieldOffset(12)] public int PNumber;
 	[FieldOffset(16)] public int PQMSU;
-	[FieldOffset(16)] public int ParamType;
+	[FieldOffset(16)] public int ParamLen;
 }
 
 public struct TARIFF_DESC

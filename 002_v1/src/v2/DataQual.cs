@@ -7,7 +7,7 @@ using static ce308.Prot;
 
 namespace v2
 {
-    partial class DataQual
+    unsafe partial class DataQual
     {
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace v2
             List<CData> _datas = new List<CData>();
             for (int i = 0; i < datas.Count; i += 1)
             {
-                _datas.Add(new CData(datas[i].pdata));
+                _datas.Add(new CData((DATA*)datas[i].pdata));
             }
             GetData(Session, _datas, pProcessCallBack, IsOpenSes);
             DateTime dt = v1.ReadDataTools.GetDateTimeAs303(Session);

@@ -69,11 +69,16 @@ namespace TPO.Data
             }
         }
 
-        public DateTime DT
+        public unsafe DateTime DT
         {
             get
             {
                 return dt__;
+            }
+            set
+            {
+                dt__ = value;
+                Tools.SetDateToBuffer(&pdata->Time, value);
             }
         }
 
@@ -175,12 +180,48 @@ namespace TPO.Data
             }
         }
 
-        public DateTime DT
+        public unsafe DateTime DT
         {
             get
             {
                 return dt__;
             }
+            set
+            {
+                dt__ = value;
+                Tools.SetDateToBuffer(&pdata->Time, value);
+            }
+        }
+
+        /// <summary>Состояние значения (DATA.State): int.MinValue - значение не прочитано</summary>
+        public unsafe int NetAddres
+        {
+            get
+            {
+                return pdata->State;
+            }
+            set
+            {
+                pdata->State = value;
+            }
+        }
+
+        /// <summary>Запись без событий (дверь не открывалась, коррекций не было): значение достоверно</summary>
+        public void Doors()
+        {
+            Module1.SetDataFlagsValid(this);
+        }
+
+        /// <summary>В интервале были события (вскрытие, магнит, ручная коррекция): значение недостоверно</summary>
+        public void DoorsCloseOpen()
+        {
+            Module1.SetDataFlagsInvalid(this);
+        }
+
+        /// <summary>В интервале была автоматическая коррекция времени</summary>
+        public void AutoCorr()
+        {
+            Module1.SetDataFlagsReset(this);
         }
 
         public unsafe DATA* pdata;
@@ -275,7 +316,7 @@ namespace TPO.Data
             }
         }
 
-        public DataMC(int CaptionID, int PQGroup, int PQType, int PQMSU, bool neenReadMCInfo)
+        public DataMC(int CaptionID, int PQGroup, int PQType, int PQMSU = 0, bool neenReadMCInfo = false)
         {
             this.CaptionID = CaptionID;
             this.PQType = PQType;

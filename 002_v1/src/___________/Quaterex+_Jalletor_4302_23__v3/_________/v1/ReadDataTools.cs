@@ -25,6 +25,95 @@ namespace v1
             return dt;
         }
 
+        // время счетчика, как у ЦЭ303: дата DATE_() "w.dd.mm.yy" и время TIME_() "hh:mm:ss"
+        public unsafe static DateTime GetDateTimeAs303(SESSION session)
+        {
+            ce308.Prot.dll.Read("DATE_()");
+            string[] date = ce308.Prot.dll.valuesArr[0].Split(':', '-', '.', ',');
+            int day = int.Parse(date[1]);
+            int month = int.Parse(date[2]);
+            int year = int.Parse(date[3]);
+            ce308.Prot.dll.Read("TIME_()");
+            string[] time = ce308.Prot.dll.valuesArr[0].Split(':', '-', '.', ',');
+            int hour = int.Parse(time[0]);
+            int minit = int.Parse(time[1]);
+            int sec = int.Parse(time[2]);
+            DateTime dt = new DateTime(year + 2000, month, day, hour, minit, sec);
+
+            return dt;
+        }
+
+        // обозначения каналов (MC 0..3) в именах параметров: A+, A-, R+, R-
+        public static readonly string[] Chanels = new string[4] { "PE", "PI", "QE", "QI" };
+
+        public unsafe static void OpenSes(SESSION session, bool* IsOpenSes)
+        {
+            if (!*IsOpenSes)
+            {
+                ce308.Prot.dll.OpenSesWhithIdentif(session, true);
+                *IsOpenSes = true;
+            }
+        }
+
+        // значения ответа до первой ошибки; ответ ERRnn (нет параметра, нет записи) - пустой список
+        public static List<string> ReadValues(string param)
+        {
+            ce308.Prot.dll.ReadWithError(param);
+            List<string> list = new List<string>();
+            for (int i = 0; i < ce308.Prot.dll.valuesArr.Count; i++)
+            {
+                if (ce308.Prot.dll.valuesArr[i].StartsWith("ERR"))
+                    break;
+                list.Add(ce308.Prot.dll.valuesArr[i]);
+            }
+            return list;
+        }
+
+        public unsafe static bool IsEmpty(CData data)
+        {
+            return *(int*)(((byte*)data.pdata) + 12) == Int32.MinValue;
+        }
+
+        // значение в запись: пустая строка (значения нет) оставляет запись пустой
+        public unsafe static bool SetValue(CData data, string value)
+        {
+            if (value == null || value.Length == 0)
+                return false;
+            *(double*)(((byte*)data.pdata) + 16) = TPO.Tools.ToDouble(value);
+            Module1.SetDataFlagsValid(data);
+            return true;
+        }
+
+        // значения по тарифам: values[i] - тариф i (0 - сумма)
+        public static void SetValuesByTariff(List<CData> datas, List<string> values)
+        {
+            for (int i = 0; i < datas.Count; i++)
+            {
+                int t = datas[i].TariffID;
+                if (t >= 0 && t < values.Count)
+                    SetValue(datas[i], values[t]);
+            }
+        }
+
+        // дата записи списка LSTnn(index) (как GetLSTValue); false - записи нет
+        public static bool ReadLSTValue(int listNumb, int index, out DateTime dt)
+        {
+            dt = DateTime.MinValue;
+            List<string> values = ReadValues(String.Format("LST{0:D2}({1:D})", listNumb, index));
+            if (values.Count == 0)
+                return false;
+            string[] str = values[0].Split(':', '-', '.', ',');
+            int numb = int.Parse(str[0]);
+            int month = int.Parse(str[1]);
+            int year = int.Parse(str[2]);
+            if (numb == 0)
+                numb = 1;
+            if (month == 0)
+                month = 1;
+            dt = new DateTime(year + 2000, month, numb, 0, 0, 0).AddDays(1);
+            return true;
+        }
+
         public unsafe static bool FindByProfilDTII(CData entity)
         {
             DateTime dt = entity.DT;
