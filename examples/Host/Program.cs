@@ -14,7 +14,7 @@ unsafe class Program
 	{
 		if (args.Length == 0)
 		{
-			Console.Error.WriteLine("usage: Host.exe devices | tree DEVICE | settings");
+			Console.Error.WriteLine("usage: Host.exe devices | settings | tree|connect|info|state|time-get DEVICE | config-read DEVICE ITEM | config-write DEVICE ITEM GROUP PARAM VALUE=TEXT... | command DEVICE ITEM [VALUE [VALUEID]] | journal DEVICE ITEM FROM TO | time-set DEVICE TIME | time-correct DEVICE SECONDS");
 			return 2;
 		}
 		int device = args.Length > 1 ? int.Parse(args[1]) : 0;
@@ -25,6 +25,14 @@ unsafe class Program
 			case "settings": return Check(Module1.ShowSetting(null, null), "ShowSetting");
 			case "connect": return Connect(device);
 			case "info": return Info(device);
+			case "state": return State(device);
+			case "config-read": return ConfigRead(device, int.Parse(args[2]));
+			case "config-write": return ConfigWrite(device, int.Parse(args[2]), args);
+			case "command": return Command(device, int.Parse(args[2]), args.Length > 3 ? long.Parse(args[3]) : 0, args.Length > 4 ? int.Parse(args[4]) : 0);
+			case "journal": return Journal(device, int.Parse(args[2]), DateTime.Parse(args[3]), DateTime.Parse(args[4]));
+			case "time-get": return TimeGet(device);
+			case "time-set": return TimeSet(device, DateTime.Parse(args[2]));
+			case "time-correct": return TimeCorrect(device, int.Parse(args[2]));
 			default:
 				Console.Error.WriteLine("unknown job " + args[0]);
 				return 2;
@@ -136,5 +144,388 @@ unsafe class Program
 			}
 		}
 		return 0;
+	}
+
+	// A host buffer for a value: the driver writes a text, a DATETIME or flag bytes into it, or replaces the
+	// pointer by a number, as the value's editor or viewer says.
+	static char* Buffer()
+	{
+		char* buffer = (char*)Marshal.AllocHGlobal(512);
+		*buffer = '\0';
+		return buffer;
+	}
+
+	static string DateText(DATETIME dt)
+	{
+		return string.Format("{0:D2}.{1:D2}.{2:D4} {3:D2}:{4:D2}:{5:D2}", dt.Day, dt.Month, dt.Year, dt.Hour, dt.Minute, dt.Second);
+	}
+
+	static DATETIME ToDATETIME(DateTime t)
+	{
+		DATETIME dt = new DATETIME();
+		dt.Year = (short)t.Year; dt.Month = (short)t.Month; dt.Day = (short)t.Day;
+		dt.Hour = (short)t.Hour; dt.Minute = (short)t.Minute; dt.Second = (short)t.Second;
+		return dt;
+	}
+
+	static IEnumerable<int> Pages(int device, byte section)
+	{
+		int count;
+		Module1.GetItemsCount(device, section, &count);
+		for (int i = 0; i < count; i++)
+		{
+			ITEM_DESC40 desc;
+			Module1.GetItemDescription40(device, section, i, &desc);
+			if (desc.itemType != 0)
+				yield return desc.itemID;
+		}
+	}
+
+	// ---- state ----
+	static int State(int device)
+	{
+		SESSION session = OpenSession();
+		int result = 0;
+		foreach (int stateID in Pages(device, 2))
+		{
+			int groups;
+			Module1.GetStateGroupCount(device, stateID, &groups);
+			List<STATE_VALUE> values = new List<STATE_VALUE>();
+			for (int g = 0; g < groups; g++)
+			{
+				STATE_GROUP_DESC gd;
+				Module1.GetStateGroupDesc(device, stateID, g, &gd);
+				for (int p = 0; p < gd.paramCount; p++)
+					for (int v = 0; v < gd.valueCount; v++)
+					{
+						STATE_VALUE sv = new STATE_VALUE();
+						sv.StateID = stateID; sv.GroupID = g; sv.ParametrID = p; sv.ValueID = v;
+						sv.pText = Buffer(); sv.TextLength = 255;
+						values.Add(sv);
+					}
+			}
+			STATE_VALUE[] array = values.ToArray();
+			fixed (STATE_VALUE* pValues = array)
+				result |= Check(Module1.GetStateValue(session, device, pValues, (uint)array.Length, null), "GetStateValue");
+			Console.WriteLine("state {0}", stateID);
+			int group = -1;
+			foreach (STATE_VALUE sv in array)
+			{
+				if (sv.GroupID != group)
+				{
+					group = sv.GroupID;
+					STATE_GROUP_DESC gd;
+					Module1.GetStateGroupDesc(device, stateID, group, &gd);
+					Console.WriteLine("  group {0} \"{1}\"", gd.captionID, Caption(gd.captionID));
+				}
+				int paramCaption, valueCaption, viewer;
+				Module1.GetStateParameterDesc(device, stateID, sv.GroupID, sv.ParametrID, &paramCaption);
+				Module1.GetStateValueDesc(device, stateID, sv.GroupID, sv.ValueID, &valueCaption);
+				Module1.GetStateValueViewer(device, stateID, sv.GroupID, sv.ParametrID, sv.ValueID, &viewer);
+				Console.WriteLine("    {0} / {1}: {2}", Caption(paramCaption), Caption(valueCaption), StateText(device, stateID, viewer, sv));
+			}
+		}
+		return result;
+	}
+
+	static string StateText(int device, int stateID, int viewer, STATE_VALUE sv)
+	{
+		if (sv.Error != 0)
+			return "(no value)";
+		if (viewer < 0)
+			return "";
+		VIEWER_DESC vd = new VIEWER_DESC();
+		vd.format = Buffer();
+		Module1.GetViewerDesc(device, stateID, viewer, &vd);
+		switch (vd.type)
+		{
+			case 0: case 3: return sv.Value.ToString();
+			case 1: return ((double*)&sv.Value)[0].ToString();
+			case 5: return DateText(*sv.pDateTime);
+			case 4:
+			{
+				List<string> items = new List<string>();
+				for (int i = 0; i < vd.ItemsCount && i < 64; i++)
+				{
+					if ((sv.Value & (1L << i)) == 0) continue;
+					int caption;
+					Module1.GetViewerItemDesc(device, stateID, viewer, i, &caption);
+					items.Add(Caption(caption));
+				}
+				return string.Join("; ", items);
+			}
+			default: return new string(sv.pText);
+		}
+	}
+
+	// ---- configuration ----
+	static VALUE[] ConfigValues(int device, int item)
+	{
+		CONFIG_DESC cd;
+		Module1.GetConfigDesc(device, item, &cd);
+		List<VALUE> values = new List<VALUE>();
+		for (int g = 0; g < cd.GroupCount; g++)
+		{
+			GROUP_DESC40 gd;
+			Module1.GetGroupDesc40(device, item, g, &gd);
+			for (int p = 0; p < gd.paramCount; p++)
+				for (int v = 0; v < gd.valueCount; v++)
+				{
+					VALUE value = new VALUE();
+					value.ConfigID = item; value.GroupID = g; value.ParameterID = p; value.ValueID = v;
+					value.pText = Buffer(); value.TextLength = 255;
+					values.Add(value);
+				}
+		}
+		return values.ToArray();
+	}
+
+	static EDITOR_DESC Editor(int device, int item, int editor)
+	{
+		EDITOR_DESC ed = new EDITOR_DESC();
+		DATETIME* limits = stackalloc DATETIME[2];
+		ed.minLimit = &limits[0];
+		ed.maxLimit = &limits[1];
+		ed.maskFormat = Buffer();
+		Module1.GetEditorDesc(device, item, editor, &ed);
+		ed.type = ed.type;
+		return ed;
+	}
+
+	static int EditorOf(int device, VALUE v)
+	{
+		int editor;
+		Module1.GetValueEditor(device, v.ConfigID, v.GroupID, v.ParameterID, v.ValueID, &editor);
+		return editor;
+	}
+
+	static string ValueText(int device, VALUE v)
+	{
+		if (v.Error != 0)
+			return "(no value)";
+		EDITOR_DESC ed = Editor(device, v.ConfigID, EditorOf(device, v));
+		switch (ed.type)
+		{
+			case 2: case 6: return new string(v.pText);
+			case 4: return v.DoubleValue.ToString();
+			case 5: return DateText(*v.pDateTime);
+			case 1: case 10: case 11:
+			{
+				List<string> items = new List<string>();
+				for (int i = 0; i < ed.itemCount; i++)
+				{
+					EDITOR_ITEM_DESC id;
+					Module1.GetEditorItemDesc(device, v.ConfigID, EditorOf(device, v), i, &id);
+					if (ed.type == 10 ? (v.Value & id.value) != 0 : v.Value == id.value)
+						items.Add(Caption(id.captionID));
+				}
+				return v.Value + (items.Count > 0 ? " (" + string.Join("; ", items) + ")" : "");
+			}
+			default: return v.Value.ToString();
+		}
+	}
+
+	static int ConfigRead(int device, int item)
+	{
+		SESSION session = OpenSession();
+		VALUE[] values = ConfigValues(device, item);
+		int result;
+		fixed (VALUE* pValues = values)
+			result = Check(Module1.ExecuteValue(session, device, 0, pValues, (uint)values.Length, null), "ExecuteValue");
+		PrintConfig(device, item, values);
+		return result;
+	}
+
+	static void PrintConfig(int device, int item, VALUE[] values)
+	{
+		int group = -1, param = -1;
+		foreach (VALUE v in values)
+		{
+			if (v.GroupID != group)
+			{
+				group = v.GroupID; param = -1;
+				GROUP_DESC40 gd;
+				Module1.GetGroupDesc40(device, item, group, &gd);
+				Console.WriteLine("group {0} {1} \"{2}\"", group, gd.captionID, Caption(gd.captionID));
+			}
+			if (v.ParameterID != param)
+			{
+				param = v.ParameterID;
+				PARAMETER_DESC40 pd;
+				Module1.GetParameterDesc40(device, item, group, param, &pd);
+				Console.WriteLine("  parameter {0} {1} \"{2}\" access {3}", param, pd.captionID, Caption(pd.captionID), pd.ParamType);
+			}
+			int valueCaption;
+			Module1.GetValueDesc(device, item, group, v.ValueID, &valueCaption);
+			Console.WriteLine("    value {0} \"{1}\" editor {2}: {3}", v.ValueID, Caption(valueCaption), Editor(device, item, EditorOf(device, v)).type, ValueText(device, v));
+		}
+	}
+
+	// config-write DEVICE ITEM GROUP PARAM VALUEID=TEXT ...: the parameter's values are read, the given ones
+	// replaced, and the parameter is written.
+	static int ConfigWrite(int device, int item, string[] args)
+	{
+		int group = int.Parse(args[3]), param = int.Parse(args[4]);
+		SESSION session = OpenSession();
+		VALUE[] all = ConfigValues(device, item);
+		fixed (VALUE* pAll = all)
+			Check(Module1.ExecuteValue(session, device, 0, pAll, (uint)all.Length, null), "ExecuteValue");
+		List<VALUE> values = new List<VALUE>();
+		foreach (VALUE v in all)
+			if (v.GroupID == group && v.ParameterID == param)
+				values.Add(v);
+		VALUE[] array = values.ToArray();
+		for (int a = 5; a < args.Length; a++)
+		{
+			string[] kv = args[a].Split(new[] { '=' }, 2);
+			int id = int.Parse(kv[0]);
+			for (int i = 0; i < array.Length; i++)
+			{
+				if (array[i].ValueID != id) continue;
+				EDITOR_DESC ed = Editor(device, item, EditorOf(device, array[i]));
+				array[i].Error = 0;
+				switch (ed.type)
+				{
+					case 2: case 6:
+						array[i].pText = (char*)Marshal.StringToHGlobalUni(kv[1]);
+						break;
+					case 4: array[i].DoubleValue = double.Parse(kv[1], System.Globalization.CultureInfo.InvariantCulture); break;
+					case 5:
+						array[i].pDateTime = (DATETIME*)Marshal.AllocHGlobal(sizeof(DATETIME));
+						*array[i].pDateTime = ToDATETIME(DateTime.Parse(kv[1]));
+						break;
+					default: array[i].Value = long.Parse(kv[1]); break;
+				}
+			}
+		}
+		int result;
+		fixed (VALUE* pValues = array)
+		{
+			result = Check(Module1.BeforExecuteValue(session, device, 1, pValues, (uint)array.Length, null), "BeforExecuteValue");
+			if (result == 0)
+				result = Check(Module1.ExecuteValue(session, device, 1, pValues, (uint)array.Length, null), "ExecuteValue");
+		}
+		foreach (VALUE v in array)
+			Console.WriteLine("value {0}: {1}", v.ValueID, v.Error != 0 ? "refused" : "written");
+		return result;
+	}
+
+	// ---- commands ----
+	static int Command(int device, int item, long value, int valueID)
+	{
+		SESSION session = OpenSession();
+		int count;
+		Module1.GetCommandValueCount(device, item, &count);
+		for (int i = 0; i < count; i++)
+		{
+			COMMAND_VALUE_DESC cd;
+			Module1.GetCommandValueDesc(device, item, i, &cd);
+			Console.WriteLine("command value {0} {1} \"{2}\" editor {3}", i, cd.captionID, Caption(cd.captionID), cd.editorID);
+		}
+		COMMAND_VALUE cv = new COMMAND_VALUE();
+		cv.ValueID = valueID;
+		cv.Value = value;
+		int result = Check(Module1.ExecuteCommand(session, device, item, &cv, 1), "ExecuteCommand");
+		if (result == 0)
+			Console.WriteLine("executed {0} with {1}", valueID, value);
+		return result;
+	}
+
+	// ---- journals ----
+	static int Journal(int device, int item, DateTime from, DateTime to)
+	{
+		SESSION session = OpenSession();
+		int sources, valueCount;
+		Module1.GetJournalSourceCount(device, item, &sources);
+		Module1.GetEventValueCount(device, item, &valueCount);
+		EVENT_VALUE_DESC* descs = stackalloc EVENT_VALUE_DESC[Math.Max(valueCount, 1)];
+		for (int v = 0; v < valueCount; v++)
+		{
+			descs[v].format = Buffer();
+			Module1.GetEventValueDesc(device, item, v, &descs[v]);
+		}
+		int result = 0;
+		for (int s = 0; s < sources; s++)
+		{
+			JOURNAL_SOURCE_DESC sd;
+			Module1.GetJournalSourceDesc(device, item, s, &sd);
+			uint count;
+			result |= Check(Module1.GetJournalEvents(session, device, item, sd.sourceID, ToDATETIME(from), ToDATETIME(to), &count, null), "GetJournalEvents");
+			Console.WriteLine("source {0} \"{1}\": {2} events", sd.sourceID, Caption(sd.captionID), count);
+			for (int e = 0; e < count; e++)
+			{
+				DATETIME dt;
+				long code;
+				EVENT_VALUE* ev = stackalloc EVENT_VALUE[Math.Max(valueCount, 1)];
+				for (int v = 0; v < valueCount; v++)
+				{
+					ev[v].ValueID = v;
+					ev[v].nTextLength = descs[v].viewer == 4 ? descs[v].itemCount : 255;
+					ev[v].pText = Buffer();
+				}
+				Module1.GetJournalEventDesc(device, item, sd.sourceID, e, &dt, ev, (uint)valueCount);
+				Module1.GetJournalEventCode(device, item, sd.sourceID, e, &dt, &code);
+				List<string> texts = new List<string>();
+				for (int v = 0; v < valueCount; v++)
+					texts.Add(Caption(descs[v].captionID) + ": " + EventText(device, item, v, descs[v], ev[v]));
+				Console.WriteLine("  {0} code {1}: {2}", DateText(dt), code, string.Join(" | ", texts));
+			}
+		}
+		return result;
+	}
+
+	static string EventText(int device, int item, int valueID, EVENT_VALUE_DESC desc, EVENT_VALUE ev)
+	{
+		switch (desc.viewer)
+		{
+			case 0: return (*(long*)ev.pText).ToString();
+			case 1: return (*(double*)ev.pText).ToString();
+			case 3: return DateText(*(DATETIME*)ev.pText);
+			case 4:
+			{
+				List<string> items = new List<string>();
+				for (int i = 0; i < desc.itemCount; i++)
+				{
+					if (((byte*)ev.pText)[i] == 0) continue;
+					int caption;
+					Module1.GetEventValueItemDesc(device, item, valueID, i, &caption);
+					items.Add(Caption(caption));
+				}
+				return string.Join("; ", items);
+			}
+			default: return new string(ev.pText);
+		}
+	}
+
+	// ---- clock ----
+	static int TimeGet(int device)
+	{
+		SESSION session = OpenSession();
+		DT gmt, local;
+		byte zone, dst;
+		int result = Check(Module1.GetDateTime(session, device, &gmt, &local, &zone, &dst), "GetDateTime");
+		if (result == 0)
+			Console.WriteLine("meter time {0:D2}.{1:D2}.{2:D4} {3:D2}:{4:D2}:{5:D2}, zone {6}, dst {7}", local.Day, local.Month, local.Year, local.Hour, local.Minute, local.Second, zone, dst);
+		return result;
+	}
+
+	static int TimeSet(int device, DateTime time)
+	{
+		SESSION session = OpenSession();
+		int result = Check(Module1.SetDateTime(session, device, ToDATETIME(time.ToUniversalTime()), ToDATETIME(time)), "SetDateTime");
+		if (result == 0)
+			Console.WriteLine("meter time set to {0}", DateText(ToDATETIME(time)));
+		return result;
+	}
+
+	static int TimeCorrect(int device, int seconds)
+	{
+		SESSION session = OpenSession();
+		CORRECTION correction;
+		correction.Seconds = seconds;
+		int result = Check(Module1.TimeCorrection(session, device, &correction), "TimeCorrection");
+		if (result == 0)
+			Console.WriteLine("meter time corrected by {0} s", seconds);
+		return result;
 	}
 }

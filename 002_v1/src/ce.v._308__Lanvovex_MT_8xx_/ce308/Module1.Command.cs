@@ -32,7 +32,14 @@ internal partial class Module1
 
 	internal unsafe static int ExecuteCommand(SESSION Session, int DeviceID, int CommandID, COMMAND_VALUE* pValue, uint Count)
 	{
-		SupportMeters.GetMeter(DeviceID).Meter.Command.ExecuteCommand(Session, CommandID, pValue, Count);
-		return 0;
+		try
+		{
+			SupportMeters.GetMeter(DeviceID).Meter.Command.ExecuteCommand(Session, CommandID, pValue, Count);
+			return 0;
+		}
+		catch (ce308.ProtocolException e)
+		{
+			return e.Code;
+		}
 	}
 }

@@ -28,36 +28,64 @@ internal partial class Module1
 
 	internal unsafe static int GetDataInfo(SESSION Session, int DeviceID, DATA_INFO* pDataInfo, uint Count)
 	{
-		bool isOpenSes = false;
-		SupportMeters.GetMeter(DeviceID).Meter.Data.GetDataInfo(Session, pDataInfo, Count, &isOpenSes);
-		if (isOpenSes)
+		try
 		{
-			ce308.Prot.dll.CloseSes();
+			bool isOpenSes = false;
+			SupportMeters.GetMeter(DeviceID).Meter.Data.GetDataInfo(Session, pDataInfo, Count, &isOpenSes);
+			if (isOpenSes)
+			{
+				ce308.Prot.dll.CloseSes();
+			}
+			return 0;
 		}
-		return 0;
+		catch (ce308.ProtocolException e)
+		{
+			return e.Code;
+		}
 	}
 
 	internal unsafe static int GetMCInfo(SESSION Session, int DeviceID, MC_INFO* pMCInfo, uint Count, void* pProcessCallBack)
 	{
-		bool isOpenSes = false;
-		SupportMeters.GetMeter(DeviceID).Meter.Data.GetMCInfo(Session, pMCInfo, Count, pProcessCallBack, &isOpenSes);
-		if (isOpenSes)
+		try
 		{
-			ce308.Prot.dll.CloseSes();
+			bool isOpenSes = false;
+			SupportMeters.GetMeter(DeviceID).Meter.Data.GetMCInfo(Session, pMCInfo, Count, pProcessCallBack, &isOpenSes);
+			if (isOpenSes)
+			{
+				ce308.Prot.dll.CloseSes();
+			}
+			return 0;
 		}
-		return 0;
+		catch (ce308.ProtocolException e)
+		{
+			return e.Code;
+		}
 	}
 
 	internal unsafe static int GetData(SESSION Session, int DeviceID, DATA* pData, uint Count, void* pProcessCallBack)
 	{
-		SupportMeters.GetMeter(DeviceID).Meter.Data.GetData(Session, pData, Count, pProcessCallBack);
-		return 0;
+		try
+		{
+			SupportMeters.GetMeter(DeviceID).Meter.Data.GetData(Session, pData, Count, pProcessCallBack);
+			return 0;
+		}
+		catch (ce308.ProtocolException e)
+		{
+			return e.Code;
+		}
 	}
 
 	internal unsafe static int GetData40(SESSION Session, int DeviceID, DATA40* pData, uint Count, void* pProcessCallBack)
 	{
-		SupportMeters.GetMeter(DeviceID).Meter.Data.GetData40(Session, pData, Count, pProcessCallBack);
-		return 0;
+		try
+		{
+			SupportMeters.GetMeter(DeviceID).Meter.Data.GetData40(Session, pData, Count, pProcessCallBack);
+			return 0;
+		}
+		catch (ce308.ProtocolException e)
+		{
+			return e.Code;
+		}
 	}
 
 	internal unsafe static int GetDataLastIndex(int DeviceID, int DataID, uint* pIndex)

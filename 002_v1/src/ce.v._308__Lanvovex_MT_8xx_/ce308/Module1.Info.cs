@@ -8,7 +8,14 @@ internal partial class Module1
 
 	internal unsafe static int GetInformation(SESSION Session, int DeviceID, INFO_DESC* pInfo, uint Count, void* pProcessCallBack)
 	{
-		SupportMeters.GetMeter(DeviceID).Meter.Info.GetInformation(Session, pInfo, Count, pProcessCallBack);
-		return 0;
+		try
+		{
+			SupportMeters.GetMeter(DeviceID).Meter.Info.GetInformation(Session, pInfo, Count, pProcessCallBack);
+			return 0;
+		}
+		catch (ce308.ProtocolException e)
+		{
+			return e.Code;
+		}
 	}
 }

@@ -36,8 +36,15 @@ internal partial class Module1
 
 	internal unsafe static int GetJournalEvents(SESSION Session, int DeviceID, int JournalID, int SourceID, DATETIME StartDT, DATETIME EndDT, uint* pCount, void* pProcessCallBack)
 	{
-		SupportMeters.GetMeter(DeviceID).Meter.Journal.GetJournalEvents(Session, JournalID, SourceID, StartDT, EndDT, pCount, pProcessCallBack);
-		return 0;
+		try
+		{
+			SupportMeters.GetMeter(DeviceID).Meter.Journal.GetJournalEvents(Session, JournalID, SourceID, StartDT, EndDT, pCount, pProcessCallBack);
+			return 0;
+		}
+		catch (ce308.ProtocolException e)
+		{
+			return e.Code;
+		}
 	}
 
 	internal unsafe static int GetJournalEventDesc(int DeviceID, int JournalID, int SourceID, int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
@@ -54,8 +61,15 @@ internal partial class Module1
 
 	internal unsafe static int GetJournalEvents40(SESSION Session, int DeviceID, int JournalID, int SourceID, uint* pCount, uint* pIndex, void* pProcessCallBack)
 	{
-		SupportMeters.GetMeter(DeviceID).Meter.Journal.GetJournalEvents40(Session, JournalID, SourceID, pCount, pIndex, pProcessCallBack);
-		return 0;
+		try
+		{
+			SupportMeters.GetMeter(DeviceID).Meter.Journal.GetJournalEvents40(Session, JournalID, SourceID, pCount, pIndex, pProcessCallBack);
+			return 0;
+		}
+		catch (ce308.ProtocolException e)
+		{
+			return e.Code;
+		}
 	}
 
 	internal unsafe static int GetJournalEventDesc40(int DeviceID, int JournalID, int SourceID, uint EventIndex, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)

@@ -56,7 +56,14 @@ internal partial class Module1
 
 	internal unsafe static int GetStateValue(SESSION Session, int DeviceID, STATE_VALUE* pValue, uint Count, void* pProcessCallBack)
 	{
-		SupportMeters.GetMeter(DeviceID).Meter.State.GetStateValue(Session, pValue, Count, pProcessCallBack);
-		return 0;
+		try
+		{
+			SupportMeters.GetMeter(DeviceID).Meter.State.GetStateValue(Session, pValue, Count, pProcessCallBack);
+			return 0;
+		}
+		catch (ce308.ProtocolException e)
+		{
+			return e.Code;
+		}
 	}
 }

@@ -45,23 +45,12 @@ namespace v1
         public override unsafe void ExecuteCommand(SESSION Session, COMMAND_VALUE* pValue)
         {
             dll.OpenSesWhithIdentif(Session, true);
-            dll.valuesArr.Clear();
             dll.Read("CDUSE()");
-            string error = IecCommand.GetError();
-            string command = "CDUSE()";
-            if (error == null)
-            {
-                string text = dll.valuesArr[0];
-                long cduse = long.Parse(text, NumberStyles.HexNumber);
-                cduse = _prepaid ? (cduse | 1L) : (cduse & ~1L);
-                command = string.Format("CDUSE({0})", cduse.ToString("X" + text.Length));
-                dll.valuesArr.Clear();
-                dll.Write(command);
-                error = IecCommand.GetError();
-            }
+            string text = dll.valuesArr[0];
+            long cduse = long.Parse(text, NumberStyles.HexNumber);
+            cduse = _prepaid ? (cduse | 1L) : (cduse & ~1L);
+            dll.Write(string.Format("CDUSE({0})", cduse.ToString("X" + text.Length)));
             dll.CloseSes();
-            if (error != null)
-                throw new System.InvalidOperationException(command + ": " + error);
         }
     }
 
