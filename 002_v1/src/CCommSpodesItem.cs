@@ -1,6 +1,6 @@
 namespace v1
 {
-	internal partial class CCommSpodesItem : global::TPO.Config.ConfigItem
+	internal unsafe partial class CCommSpodesItem : global::TPO.Config.ConfigItem
 	{
 		public CCommSpodesItem(int idItem, int numberPort, int captionID)
 		{

@@ -1,6 +1,6 @@
 namespace v1
 {
-	internal class CExdaySpodesItem : global::TPO.Config.ConfigItem
+	internal unsafe class CExdaySpodesItem : global::TPO.Config.ConfigItem
 	{
 		public CExdaySpodesItem(int ID, int tarificationNumb)
 		{

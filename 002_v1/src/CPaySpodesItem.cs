@@ -1,6 +1,6 @@
 namespace v1
 {
-	internal class CPaySpodesItem : global::TPO.Config.ConfigItem
+	internal unsafe class CPaySpodesItem : global::TPO.Config.ConfigItem
 	{
 		public CPaySpodesItem(int idItem)
 		{
@@ -40,11 +40,11 @@ namespace v1
 			{
 				global::TPO.Config.ConfigParametr configParametr = new global::TPO.Config.ConfigParametr(paramId, (byte)paramType, -1, "CTE", paramId - 1200, extraIndex, 1000, false);
 				configParametr.paramIndex3 = id;
-				configParametr.OnRead += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CDoubleDecConfigParametrWithIndex.ReadValue);
-				configParametr.OnWrite += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CDoubleDecConfigParametrWithIndex.WriteValue);
-				configParametr.OnGetToRead += new global::TPO.Config.ConfigParametr.GetToReadValueHandler(global::CDoubleDecConfigParametrWithIndex.GetToReadParam);
-				configParametr.OnSetReadData += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CDoubleDecConfigParametrWithIndex.SetReadValue);
-				configParametr.OnBeforeExecute += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CMDENR_Parametr.BeforWriteValue);
+				configParametr.OnRead += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(CDoubleDecConfigParametrWithIndex.ReadValue);
+				configParametr.OnWrite += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(CDoubleDecConfigParametrWithIndex.WriteValue);
+				configParametr.OnGetToRead += new global::TPO.Config.ConfigParametr.GetToReadValueHandler(CDoubleDecConfigParametrWithIndex.GetToReadParam);
+				configParametr.OnSetReadData += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(CDoubleDecConfigParametrWithIndex.SetReadValue);
+				configParametr.OnBeforeExecute += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(CMDENR_Parametr.BeforWriteValue);
 				configParametr.AddEditor(eCTE_ID);
 				configGroup.AddParametr(configParametr);
 				paramId++;
@@ -66,11 +66,11 @@ namespace v1
 			{
 				global::TPO.Config.ConfigParametr configParametr = new global::TPO.Config.ConfigParametr(paramId, (byte)paramType, -1, "CEN", paramId - 4316, extraIndex, 100, false);
 				configParametr.paramIndex3 = id;
-				configParametr.OnRead += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CDoubleDecConfigParametrWithIndex.ReadValue);
-				configParametr.OnWrite += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CDoubleDecConfigParametrWithIndex.WriteValue);
-				configParametr.OnBeforeExecute += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CMDENR_Parametr.BeforWriteValue);
-				configParametr.OnGetToRead += new global::TPO.Config.ConfigParametr.GetToReadValueHandler(global::CDoubleDecConfigParametrWithIndex.GetToReadParam);
-				configParametr.OnSetReadData += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CDoubleDecConfigParametrWithIndex.SetReadValue);
+				configParametr.OnRead += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(CDoubleDecConfigParametrWithIndex.ReadValue);
+				configParametr.OnWrite += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(CDoubleDecConfigParametrWithIndex.WriteValue);
+				configParametr.OnBeforeExecute += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(CMDENR_Parametr.BeforWriteValue);
+				configParametr.OnGetToRead += new global::TPO.Config.ConfigParametr.GetToReadValueHandler(CDoubleDecConfigParametrWithIndex.GetToReadParam);
+				configParametr.OnSetReadData += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(CDoubleDecConfigParametrWithIndex.SetReadValue);
 				configParametr.AddEditor(eCTE_ID);
 				configGroup.AddParametr(configParametr);
 				paramId++;

@@ -1,6 +1,6 @@
 namespace v1
 {
-	internal class CUchetSpodesItem : global::TPO.Config.ConfigItem
+	internal unsafe class CUchetSpodesItem : global::TPO.Config.ConfigItem
 	{
 		public CUchetSpodesItem(int idItem)
 		{

@@ -3,7 +3,7 @@ using TPO.Config;
 
 namespace v1
 {
-    partial class CLimZoneItem_ : ConfigItem
+    unsafe partial class CLimZoneItem_ : ConfigItem
     {
         int groupID;
         public CLimZoneItem_(int idItem, int group)

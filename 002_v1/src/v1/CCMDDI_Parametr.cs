@@ -17,5 +17,26 @@ namespace v1
         
             return list;
         }
+
+        // Права записи CMDDI(): "флаги,число" (hex); поле = paramIndex0 (-1 - поле 0)
+        static int FieldIndex(ConfigParametr sender)
+        {
+            return sender.paramIndex0 < 0 ? 0 : sender.paramIndex0;
+        }
+
+        public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadField(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), sender.paramName + "()", FieldIndex(sender), IecParamTools.Fmt.Hex, 0, false);
+        }
+
+        public static unsafe void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadField(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), sender.paramName + "()", FieldIndex(sender), IecParamTools.Fmt.Hex, 0, true);
+        }
+
+        public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.WriteField(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), sender.paramName + "()", sender.paramName, "", FieldIndex(sender), IecParamTools.Fmt.Hex, 0);
+        }
     };
 };

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using TPO.Config;
 
-namespace v1
-{
 	class CHIDParametr
     {
 		public static unsafe List<string> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void * pProcessCallBack)
@@ -17,5 +15,25 @@ namespace v1
             
             return list;
         }
+
+        // Скрытые окна порта HIDnn() (nn = paramIndex0): маска hex, бит = ParameterID
+        static string GetCmd(ConfigParametr sender)
+        {
+            return string.Format("HID{0:D2}()", sender.paramIndex0);
+        }
+
+        public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadBit(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), GetCmd(sender), ParameterID, false);
+        }
+
+        public static unsafe void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadBit(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), GetCmd(sender), ParameterID, true);
+        }
+
+        public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.WriteBit(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), GetCmd(sender), IecParamTools.Name(GetCmd(sender)), "", ParameterID);
+        }
     };
-};

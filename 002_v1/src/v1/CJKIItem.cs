@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace v1
 {
-    partial class CJKIItem : ConfigItem
+    unsafe partial class CJKIItem : ConfigItem
     {
         public CJKIItem(Int32 idItem)
         {

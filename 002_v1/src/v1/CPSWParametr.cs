@@ -18,6 +18,46 @@ namespace v1
             return list;
         }
 
+        // Пароль "PSW0n()" (n = paramIndex0: 1 - администратора, 2 - пользователя) - текст
+        static string GetName(ConfigParametr sender)
+        {
+            return string.Format("{0}{1:D1}", sender.paramName, sender.paramIndex0);
+        }
+
+        public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadScalar(cValueList, ConfigID, GroupID, ParameterID, GetName(sender) + "()", IecParamTools.Fmt.Text, 0, false);
+        }
+
+        public static unsafe void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadScalar(cValueList, ConfigID, GroupID, ParameterID, GetName(sender) + "()", IecParamTools.Fmt.Text, 0, true);
+        }
+
+        public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.WriteScalar(cValueList, ConfigID, GroupID, ParameterID, GetName(sender), "", IecParamTools.Fmt.Text, 0);
+        }
+
+        // пароль: непустая строка цифр, иначе не пишется
+        public static unsafe void BeforeWritePassw(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
+            if (!IecParamTools.IsUsed(v))
+                return;
+            string text = IecParamTools.GetText(v);
+            IecParamTools.SetError(v, text.Length == 0 || !IsNumericString(text));
+        }
+
+        // идентификатор: только символы, допустимые в скобках команды, иначе не пишется
+        public static unsafe void BeforeWriteIdpas(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
+            if (!IecParamTools.IsUsed(v))
+                return;
+            IecParamTools.SetError(v, !IsUTF7String(IecParamTools.GetText(v)));
+        }
+
         /// <summary>
         /// Проверка строки на UTF7
         /// </summary>

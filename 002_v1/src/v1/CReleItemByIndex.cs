@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace v1
 {
-    partial class CReleItemByIndex : ConfigItem
+    unsafe partial class CReleItemByIndex : ConfigItem
     {
         int relNumb;
         public CReleItemByIndex(int ID, int relNumber, int captionID)

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using TPO.Config;
 
-namespace v1
-{
 	class CSIZParametr
     {
         public static unsafe List<string> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void * pProcessCallBack)
@@ -18,5 +16,24 @@ namespace v1
 
 		}
 
+        // SIZnn() (nn = paramIndex0): "признак,значение" (десятичные) -> значения 0, 1
+        static string GetCmd(ConfigParametr sender)
+        {
+            return string.Format("{0}{1:D2}()", sender.paramName, sender.paramIndex0);
+        }
+
+        public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadFields(cValueList, ConfigID, GroupID, ParameterID, GetCmd(sender), IecParamTools.Fmt.Dec, 0, false);
+        }
+
+        public static unsafe void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadFields(cValueList, ConfigID, GroupID, ParameterID, GetCmd(sender), IecParamTools.Fmt.Dec, 0, true);
+        }
+
+        public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.WriteParamFields(cValueList, ConfigID, GroupID, ParameterID, GetCmd(sender), IecParamTools.Name(GetCmd(sender)), "", IecParamTools.Fmt.Dec, 0);
+        }
     };
-};

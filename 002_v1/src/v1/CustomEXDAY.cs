@@ -127,6 +127,85 @@ namespace v1
 
         }
 
+        // Особый день ParameterID+1 программы paramIndex0: EXDAY(d,i) = "dd.mm,g";
+        // значения: 0 - день задан, 1 - дата (dd.MM), 2 - номер графика
+        public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            List<string> values;
+            bool ok = IecParamTools.Read(String.Format("EXDAY({0},{1},1)", sender.paramIndex0, ParameterID + 1), out values);
+            SetDay(ok ? values[0] : null, ConfigID, GroupID, ParameterID, cValueList);
+        }
+
+        public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            List<string> values;
+            int k = ParameterID + 1 - firstIndex;
+            bool ok = IecParamTools.GroupRead("EXDAY", out values) && k >= 0 && k < values.Count;
+            SetDay(ok ? values[k] : null, ConfigID, GroupID, ParameterID, cValueList);
+        }
+
+        public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            string cmd = IecParamTools.WriteCmd("EXDAY", String.Format("{0},{1}", sender.paramIndex0, ParameterID + 1), GetDay(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
+            IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, !IecParamTools.Write(cmd));
+        }
+
+        // Проверка перед записью: у заданного дня есть график
+        public unsafe static void BeforeWrite(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            if (GetDay(ConfigID, GroupID, ParameterID, cValueList).isError())
+                IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+        }
+
+        unsafe static void SetDay(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
+        {
+            ExDate day = null;
+            if (data != null && !IecParamTools.IsErr(data))
+            {
+                try { day = new ExDate(data); }
+                catch (FormatException) { }
+                catch (IndexOutOfRangeException) { }
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
+                if (!IecParamTools.IsUsed(v))
+                    continue;
+                if ((object)day != null)
+                {
+                    if (i == 0)
+                        v->Value = day.isnull() ? 0 : 1;
+                    else if (i == 1)
+                        IecParamTools.SetDate(v, 2000, day.mm < 1 ? 1 : day.mm, day.dd < 1 ? 1 : day.dd, 0, 0, 0);
+                    else
+                        v->Value = day.gr;
+                }
+                IecParamTools.SetError(v, (object)day == null);
+            }
+        }
+
+        unsafe static ExDate GetDay(int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
+        {
+            ExDate day = new ExDate(0, 0, 0);
+            VALUE* check = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
+            VALUE* date = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 1);
+            VALUE* gr = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 2);
+            if ((check != null && check->Value == 0) || date == null || date->pDateTime == null)
+                return day;
+            day.dd = date->pDateTime->Day;
+            day.mm = date->pDateTime->Month;
+            day.gr = gr != null ? (int)gr->Value : 0;
+            return day;
+        }
+
     }
 
     class CExday307Parameter
@@ -335,10 +414,170 @@ namespace v1
             return false;
         }
     }
-
+}
 
     class CExdayFixedParameter
     {
+        // Особые даты СПОДЭС EXFIX(d,i): "dd.mm.yy,g" (255 - любой);
+        // значения: 0 - дата задана, 1 - день, 2 - месяц, 3 - год, 4 - номер расписания
+        public unsafe static void ReadValueSPODES(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            List<string> values;
+            bool ok = IecParamTools.Read(String.Format("EXFIX({0},{1},1)", sender.paramIndex0, ParameterID + 1), out values);
+            SetDaySpodes(ok ? values[0] : null, ConfigID, GroupID, ParameterID, cValueList);
+        }
+
+        public unsafe static void SetReadValueSPODES(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            List<string> values;
+            int k = ParameterID + 1 - firstIndex;
+            bool ok = IecParamTools.GroupRead("EXFIX", out values) && k >= 0 && k < values.Count;
+            SetDaySpodes(ok ? values[k] : null, ConfigID, GroupID, ParameterID, cValueList);
+        }
+
+        public unsafe static void WriteValueSPODES(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            string cmd = IecParamTools.WriteCmd("EXFIX", String.Format("{0},{1}", sender.paramIndex0, ParameterID + 1), GetDaySpodes(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
+            IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, !IecParamTools.Write(cmd));
+        }
+
+        // Проверка перед записью: у заданной даты есть расписание
+        public unsafe static void BeforeWriteSpodes(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            if (GetDaySpodes(ConfigID, GroupID, ParameterID, cValueList).IsError())
+                IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+        }
+
+        unsafe static void SetDaySpodes(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
+        {
+            v1.ExDateFixedSpodes day = null;
+            if (data != null && !IecParamTools.IsErr(data))
+            {
+                try { day = new v1.ExDateFixedSpodes(data); }
+                catch (FormatException) { }
+                catch (IndexOutOfRangeException) { }
+            }
+            for (int i = 0; i < 5; i++)
+            {
+                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
+                if (!IecParamTools.IsUsed(v))
+                    continue;
+                if ((object)day != null)
+                {
+                    switch (i)
+                    {
+                        case 0: v->Value = day.IsNull() ? 0 : 1; break;
+                        case 1: v->Value = day.dd; break;
+                        case 2: v->Value = day.mm; break;
+                        case 3: v->Value = day.yy; break;
+                        default: v->Value = day.gr; break;
+                    }
+                }
+                IecParamTools.SetError(v, (object)day == null);
+            }
+        }
+
+        unsafe static v1.ExDateFixedSpodes GetDaySpodes(int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
+        {
+            v1.ExDateFixedSpodes day = new v1.ExDateFixedSpodes(0, 0, 0, 0);
+            VALUE* check = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
+            if (check != null && check->Value == 0)
+                return day;
+            VALUE* v;
+            if ((v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 1)) != null) day.dd = (int)v->Value;
+            if ((v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 2)) != null) day.mm = (int)v->Value;
+            if ((v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 3)) != null) day.yy = (int)v->Value;
+            if ((v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 4)) != null) day.gr = (int)v->Value;
+            return day;
+        }
+
+        // Особые даты EXFIX(d,i): "dd.mm.yy,g"; значения: 0 - дата задана, 1 - дата (dd.MM.yy), 2 - номер графика
+        public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            List<string> values;
+            bool ok = IecParamTools.Read(String.Format("EXFIX({0},{1},1)", sender.paramIndex0, ParameterID + 1), out values);
+            SetDay(ok ? values[0] : null, ConfigID, GroupID, ParameterID, cValueList);
+        }
+
+        public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            List<string> values;
+            int k = ParameterID + 1 - firstIndex;
+            bool ok = IecParamTools.GroupRead("EXFIX", out values) && k >= 0 && k < values.Count;
+            SetDay(ok ? values[k] : null, ConfigID, GroupID, ParameterID, cValueList);
+        }
+
+        public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            string cmd = IecParamTools.WriteCmd("EXFIX", String.Format("{0},{1}", sender.paramIndex0, ParameterID + 1), GetDay(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
+            IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, !IecParamTools.Write(cmd));
+        }
+
+        // Проверка перед записью: у заданной даты есть график
+        public unsafe static void BeforeWrite(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            if (GetDay(ConfigID, GroupID, ParameterID, cValueList).IsError())
+                IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+        }
+
+        unsafe static void SetDay(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
+        {
+            v1.ExDateFixed day = null;
+            if (data != null && !IecParamTools.IsErr(data))
+            {
+                try { day = new v1.ExDateFixed(data); }
+                catch (FormatException) { }
+                catch (IndexOutOfRangeException) { }
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
+                if (!IecParamTools.IsUsed(v))
+                    continue;
+                if ((object)day != null)
+                {
+                    if (i == 0)
+                        v->Value = day.isnull() ? 0 : 1;
+                    else if (i == 1)
+                        IecParamTools.SetDate(v, day.yy, day.mm < 1 ? 1 : day.mm, day.dd < 1 ? 1 : day.dd, 0, 0, 0);
+                    else
+                        v->Value = day.gr;
+                }
+                IecParamTools.SetError(v, (object)day == null);
+            }
+        }
+
+        unsafe static v1.ExDateFixed GetDay(int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
+        {
+            v1.ExDateFixed day = new v1.ExDateFixed();
+            day.SetNull();
+            VALUE* check = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
+            VALUE* date = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 1);
+            VALUE* gr = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 2);
+            if ((check != null && check->Value == 0) || date == null || date->pDateTime == null)
+                return day;
+            day.dd = date->pDateTime->Day;
+            day.mm = date->pDateTime->Month;
+            day.yy = date->pDateTime->Year;
+            day.gr = gr != null ? (int)gr->Value : 0;
+            return day;
+        }
 
         public static int firstIndex = 1;
         public static int count = 64;
@@ -398,4 +637,3 @@ namespace v1
         }
 
     }
-}

@@ -40,6 +40,14 @@ namespace v1
         {
 
         }
+
+        // точка графика из значений хоста: время (hh:mm) и номер тарифа
+        public unsafe void GetFromValue(VALUE* tarif, VALUE* time)
+        {
+            this.hh = (time != null && time->pDateTime != null) ? time->pDateTime->Hour : 0;
+            this.mm = (time != null && time->pDateTime != null) ? time->pDateTime->Minute : 0;
+            this.tt = (tarif != null) ? (int)tarif->Value : 0;
+        }
         public String GetWriteValue()
         {
             return String.Format("({0}:{1},{2})", this.hh, this.mm, this.tt);
@@ -153,6 +161,113 @@ namespace v1
             return true;
         }
 
+        // График GRFnn (nn = ParameterID + 1) сезона paramIndex0: 16 точек "hh:mm,t", значения 2i - время, 2i+1 - тариф
+        public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (GetToReadParam(sender, Session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack).Count == 0)
+                return;
+            List<string> values;
+            string cmd = String.Format("GRF{0:D2}({1},{2},{3})", ParameterID + 1, sender.paramIndex0, indexes[ParameterID], counts[ParameterID]);
+            bool ok = IecParamTools.Read(cmd, out values);
+            SetPoints(values, ok, indexes[ParameterID], ConfigID, GroupID, ParameterID, cValueList);
+        }
+
+        public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 31)->isError() == 1 || counts[ParameterID] == 0)
+                return;
+            List<string> values;
+            bool ok = IecParamTools.GroupRead(String.Format("GRF{0:D2}", ParameterID + 1), out values);
+            SetPoints(values, ok, indexes[ParameterID], ConfigID, GroupID, ParameterID, cValueList);
+        }
+
+        public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            WritePoints(String.Format("GRF{0:D2}", ParameterID + 1), sender.paramIndex0.ToString() + ",", 16, ConfigID, GroupID, ParameterID, cValueList);
+        }
+
+        // Проверка графика перед записью: одно время с разными тарифами или все графики пусты - график не пишется
+        public unsafe static void BeforeWrite(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            List<GRAF> grfList = GetPoints(16, ConfigID, GroupID, ParameterID, cValueList);
+            if (IsErrorInGrf(grfList) || IsAllGrfNull(ConfigID, GroupID, cValueList))
+                IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+        }
+
+        // точки ответа (с номера first) в значения параметра
+        internal unsafe static void SetPoints(List<string> values, bool ok, int first, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
+        {
+            for (int k = 0; ok && k < values.Count; k++)
+            {
+                int point = first - 1 + k;
+                VALUE* time = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, point * 2);
+                VALUE* tarif = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, point * 2 + 1);
+                bool pointOk = !IecParamTools.IsErr(values[k]);
+                GRAF g = null;
+                if (pointOk)
+                {
+                    try { g = new GRAF(values[k]); }
+                    catch (FormatException) { pointOk = false; }
+                    catch (IndexOutOfRangeException) { pointOk = false; }
+                }
+                if (IecParamTools.IsUsed(time))
+                {
+                    if (pointOk)
+                        IecParamTools.SetDate(time, 2000, 1, 1, g.hh, g.mm, 0);
+                    IecParamTools.SetError(time, !pointOk);
+                }
+                if (IecParamTools.IsUsed(tarif))
+                {
+                    if (pointOk)
+                        tarif->Value = g.tt;
+                    IecParamTools.SetError(tarif, !pointOk);
+                }
+            }
+            if (!ok)
+                IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+        }
+
+        internal unsafe static List<GRAF> GetPoints(int pointCount, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
+        {
+            List<GRAF> grfList = new List<GRAF>();
+            for (int i = 0; i < pointCount; i++)
+            {
+                VALUE* time = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i * 2);
+                if (time == null)
+                    break;
+                GRAF g = new GRAF();
+                g.GetFromValue(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i * 2 + 1), time);
+                grfList.Add(g);
+            }
+            return grfList;
+        }
+
+        // запись точек начиная с первой обрабатываемой: NAME(адрес первая)(hh:mm,t)(hh:mm,t)...
+        internal unsafe static void WritePoints(string name, string addressPrefix, int pointCount, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
+        {
+            int first = -1;
+            string points = "";
+            for (int i = 0; i < pointCount; i++)
+            {
+                VALUE* time = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i * 2);
+                if (!IecParamTools.IsUsed(time))
+                {
+                    if (first >= 0)
+                        break;
+                    continue;
+                }
+                if (first < 0)
+                    first = i;
+                GRAF g = new GRAF();
+                g.GetFromValue(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i * 2 + 1), time);
+                points += g.GetWriteValue();
+            }
+            if (first < 0)
+                return;
+            bool ok = IecParamTools.Write(name + "(" + addressPrefix + (first + 1).ToString() + ")" + points);
+            IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, !ok);
+        }
+
         public unsafe static List<String> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
             List<string> toRead = new List<String>();
@@ -190,11 +305,35 @@ namespace v1
         public static int[] indexes = new int[32];
         public static int[] counts = new int[32];
 
+        // График GRFnn счетчика 307: 12 точек "hh:mm,t", без номера сезона
+        public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (GetToReadParam(sender, Session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack).Count == 0)
+                return;
+            List<string> values;
+            bool ok = IecParamTools.Read(String.Format("GRF{0:D2}({1},{2})", ParameterID + 1, indexes[ParameterID], counts[ParameterID]), out values);
+            CGrfParameter.SetPoints(values, ok, indexes[ParameterID], ConfigID, GroupID, ParameterID, cValueList);
+        }
+
+        public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 23)->isError() == 1 || counts[ParameterID] == 0)
+                return;
+            List<string> values;
+            bool ok = IecParamTools.GroupRead(String.Format("GRF{0:D2}", ParameterID + 1), out values);
+            CGrfParameter.SetPoints(values, ok, indexes[ParameterID], ConfigID, GroupID, ParameterID, cValueList);
+        }
+
+        public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            CGrfParameter.WritePoints(String.Format("GRF{0:D2}", ParameterID + 1), "", 12, ConfigID, GroupID, ParameterID, cValueList);
+        }
+
 
         public unsafe static List<String> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
             List<string> toRead = new List<String>();
-            if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 31)->isError() == 1)
+            if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 23)->isError() == 1)
             {
                 return toRead;
             }

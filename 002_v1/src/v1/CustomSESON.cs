@@ -147,6 +147,98 @@ namespace v1
 
         }
 
+        // Сезон ParameterID+1 сезонной программы paramIndex0: "dd.mm,g7-g1-g2-g3-g4-g5-g6";
+        // значения: 0 - сезон задан, 1 - дата начала, 2..8 - графики дней (gr[0..6])
+        public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            List<string> values;
+            bool ok = IecParamTools.Read(String.Format("SESON({0},{1},1)", sender.paramIndex0, ParameterID + 1), out values);
+            SetSeson(ok ? values[0] : null, ConfigID, GroupID, ParameterID, cValueList);
+        }
+
+        public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            List<string> values;
+            int k = ParameterID + 1 - firstIndex;
+            bool ok = IecParamTools.GroupRead("SESON", out values) && k >= 0 && k < values.Count;
+            SetSeson(ok ? values[k] : null, ConfigID, GroupID, ParameterID, cValueList);
+        }
+
+        public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            SesonValue seson = GetSeson(ConfigID, GroupID, ParameterID, cValueList);
+            bool ok = IecParamTools.Write(String.Format("SESON({0},{1})", sender.paramIndex0, ParameterID + 1) + seson.GetWriteValue());
+            IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, !ok);
+        }
+
+        // Проверка сезона перед записью: у заданного сезона все графики дней заданы и дата верна
+        public unsafe static void BeforeWrite(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            SesonValue seson = GetSeson(ConfigID, GroupID, ParameterID, cValueList);
+            if (seson.isError() || (!seson.isnull() && !IsDate(seson.dd, seson.mm)))
+                IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+        }
+
+        internal static bool IsDate(int dd, int mm)
+        {
+            return mm >= 1 && mm <= 12 && dd >= 1 && dd <= DateTime.DaysInMonth(2000, mm);
+        }
+
+        unsafe static void SetSeson(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
+        {
+            SesonValue seson = null;
+            if (data != null && !IecParamTools.IsErr(data))
+            {
+                try { seson = new SesonValue(data); }
+                catch (FormatException) { }
+                catch (IndexOutOfRangeException) { }
+            }
+            for (int i = 0; i < 9; i++)
+            {
+                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
+                if (!IecParamTools.IsUsed(v))
+                    continue;
+                if (seson != null)
+                {
+                    if (i == 0)
+                        v->Value = seson.isnull() ? 0 : 1;
+                    else if (i == 1)
+                        IecParamTools.SetDate(v, 2000, seson.mm, seson.dd, 0, 0, 0);
+                    else
+                        v->Value = seson.gr[i - 2];
+                }
+                IecParamTools.SetError(v, seson == null);
+            }
+        }
+
+        unsafe static SesonValue GetSeson(int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
+        {
+            SesonValue seson = new SesonValue();
+            VALUE* check = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
+            VALUE* date = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 1);
+            if ((check != null && check->Value == 0) || date == null || date->pDateTime == null)
+            {
+                seson.SetNull();
+                return seson;
+            }
+            seson.dd = date->pDateTime->Day;
+            seson.mm = date->pDateTime->Month;
+            for (int i = 0; i < 7; i++)
+            {
+                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i + 2);
+                seson.gr[i] = v != null ? (int)v->Value : 0;
+            }
+            return seson;
+        }
+
     }
 
 

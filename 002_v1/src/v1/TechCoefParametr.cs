@@ -32,5 +32,34 @@ namespace v1
 
             return;            
         }
+
+        // Технологический коэффициент NAME(): "фазаA,фазаB,фазаC" (вещественные) -> значения 0..2
+        public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            List<string> values;
+            if (IecParamTools.Read(sender.paramName + "()", out values))
+                AddReadValue(values[0], sender, Session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
+            else
+                IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+        }
+
+        public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.WriteParamFields(cValueList, ConfigID, GroupID, ParameterID, sender.paramName + "()", sender.paramName, "", IecParamTools.Fmt.Double, 0);
+        }
+
+        // значение ответа в значения параметра
+        static unsafe void AddReadValue(string value, ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            string[] fields = value.Split(',');
+            for (int i = 0; i < IecParamTools.MaxValues; i++)
+            {
+                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
+                if (IecParamTools.IsUsed(v))
+                    IecParamTools.SetError(v, !(i < fields.Length && !IecParamTools.IsErr(value) && IecParamTools.SetValue(v, fields[i], IecParamTools.Fmt.Double, 0)));
+            }
+        }
     }; 
 };

@@ -2,7 +2,7 @@ using TPO.Config;
 
 namespace v1
 {
-	partial class TechnolSpodes307Item : TPO.Config.ConfigItem
+	unsafe partial class TechnolSpodes307Item : TPO.Config.ConfigItem
 	{
 		public TechnolSpodes307Item(int idItem)
 		{

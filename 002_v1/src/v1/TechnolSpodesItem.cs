@@ -2,7 +2,7 @@ using TPO.Config;
 
 namespace v1
 {
-    partial class TechnolSpodesItem : ConfigItem
+    unsafe partial class TechnolSpodesItem : ConfigItem
 	{
 		public TechnolSpodesItem(int idItem)
 		{

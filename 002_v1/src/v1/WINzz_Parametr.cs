@@ -23,6 +23,22 @@ namespace v1
 			val_cdwin = -1;
 		}
 
+		// Окно WINnn(): поля через ',' (hex) -> значения 0..4
+		public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+		{
+			IecParamTools.ReadFields(cValueList, ConfigID, GroupID, ParameterID, sender.paramName + "()", IecParamTools.Fmt.Hex, 0, false);
+		}
+
+		public static unsafe void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+		{
+			IecParamTools.ReadFields(cValueList, ConfigID, GroupID, ParameterID, sender.paramName + "()", IecParamTools.Fmt.Hex, 0, true);
+		}
+
+		public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+		{
+			IecParamTools.WriteParamFields(cValueList, ConfigID, GroupID, ParameterID, sender.paramName + "()", sender.paramName, "", IecParamTools.Fmt.Hex, 0);
+		}
+
 
 	}
 }

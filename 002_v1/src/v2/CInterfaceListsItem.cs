@@ -2,7 +2,7 @@ using TPO.Config;
 
 namespace v2
 {
-    class CInterfaceListsItem : ConfigItem
+    unsafe class CInterfaceListsItem : ConfigItem
 	{
 		public CInterfaceListsItem(int ID)
 		{ 

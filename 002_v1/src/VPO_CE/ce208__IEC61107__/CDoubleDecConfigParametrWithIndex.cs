@@ -31,6 +31,33 @@ namespace v1
 
             return retVal;
         }
+
+        // "{name}{i0:X2}()" / "{name}{i0:X2}(i1)" - десятичное целое; значение хоста = число / paramIndex2
+        static string GetCmd(ConfigParametr sender)
+        {
+            return IecParamTools.Cmd(string.Format("{0}{1:X2}", sender.paramName, sender.paramIndex0), sender.paramIndex1);
+        }
+
+        static double Scale(ConfigParametr sender)
+        {
+            return sender.paramIndex2 > 0 ? sender.paramIndex2 : 1;
+        }
+
+        public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadScalar(cValueList, ConfigID, GroupID, ParameterID, GetCmd(sender), IecParamTools.Fmt.Dec, Scale(sender), false);
+        }
+
+        public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadScalar(cValueList, ConfigID, GroupID, ParameterID, GetCmd(sender), IecParamTools.Fmt.Dec, Scale(sender), true);
+        }
+
+        public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            string cmd = GetCmd(sender);
+            IecParamTools.WriteScalar(cValueList, ConfigID, GroupID, ParameterID, IecParamTools.Name(cmd), IecParamTools.Address(cmd), IecParamTools.Fmt.Dec, Scale(sender));
+        }
     }
 
 }

@@ -44,6 +44,31 @@ namespace v1
 
       return retVal;
     }
+
+    // EVM16/EVM15/EVM14 (параметры 0/1/2) - hex
+    static string GetCmd(ConfigParametr sender, int ParameterID)
+    {
+      int iValue = ParameterID == 0 ? 16 : (ParameterID == 1 ? 15 : 14);
+      if (sender.paramIndex0 == 0)
+        return string.Format("EVM{0:D2}()", iValue);
+      return string.Format("EVM{0:D2}({1})", iValue, sender.paramIndex0);
+    }
+
+    public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+    {
+      IecParamTools.ReadScalar(cValueList, ConfigID, GroupID, ParameterID, GetCmd(sender, ParameterID), IecParamTools.Fmt.Hex, 0, false);
+    }
+
+    public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+    {
+      IecParamTools.ReadScalar(cValueList, ConfigID, GroupID, ParameterID, GetCmd(sender, ParameterID), IecParamTools.Fmt.Hex, 0, true);
+    }
+
+    public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+    {
+      string cmd = GetCmd(sender, ParameterID);
+      IecParamTools.WriteScalar(cValueList, ConfigID, GroupID, ParameterID, IecParamTools.Name(cmd), IecParamTools.Address(cmd), IecParamTools.Fmt.Hex, 0);
+    }
   }
 
 }

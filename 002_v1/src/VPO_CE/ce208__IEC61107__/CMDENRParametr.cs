@@ -43,6 +43,40 @@ namespace v1
     {
       isWrite = false;
     }
+
+    // Режим контроля энергии MDENR()/MDENR(i): поля через ',' (десятичные), поле = ParameterID
+    static string GetCmd(ConfigParametr sender)
+    {
+      return sender.paramIndex0 == 0 ? "MDENR()" : string.Format("MDENR({0})", sender.paramIndex0);
+    }
+
+    public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+    {
+      IecParamTools.ReadField(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), GetCmd(sender), ParameterID, IecParamTools.Fmt.Dec, 0, false);
+    }
+
+    public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+    {
+      IecParamTools.ReadField(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), GetCmd(sender), ParameterID, IecParamTools.Fmt.Dec, 0, true);
+    }
+
+    // групповое чтение пункта: ответ MDENR раздается всем параметрам группы
+    public unsafe static void SetReadValueInOneItem(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+    {
+      SetReadValue(sender, Session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
+    }
+
+    public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+    {
+      string cmd = GetCmd(sender);
+      IecParamTools.WriteField(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), cmd, "MDENR", IecParamTools.Address(cmd), ParameterID, IecParamTools.Fmt.Dec, 0);
+    }
+
+    // время усреднения TAVER (hex) с записью как у параметра hex
+    public unsafe static void WriteValueWithApply(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+    {
+      CHexParametr.WriteValue(sender, Session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
+    }
     
   }
 }

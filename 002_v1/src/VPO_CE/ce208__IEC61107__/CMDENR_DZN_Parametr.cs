@@ -34,5 +34,21 @@ namespace v1
         {
             isWrite = false;
         }
+
+        // MDENR(i): поля через ',' (десятичные), поле = ParameterID
+        public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadField(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), string.Format("MDENR({0})", sender.paramIndex0), ParameterID, IecParamTools.Fmt.Dec, 0, false);
+        }
+
+        public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadField(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), string.Format("MDENR({0})", sender.paramIndex0), ParameterID, IecParamTools.Fmt.Dec, 0, true);
+        }
+
+        public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.WriteField(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), string.Format("MDENR({0})", sender.paramIndex0), "MDENR", sender.paramIndex0.ToString(), ParameterID, IecParamTools.Fmt.Dec, 0);
+        }
     }
 }

@@ -31,5 +31,26 @@ namespace v1
 
             return retVal;
         }
+
+        // Маска доп. тарифов MDTAR()/MDTAR(i) - hex
+        static string GetCmd(ConfigParametr sender)
+        {
+            return sender.paramIndex0 == 0 ? "MDTAR()" : string.Format("MDTAR({0})", sender.paramIndex0);
+        }
+
+        public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadScalar(cValueList, ConfigID, GroupID, ParameterID, GetCmd(sender), IecParamTools.Fmt.Hex, 0, false);
+        }
+
+        public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadScalar(cValueList, ConfigID, GroupID, ParameterID, GetCmd(sender), IecParamTools.Fmt.Hex, 0, true);
+        }
+
+        public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.WriteScalar(cValueList, ConfigID, GroupID, ParameterID, "MDTAR", IecParamTools.Address(GetCmd(sender)), IecParamTools.Fmt.Hex, 0);
+        }
     }
 }

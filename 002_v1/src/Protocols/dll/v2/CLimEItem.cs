@@ -1,4 +1,6 @@
 using ce308;
+using System;
+using System.Collections.Generic;
 using TPO;
 using TPO.Config;
 
@@ -66,6 +68,17 @@ namespace v2
                     this.Dispose(true);
                 }
             }
+        }
+
+        // Оплаченная энергия PAIDE/PAIDI и предел LIMAE/LIMAI: NAME() - вещественное
+        public unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadScalar(cValueList, ConfigID, GroupID, ParameterID, sender.paramName + "()", IecParamTools.Fmt.Double, 0, false);
+        }
+
+        public unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.WriteScalar(cValueList, ConfigID, GroupID, ParameterID, sender.paramName, "", IecParamTools.Fmt.Double, 0);
         }
     }
 }

@@ -1,4 +1,6 @@
 using ce308;
+using System;
+using System.Collections.Generic;
 using TPO;
 using TPO.Config;
 
@@ -55,6 +57,17 @@ namespace v2
                     this.Dispose(true);
                 }
             }
+        }
+
+        // Пределы мощности по тарифам LIMPE()/LIMPI(): "т1,т2,т3,т4" (вещественные), поле = ParameterID
+        public unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadField(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), sender.paramName + "()", ParameterID, IecParamTools.Fmt.Double, 0, false);
+        }
+
+        public unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.WriteField(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), sender.paramName + "()", sender.paramName, "", ParameterID, IecParamTools.Fmt.Double, 0);
         }
     }
 }

@@ -2,7 +2,7 @@ using TPO.Config;
 using System.Windows.Forms;
 namespace v2
 {
-    class CDateTimeCe208Item : ConfigItem
+    unsafe class CDateTimeCe208Item : ConfigItem
     {
 
         public CDateTimeCe208Item(int idItem, int captionID)

@@ -9,7 +9,7 @@ using TPO.Virtual;
 
 namespace v2
 {
-    internal class CTarif208Item : ConfigItem
+    internal unsafe class CTarif208Item : ConfigItem
     {
         public CTarif208Item(int ID)
             : base()

@@ -532,6 +532,105 @@ void* pProcessCallBack)
 
     partial class DZN_Parametr
     {
+        // Зоны месяца nn (paramName "01".."12"):
+        // DZNnn(i) = "вкл,перекл,вкл1,hh:mm,hh:mm,вкл2,hh:mm,hh:mm,вкл3,hh:mm,hh:mm" -> значения 0,1,2,3,4,6,7,8,10,11,12
+        // LZNnn(i) = "предел1,предел2,предел3" (вещественные) -> значения 5,9,13
+        static readonly int[] dznValues = { 0, 1, 2, 3, 4, 6, 7, 8, 10, 11, 12 };
+        static readonly int[] lznValues = { 5, 9, 13 };
+
+        static bool IsTime(int valueID)
+        {
+            return valueID == 3 || valueID == 4 || valueID == 7 || valueID == 8 || valueID == 11 || valueID == 12;
+        }
+
+        static string GetCmd(string prefix, ConfigParametr sender)
+        {
+            return IecParamTools.Cmd(prefix + sender.paramName, sender.paramIndex0);
+        }
+
+        public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            Read(sender, ConfigID, GroupID, ParameterID, cValueList, false);
+        }
+
+        public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            Read(sender, ConfigID, GroupID, ParameterID, cValueList, true);
+        }
+
+        public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            string address = sender.paramIndex0 < 0 ? "" : sender.paramIndex0.ToString();
+            Dictionary<int, string> dzn = new Dictionary<int, string>();
+            for (int f = 0; f < dznValues.Length; f++)
+            {
+                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, dznValues[f]);
+                if (IecParamTools.IsUsed(v))
+                    dzn[f] = IsTime(dznValues[f]) ? IecParamTools.GetTimeValue(v) : v->Value.ToString();
+            }
+            Dictionary<int, string> lzn = new Dictionary<int, string>();
+            for (int f = 0; f < lznValues.Length; f++)
+            {
+                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, lznValues[f]);
+                if (IecParamTools.IsUsed(v))
+                    lzn[f] = IecParamTools.Dbl(v->DoubleValue);
+            }
+            if (dzn.Count > 0)
+            {
+                bool ok = IecParamTools.WriteFields(GetCmd("DZN", sender), "DZN" + sender.paramName, address, dzn);
+                foreach (int f in dzn.Keys)
+                    IecParamTools.SetError(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, dznValues[f]), !ok);
+            }
+            if (lzn.Count > 0)
+            {
+                bool ok = IecParamTools.WriteFields(GetCmd("LZN", sender), "LZN" + sender.paramName, address, lzn);
+                foreach (int f in lzn.Keys)
+                    IecParamTools.SetError(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, lznValues[f]), !ok);
+            }
+        }
+
+        // Проверка зон перед записью: у включенной зоны время начала раньше времени конца
+        public unsafe static void BeforWriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            for (int zone = 0; zone < 3; zone++)
+            {
+                VALUE* on = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 2 + zone * 4);
+                VALUE* from = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 3 + zone * 4);
+                VALUE* to = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 4 + zone * 4);
+                if (!IecParamTools.IsUsed(on) || on->Value == 0 || !IecParamTools.IsUsed(from) || !IecParamTools.IsUsed(to)
+                    || from->pDateTime == null || to->pDateTime == null)
+                    continue;
+                if (from->pDateTime->Hour * 60 + from->pDateTime->Minute >= to->pDateTime->Hour * 60 + to->pDateTime->Minute)
+                {
+                    IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+                    return;
+                }
+            }
+        }
+
+        unsafe static void Read(ConfigParametr sender, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, bool isGroup)
+        {
+            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
+                return;
+            string[] fields;
+            bool ok = IecParamTools.GetFields(GetCmd("DZN", sender), isGroup, out fields);
+            for (int f = 0; f < dznValues.Length; f++)
+            {
+                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, dznValues[f]);
+                if (!IecParamTools.IsUsed(v))
+                    continue;
+                bool fieldOk = ok && f < fields.Length && (IsTime(dznValues[f]) ? IecParamTools.SetTimeValue(v, fields[f]) : IecParamTools.SetValue(v, fields[f], IecParamTools.Fmt.Dec, 0));
+                IecParamTools.SetError(v, !fieldOk);
+            }
+            ok = IecParamTools.GetFields(GetCmd("LZN", sender), isGroup, out fields);
+            for (int f = 0; f < lznValues.Length; f++)
+            {
+                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, lznValues[f]);
+                if (IecParamTools.IsUsed(v))
+                    IecParamTools.SetError(v, !(ok && f < fields.Length && IecParamTools.SetValue(v, fields[f], IecParamTools.Fmt.Double, 0)));
+            }
+        }
+
         unsafe public static List<string> GetToReadParam(
                 ConfigParametr sender,
                SESSION Session,
@@ -566,6 +665,22 @@ void* pProcessCallBack)
 
     partial class CDataActiv
     {
+        // Дата зоны (DATZN): формат и значения как у CDataActivParameter
+        public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            CDataActivParameter.Read(sender, ConfigID, GroupID, ParameterID, cValueList, false);
+        }
+
+        public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            CDataActivParameter.Read(sender, ConfigID, GroupID, ParameterID, cValueList, true);
+        }
+
+        public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            CDataActivParameter.Write(sender, ConfigID, GroupID, ParameterID, cValueList);
+        }
+
         unsafe public static List<string> GetToReadParam(
              ConfigParametr sender,
             SESSION Session,
@@ -593,6 +708,23 @@ void* pProcessCallBack)
 
     partial class LNZ_Parametr1
     {
+        // Пределы зон месяца LZNnn()/LZNnn(i): "предел1,предел2,предел3" (вещественные) -> значения 0..2
+        public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadFields(cValueList, ConfigID, GroupID, ParameterID, IecParamTools.Cmd(sender.paramName, sender.paramIndex0), IecParamTools.Fmt.Double, 0, false);
+        }
+
+        public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadFields(cValueList, ConfigID, GroupID, ParameterID, IecParamTools.Cmd(sender.paramName, sender.paramIndex0), IecParamTools.Fmt.Double, 0, true);
+        }
+
+        public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.WriteParamFields(cValueList, ConfigID, GroupID, ParameterID, IecParamTools.Cmd(sender.paramName, sender.paramIndex0), sender.paramName,
+                sender.paramIndex0 < 0 ? "" : sender.paramIndex0.ToString(), IecParamTools.Fmt.Double, 0);
+        }
+
         unsafe public static List<string> GetToReadParam(
             ConfigParametr sender,
            SESSION Session,

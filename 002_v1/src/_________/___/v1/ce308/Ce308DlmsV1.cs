@@ -12,7 +12,7 @@ namespace v1
         public static unsafe List<string> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
         {
             List<string> rr = new List<string>();
-            IntPtr cValueBlock = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
+            IntPtr cValueBlock = (IntPtr)ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
             if (System.Runtime.InteropServices.Marshal.ReadByte(cValueBlock, 24) == 1)
                 return rr;
             int i = sender.paramIndex0;
@@ -21,6 +21,48 @@ namespace v1
             else
                 rr.Add(string.Format("{0}({1})", sender.paramName, i));
             return rr;
+        }
+
+        // Значение hex "NAME()" / "NAME(i)"; paramIndex3 > 0 - смещение значения хоста относительно значения счетчика
+        public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            Read(sender, ConfigID, GroupID, ParameterID, cValueList, false);
+        }
+
+        public static unsafe void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            Read(sender, ConfigID, GroupID, ParameterID, cValueList, true);
+        }
+
+        public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
+            if (!IecParamTools.IsUsed(v))
+                return;
+            if (sender.paramName == "")
+            {
+                IecParamTools.SetError(v, true);
+                return;
+            }
+            long value = v->Value - (sender.paramIndex3 > 0 ? sender.paramIndex3 : 0);
+            string address = sender.paramIndex0 <= 0 ? "" : sender.paramIndex0.ToString();
+            IecParamTools.SetError(v, !IecParamTools.Write(IecParamTools.WriteCmd(sender.paramName, address, IecParamTools.Hex(value))));
+        }
+
+        static unsafe void Read(ConfigParametr sender, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, bool isGroup)
+        {
+            VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
+            if (!IecParamTools.IsUsed(v))
+                return;
+            if (sender.paramName == "")
+            {
+                IecParamTools.SetError(v, true);
+                return;
+            }
+            string cmd = sender.paramIndex0 <= 0 ? sender.paramName + "()" : string.Format("{0}({1})", sender.paramName, sender.paramIndex0);
+            IecParamTools.ReadScalar(cValueList, ConfigID, GroupID, ParameterID, cmd, IecParamTools.Fmt.Hex, 0, isGroup);
+            if (v->Error == 0 && sender.paramIndex3 > 0)
+                v->Value += sender.paramIndex3;
         }
     }
     class Ce308DlmsV1 : IMeter

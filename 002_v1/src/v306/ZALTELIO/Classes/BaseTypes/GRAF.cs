@@ -39,6 +39,14 @@ namespace v2
 		{
 		}
 
+		// точка графика из значений хоста: время (hh:mm) и номер тарифа
+		public unsafe void GetFromValue(VALUE* tarif, VALUE* time)
+		{
+			hh = (time != null && time->pDateTime != null) ? time->pDateTime->Hour : 0;
+			mm = (time != null && time->pDateTime != null) ? time->pDateTime->Minute : 0;
+			tt = (tarif != null) ? (int)tarif->Value : 0;
+		}
+
 
 		public string GetWriteValue()
 		{

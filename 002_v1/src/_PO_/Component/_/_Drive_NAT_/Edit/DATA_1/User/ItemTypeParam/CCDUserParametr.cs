@@ -6,8 +6,6 @@ using TPO;
 using TPO.Lang;
 using TPO.Config;
 using v1;
-namespace v1
-{
  class CCDUserParametr
  {
      public static unsafe List<String> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
@@ -18,5 +16,20 @@ namespace v1
          values.Add("CDUSE()");
          return values;
      }
+
+     // Режимы учета CDUSE(): маска hex, бит = ParameterID
+     public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+     {
+         IecParamTools.ReadBit(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), "CDUSE()", ParameterID, false);
+     }
+
+     public static unsafe void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+     {
+         IecParamTools.ReadBit(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), "CDUSE()", ParameterID, true);
+     }
+
+     public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
+     {
+         IecParamTools.WriteBit(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), "CDUSE()", "CDUSE", "", ParameterID);
+     }
  }
-}
