@@ -21,6 +21,11 @@ namespace v1
 			}
 		}
 
+		private global::TPO.Config.ConfigGroup CreatePortGroup(int index, int captionID, int ePort_ID, int eInterval_ID, int eSpeed_ID, int eNumber_ID, int eExtra_ID)
+		{
+			return global::v1.CCommPortGroup.Create(index, captionID, ePort_ID, eInterval_ID, eSpeed_ID, eNumber_ID, eExtra_ID);
+		}
+
 		private global::TPO.Config.ConfigGroup CreateCDPGroup(int index, int eCDP_ID)
 		{
 			global::TPO.Config.ConfigGroup configGroup = new global::TPO.Config.ConfigGroup(4134);

@@ -1,6 +1,6 @@
 namespace v1
 {
-	internal class CReleLoadSpodesItem : global::TPO.Config.ConfigItem
+	internal unsafe class CReleLoadSpodesItem : global::TPO.Config.ConfigItem
 	{
 		public CReleLoadSpodesItem(int ID, int relNumber, int captionID)
 		{

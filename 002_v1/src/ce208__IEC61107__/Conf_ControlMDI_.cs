@@ -1,7 +1,7 @@
 using TPO.Config;
 namespace v1
 {
-    class CControlGenItem : ConfigItem
+    unsafe class CControlGenItem : ConfigItem
     {
 
         public CControlGenItem(int idItem)

@@ -3,7 +3,7 @@ using TPO.Config;
 
 namespace v1
 {
-    class CEnLimItem : ConfigItem
+    unsafe class CEnLimItem : ConfigItem
     {
         public CEnLimItem(int idItem)
         {

@@ -2,7 +2,7 @@ using TPO.Config;
 
 namespace v1
 {
-    class CMigLimItem : ConfigItem
+    unsafe class CMigLimItem : ConfigItem
     {
         public CMigLimItem(int idItem)
         {

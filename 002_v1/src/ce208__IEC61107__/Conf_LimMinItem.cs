@@ -2,7 +2,7 @@ using TPO.Config;
 
 namespace v1
 {
-    class CMinLimItem : ConfigItem
+    unsafe class CMinLimItem : ConfigItem
     {
         public CMinLimItem(int idItem)
         {

@@ -54,7 +54,7 @@ namespace v1
             return lsToRead;
         }
     }
-    class CBeepItem : ConfigItem
+    unsafe class CBeepItem : ConfigItem
     {
         public CBeepItem(int idItem)
         {

@@ -2,7 +2,7 @@ using TPO.Config;
 
 namespace v1
 {
-    class CHCLItem : ConfigItem
+    unsafe class CHCLItem : ConfigItem
     {
         public CHCLItem(int idItem)
         {

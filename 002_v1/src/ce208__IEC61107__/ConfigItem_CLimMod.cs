@@ -3,7 +3,7 @@ using TPO.Config;
 
 namespace v1
 {
-    partial class CLimZoneItem_ : ConfigItem
+    unsafe partial class CLimZoneItem_ : ConfigItem
     {
         int groupID;
         public CLimZoneItem_(int idItem, int group)
@@ -21,6 +21,55 @@ namespace v1
                 throw;
             }
 
+        }
+        /// <summary>
+        /// Редакторы и группы пункта: предел, время усреднения, контроль по зонам, активация набора
+        /// (для активного набора - дата активации, для пассивного - способ и дата), зоны неравномерности
+        /// </summary>
+        void InitBuff()
+        {
+            int EditorTime = AddEditor(new DateTimeEditor("dd.MM.yy"));
+
+            r activ = new r();
+            activ.AddItem(4635, 0);
+            activ.AddItem(4636, 1);
+            activ.AddItem(4637, 2);
+            int activEditor_ID = AddEditor(activ);
+
+            r check = new r();
+            check.AddItem((int)TARIF_CAPTION.LCTLB_MAIN_PROG, 0);
+            check.AddItem((int)TARIF_CAPTION.LCTLB_MAIN_PROG - 1, 1);
+            int eCheck_ID = AddEditor(check);
+
+            r taver = new r();
+            int[] taverMinutes = { 3, 5, 10, 15, 30, 60 };
+            int[] taverCaptions = { 9130, 9131, 9132, 9133, 9134, 9136 };
+            for (int i = 0; i < taverMinutes.Length; i++)
+                taver.AddItem(taverCaptions[i], taverMinutes[i]);
+            int eTAVER_ID = AddEditor(taver);
+
+            r onOff = new r();
+            onOff.AddItem(5508, 0);
+            onOff.AddItem(5507, 1);
+            int onOff_ID = AddEditor(onOff);
+
+            r zone = new r();
+            for (int i = 0; i < 3; ++i)
+                zone.AddItem((int)FormData.dLZN + i, i);
+            int zone_ID = AddEditor(zone);
+
+            int time_ID = AddEditor(new DateTimeEditor("HH:mm"));
+            int lnz_ID = AddEditor(new n(0, 99999.999, "F3"));
+
+            InitLimit();
+            AddGroup(CreateGroupTAVER(4305, eTAVER_ID, groupID));
+            AddGroup(CreategroupMDENR(groupID == CEnergyTarif.Energy_import ? (int)CAPTION.CFE : (int)CAPTION.CFER, groupID, eCheck_ID, eCheck_ID, eCheck_ID));
+            if (groupID == CEnergyTarif.Energy_import)
+                AddGroup(CreateGroupActivRead(EditorTime));
+            else
+                AddGroup(CreateGroupActiv(EditorTime, activEditor_ID));
+            AddGroup(CreateGroupDZN(onOff_ID, onOff_ID, zone_ID, time_ID, lnz_ID));
+            AddGroup(CreateGroupLZN(onOff_ID, lnz_ID));
         }
         /// <summary>
         /// Инициализация параметра предел в зоне

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace v1
 {
-    partial class CJKIItem : ConfigItem
+    unsafe partial class CJKIItem : ConfigItem
     {
         public CJKIItem(Int32 idItem)
         {
@@ -25,6 +25,28 @@ namespace v1
             }
         }
 
+
+        //Группа настройки CDWIN: синхронизация (переход) окон ЖКИ
+        void AddCDWinGr()
+        {
+            ConfigGroup gr = new ConfigGroup(20032);
+            gr.AddValue(Global.MESSG_STATUS);
+
+            ChooseEditor cdwinEditor = new ChooseEditor();
+            cdwinEditor.AddItem(20034, 0);
+            cdwinEditor.AddItem(20035, 1);
+            int eCDWIN = AddEditor(cdwinEditor);
+
+            ConfigParametr p = new ConfigParametr(20033, 2, -1, "CDWIN", -1);
+            p.OnRead += new ConfigParametr.ExecuteValueHandler(CDWIN_Parametr.ReadValue);
+            p.OnWrite += new ConfigParametr.ExecuteValueHandler(CDWIN_Parametr.WriteValue);
+            p.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CDWIN_Parametr.GetToReadParam);
+            p.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CDWIN_Parametr.SetReadValue);
+            p.AddEditor(eCDWIN);
+            gr.AddParametr(p);
+
+            AddGroup(gr);
+        }
 
         private void AddDEPGR()
         {

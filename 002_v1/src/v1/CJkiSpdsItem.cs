@@ -33,6 +33,25 @@ namespace v1
 
 			return result;
 		}
+		private unsafe void AddCDWinGr()
+		{
+			ConfigGroup cdwin = new ConfigGroup(20032);
+			cdwin.AddValue(ValueS.ID_VALUE_MISC_KITION_DEFAULT_GROSS_EXP_ITEM);
+			PARAMETER_EDITOR_DESCRIPTION_OR cdwin_or = new PARAMETER_EDITOR_DESCRIPTION_OR();
+			cdwin_or.AddItem(20034, 0);
+			cdwin_or.AddItem(20035, 1);
+			int id = AddEditor(cdwin_or);
+			ConfigParametr param;
+			param = new ConfigParametr(20033, (byte)TYPEID_S.TS_HEX, -1, "CDWIN", -1);
+			param.OnRead += CDWIN_Parametr.ReadValue;
+			param.OnWrite += CDWIN_Parametr.WriteValue;
+			param.OnGetToRead += GetToReadParamCDWIN;
+			param.OnSetReadData += CDWIN_Parametr.SetReadValue;
+			param.AddEditor(id);
+			cdwin.AddParametr(param);
+			AddGroup(cdwin);
+		}
+
 		private unsafe void AddDEPGR()
 		{
 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace v1
 {
-    partial class CReleItemByIndex : ConfigItem
+    unsafe partial class CReleItemByIndex : ConfigItem
     {
         int relNumb;
         public CReleItemByIndex(int ID, int relNumber, int captionID)
@@ -325,6 +325,13 @@ namespace v1
             OncheckEditor chTemp = new OncheckEditor();
             int eCheckTemp = AddEditor(chTemp);
 
+        }
+
+        // Перед чтением/записью пункта: у этих счётчиков реле всегда есть, признак отсутствия
+        // (его ставят проверки других пунктов с тем же ConfigID) сбрасывается
+        void BeforeExecuteItem(SESSION Session, byte Action, int ConfigID, System.Collections.Generic.Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            ConfigParamTools.SetReleAvailable(ConfigID, true);
         }
     }
 }

@@ -24,6 +24,19 @@ namespace v1
 			}
 		}
 
+		private unsafe void InitItem()
+		{
+			int count = (int)ConstS.WINZZ_COUNT + 1;
+			int* wins_ids = stackalloc int[count];
+			int* wins_id = stackalloc int[count];
+			int* wins_defaults = stackalloc int[count];
+			int* wins_bat_defs = stackalloc int[count];
+			int eWinNumGr_ID, epriznak_ID, eShowDef_ID, eShowNDef_ID;
+			CWINTools.AddEditors(this, &eWinNumGr_ID, &epriznak_ID, &eShowDef_ID, &eShowNDef_ID);
+			CWINTools.FillWins(count, wins_ids, wins_id, wins_defaults, wins_bat_defs, eShowDef_ID, eShowNDef_ID);
+			AddWIN(wins_ids, wins_id, wins_defaults, eWinNumGr_ID, epriznak_ID, eShowDef_ID, eShowNDef_ID, wins_bat_defs);
+		}
+
 		private unsafe void AddWIN(int* wins_ids, int* wins_id, int* wins_defaults, int eWinNumGr_ID, int epriznak_ID, int eShowDef_ID, int eShowNDef_ID, int* wins_bat_defs)
 		{
 			ConfigParametr param;
@@ -84,6 +97,19 @@ namespace v1
             }
         }
 
+        private unsafe void InitItem()
+        {
+            int count = (int)ConstS.WINZZ_COUNT_MODIFIED;
+            int* wins_ids = stackalloc int[count];
+            int* wins_id = stackalloc int[count];
+            int* wins_defaults = stackalloc int[count];
+            int* wins_bat_defs = stackalloc int[count];
+            int eWinNumGr_ID, epriznak_ID, eShowDef_ID, eShowNDef_ID;
+            CWINTools.AddEditors(this, &eWinNumGr_ID, &epriznak_ID, &eShowDef_ID, &eShowNDef_ID);
+            CWINTools.FillWins(count, wins_ids, wins_id, wins_defaults, wins_bat_defs, eShowDef_ID, eShowNDef_ID);
+            AddWIN(wins_ids, wins_id, wins_defaults, eWinNumGr_ID, epriznak_ID, eShowDef_ID, eShowNDef_ID, wins_bat_defs);
+        }
+
         private unsafe void AddWIN(int* wins_ids, int* wins_id, int* wins_defaults, int eWinNumGr_ID, int epriznak_ID, int eShowDef_ID, int eShowNDef_ID, int* wins_bat_defs)
         {
             ConfigParametr param;
@@ -123,6 +149,40 @@ namespace v1
             while (i < ConstS.WINZZ_COUNT_MODIFIED);
 
             AddGroup(win99);
+        }
+    }
+    // Окна ЖКИ (WINzz) обоих пунктов: окно i - параметр WIN{i+1:D2}, заголовок ID_PARAMETER_GENERAL_WIN_GR+1+i,
+    // по умолчанию показывается; первое окно показывается всегда
+    static class CWINTools
+    {
+        public static unsafe void AddEditors(ConfigItem item, int* eWinNumGr_ID, int* epriznak_ID, int* eShowDef_ID, int* eShowNDef_ID)
+        {
+            *eWinNumGr_ID = item.AddEditor(new PARAMETER_EDITOR_DESCRIPTION_NUM((long)PARAM_FLAGS.SIGN_NONE, 99));
+
+            PARAMETER_EDITOR_DESCRIPTION_OR priznak = new PARAMETER_EDITOR_DESCRIPTION_OR();
+            priznak.AddItem(5508, 0);
+            priznak.AddItem(5507, 1);
+            *epriznak_ID = item.AddEditor(priznak);
+
+            PARAMETER_EDITOR_DESCRIPTION_OR showDef = new PARAMETER_EDITOR_DESCRIPTION_OR();
+            showDef.AddItem(5507, 1);
+            *eShowDef_ID = item.AddEditor(showDef);
+
+            PARAMETER_EDITOR_DESCRIPTION_OR showNDef = new PARAMETER_EDITOR_DESCRIPTION_OR();
+            showNDef.AddItem(5508, 0);
+            showNDef.AddItem(5507, 1);
+            *eShowNDef_ID = item.AddEditor(showNDef);
+        }
+
+        public static unsafe void FillWins(int count, int* wins_ids, int* wins_id, int* wins_defaults, int* wins_bat_defs, int eShowDef_ID, int eShowNDef_ID)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                wins_ids[i] = CAPTION_ID.ID_PARAMETER_GENERAL_WIN_GR + 1 + i;
+                wins_id[i] = i + 1;
+                wins_defaults[i] = 1;
+                wins_bat_defs[i] = (i == 0) ? eShowDef_ID : eShowNDef_ID;
+            }
         }
     }
 }

@@ -5,7 +5,7 @@ using static ce308.Prot;
 
 namespace v2
 {
-    partial class CGsmItem : ConfigItem
+    unsafe partial class CGsmItem : ConfigItem
     {
         public CGsmItem(int idItem)
             : base()

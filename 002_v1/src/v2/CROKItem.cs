@@ -6,7 +6,7 @@ using static ce308.Prot;
 
 namespace v2
 {
-    partial class CROKItem : ConfigItem
+    unsafe partial class CROKItem : ConfigItem
     {
         public CROKItem(int idItem)
             : base()

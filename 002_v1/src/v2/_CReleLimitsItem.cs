@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using TPO;
 namespace v2
 {
-    partial class CReleLimitsItem : ConfigItem
+    unsafe partial class CReleLimitsItem : ConfigItem
     {
 
         public CReleLimitsItem(int idItem)

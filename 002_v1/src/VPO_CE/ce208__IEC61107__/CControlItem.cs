@@ -26,6 +26,45 @@ namespace v1
                 }
             }
         }
+
+        // Редакторы и группы пункта: подсветка, время усреднения, контроль по энергии, тарифы ЦТЭ/ЦЕН, лимиты LEN
+        unsafe private void InitBuff()
+        {
+            int eBILNG_ID = AddEditor(new o(0, 255));
+
+            r taver = new r();
+            int[] taverMinutes = { 3, 5, 10, 15, 30, 60 };
+            int[] taverCaptions = { 9130, 9131, 9132, 9133, 9134, 9136 };
+            for (int i = 0; i < taverMinutes.Length; i++)
+                taver.AddItem(taverCaptions[i], taverMinutes[i]);
+            int eTAVER_ID = AddEditor(taver);
+
+            r check = new r();
+            check.AddItem((int)TARIF_CAPTION.LCTLB_MAIN_PROG, 0);
+            check.AddItem((int)TARIF_CAPTION.LCTLB_MAIN_PROG - 1, 1);
+            int eCheck_ID = AddEditor(check);
+
+            r energy = new r();
+            energy.AddItem((int)TARIF_CAPTION.LCTLB_ENERG, 0);
+            energy.AddItem((int)TARIF_CAPTION.LCTLB_ENERG + 1, 1);
+            int eModeEnergy_ID = AddEditor(energy);
+
+            r heap = new r();
+            for (int i = 0; i < 11; ++i)
+                heap.AddItem((int)TARIF_CAPTION.HCL0 + i, i);
+            int eHeapEnergy_ID = AddEditor(heap);
+
+            int eCTE_ID = AddEditor(new n(0, 1000000, "F3"));
+            int eCEN_ID = AddEditor(new n(0, 10000000, "F2"));
+            int eLEN_ID = AddEditor(new n(0, 9999.999, "F3"));
+
+            AddGroup(CreateGroupBILNG(eBILNG_ID));
+            AddGroup(CreateGroupTAVER(eTAVER_ID));
+            AddGroup(CreategroupMDENR(eCheck_ID, eModeEnergy_ID, eHeapEnergy_ID));
+            AddGroup(CreateGroupCTE(eCTE_ID));
+            AddGroup(CreateGroupCEN(eCEN_ID));
+            AddGroup(CreateGroupLEN(eLEN_ID));
+        }
         unsafe private ConfigGroup CreateGroupBILNG(int eBILNG_ID)
         {
             ConfigParametr parLightTimer;
@@ -78,7 +117,7 @@ namespace v1
                 int read1 = group == 0 ? 0 : 1;
                 int read2 = group == 0 ? (int)(TPOParametrFlags.WriteAndOnReady) : 0;
 
-                parTimeForGetParam = new ConfigParametr((int)TPOEnumParam.TPOParam_MDENR_TARSUM + i, (byte)read2, 0, "MDENR", read1, 0, 0);
+                parTimeForGetParam = new ConfigParametr((int)TPOEnumParam.TPOParam_MDENR_TARSUM + i, (byte)read2, 0, "MDENR", read1, 0, 0, false);
                 parTimeForGetParam.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(CMDENR_Parametr.BeforWriteValue);
                 parTimeForGetParam.OnRead += new ConfigParametr.ExecuteValueHandler(CMDENR_Parametr.ReadValue);
                 parTimeForGetParam.OnWrite += new ConfigParametr.ExecuteValueHandler(CMDENR_Parametr.WriteValue);
@@ -111,7 +150,7 @@ namespace v1
             int iNum = group == 0 ? -1 : 1;
             for (int i = (int)TPOEnumParam.TPOParam_CTE_1; i <= (int)TPOEnumParam.TPOParam_CTE_8; i++)
             {
-                par = new ConfigParametr(i, (byte)read, -1, "CTE", i - (int)TPOEnumParam.TPOParam_CTE_1 + 1, iNum, 1000);
+                par = new ConfigParametr(i, (byte)read, -1, "CTE", i - (int)TPOEnumParam.TPOParam_CTE_1 + 1, iNum, 1000, false);
                 par.OnRead += new ConfigParametr.ExecuteValueHandler(CDoubleDecConfigParametrWithIndex.ReadValue);
                 par.OnWrite += new ConfigParametr.ExecuteValueHandler(CDoubleDecConfigParametrWithIndex.WriteValue);
                 par.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CDoubleDecConfigParametrWithIndex.GetToReadParam);
@@ -132,7 +171,7 @@ namespace v1
             int iNum = group == 0 ? -1 : 1;
             for (int i = (int)TPOEnumParam.TPOParam_CENT; i <= (int)TPOEnumParam.TPOParam_CENP; i++)
             {
-                par = new ConfigParametr(i, (byte)read, -1, "CEN", i - (int)TPOEnumParam.TPOParam_CENT + 1, iNum, 100);
+                par = new ConfigParametr(i, (byte)read, -1, "CEN", i - (int)TPOEnumParam.TPOParam_CENT + 1, iNum, 100, false);
                 par.OnRead += new ConfigParametr.ExecuteValueHandler(CDoubleDecConfigParametrWithIndex.ReadValue);
                 par.OnWrite += new ConfigParametr.ExecuteValueHandler(CDoubleDecConfigParametrWithIndex.WriteValue);
                 par.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CDoubleDecConfigParametrWithIndex.GetToReadParam);

@@ -3,7 +3,7 @@ using TPO;
 
 namespace v2
 {
-    internal partial class C208JkiItem : ConfigItem
+    internal unsafe partial class C208JkiItem : ConfigItem
     {
         public C208JkiItem(int ID)
             : base()

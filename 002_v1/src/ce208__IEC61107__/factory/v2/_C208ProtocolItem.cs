@@ -3,7 +3,7 @@ using TPO.Config;
 
 namespace v2
 {
-    internal partial class C208ProtocolItem : ConfigItem
+    internal unsafe partial class C208ProtocolItem : ConfigItem
     {
         public C208ProtocolItem(int ID)
             : base()

@@ -31,6 +31,36 @@ namespace v1
             }
         }          
 
+        // Редакторы и группы пункта: время усреднения профиля и шесть каналов профиля (имя, фаза, условие)
+        private void InitBuff()
+        {
+            ConfigCollection taver = new ConfigCollection();
+            int[] taverMinutes = { 3, 5, 10, 15, 30, 60 };
+            int[] taverCaptions = { 9130, 9131, 9132, 9133, 9134, 9136 };
+            for (int i = 0; i < taverMinutes.Length; i++)
+                taver.AddItem(taverCaptions[i], taverMinutes[i]);
+            var eTAVER_ID = AddEditor(taver);
+
+            ConfigCollection name = new ConfigCollection();
+            for (int i = 0; i < 8; i++)
+                name.AddItem(4365 + i, i);
+            var eNameProf_ID = AddEditor(name);
+
+            ConfigCollection phase = new ConfigCollection();
+            phase.AddItem(1215, 0);
+            phase.AddItem(1216, 1);
+            phase.AddItem(1219, 2);
+            var eIdFaz_ID = AddEditor(phase);
+
+            ConfigCollection cond = new ConfigCollection();
+            for (int i = 0; i < 4; i++)
+                cond.AddItem(4373 + i, i);
+            var eCondProf_ID = AddEditor(cond);
+
+            AddGroup(CreateGroupTAVER(eTAVER_ID));
+            AddGroup(CreateGroupPRF(eNameProf_ID, eIdFaz_ID, eCondProf_ID));
+        }
+
         unsafe private ConfigGroup CreateGroupTAVER(int eTAVER_ID)
         {
             ConfigParametr param;
@@ -224,6 +254,51 @@ namespace v1
                     Dispose(true);
                 }
             }
+        }
+
+        // Редакторы и группы пункта: контроль качества (QUALU, пороги LQB01/LQB02), сигнализация QUALD, ЖКИ
+        unsafe private void InitBuff()
+        {
+            ConfigCollection cokEdit = new ConfigCollection();
+            cokEdit.AddItem(4571, 0);
+            cokEdit.AddItem(4572, 1);
+            var eCtrlOnOff_ID = AddEditor(cokEdit);
+
+            var eQUALU_ID = AddEditor(new NumericUpDownLong(0, 255));
+            var eLQBzz_ID = AddEditor(new NumericUpDownLong(0, 255));
+
+            ConfigCollection cokAlarm = new ConfigCollection();
+            for (int i = 0; i < 6 + 1; i++)
+                cokAlarm.AddItem(i + 601, (i < 6) ? (i + 1) : 0);
+            var eQUALD_ID = AddEditor(cokAlarm);
+
+            ConfigGroup grp = new ConfigGroup(4565);
+            grp.AddValue(6002);
+            int[] qualuCaptions = { 4263, 4311 };
+            int[] qualuEditors = { eCtrlOnOff_ID, eQUALU_ID };
+            for (int i = 0; i < 2; i++)
+            {
+                ConfigParametr param = new ConfigParametr(qualuCaptions[i], 2, 1, "QUALU", -1);
+                param.OnRead += new ConfigParametr.ExecuteValueHandler(QUALUParametr.ReadValue);
+                param.OnWrite += new ConfigParametr.ExecuteValueHandler(QUALUParametr.WriteValue);
+                param.OnGetToRead += new ConfigParametr.GetToReadValueHandler(GetToReadParam);
+                param.OnSetReadData += new ConfigParametr.ExecuteValueHandler(QUALUParametr.SetReadValue);
+                param.AddEditor(qualuEditors[i]);
+                grp.AddParametr(param);
+            }
+            for (int i = 0; i < 2; i++)
+            {
+                ConfigParametr param = new ConfigParametr(4563 + i, 2, -1, "LQB", i + 1);
+                param.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametrWithIndex.ReadValue);
+                param.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametrWithIndex.WriteValue);
+                param.OnGetToRead += new ConfigParametr.GetToReadValueHandler(GetToReadParamLQB);
+                param.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CHexParametrWithIndex.SetReadValue);
+                param.AddEditor(eLQBzz_ID);
+                grp.AddParametr(param);
+            }
+            AddGroup(grp);
+            AddGroup(CreateGroupQUALD(eQUALD_ID));
+            AddGroup(CreateGroupJKI());
         }
 
         unsafe private ConfigGroup CreateGroupQUALD(int eQUALD_ID)

@@ -28,6 +28,11 @@ namespace v1
             }
         }
 
+		private ConfigGroup CreatePortGroup(int index, int captionID, int ePort_ID, int eInterval_ID, int eSpeed_ID, int eNumber_ID, int eExtra_ID)
+		{
+			return CCommPortGroup.Create(index, captionID, ePort_ID, eInterval_ID, eSpeed_ID, eNumber_ID, eExtra_ID);
+		}
+
 		private unsafe ConfigGroup CreateCDPGroup(int index, int eCDP_ID)
 		{//ñîçäàíèå ãðóïïû CDP
 			ConfigParametr param;

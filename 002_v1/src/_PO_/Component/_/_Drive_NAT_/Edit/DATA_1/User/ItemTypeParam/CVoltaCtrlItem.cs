@@ -24,5 +24,28 @@ namespace v1
                     base.Dispose(true);
             }
         }
+
+        // Контроль напряжения: верхний и нижний пределы HVOLT/LVOLT (В)
+        public unsafe void InitBuff()
+        {
+            XNumericBuff voltaEditor = new XNumericBuff(172L, 300L);
+            int eVolta_ID = base.AddEditor(voltaEditor);
+
+            ConfigGroup group = new ConfigGroup(9100);
+            group.AddValue(6002);
+
+            string[] names = { "HVOLT", "LVOLT" };
+            for (int i = 0; i < 2; i++)
+            {
+                ConfigParametr param = new ConfigParametr(9101 + i, (byte)2, -1, names[i], -1);
+                param.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
+                param.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
+                param.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CHexParametr.GetToReadParam);
+                param.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CHexParametr.SetReadValue);
+                param.AddEditor(eVolta_ID);
+                group.AddParametr(param);
+            }
+            base.AddGroup(group);
+        }
     }
 }
