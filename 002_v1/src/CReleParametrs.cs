@@ -6,10 +6,10 @@ using Field = ConfigParamTools.Field;
 // Relay settings of the IEC meters (relays 1..4; sender.paramIndex0 = relay number from 0, the meter numbers
 // them from 1). Fields are hexadecimal numbers separated by commas:
 //   RCOnn(mode,event,flags)  relays 1 and 2: control mode (0..3), controlling event (0..7), flag bits (3141/3142)
-//   RCOnn(mode,flags)        relays 3 and 4
-//   RCO04(mode,flags,alg)    the load relay of the SPODES meters: with its switching algorithm (0/1)
+//   RCOnn(mode,flags[,alg])  relays 3 and 4; the load relay of the SPODES meters adds its switching algorithm
+//                            (0/1); a write keeps a field the item does not show
 //   RCTnn(type)              contact: 0 normally closed, 1 normally open
-//   RTPnn(on,off)            switching times (0..15); the load relay keeps only "on"
+//   RTPnn(on,off)            switching times (0..15); the load relay of the SPODES meters shows only "on"
 
 static class CReleNames
 {
@@ -71,7 +71,7 @@ class CRCO34Parametr
 {
 	static Field[] Fields(int GroupID)
 	{
-		return new Field[] { new Field(GroupID, 0), new Field(GroupID, 1) };
+		return new Field[] { new Field(GroupID, 0), new Field(GroupID, 1), Field.None };
 	}
 
 	public static unsafe List<string> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
@@ -222,7 +222,7 @@ class CRTPParametrForLoadReley
 {
 	static Field[] Fields(int GroupID, int ParameterID)
 	{
-		return new Field[] { new Field(GroupID, ParameterID) };
+		return new Field[] { new Field(GroupID, ParameterID), Field.None };
 	}
 
 	public static unsafe List<string> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)

@@ -195,7 +195,12 @@ internal static unsafe class ConfigParamTools
 			if (parts[i] != null)
 				continue;
 			if (i >= current.Length)
+			{
+				// a field the item does not show and the meter does not have: the parameter ends before it
+				if (fields[i].GroupID < 0)
+					return new List<string>(parts).GetRange(0, i).ToArray();
 				return null;
+			}
 			parts[i] = current[i].Trim();
 		}
 		return parts;
