@@ -326,5 +326,12 @@ namespace v1
             int eCheckTemp = AddEditor(chTemp);
 
         }
+
+        // Перед чтением/записью пункта: у этих счётчиков реле всегда есть, признак отсутствия
+        // (его ставят проверки других пунктов с тем же ConfigID) сбрасывается
+        void BeforeExecuteItem(SESSION Session, byte Action, int ConfigID, System.Collections.Generic.Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            ConfigParamTools.SetReleAvailable(ConfigID, true);
+        }
     }
 }
