@@ -1,3 +1,6 @@
+using TPO.COMMON;
+using TPO.MultiLanguage;
+using TPO.Config;
 namespace v1
 {
 	// Общие параметры протокола счётчика SPODES: доступ (идентификатор, адрес DLMS, пароли) и CMDDI

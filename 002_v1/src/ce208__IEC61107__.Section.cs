@@ -15,6 +15,28 @@ namespace TPO.Config
 		}
 
 		//----------------------------------------------------------------
+		// Числовые редакторы, заданные признаками знака и пределами (значение 0..max или min..max)
+		public int AddEditor(long flags, long max)
+		{
+			return AddEditor(new TPO.COMMON.PARAMETER_EDITOR_DESCRIPTION_NUM(flags, max));
+		}
+
+		public int AddEditor(long flags, long max, string format)
+		{
+			return AddEditor(new TPO.COMMON.PARAMETER_EDITOR_DESCRIPTION_NUM(flags, max, format));
+		}
+
+		public int AddEditor(long flags, long max, int min)
+		{
+			return AddEditor(new NumbLimitEditor(min, max));
+		}
+
+		public int AddEditor(double flags, long min, long max, int unitCaptionID)
+		{
+			return AddEditor(new NumbLimitEditor(min, max));
+		}
+
+		//----------------------------------------------------------------
 		public unsafe void GetEditorDesc(Int32 EditorID, EDITOR_DESC* pDesc)
 		{
 			editorList[EditorID].GetEditorDesc(pDesc);

@@ -1,3 +1,4 @@
+using TPO.MultiLanguage;
 using TPO.Config;
 using TPO.COMMON;
 

@@ -21,6 +21,21 @@ namespace v1
             retVal.Add(string.Format("{0}()", sender.paramName));
             return retVal;
         }
+        // CDWIN: значение hex "NAME()"
+        unsafe public static void ReadValue(ConfigParametr sender, SESSION Session, Int32 ConfigID, Int32 GroupID, Int32 ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadScalar(cValueList, ConfigID, GroupID, ParameterID, IecParamTools.Cmd(sender.paramName, -1), IecParamTools.Fmt.Hex, 0, false);
+        }
+
+        unsafe public static void SetReadValue(ConfigParametr sender, SESSION Session, Int32 ConfigID, Int32 GroupID, Int32 ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.ReadScalar(cValueList, ConfigID, GroupID, ParameterID, IecParamTools.Cmd(sender.paramName, -1), IecParamTools.Fmt.Hex, 0, true);
+        }
+
+        unsafe public static void WriteValue(ConfigParametr sender, SESSION Session, Int32 ConfigID, Int32 GroupID, Int32 ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            IecParamTools.WriteScalar(cValueList, ConfigID, GroupID, ParameterID, sender.paramName, "", IecParamTools.Fmt.Hex, 0);
+        }
     }
 
     //Класс конфигурирования WEN-1
