@@ -107,7 +107,7 @@ internal static unsafe class IecParamTools
 	// чтение R: true, если счетчик ответил значением
 	public static bool Read(string cmd, out List<string> values)
 	{
-		dll.Read(cmd);
+		dll.ReadWithError(cmd);
 		values = new List<string>(dll.valuesArr);
 		return values.Count > 0 && !IsErr(values[0]);
 	}
@@ -134,13 +134,7 @@ internal static unsafe class IecParamTools
 	// запись W: true, если счетчик не ответил ошибкой
 	public static bool Write(string cmd)
 	{
-		dll.Write(cmd);
-		foreach (string s in dll.valuesArr)
-		{
-			if (s.Contains("ERR"))
-				return false;
-		}
-		return true;
+		return ConfigParamTools.Write(cmd);
 	}
 
 	//----------------------------------------------------------------
