@@ -11,4 +11,3 @@ namespace ProcessUnit100 { class __p16 {} }
 namespace PhaseInfoVer100 { class __p17 {} }
 public enum DateInArhiv { DateInDw, DateInDm, dia_current, dia_fixed, dia_interval, dayFix, dayBy, monthFix }
 public enum EnergyInArhiv { EnergyDw, EnergyDm, EIA_current, EIA_fixed, EIA_fact, enArhCurrent, enArhSumm }
-public enum SnumbsLength { SingleFormat, StandardFormat, DoubleFormat }

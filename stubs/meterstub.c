@@ -7,7 +7,8 @@
      life of the process; the file itself is not changed. Nothing is answered from code.
    The driver loads this one library both as protocol (SetProtocol) and as communications (SetCommunications).
    Requests and answers are plain 8-bit text (char*); DLMS values travel as A-XDR bytes (hex in the request,
-   raw in the DLMSClasses record, see Protocol.Dlms.cs for the record layout). */
+   raw in the DLMSClasses record, see Protocol.Dlms.cs for the record layout).
+   The meter's clock is one date and time behind all its forms (see "the meter's clock" below). */
 #define _GNU_SOURCE
 #include <ctype.h>
 #include <dlfcn.h>
@@ -15,6 +16,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <time.h>
 
 enum { E_NOCOMM = 100, E_NOANSWER = 101, E_NOSESSION = 102, E_REQUEST = 103, E_TOOLONG = 104,
 	D_DENIED = 3, D_UNDEFINED = 4, D_TYPE = 11, D_OTHER = 250 };
@@ -23,7 +25,7 @@ enum { E_NOCOMM = 100, E_NOANSWER = 101, E_NOSESSION = 102, E_REQUEST = 103, E_T
 typedef struct { char *key; char *val; unsigned char *ax; int axn; } Entry;
 static Entry *tab;
 static int ntab, ctab, loaded;
-static int flags, grpbuf = 256, answer_len = 128;
+static int flags, grpbuf = 256, answer_len = 128, corr_limit = -1;
 static char ident_msg[256];
 static int comm, iec_ses, dlms_ses, pend;
 static char ans[65536];
@@ -265,6 +267,90 @@ static int select_rows(const unsigned char *v, Buf *out, char mode, int64_t from
 	return 0;
 }
 
+/* ---- the meter's clock ----
+   TIME_() "hh:mm:ss", DATE_() "w.dd.mm.yy" (w 0 = Sunday), WATCH() "hh:mm:ss,w,dd.mm.yy" and the DLMS clock
+   attribute OBIS/8/2 (date-time) are forms of one clock: writing one rewrites the others the data file has (at
+   load the DLMS clock wins, then WATCH(), then DATE_() and TIME_()). A write of CTIME(hh:mm:ss) and the "+=" effect
+   of a DLMS method (shift by the parameter, in seconds) are corrections: a move of more than !CorrectionLimit
+   seconds is refused (IEC: ERR03, DLMS: read-write-denied). The clock does not run by itself. */
+static time_t clk;
+static int has_clk;
+static int is_clock(const char *key)
+{
+	size_t n = strlen(key);
+	return !strcmp(key, "TIME_()") || !strcmp(key, "DATE_()") || !strcmp(key, "WATCH()") || (n > 4 && !strcmp(key + n - 4, "/8/2"));
+}
+/* the 12 date-time bytes of a DLMS value, or NULL */
+static unsigned char *dt_bytes(Entry *e)
+{
+	if (!e->ax) return NULL;
+	if (e->ax[0] == 9 && e->axn == 14 && e->ax[1] == 12) return e->ax + 2;
+	if (e->ax[0] == 25 && e->axn == 13) return e->ax + 1;
+	return NULL;
+}
+/* take the fields the form key carries into the clock */
+static void clock_from(Entry *e)
+{
+	struct tm t;
+	int h, m, s, D, M, Y;
+	unsigned char *d;
+	gmtime_r(&clk, &t);
+	if (!e->val && !e->ax) return;
+	if (!strcmp(e->key, "TIME_()") && sscanf(e->val, "(%d:%d:%d", &h, &m, &s) == 3)
+		t.tm_hour = h, t.tm_min = m, t.tm_sec = s;
+	else if (!strcmp(e->key, "DATE_()") && sscanf(e->val, "(%*d.%d.%d.%d", &D, &M, &Y) == 3)
+		t.tm_mday = D, t.tm_mon = M - 1, t.tm_year = Y + 100;
+	else if (!strcmp(e->key, "WATCH()") && sscanf(e->val, "(%d:%d:%d,%*d,%d.%d.%d", &h, &m, &s, &D, &M, &Y) == 6)
+		t.tm_hour = h, t.tm_min = m, t.tm_sec = s, t.tm_mday = D, t.tm_mon = M - 1, t.tm_year = Y + 100;
+	else if ((d = dt_bytes(e)) != NULL)
+		t.tm_year = (d[0] << 8 | d[1]) - 1900, t.tm_mon = d[2] - 1, t.tm_mday = d[3], t.tm_hour = d[5], t.tm_min = d[6], t.tm_sec = d[7];
+	else
+		return;
+	clk = timegm(&t);
+	has_clk = 1;
+}
+/* write the clock into every form */
+static void clock_show(void)
+{
+	struct tm t;
+	char v[64];
+	unsigned char *d;
+	gmtime_r(&clk, &t);
+	for (int i = 0; i < ntab; i++) {
+		Entry *e = &tab[i];
+		if (!is_clock(e->key)) continue;
+		if (e->val && e->val[0] == '(') {
+			if (!strcmp(e->key, "TIME_()")) sprintf(v, "(%02d:%02d:%02d)", t.tm_hour, t.tm_min, t.tm_sec);
+			else if (!strcmp(e->key, "DATE_()")) sprintf(v, "(%d.%02d.%02d.%02d)", t.tm_wday, t.tm_mday, t.tm_mon + 1, t.tm_year % 100);
+			else sprintf(v, "(%02d:%02d:%02d,%d,%02d.%02d.%02d)", t.tm_hour, t.tm_min, t.tm_sec, t.tm_wday, t.tm_mday, t.tm_mon + 1, t.tm_year % 100);
+			setval(e, v);
+		} else if ((d = dt_bytes(e)) != NULL) {
+			d[0] = (t.tm_year + 1900) >> 8, d[1] = (t.tm_year + 1900) & 0xFF, d[2] = t.tm_mon + 1, d[3] = t.tm_mday;
+			d[4] = t.tm_wday ? t.tm_wday : 7, d[5] = t.tm_hour, d[6] = t.tm_min, d[7] = t.tm_sec;
+		}
+	}
+}
+/* move the clock by sec seconds: 0, or the refusal when beyond !CorrectionLimit */
+static int clock_shift(int64_t sec)
+{
+	if (corr_limit >= 0 && (sec > corr_limit || sec < -corr_limit)) return D_DENIED;
+	clk += (time_t)sec;
+	clock_show();
+	return 0;
+}
+/* CTIME(hh:mm:ss): the nearest such time of day */
+static int clock_correct(const char *arg)
+{
+	int h, m, s;
+	struct tm t;
+	if (sscanf(arg, "%d:%d:%d", &h, &m, &s) != 3) return 1;
+	gmtime_r(&clk, &t);
+	int64_t diff = (int64_t)(h * 3600 + m * 60 + s) - (t.tm_hour * 3600 + t.tm_min * 60 + t.tm_sec);
+	if (diff >= 43200) diff -= 86400;
+	if (diff < -43200) diff += 86400;
+	return clock_shift(diff);
+}
+
 /* ---- the data file ---- */
 static void load(void)
 {
@@ -292,6 +378,7 @@ static void load(void)
 			else if (!strcmp(k, "!GroupBufferLength")) grpbuf = atoi(v);
 			else if (!strcmp(k, "!AnswerLength")) answer_len = atoi(v);
 			else if (!strcmp(k, "!Identification")) snprintf(ident_msg, sizeof ident_msg, "%s", v);
+			else if (!strcmp(k, "!CorrectionLimit")) corr_limit = atoi(v);
 		} else if (strchr(k, '(')) {
 			Entry *e = add(k);
 			if (*v == '>') { snprintf(line, sizeof line, "=>%s", trim(v + 1)); setval(e, line); }
@@ -316,6 +403,12 @@ static void load(void)
 		}
 	}
 	fclose(f);
+	static const char *forms[] = { "TIME_()", "DATE_()", "WATCH()" };
+	for (unsigned i = 0; i < sizeof forms / sizeof forms[0]; i++)
+		if (find(forms[i])) clock_from(find(forms[i]));
+	for (int i = 0; i < ntab; i++)
+		if (strchr(tab[i].key, '/') && is_clock(tab[i].key)) clock_from(&tab[i]);
+	if (has_clk) clock_show();
 }
 
 /* an empty address, or the meter's own IDENT(), reaches the meter */
@@ -388,6 +481,7 @@ static int write_one(const char *s)
 		if (*s) s++;
 	}
 	if (!ng) return 1;
+	if (!strcmp(name, "CTIME") && has_clk && find("CTIME()")) return clock_correct(g[0]);
 	if (ng >= 2) {
 		snprintf(key, sizeof key, "%s(%s)", name, g[0]);
 		if ((e = resolve(find(key))) != NULL)
@@ -399,6 +493,7 @@ static int write_one(const char *s)
 		for (int i = 0; i < ng; i++) { strcat(val, "("); strcat(val, g[i]); strcat(val, ")"); }
 	}
 	setval(e, val);
+	if (is_clock(e->key)) { clock_from(e); clock_show(); }
 	return 0;
 }
 
@@ -550,17 +645,31 @@ static int effects(char *list, const Buf *param)
 {
 	char *s = list, key[128], obis[64];
 	while (s && *(s = (char *)skipsp(s))) {
-		char *as = strstr(s, ":="), *end;
+		char *as = strstr(s, ":="), *plus = strstr(s, "+="), *end;
+		if (plus && (!as || plus < as)) as = plus;
 		if (!as) return strncmp(s, "ok", 2) ? D_OTHER : 0;
+		char op = *as;
 		*as = 0;
 		int cls = 0;
 		char attr[16] = "";
 		char *sl = strchr(s, '/');
-		if (!sl || !norm_obis(s, obis) || sscanf(sl + 1, "%d/%15s", &cls, attr) < 2) { *as = ':'; return D_OTHER; }
-		*as = ':';
+		if (!sl || !norm_obis(s, obis) || sscanf(sl + 1, "%d/%15s", &cls, attr) < 2) { *as = op; return D_OTHER; }
+		*as = op;
 		snprintf(key, sizeof key, "%s/%d/%s", obis, cls, attr);
 		Entry *e = find(key);
 		if (!e || !e->ax) return D_OTHER;
+		if (op == '+') {
+			/* "CLOCK+=$": a clock correction by the parameter, in seconds */
+			int64_t sec;
+			if (!is_clock(key) || !dt_bytes(e) || param->n == 0 || !axint(param->p, &sec)) return D_TYPE;
+			int r = clock_shift(sec);
+			if (r) return r;
+			end = (char *)skipsp(as + 2);
+			if (*end == '$') end++;
+			s = strchr(end, ';');
+			if (s) s++;
+			continue;
+		}
 		Buf b = { 0 };
 		int ok = 1;
 		const char *v = skipsp(as + 2);
@@ -606,6 +715,7 @@ int SendToDlms(const char *req, unsigned char *rec)
 		free(e->ax);
 		e->ax = v.p;
 		e->axn = v.n;
+		if (is_clock(key)) { clock_from(e); clock_show(); }
 		return 0;
 	} else if (!strcmp(op, "ACTION")) {
 		char *copy = strdup(e->val ? e->val : "ok");

@@ -270,6 +270,16 @@ namespace dlms_vers_v3
             {
                 return dll.dlms_ReaIC8(Session, "0.0.1.0.0.255");
             }
+
+            public void SetDateTime(SESSION Session, DATETIME GMT, DATETIME Local)
+            {
+                dlms_vers_v0.TimeDLMSv1.SetDateTimeDLMS(Session, GMT, Local);
+            }
+
+            public unsafe void TimeCorrection(SESSION Session, CORRECTION* Сorrection)
+            {
+                dlms_vers_v0.TimeDLMSv1.TimeCorrectionDLMS(Session, Сorrection);
+            }
         }
         #region доп параметры
 
@@ -280,6 +290,53 @@ namespace dlms_vers_v3
             String obis = null;
             InfoDateType valueType;
             int icNumber;
+
+            public InfoSpodes(int captionID, String obis, int icNumber, InfoDateType valueType)
+            {
+                this.captionID = captionID;
+                this.obis = obis;
+                this.icNumber = icNumber;
+                this.valueType = valueType;
+            }
+
+            // Атрибут 2 объекта obis (у класса 3 - с множителем из атрибута 3), показанный по valueType;
+            // слово модели 0.0.96.1.3.255 - разбором GetModelCaption
+            public override unsafe void GetInfo(SESSION Session, char* pDesc)
+            {
+                dll.dlms_OpenSession(Session);
+                VARVALUE_CS value = new VARVALUE_CS(dll.dlms_GetData(Session, obis, icNumber, 2)->Variable);
+                VARVALUE_CS scalerUnit = icNumber == 3 ? new VARVALUE_CS(dll.dlms_GetData(Session, obis, 3, 3)->Variable) : null;
+                dll.dlms_CloseSession(Session);
+
+                String text = value.ToString();
+                if (scalerUnit != null && scalerUnit.Items.Count > 0)
+                    text = (value.DoubleValue * Math.Pow(10, scalerUnit.Items[0].IntValue)).ToString(System.Globalization.CultureInfo.InvariantCulture);
+
+                DateTime date = value.DateTimeValue;
+                uint model;
+                switch (valueType)
+                {
+                    case InfoDateType.Serial:
+                        text = v1.InfoSnumb.GetSnumbPart(text);
+                        break;
+                    case InfoDateType.SerialNumber:
+                        text = v1.InfoSnumb.GetTechPart(text);
+                        break;
+                    case InfoDateType.Date:
+                        if (date != DateTime.MinValue)
+                            text = date.ToString("dd.MM.yyyy");
+                        break;
+                    case InfoDateType.DateTime:
+                        if (date != DateTime.MinValue)
+                            text = date.ToString("dd.MM.yyyy HH:mm:ss");
+                        break;
+                    default:
+                        if (dlms_vers.Protocol.Obis(obis) == "0.0.96.1.3.255" && uint.TryParse(text, out model))
+                            text = GetModelCaption(model);
+                        break;
+                }
+                Tools.StrToWchar(text, pDesc);
+            }
 
             static void AddSepartor(ref String modelStr)
             {

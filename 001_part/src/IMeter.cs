@@ -33,7 +33,15 @@ namespace TPO
     }
 
     internal interface ITPO_Time
-    {}
+    {
+        //Получить часы регистратора.
+        unsafe void GetDateTime(SESSION Session, DT* pGMT, DT* pLocal, byte* pZone, byte* pDst);
+        //Установить часы регистратора.
+        void SetDateTime(SESSION Session, DATETIME GMT, DATETIME Local);
+        //Коррекция часов регистратора.
+        unsafe void TimeCorrection(SESSION Session, CORRECTION* Сorrection);
+       
+    }
 
 
 }

@@ -6,7 +6,7 @@ namespace dlms_vers_v3
     /// </summary>
     enum InfoDateType
     {
-        /// <summary>The serial number.</summary>
+        /// <summary>The serial number: its number part (v1.InfoSnumb.GetSnumbPart).</summary>
         Serial = 0,
         /// <summary>Text as read.</summary>
         Text = 1,
@@ -16,7 +16,7 @@ namespace dlms_vers_v3
         Version = 2,
         /// <summary>Date and time.</summary>
         DateTime = 3,
-        /// <summary>The serial number in its standard length.</summary>
+        /// <summary>The serial number: its technological part (v1.InfoSnumb.GetTechPart; caption 2502 everywhere).</summary>
         SerialNumber = 4,
         Time = 4,
     }

@@ -448,6 +448,22 @@ namespace TPO
 		public TimeSimple() : base()
 		{
 		}
+
+		// Часы по умолчанию: модель без раздела часов их не читает и не ставит, хост получает отказ
+		public unsafe void GetDateTime(SESSION Session, DT* pGMT, DT* pLocal, byte* pZone, byte* pDst)
+		{
+			throw new ce308.ProtocolException(ce308.Protocol.ERR_ENTRY, "the meter model has no clock");
+		}
+
+		public void SetDateTime(SESSION Session, DATETIME GMT, DATETIME Local)
+		{
+			throw new ce308.ProtocolException(ce308.Protocol.ERR_ENTRY, "the meter model has no clock");
+		}
+
+		public unsafe void TimeCorrection(SESSION Session, CORRECTION* Сorrection)
+		{
+			throw new ce308.ProtocolException(ce308.Protocol.ERR_ENTRY, "the meter model has no clock");
+		}
 	}
 
 	internal unsafe class TPO_Meter

@@ -32,5 +32,15 @@ namespace dlms_vers_v2
 
             return dt + (DateTime.Now - start);
         }
+
+        public virtual void SetDateTime(SESSION Session, DATETIME GMT, DATETIME Local)
+        {
+            dlms_vers_v0.TimeDLMSv1.SetDateTimeDLMS(Session, GMT, Local);
+        }
+
+        public virtual unsafe void TimeCorrection(SESSION Session, CORRECTION* Сorrection)
+        {
+            dlms_vers_v0.TimeDLMSv1.TimeCorrectionDLMS(Session, Сorrection);
+        }
     }
 }

@@ -30,9 +30,26 @@ namespace dlms_vers_v1
         String obis;
         String testText;
 
+        public InfoItemSimple(int captionID, String param, String obis, String testText)
+        {
+            this.captionID = captionID;
+            this.param = InfoDlms.IecParam(param);
+            this.obis = obis;
+            this.testText = testText;
+        }
+
         public override unsafe void GetReadParam(string* val)
         {
             *val = param;
+        }
+
+        // Параметр МЭК - общим чтением пункта, иначе объект obis по DLMS
+        public override unsafe void GetInfo(SESSION Session, char* pDesc)
+        {
+            if (param.Length > 0)
+                base.GetInfo(Session, pDesc);
+            else
+                TPO.Tools.StrToWchar(InfoDlms.ReadText(Session, obis), pDesc);
         }
         
         public override unsafe bool SetReadParam(char* pDesc)
@@ -51,6 +68,15 @@ namespace dlms_vers_v1
     {
         String param;
         String obis;
+
+        // Модель MODEL() читается по МЭК и показывается разбором v1.InfoMODEL
+        public InfoMODEL(int captionID, String param, String obis)
+        {
+            this.captionID = captionID;
+            this.param = param;
+            this.obis = obis;
+            OnSetReadValue += new SetReadInfoValueHandler(v1.InfoMODEL.SetReadValue);
+        }
 
         public override unsafe void GetReadParam(string* val)
         {
