@@ -9,4 +9,3 @@ namespace GroupIec { class __p14 {} }
 namespace DevConn { class __p15 {} }
 namespace ProcessUnit100 { class __p16 {} }
 namespace PhaseInfoVer100 { class __p17 {} }
-public enum SnumbsLength { SingleFormat, StandardFormat, DoubleFormat }
