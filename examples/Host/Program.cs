@@ -407,6 +407,12 @@ unsafe class Program
 		}
 		foreach (VALUE v in array)
 			Console.WriteLine("value {0}: {1}", v.ValueID, v.Error != 0 ? "refused" : "written");
+		// the stand-in keeps what is written while the process runs: read the parameter back
+		VALUE[] back = ConfigValues(device, item);
+		fixed (VALUE* pBack = back)
+			Check(Module1.ExecuteValue(session, device, 0, pBack, (uint)back.Length, null), "ExecuteValue");
+		Console.WriteLine("read back:");
+		PrintConfig(device, item, Array.FindAll(back, v => v.GroupID == group && v.ParameterID == param));
 		return result;
 	}
 
@@ -427,7 +433,10 @@ unsafe class Program
 		cv.Value = value;
 		int result = Check(Module1.ExecuteCommand(session, device, item, &cv, 1), "ExecuteCommand");
 		if (result == 0)
+		{
 			Console.WriteLine("executed {0} with {1}", valueID, value);
+			State(device);
+		}
 		return result;
 	}
 
@@ -515,7 +524,7 @@ unsafe class Program
 		int result = Check(Module1.SetDateTime(session, device, ToDATETIME(time.ToUniversalTime()), ToDATETIME(time)), "SetDateTime");
 		if (result == 0)
 			Console.WriteLine("meter time set to {0}", DateText(ToDATETIME(time)));
-		return result;
+		return result | TimeGet(device);
 	}
 
 	static int TimeCorrect(int device, int seconds)
@@ -526,6 +535,6 @@ unsafe class Program
 		int result = Check(Module1.TimeCorrection(session, device, &correction), "TimeCorrection");
 		if (result == 0)
 			Console.WriteLine("meter time corrected by {0} s", seconds);
-		return result;
+		return result | TimeGet(device);
 	}
 }
