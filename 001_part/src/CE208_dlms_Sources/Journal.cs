@@ -128,6 +128,14 @@ namespace dlms_vers_v2
             list.ClearList();
             readCSCD = false;
         }
+        /// <summary>Флаги значений события по спискам (значение i - список i; нет значения - пусто)</summary>
+        public unsafe override void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+        {
+            TPO.Journal.JournalEvent jEv = list.GetEvent(EventID);
+            TPO.Tools.SetDateToBuffer(pEventDT, jEv.DT);
+            for (int i = 0; i < Count; i++)
+                TPO.Tools.IntToBin(i < jEv.Values.Length ? (uint)jEv.Values[i] : 0, (byte*)pValue[i].pText, pValue[i].nTextLength);
+        }
     }
 
     class JJournalsDlmsV1IEC

@@ -29,6 +29,22 @@ namespace dlms_vers_v2
             readCSCD = false;
         }
 
+        /// <summary>
+        /// События буфера obis (IC7) за интервал: запись {дата-время, значение} - valCnt столбцов вместе со временем
+        /// (1 - только время); Values[0] - значение. Для readCSCD сначала читается исполнение счетчика SCSD_() по МЭК
+        /// (Info.Skop, нужно описанию событий)
+        /// </summary>
+        public override unsafe void GetJournalEvents(SESSION Session, DATETIME StartDT, DATETIME EndDT, uint* pCount, void* pProcessCallBack)
+        {
+            if (readCSCD)
+            {
+                ce308.Prot.dll.OpenSesWhithIdentif(Session, true);
+                ce308.Prot.dll.GetSkop(Session);
+                ce308.Prot.dll.CloseSes();
+            }
+            DlmsJournalRecords.ReadEvents(Session, obis, valCnt, StartDT, EndDT, list, pCount);
+        }
+
         public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
         {
             JournalEvent ev = list.GetEvent(EventID);

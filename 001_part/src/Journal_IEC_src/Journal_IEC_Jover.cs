@@ -23,5 +23,13 @@ namespace dlms_vers_v2
             list.ClearList();
             readCSCD = false;
         }
+
+        /// <summary>Флаги значения события (по байту на пункт списка)</summary>
+        public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+        {
+            JournalEvent ev = list.GetEvent(EventID);
+            TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
+            TPO.Tools.IntToBin((uint)ev.Values[0], (byte*)pValue->pText, pValue->nTextLength);
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TPO;
 using TPO.Journal;
 
@@ -12,6 +14,32 @@ namespace dlms_vers_v3
         {
             Init(CaptionID, SourceID);
             _list = new JournalEventDiffList();
+        }
+
+        /// <summary>
+        /// Отклонения напряжения: буферы 0.0.99.98.20.255 .. 0.0.99.98.25.255 (IC7) - вид отклонения 0..5 (список 20018),
+        /// запись {дата-время, маркер (список 20019), значения (6 у CE208 / 7 у CE308)}; события всех видов по времени
+        /// </summary>
+        public unsafe override void GetJournalEvents(SESSION Session, DATETIME StartDT, DATETIME EndDT, uint* pCount, void* pProcessCallBack)
+        {
+            _list.ClearList();
+            dlms_vers.Protocol.CloseByError = true;
+            dlms_vers.Prot.dll.dlms_OpenSession(Session);
+            for (int index = 0; index < 6; index++)
+            {
+                List<dlms_vers.VARVALUE_CS> entries = DlmsJournalRecords.ReadBuffer(Session, string.Format("0.0.99.98.{0}.255", 20 + index), StartDT, EndDT, 0);
+                for (int i = 0; i < entries.Count; i++)
+                {
+                    if (entries[i].Items.Count < 2)
+                        continue;
+                    _list.AddEvent(new JournalEventDifU(i + 1, entries[i].Items[0].DateTimeValue, index, (int)entries[i].Items[1].IntValue,
+                        DlmsJournalRecords.GetDoubles(entries[i], 2, 10)));
+                }
+            }
+            dlms_vers.Prot.dll.dlms_CloseSession(Session);
+            _list.Sort();
+            _list.Revers();
+            *pCount = (uint)_list.GetCount();
         }
 
         /// <summary>Время, [вид отклонения Index - список 20018 у CE308], маркер (список 20019), значения</summary>
@@ -53,6 +81,25 @@ namespace dlms_vers_v3
             _obis = obis;
             _id = id;
             _list = new JournalEventYearBreakList();
+        }
+
+        /// <summary>
+        /// Прерывания по периодам: буфер _obis (IC7) за интервал, запись {дата-время начала периода, суммарное время
+        /// прерываний (сек), число прерываний}
+        /// </summary>
+        public unsafe override void GetJournalEvents(SESSION Session, DATETIME StartDT, DATETIME EndDT, uint* pCount, void* pProcessCallBack)
+        {
+            _list.ClearList();
+            List<dlms_vers.VARVALUE_CS> entries = DlmsJournalRecords.Read(Session, _obis, StartDT, EndDT, 3);
+            for (int i = 0; i < entries.Count; i++)
+            {
+                if (entries[i].Items.Count < 3)
+                    continue;
+                DateTime dt = entries[i].Items[0].DateTimeValue;
+                _list.AddEvent(new JournalEventYearBreak(i + 1, dt, entries[i].Items[1].IntValue, entries[i].Items[2].IntValue, dt.ToString("MM.yy")));
+            }
+            _list.Revers();
+            *pCount = (uint)_list.GetCount();
         }
 
         public unsafe override void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)

@@ -14,6 +14,16 @@ namespace dlms_vers_v3
 			ValueCnt = valCnt;
 		}
 
+		// код события - пункт списка (1..8; иной - пункт 0), время - SecToDT(Values[1])
+		public override unsafe void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+		{
+			JournalEvent ev = list.GetEvent(EventID);
+			TPO.Tools.SetDateToBuffer(pEventDT, ev.DT);
+			int code = (int)ev.Values[0];
+			TPO.Tools.IntToBin(1u << (code >= 1 && code <= 8 ? code : 0), (byte*)pValue[0].pText, pValue[0].nTextLength);
+			TPO.Tools.StrToWchar(SecToDT(ev.Values.Length > 1 ? ev.Values[1] : 0), pValue[1].pText);
+		}
+
 		public static JJournal CreateJournal(int idItem)
 		{
 			JJournal qual = new JJournal(idItem, 10009, true);

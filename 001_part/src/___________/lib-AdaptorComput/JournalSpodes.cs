@@ -29,6 +29,13 @@ namespace dlms_vers_v3
 			CaptEventId = captID;
 		}
 
+		// события буфера obis (IC7) за интервал: запись {дата-время, значение1 .. значениеValueCnt}
+		// (Values[0] - код события, далее - значения журнала по его описанию)
+		public override unsafe void GetJournalEvents(SESSION Session, DATETIME StartDT, DATETIME EndDT, uint* pCount, void* pProcessCallBack)
+		{
+			DlmsJournalRecords.ReadEvents(Session, obis, ValueCnt + 1, StartDT, EndDT, list, pCount);
+		}
+
 		public static string SecToDT(long sec)
 		{
 			long h = sec / 3600;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using TPO.Journal;
 using TPO;
 using TPO.Config;
@@ -15,6 +16,25 @@ namespace dlms_vers_v3
             Init(CaptionID, SourceID);
             _obis = obis;
             _list = new JournalEventDiffList();
+        }
+
+        /// <summary>
+        /// События буфера _obis (IC7) за интервал: запись {начало, окончание, значения}, по времени начала
+        /// </summary>
+        public unsafe override void GetJournalEvents(SESSION Session, DATETIME StartDT, DATETIME EndDT, uint* pCount, void* pProcessCallBack)
+        {
+            _list.ClearList();
+            List<dlms_vers.VARVALUE_CS> entries = DlmsJournalRecords.Read(Session, _obis, StartDT, EndDT, 0);
+            for (int i = 0; i < entries.Count; i++)
+            {
+                if (entries[i].Items.Count < 2)
+                    continue;
+                _list.AddEvent(new JournalEventDifU(i + 1, entries[i].Items[0].DateTimeValue, entries[i].Items[1].DateTimeValue,
+                    DlmsJournalRecords.GetDoubles(entries[i], 2, 10)));
+            }
+            _list.Sort();
+            _list.Revers();
+            *pCount = (uint)_list.GetCount();
         }
 
         /// <summary>Окончание события, значения</summary>
