@@ -37,7 +37,7 @@ namespace TPO.Command
         static void Check(string request, int result)
         {
             if (result != 0)
-                throw new InvalidOperationException(string.Format("{0}: {1} ({2})", request, ce308.Prot.dll.ErrorText(result), result));
+                throw new ce308.ProtocolException(result, string.Format("{0}: {1}", request, ce308.Prot.dll.ErrorText(result)));
         }
     }
 }
