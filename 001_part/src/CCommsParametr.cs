@@ -176,6 +176,7 @@ namespace dlms_vers_v3
             public static unsafe TPO.State.StateItem GetItem(int idItem)
             {
                 TPO.State.StateItem _item = new TPO.State.StateItem(idItem, 3853, true);
+                _item.NeedOpenSession = false;
 
                 //Фазы выключены
                 TPO.Config.v viewC32 = new TPO.Config.v();

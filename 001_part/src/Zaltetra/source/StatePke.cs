@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using TPO;
 using TPO.Config;
 using TPO.State;
 using dlms_vers_v1;
@@ -6,8 +8,50 @@ using dlms_vers;
 
 namespace dlms_vers_v3
 {
-    class StatePke
+    unsafe class StatePke
     {
+        /// <summary>
+        /// ПКЭ по напряжению фаз A, B, C: в норме / вне нормы (пункты 7855, 7856)
+        /// </summary>
+        public static StateItem GetItem(int idItem)
+        {
+            StateItem item = new StateItem(idItem, 11110, true);
+            item.NeedOpenSession = false;
+            TPO.Config.v viewer = new TPO.Config.v();
+            for (int i = 0; i < 2; i++)
+                viewer.AddItem(7855 + i, 1);
+            item.AddViewer(viewer);
+
+            StateGroup group = new StateGroup(11110);
+            group.AddValue(6002);
+            for (int i = 0; i < 3; i++)
+            {
+                StateParametr parametr = new StateParametr(11111 + i, -1);
+                parametr.AddViewer(0);
+                group.AddParametr(parametr);
+            }
+            group.OnGetGroupValue += new StateGroup.GetGroupValueExecute(GetPkeEventExecute);
+            item.AddGroup(group);
+            return item;
+        }
+
+        /// <summary>
+        /// Напряжение фазы f (1.0.32/52/72.7.0.255, IC3) вне нормы, если отклоняется от номинального
+        /// (1.0.0.6.0.255, IC3) больше чем на 10 %
+        /// </summary>
+        private static void GetPkeEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            double? nominal = StateTools.GetDlmsRegister(Session, "1.0.0.6.0.255");
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                double? u = StateTools.GetDlmsRegister(Session, string.Format("1.0.{0}.7.0.255", 32 + 20 * v->ParametrID));
+                if (nominal == null || u == null)
+                    StateTools.SetError(v);
+                else
+                    StateTools.SetItem(v, Math.Abs(u.Value - nominal.Value) > 0.1 * nominal.Value ? 1 : 0);
+            }
+        }
 
         private static String SecToDT(UInt64 sec)
         {

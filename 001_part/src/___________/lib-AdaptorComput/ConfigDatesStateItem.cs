@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TPO.State;
 using TPO;
 using TPO.Config;
@@ -5,13 +7,14 @@ using TPO.Config;
 
 namespace dlms_vers_v3
 {
-	partial class ConfigDatesStateItem
+	unsafe partial class ConfigDatesStateItem
 	{
 		public static unsafe StateItem GetItem(int idItem)
 		{
 			int i;
 
 			StateItem item = new StateItem(idItem, 9050, true);
+			item.NeedOpenSession = false;
 			StateGroup group;
 			group = new StateGroup(9057);
 			group.AddValue(6002);
@@ -28,6 +31,27 @@ namespace dlms_vers_v3
 			}
 			item.AddGroup(group);
 			return item;
+		}
+
+		// даты изменения конфигурации 0.0.96.2.E.255 (IC1, атрибут 2 - дата и время): параметр i (9051 + i) - E:
+		// 1 - последнее изменение параметров, 2 - последнее изменение тарифного расписания, 5 - последняя калибровка,
+		// 6 - активация параметров, 7 - активация пассивного календаря, 12 - последняя установка времени
+		static readonly int[] datesE = { 1, 2, 5, 6, 7, 12 };
+
+		static unsafe void GetPeredEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+		{
+			int i;
+
+			for (i = 0; i < values.Count; i++)
+			{
+				STATE_VALUE* v = StateSection.GetValue(values[i]);
+				dlms_vers.VARVALUE_CS date = StateTools.GetDlms(Session, "0.0.96.2." + datesE[v->ParametrID] + ".255", 1, 2);
+				string text = date == null ? null : StateTools.DlmsDateText(date);
+				if (text == null)
+					StateTools.SetError(v);
+				else
+					StateTools.SetText(v, text);
+			}
 		}
 	}
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using TPO.State;
 using TPO;
 using TPO.Config;
@@ -5,11 +7,12 @@ using TPO.Config;
 namespace dlms_vers_v3
 {
 	// состояния отпирания крышки
-	partial class StateOpenCover
+	unsafe partial class StateOpenCover
 	{
 		public static StateItem GetItem(int idItem)
 		{
 			StateItem item = new StateItem(idItem, 9070, true);
+			item.NeedOpenSession = false;
 			Viewer viewer = new Viewer(0, 50);
 
 			item.AddViewer(viewer);
@@ -37,6 +40,39 @@ namespace dlms_vers_v3
 			}
 
 			return group;
+		}
+
+		// события вскрытия 0.0.96.20.E.255: группа 9071 - крышка корпуса (E от 0), 9072 - крышка клеммников (E от 5),
+		// 9083 - магнитное поле (E от 15); параметры группы: число событий (IC1), время последнего (IC1, дата и время),
+		// длительность последнего и суммарная длительность (IC3, секунды, как час:минута:сек)
+		static readonly int[] coverE = { 0, 5, 15 };
+
+		static unsafe void GetPeredEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+		{
+			int i;
+
+			for (i = 0; i < values.Count; i++)
+			{
+				STATE_VALUE* v = StateSection.GetValue(values[i]);
+				string obis = "0.0.96.20." + (coverE[v->GroupID] + v->ParametrID) + ".255";
+				string text = null;
+				if (v->ParametrID < 2)
+				{
+					dlms_vers.VARVALUE_CS value = StateTools.GetDlms(Session, obis, 1, 2);
+					if (value != null)
+						text = v->ParametrID == 0 ? value.ToString() : StateTools.DlmsDateText(value);
+				}
+				else
+				{
+					double? sec = StateTools.GetDlmsRegister(Session, obis);
+					if (sec != null && sec >= 0)
+						text = SecToDT((ulong)Math.Round(sec.Value));
+				}
+				if (text == null)
+					StateTools.SetError(v);
+				else
+					StateTools.SetText(v, text);
+			}
 		}
 
 		// число секунд как час:минута:сек

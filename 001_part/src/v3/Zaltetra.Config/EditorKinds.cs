@@ -29,8 +29,8 @@ namespace TPO.Config
         public IntegerEditor(long minLimit, long maxLimit) : base(minLimit, maxLimit) { }
     }
 
-    /// <summary>Unsigned integer.</summary>
-    class UnsignedEditor : NumbLimitEditor
+    /// <summary>Text of minLimit..maxLimit characters (week names, limiter texts; as a viewer, state times).</summary>
+    class UnsignedEditor : z
     {
         public UnsignedEditor(long minLimit, long maxLimit) : base(minLimit, maxLimit) { }
     }

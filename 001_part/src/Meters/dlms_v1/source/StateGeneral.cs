@@ -2,16 +2,18 @@ using TPO;
 using TPO.Config;
 using TPO.State;
 using System;
+using System.Collections.Generic;
 using dlms_vers_v1;
 using dlms_vers;
 
 namespace dlms_vers_v3
 {
-    partial class StateGeneral
+    unsafe partial class StateGeneral
     {
         public static StateItem GetItem(int idItem)
         {
             StateItem group = new StateItem(idItem, 3500, true);
+            group.NeedOpenSession = false;
             UnsignedEditor global = new UnsignedEditor(0, 50);
             group.AddViewer(global);
 
@@ -37,6 +39,25 @@ namespace dlms_vers_v3
             group.AddParametr(work_HH);
 
             return group;
+        }
+
+        /// <summary>
+        /// Время работы (регистры IC3, секунды) в виде "ч:мм:сс": группа 10691 - время работы счётчика 0.0.96.8.0.255,
+        /// 10692 - время работы от батареи 0.0.96.6.0.255, 10693 - оставшееся время работы батареи 0.0.96.6.6.255
+        /// </summary>
+        private static readonly string[] workObis = { "0.0.96.8.0.255", "0.0.96.6.0.255", "0.0.96.6.6.255" };
+
+        private static unsafe void GetPeredEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                double? sec = StateTools.GetDlmsRegister(Session, workObis[v->GroupID]);
+                if (sec == null || sec < 0)
+                    StateTools.SetError(v);
+                else
+                    StateTools.SetText(v, SecToDT((UInt64)Math.Round(sec.Value)));
+            }
         }
 
         private static String SecToDT(UInt64  sec)

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using TPO;
 using TPO.Config;
 using TPO.State;
 using dlms_vers_v1;
@@ -5,8 +8,100 @@ using dlms_vers;
 
 namespace dlms_vers_v3
 {
-    class StateItemVect
+    unsafe class StateItemVect
     {
+        /// <summary>
+        /// Векторная диаграмма: по фазам A, B, C напряжение, ток и их углы
+        /// </summary>
+        public static StateItem GetItem(int idItem)
+        {
+            StateItem item = new StateItem(idItem, 11120, true);
+            item.NeedOpenSession = false;
+            int viewer = item.AddViewer(new NumberEditor((double)0, (double)0, "F2"));
+
+            StateGroup group = new StateGroup(11120);
+            for (int i = 0; i < 4; i++)
+                group.AddValue(11121 + i);
+            for (int f = 0; f < 3; f++)
+            {
+                StateParametr parametr = new StateParametr(11111 + f, -1);
+                for (int i = 0; i < 4; i++)
+                    parametr.AddViewer(viewer);
+                group.AddParametr(parametr);
+            }
+            group.OnGetGroupValue += new StateGroup.GetGroupValueExecute(GetVectEventExecute);
+            item.AddGroup(group);
+            return item;
+        }
+
+        /// <summary>
+        /// Фаза f (параметр), значения: 0 - напряжение 1.0.32/52/72.7.0.255, 1 - ток 1.0.31/51/71.7.0.255,
+        /// 2 - угол напряжения от напряжения фазы A (A - 0, B - 1.0.81.7.10.255, C - 1.0.81.7.20.255),
+        /// 3 - угол тока: угол напряжения фазы и угол тока от напряжения фазы 1.0.81.7.40/51/62.255 (0..360)
+        /// </summary>
+        private static void GetVectEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            Dictionary<string, double?> read = new Dictionary<string, double?>();
+            for (int i = 0; i < values.Count; i++)
+            {
+                STATE_VALUE* v = StateSection.GetValue(values[i]);
+                int f = v->ParametrID;
+                double? value;
+                switch (v->ValueID)
+                {
+                    case 0:
+                        value = GetRegister(Session, string.Format("1.0.{0}.7.0.255", 32 + 20 * f), read);
+                        break;
+                    case 1:
+                        value = GetRegister(Session, string.Format("1.0.{0}.7.0.255", 31 + 20 * f), read);
+                        break;
+                    case 2:
+                        value = GetVoltageAngle(Session, f, read);
+                        break;
+                    default:
+                        value = GetVoltageAngle(Session, f, read) + GetRegister(Session, string.Format("1.0.81.7.{0}.255", 40 + 11 * f), read);
+                        if (value != null)
+                            value = ((value.Value % 360) + 360) % 360;
+                        break;
+                }
+                if (value == null)
+                    StateTools.SetError(v);
+                else
+                    StateTools.SetDouble(v, value.Value);
+            }
+        }
+
+        private static double? GetVoltageAngle(SESSION Session, int f, Dictionary<string, double?> read)
+        {
+            if (f == 0)
+                return 0;
+            return GetRegister(Session, string.Format("1.0.81.7.{0}.255", 10 * f), read);
+        }
+
+        /// <summary>
+        /// Значение регистра (IC3) с множителем; null - счётчик не дал значения. Прочитанное запоминается в read.
+        /// </summary>
+        private static double? GetRegister(SESSION Session, string obis, Dictionary<string, double?> read)
+        {
+            double? value;
+            if (read.TryGetValue(obis, out value))
+                return value;
+            StateTools.OpenDlms(Session);
+            try
+            {
+                value = GetRegisterDouble(dlms_vers.Prot.dll.dlms_GetData(Session, obis, 3, 2));
+            }
+            catch (ce308.ProtocolException)
+            {
+                StateTools.DlmsFailed();
+                value = null;
+            }
+            if (value != null)
+                value *= StateTools.GetDlmsScale(Session, obis);
+            read[obis] = value;
+            return value;
+        }
+
         private unsafe static double GetRegisterDouble(DLMSClasses* dlms_un)
         {
             VARVALUE_CS value = new VARVALUE_CS(dlms_un->DlmsVarValue);
