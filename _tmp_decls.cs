@@ -24,3 +24,4 @@ public enum InfoDateType { Date, String, Version, DateTime, Time, Serial, Text, 
 class Journal_VOLTAPOW : TPO.Journal.JSource {}
 public enum SnumbsLength { SingleFormat, StandardFormat, DoubleFormat }
 namespace TPO.Config { partial class ReleEditor { class Item { public int captionID; public Item(int a, long b){} } } partial class PercentValueEditor { class Item { public int captionID; public Item(int a, long b){} } } }
+namespace TPO.Config { public enum ParameterAccessType : byte { OnlyRead = 0, ReadOnly = 0, Read = 0, OnlyWrite = 1, Write = 1, Full = 2, ReadWrite = 2, PASSIVE_READ_ACTIVE_WRITE = 3, ACTIVE = 4 } }

@@ -10,7 +10,7 @@ using TPO.Config;
 
 namespace dlms_vers_v3
 {
-        class CCommsParametr 
+        partial class CCommsParametr 
         {
             [return: MarshalAs(UnmanagedType.U1)]
             public static bool IsUTF7String(String writeValue)
@@ -24,7 +24,7 @@ namespace dlms_vers_v3
         }
     
 
-        class CCommItem : ConfigItem
+        unsafe class CCommItem : ConfigItem
         {
             public CCommItem(int idItem, int captionID)
             {

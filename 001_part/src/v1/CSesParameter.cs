@@ -5,7 +5,7 @@ using TPO.Config;
 
 namespace dlms_vers_v1
 {
-    class CSesParameter
+    partial class CSesParameter
     {
         public static void ApplyWeekToSeson(List<SesonDlmsValue> sesonsList, List<WeekSheduleValue> weeksList)
         {

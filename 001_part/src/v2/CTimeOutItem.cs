@@ -3,7 +3,7 @@ using TPO.Config;
 
 namespace dlms_vers_v2
 {
-    class CTimeOutItem : ConfigItem
+    unsafe class CTimeOutItem : ConfigItem
     {
         public CTimeOutItem(int idItem, int captionID)
         {

@@ -5,7 +5,7 @@ using dlms_vers_v1;
 
 namespace dlms_vers_v3
 {
-    class CLimUItem : ConfigItem
+    unsafe class CLimUItem : ConfigItem
     {
         public CLimUItem(int idItem)
         {

@@ -8,7 +8,7 @@ using dlms_vers;
 
 namespace dlms_vers_v3
 {
-    partial class CTestTarifItem : ConfigItem
+    unsafe partial class CTestTarifItem : ConfigItem
     {
         private int tarificationNumb;
 
@@ -231,11 +231,13 @@ namespace dlms_vers_v3
             if (configRequest.ParameterID <= 0)
             {
                 DLMSClasses* textDlmsObject;
+                DlmsConfigTools.Open(Session);
                 textDlmsObject = Prot.dll.dlms_GetData(Session, "0.0.13.0.0.255", 20, 3);
                 for (int i = 0; i < 12; ++i)
                 {
                     ApplyReadSeson(i, new SesonDlmsValue(textDlmsObject, i, false), configRequest, pProcessCallBack);
                 }
+                DlmsConfigTools.Close(Session);
             }
         }
         private static unsafe void ReadPasiveSesValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
@@ -244,11 +246,13 @@ namespace dlms_vers_v3
             if (configRequest.ParameterID <= 0)
             {
                 DLMSClasses* textDlmsObject;
+                DlmsConfigTools.Open(Session);
                 textDlmsObject = Prot.dll.dlms_GetData(Session, "0.0.13.0.0.255", 20, 7);
                 for (int i = 0; i < 12; ++i)
                 {
                     ApplyReadSeson(i, new SesonDlmsValue(textDlmsObject, i, true), configRequest, pProcessCallBack);
                 }
+                DlmsConfigTools.Close(Session);
             }
         }
 
@@ -259,11 +263,13 @@ namespace dlms_vers_v3
             if (configRequest.ParameterID <= 0)
             {
                 DLMSClasses* textDlmsObject;
+                DlmsConfigTools.Open(Session);
                 textDlmsObject = Prot.dll.dlms_GetData(Session, "0.0.13.0.0.255", 20, 4);
                 for (int i = 0; i < 12; ++i)
                 {
                     ApplyReadWeek(i, new WeekSheduleValue(textDlmsObject, i, false), configRequest, pProcessCallBack);
                 }
+                DlmsConfigTools.Close(Session);
             }
         }
         private static unsafe void ReadPasiveWeekValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
@@ -272,11 +278,13 @@ namespace dlms_vers_v3
             if (configRequest.ParameterID <= 0)
             {
                 DLMSClasses* textDlmsObject;
+                DlmsConfigTools.Open(Session);
                 textDlmsObject = Prot.dll.dlms_GetData(Session, "0.0.13.0.0.255", 20, 8);
                 for (int i = 0; i < 12; ++i)
                 {
                     ApplyReadWeek(i, new WeekSheduleValue(textDlmsObject, i, true), configRequest, pProcessCallBack);
                 }
+                DlmsConfigTools.Close(Session);
             }
         }
     }

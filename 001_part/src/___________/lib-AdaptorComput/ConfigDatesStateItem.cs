@@ -5,7 +5,7 @@ using TPO.Config;
 
 namespace dlms_vers_v3
 {
-	partial class ConfigDatesStateItem
+	unsafe partial class ConfigDatesStateItem
 	{
 		public static unsafe StateItem GetItem(int idItem)
 		{

@@ -5,7 +5,7 @@ using TPO.Config;
 namespace dlms_vers_v3
 {
 	// состояния отпирания крышки
-	partial class StateOpenCover
+	unsafe partial class StateOpenCover
 	{
 		public static StateItem GetItem(int idItem)
 		{

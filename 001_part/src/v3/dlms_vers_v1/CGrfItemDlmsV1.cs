@@ -76,8 +76,8 @@ namespace dlms_vers_v1
                 ConfigGroup configGroup = new ConfigGroup(883);
                 for (i = 821; i <= 836; i += 1)
                 {
-                    configGroup.AddValue((long)(i - 21));
-                    configGroup.AddValue((long)i);
+                    configGroup.AddValue((int)(i - 21));
+                    configGroup.AddValue((int)i);
                 }
                 for (i = 1; i <= 32; i += 1)
                 {

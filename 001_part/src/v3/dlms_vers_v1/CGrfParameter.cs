@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace dlms_vers_v1
 {
-    class CGrfParameter
+    partial class CGrfParameter
     {
         [return: MarshalAs(UnmanagedType.U1)]
         public static bool IsAllGrfNull(int ConfigID, int GroupID, Dictionary<string, System.IntPtr> cValueList)

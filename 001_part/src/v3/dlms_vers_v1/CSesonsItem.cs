@@ -27,7 +27,7 @@ namespace dlms_vers_v1
                 cGroup1.AddValue(6003);
                 for (int i = 0; i <= 7; i++)
                 {
-                    cGroup1.AddValue((long)(i + 600));
+                    cGroup1.AddValue((int)(i + 600));
                 }
                 for (int j = 1; j <= 12; j++)
                 {

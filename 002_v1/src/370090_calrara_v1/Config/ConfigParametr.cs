@@ -8,7 +8,7 @@ using TPO;
 
 namespace TPO.Config
 {
-	public class ConfigParametr
+	public partial class ConfigParametr
 	{
 		public unsafe delegate void ExecuteValueHandler(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack);
 

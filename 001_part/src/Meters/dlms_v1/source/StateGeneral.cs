@@ -7,7 +7,7 @@ using dlms_vers;
 
 namespace dlms_vers_v3
 {
-    partial class StateGeneral
+    unsafe partial class StateGeneral
     {
         public static StateItem GetItem(int idItem)
         {

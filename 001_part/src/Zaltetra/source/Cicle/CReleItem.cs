@@ -6,7 +6,7 @@ using dlms_vers;
 
 namespace dlms_vers_v3
 {
-    class CReleItem : ConfigItem
+    unsafe class CReleItem : ConfigItem
     {
         public CReleItem(int idItem)
         {

@@ -30,6 +30,14 @@ namespace dlms_vers_v1
         }
         public GRAF() { }
 
+        // A switch of a day schedule from the host's values: tariff (list value) and start time (time editor)
+        public unsafe void GetFromValue(VALUE* tarifItem, VALUE* time)
+        {
+            this.tt = tarifItem == null ? 0 : (int)tarifItem->Value;
+            this.hh = time == null || time->pDateTime == null ? 0 : time->pDateTime->Hour;
+            this.mm = time == null || time->pDateTime == null ? 0 : time->pDateTime->Minute;
+        }
+
         public string GetWriteValue()
         {
             return "(" + hh + ":" + mm + "," + tt + ")";

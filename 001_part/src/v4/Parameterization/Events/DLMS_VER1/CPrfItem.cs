@@ -139,7 +139,7 @@ namespace dlms_vers_v1
 
             for (int i = 0; i < 6; ++i)
             {
-                data = new TPO.Config.ConfigParametr((long)(i + 4510), ParameterAccessType.Read, 0);
+                data = new TPO.Config.ConfigParametr((int)(i + 4510), ParameterAccessType.Read, 0);
                 data.OnRead += new ConfigParametr.ExecuteValueHandler(ReadPrfValue);
                 data.AddEditor(eNameProf_ID);
                 data.AddEditor(eIdFaz_ID);
@@ -159,7 +159,7 @@ namespace dlms_vers_v1
 
             for (int i = 0; i < 6; ++i)
             {
-                data = new TPO.Config.ConfigParametr((long)(i + 4510), ParameterAccessType.Write, 0);
+                data = new TPO.Config.ConfigParametr((int)(i + 4510), ParameterAccessType.Write, 0);
                 data.OnWrite += new ConfigParametr.ExecuteValueHandler(WritePrfValue);
                 data.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(BeforeWritePrfValue);
                 data.AddEditor(eNameProf_ID);
