@@ -1,7 +1,5 @@
 using System;
 using TPO.Config;
-using TPO.COMMON;
-using TPO.MultiLanguage;
 using System.Collections.Generic;
 
 namespace v1

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TPO.Config;
-using TPO.COMMON;
-using TPO.MultiLanguage;
 
 namespace v1
 {

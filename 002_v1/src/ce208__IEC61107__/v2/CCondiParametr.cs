@@ -1,6 +1,4 @@
-using ce208AIf;
 using static ce308.Prot;
-using TPO.Drivers.Common.DevTypes;
 using System;
 using System.Collections.Generic;
 using TPO.Config;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TPO.Data;
-using ce208AIf;
-using TPO.Drivers.Common;
 using v1;
 using static ce308.Prot;
 using TPO;

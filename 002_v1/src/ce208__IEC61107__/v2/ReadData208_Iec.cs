@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using ce208AIf;
-using TPO.Drivers.Common;
 using TPO.Data;
-using TPO.Drivers.Common.DevTypes;
 using GroupIecOld;
 using static ce308.Prot;
-using GroupIec;
 using v1;
 
 namespace v2 {

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ce208AIf;
-using GroupIec;
 using GroupIecOld;
 using TPO.Data;
-using TPO.Drivers.Common;
 using v1;
 using static ce308.Prot;
 

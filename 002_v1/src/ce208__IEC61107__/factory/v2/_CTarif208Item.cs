@@ -1,11 +1,7 @@
 using TPO;
 using TPO.Config;
-using TPO.NativeDll;
-using TPO.Transport;
-using TPO.IO;
 using System.Windows.Forms;
 
-using TPO.Virtual;
 
 namespace v2
 {

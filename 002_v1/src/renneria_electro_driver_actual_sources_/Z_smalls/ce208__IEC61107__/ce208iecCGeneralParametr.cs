@@ -1,4 +1,3 @@
-using ce308.AlgProt;
 using static ce308.Prot;
 using TPO;
 using TPO.Config;

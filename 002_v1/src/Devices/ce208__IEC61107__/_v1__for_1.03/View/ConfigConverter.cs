@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using TPO.Config;
-using DevConn;
-using ProcessUnit100;
 
 namespace v1
 {
-    using PhaseInfoVer100;
     using System.Windows.Forms;
 
     internal partial class CPrfItem : ConfigItem

@@ -1,4 +1,3 @@
-using ce308.AlgProt;
 using System;
 using TPO;
 

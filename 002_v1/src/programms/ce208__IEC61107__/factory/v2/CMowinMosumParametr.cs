@@ -1,4 +1,3 @@
-using TPO.NativeDll;
 using TPO.Config;
 using System.Windows.Forms;
 using TPO.Data;

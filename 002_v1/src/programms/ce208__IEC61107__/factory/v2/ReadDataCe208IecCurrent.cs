@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-
-using TPO.NativeDll;
 using TPO.Data;
 using TPO.Config;
 

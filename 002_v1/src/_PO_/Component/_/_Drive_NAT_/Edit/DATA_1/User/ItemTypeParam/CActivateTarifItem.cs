@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using TPO.TPOComponents;
 using TPO;
 using TPO.Config;
 

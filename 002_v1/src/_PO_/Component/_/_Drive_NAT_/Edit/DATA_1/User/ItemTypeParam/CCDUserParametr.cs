@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using TPO.TPOComponents;
 using TPO;
 using TPO.Config;
 using v1;
