@@ -17,11 +17,13 @@ namespace TPO.Data
 
     /// <summary>
     /// Чтение данных: записи хоста (DATA, шаг 40 байт) группируются по DataID (подряд идущие), каждая группа
-    /// передаётся своему элементу списком CData; сессию, открытую обработчиками, секция закрывает в конце.
+    /// передаётся своему элементу списком CData; сессию, открытую обработчиками, секция закрывает в конце: сессию
+    /// DLMS (читатели DLMS ставят Module1.co) - dlms_CloseSession, иначе сессию IEC (IsOpenSes) - CloseSes.
     /// </summary>
     public unsafe void GetData(SESSION Session, DATA* pData, uint Count, void* pProcessCallBack)
     {
       ce308.Protocol.CloseByError = true;
+      Module1.co = false;
       bool isOpenSes = false;
       List<CData> datas = new List<CData>();
       int s = -1;
@@ -48,7 +50,9 @@ namespace TPO.Data
       if (datas.Count > 0 && this.IsItem(s))
         this.GetItem(s).GetData(Session, datas, pProcessCallBack, &isOpenSes);
 
-      if (isOpenSes)
+      if (Module1.co)
+        dlms_vers.Prot.dll.dlms_CloseSession(Session);
+      else if (isOpenSes)
         ce308.Prot.dll.CloseSes();
     }
 
@@ -56,6 +60,7 @@ namespace TPO.Data
     public unsafe void GetData40(SESSION Session, DATA40* pData, uint Count, void* pProcessCallBack)
     {
       ce308.Protocol.CloseByError = true;
+      Module1.co = false;
       bool isOpenSes = false;
       List<CData40> datas = new List<CData40>();
       int s = -1;
@@ -82,7 +87,9 @@ namespace TPO.Data
       if (datas.Count > 0 && this.IsItem(s))
         this.GetItem(s).GetData40(Session, datas, pProcessCallBack, &isOpenSes);
 
-      if (isOpenSes)
+      if (Module1.co)
+        dlms_vers.Prot.dll.dlms_CloseSession(Session);
+      else if (isOpenSes)
         ce308.Prot.dll.CloseSes();
     }
   }

@@ -6,7 +6,7 @@ using dlms_vers;
 
 namespace dlms_vers_v3
 {
-    partial class SpodesDataArchiv
+    unsafe partial class SpodesDataArchiv
     {
         public DataItem CreateItemMonth(int id, int captID)
         {

@@ -24,6 +24,7 @@ namespace dlms_vers_v3
             {
                 dll.dlms_OpenSession(Session);
                 *IsOpenSes = true;
+                Module1.co = true;
             }
 
             DLMS_DATA* pData = dll.dlms_GetData(Session, "1.0.1.4.0.255", 5, 8);
@@ -50,11 +51,12 @@ namespace dlms_vers_v3
             {
                 dll.dlms_OpenSession(Session);
                 *IsOpenSes = true;
+                Module1.co = true;
             }
 
             DLMS_DATA* pData = dll.dlms_GetData(Session, "1.0.99.1.0.255", 7, 4);
 
-            int fullTime = *((int*)((byte*)pData + 268));
+            int fullTime = *((int*)((byte*)pData + 268)) / 60;
 
             return fullTime;
         }

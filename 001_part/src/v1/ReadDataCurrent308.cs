@@ -56,7 +56,7 @@ namespace dlms_vers_v1
 
             for (int index = 0; index < datas.Count; index++)
             {
-                list.Add(new CData(datas[index].pdata));
+                list.Add(new CData((DATA*)datas[index].pdata));
             }
 
             GetCurrFixDLMS(Session, list, pProcessCallBack, IsOpenSes);

@@ -29,8 +29,13 @@ internal partial class Module1
 	internal unsafe static int GetDataInfo(SESSION Session, int DeviceID, DATA_INFO* pDataInfo, uint Count)
 	{
 		bool isOpenSes = false;
+		co = false;
 		SupportMeters.GetMeter(DeviceID).Meter.Data.GetDataInfo(Session, pDataInfo, Count, &isOpenSes);
-		if (isOpenSes)
+		if (co)
+		{
+			dlms_vers.Prot.dll.dlms_CloseSession(Session);
+		}
+		else if (isOpenSes)
 		{
 			ce308.Prot.dll.CloseSes();
 		}
@@ -40,8 +45,13 @@ internal partial class Module1
 	internal unsafe static int GetMCInfo(SESSION Session, int DeviceID, MC_INFO* pMCInfo, uint Count, void* pProcessCallBack)
 	{
 		bool isOpenSes = false;
+		co = false;
 		SupportMeters.GetMeter(DeviceID).Meter.Data.GetMCInfo(Session, pMCInfo, Count, pProcessCallBack, &isOpenSes);
-		if (isOpenSes)
+		if (co)
+		{
+			dlms_vers.Prot.dll.dlms_CloseSession(Session);
+		}
+		else if (isOpenSes)
 		{
 			ce308.Prot.dll.CloseSes();
 		}

@@ -3,7 +3,7 @@ using TPO.Data;
 
 namespace dlms_vers_v1
 {
-    partial class ReadDataQual
+    unsafe partial class ReadDataQual
     {
         List<string> readParams;
 

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using TPO.Data;
+
+namespace dlms_vers_v1
+{
+    // Текущие показания ЦЭ208 DLMS v1: канал MC k - регистр показаний k+1 (A+, A-, R+, R-), тариф 0 - сумма,
+    // 1..10 - T1..T10 (ReadDataDLMS.EnergyObis), кВт*ч.
+    partial class ReadDataCurrent208
+    {
+        private static readonly int[] chanels = { 1, 2, 3, 4 };
+
+        private unsafe void GetCurrFixDLMS(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            ReadDataDLMS.SetEnergyValues(Session, IsOpenSes, datas, chanels);
+        }
+    }
+}
