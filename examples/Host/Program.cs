@@ -168,8 +168,9 @@ unsafe class Program
 		return dt;
 	}
 
-	static IEnumerable<int> Pages(int device, byte section)
+	static List<int> Pages(int device, byte section)
 	{
+		List<int> pages = new List<int>();
 		int count;
 		Module1.GetItemsCount(device, section, &count);
 		for (int i = 0; i < count; i++)
@@ -177,8 +178,9 @@ unsafe class Program
 			ITEM_DESC40 desc;
 			Module1.GetItemDescription40(device, section, i, &desc);
 			if (desc.itemType != 0)
-				yield return desc.itemID;
+				pages.Add(desc.itemID);
 		}
+		return pages;
 	}
 
 	// ---- state ----
