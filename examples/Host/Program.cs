@@ -290,7 +290,6 @@ unsafe class Program
 		ed.maxLimit = &limits[1];
 		ed.maskFormat = Buffer();
 		Module1.GetEditorDesc(device, item, editor, &ed);
-		ed.type = ed.type;
 		return ed;
 	}
 
