@@ -276,6 +276,9 @@ unsafe class Program
 					VALUE value = new VALUE();
 					value.ConfigID = item; value.GroupID = g; value.ParameterID = p; value.ValueID = v;
 					value.pText = Buffer(); value.TextLength = 255;
+					PARAMETER_DESC40 pd;
+					Module1.GetParameterDesc40(device, item, g, p, &pd);
+					value.Error = (byte)(pd.ParamType == 1 ? 1 : 0); // a write-only parameter (password) is not read
 					values.Add(value);
 				}
 		}

@@ -30,7 +30,7 @@ namespace dlms_vers_v3
             DlmsConfigTools.WriteLong(Session, new ConfigRequest(ConfigID, GroupID, ParameterID, cValueList).GetValue(0), sender.ObisCode, LimiterClass, ThresholdNormal, null);
         }
 
-        // The normal threshold as the meter shows it (number or digits), read only.
+        // The normal threshold as the meter shows it (number or digits), read only, into a text editor's value.
         public static unsafe void ReadNormalValueString(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
         {
             VALUE* v = new ConfigRequest(ConfigID, GroupID, ParameterID, cValueList).GetValue(0);
@@ -39,10 +39,8 @@ namespace dlms_vers_v3
             DlmsConfigTools.Open(Session);
             try
             {
-                long value;
-                bool ok = long.TryParse(DlmsConfigTools.Get(Session, sender.ObisCode, LimiterClass, ThresholdNormal).ToString().Trim(), out value);
-                v->Value = value;
-                DlmsConfigTools.SetError(v, !ok);
+                TPO.Tools.StrToWchar(DlmsConfigTools.Get(Session, sender.ObisCode, LimiterClass, ThresholdNormal).ToString().Trim(), v->pText);
+                DlmsConfigTools.SetError(v, false);
             }
             catch (ce308.ProtocolException)
             {
