@@ -37,3 +37,50 @@ static unsafe class Meter
 		return buffer;
 	}
 }
+
+// The values of a configuration item, read or written as the host does (ConfigSection over VALUE[]).
+static unsafe class Config
+{
+	public static VALUE[] Values(int device, int item)
+	{
+		CONFIG_DESC cd;
+		Module1.GetConfigDesc(device, item, &cd);
+		var values = new System.Collections.Generic.List<VALUE>();
+		for (int g = 0; g < cd.GroupCount; g++)
+		{
+			GROUP_DESC40 gd;
+			Module1.GetGroupDesc40(device, item, g, &gd);
+			for (int p = 0; p < gd.paramCount; p++)
+				for (int v = 0; v < gd.valueCount; v++)
+					values.Add(new VALUE { ConfigID = item, GroupID = g, ParameterID = p, ValueID = v, pText = Meter.Buffer(), TextLength = 255 });
+		}
+		return values.ToArray();
+	}
+
+	public static int Execute(SESSION session, int device, byte action, VALUE[] values)
+	{
+		fixed (VALUE* p = values)
+		{
+			if (action == 1)
+				Assert.Equal(0, Module1.BeforExecuteValue(session, device, action, p, (uint)values.Length, null));
+			return Module1.ExecuteValue(session, device, action, p, (uint)values.Length, null);
+		}
+	}
+
+	public static VALUE[] Read(SESSION session, int device, int item)
+	{
+		VALUE[] values = Values(device, item);
+		Assert.Equal(0, Execute(session, device, 0, values));
+		return values;
+	}
+
+	public static VALUE Find(VALUE[] values, int group, int param, int value)
+	{
+		return System.Array.Find(values, v => v.GroupID == group && v.ParameterID == param && v.ValueID == value);
+	}
+
+	public static VALUE[] Parameter(VALUE[] values, int group, int param)
+	{
+		return System.Array.FindAll(values, v => v.GroupID == group && v.ParameterID == param);
+	}
+}
