@@ -264,7 +264,7 @@ public struct STATE_GROUP_DESC
 /// One state value (stride 32): its key, then the value as the value's viewer shows it: a text in the host's buffer
 /// pText (TextLength characters with the terminating zero), or an integer / list item value in Value.
 /// A number viewer with a fractional format gets DoubleValue; a date-time viewer gets the host's DATETIME buffer
-/// pDateTime filled; a flags viewer (one flag per item) gets one byte per item (1 = set) in the host's buffer pText.
+/// pDateTime filled; a list viewer gets the items it shows as bits in Value (bit i = item i).
 /// Error is set to 1 when the meter gave no value.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 32)]

@@ -58,7 +58,7 @@ namespace v0
         /// <summary>
         /// Зафиксированные события EVENT(): два шестнадцатеричных слова событий через запятую (значения 7491, 7492).
         /// Бит i слова - событие с кодом i+1 (пункт 5601+i); слово 0 - пункт "нет событий".
-        /// Просмотрщик флагов получает по байту на пункт в буфере хоста.
+        /// Просмотрщик флагов (список) получает пункты битами в Value.
         /// </summary>
         private static unsafe void GetFixedEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
         {
@@ -72,8 +72,8 @@ namespace v0
                     StateTools.SetError(v);
                     continue;
                 }
-                EventValueToBuffer((byte*)v->pText, (int)(uint)StateTools.ParseHex(fields[v->ValueID]));
-                v->Error = 0;
+                uint word = (uint)StateTools.ParseHex(fields[v->ValueID]);
+                StateTools.SetItems(v, word != 0 ? word : 1UL << 32);
             }
         }
     }

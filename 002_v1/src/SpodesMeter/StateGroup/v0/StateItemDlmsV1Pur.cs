@@ -54,7 +54,7 @@ namespace v0
                 if (v->ParametrID >= fields.Length)
                     StateTools.SetError(v);
                 else
-                    StateTools.SetNumber(v, (long)Math.Round(StateTools.ParseDouble(fields[v->ParametrID])));
+                    StateTools.SetDouble(v, StateTools.ParseDouble(fields[v->ParametrID]));
             }
         }
     }

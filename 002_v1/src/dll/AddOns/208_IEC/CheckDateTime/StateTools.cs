@@ -51,7 +51,7 @@ namespace TPO
 		public static string ReadValue(string command)
 		{
 			dll.valuesArr.Clear();
-			dll.Read(command);
+			dll.ReadWithError(command);
 			if (dll.valuesArr.Count == 0 || IsError(dll.valuesArr[0]))
 				return null;
 			return dll.valuesArr[0];
