@@ -84,3 +84,42 @@ static unsafe class Config
 		return System.Array.FindAll(values, v => v.GroupID == group && v.ParameterID == param);
 	}
 }
+
+// The values of a state item, read as the host does (StateSection over STATE_VALUE[]).
+static unsafe class State
+{
+	public static STATE_VALUE[] Read(SESSION session, int device, int stateID)
+	{
+		int groups;
+		Module1.GetStateGroupCount(device, stateID, &groups);
+		var values = new System.Collections.Generic.List<STATE_VALUE>();
+		for (int g = 0; g < groups; g++)
+		{
+			STATE_GROUP_DESC gd;
+			Module1.GetStateGroupDesc(device, stateID, g, &gd);
+			for (int p = 0; p < gd.paramCount; p++)
+				for (int v = 0; v < gd.valueCount; v++)
+					values.Add(new STATE_VALUE { StateID = stateID, GroupID = g, ParametrID = p, ValueID = v, pText = Meter.Buffer(), TextLength = 255 });
+		}
+		STATE_VALUE[] array = values.ToArray();
+		fixed (STATE_VALUE* p = array)
+			Assert.Equal(0, Module1.GetStateValue(session, device, p, (uint)array.Length, null));
+		return array;
+	}
+
+	// captions of the items a list viewer shows for a value
+	public static string[] Items(int device, int stateID, STATE_VALUE value)
+	{
+		int viewer;
+		Module1.GetStateValueViewer(device, stateID, value.GroupID, value.ParametrID, value.ValueID, &viewer);
+		var items = new System.Collections.Generic.List<string>();
+		for (int i = 0; i < 64; i++)
+		{
+			if ((value.Value & (1L << i)) == 0) continue;
+			int caption;
+			Module1.GetViewerItemDesc(device, stateID, viewer, i, &caption);
+			items.Add(Meter.Caption(caption));
+		}
+		return items.ToArray();
+	}
+}
