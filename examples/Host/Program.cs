@@ -14,7 +14,7 @@ unsafe class Program
 	{
 		if (args.Length == 0)
 		{
-			Console.Error.WriteLine("usage: Host.exe devices | settings | tree|connect|info|state|time-get DEVICE | config-read DEVICE ITEM | config-write DEVICE ITEM GROUP PARAM VALUE=TEXT... | command DEVICE ITEM [VALUE [VALUEID]] | journal DEVICE ITEM FROM TO | time-set DEVICE TIME | time-correct DEVICE SECONDS");
+			Console.Error.WriteLine("usage: Host.exe devices | settings | tree|connect|info|state|time-get DEVICE | config-read DEVICE ITEM | config-write DEVICE ITEM GROUP PARAM VALUE=TEXT... | command DEVICE ITEM [VALUE [VALUEID]] | data DEVICE ITEM | journal DEVICE ITEM FROM TO | time-set DEVICE TIME | time-correct DEVICE SECONDS");
 			return 2;
 		}
 		int device = args.Length > 1 ? int.Parse(args[1]) : 0;
@@ -29,6 +29,7 @@ unsafe class Program
 			case "config-read": return ConfigRead(device, int.Parse(args[2]));
 			case "config-write": return ConfigWrite(device, int.Parse(args[2]), args);
 			case "command": return Command(device, int.Parse(args[2]), args.Length > 3 ? long.Parse(args[3]) : 0, args.Length > 4 ? int.Parse(args[4]) : 0);
+			case "data": return Data(device, int.Parse(args[2]));
 			case "journal": return Journal(device, int.Parse(args[2]), DateTime.Parse(args[3]), DateTime.Parse(args[4]));
 			case "time-get": return TimeGet(device);
 			case "time-set": return TimeSet(device, DateTime.Parse(args[2]));
@@ -440,6 +441,151 @@ unsafe class Program
 			State(device);
 		}
 		return result;
+	}
+
+	// ---- data ----
+	// data DEVICE ITEM: every channel x tariff of the item for the periods back from the meter's clock (current values
+	// and values of the current period: now; days, months, years: the last 3; profiles: the intervals of the meter's
+	// day up to now, stamped at their end)
+	static int Data(int device, int item)
+	{
+		SESSION session = OpenSession();
+		DATA_DESC dd;
+		Module1.GetDataDesc(device, item, &dd);
+		Console.WriteLine("data {0}: {1} channels, {2} tariffs, value type {3}, period type {4}, period count {5}{6}", item, dd.MCcount, dd.tariffCount,
+			dd.ValueType, dd.PeriodType, dd.PeriodCount, dd.notFixed != 0 ? " (period read from the meter)" : "");
+		int[] mcCaptions = new int[dd.MCcount];
+		for (int i = 0; i < dd.MCcount; i++)
+		{
+			MC_DESC md;
+			Module1.GetMCDesc(device, item, i, &md);
+			mcCaptions[i] = md.captionID;
+			Console.WriteLine("  channel {0} {1} \"{2}\"", md.MCID, md.captionID, Caption(md.captionID));
+		}
+		int[] tariffCaptions = new int[Math.Max(dd.tariffCount, 1)];
+		for (int i = 0; i < dd.tariffCount; i++)
+		{
+			TARIFF_DESC td;
+			Module1.GetTariffDesc(device, item, i, &td);
+			tariffCaptions[i] = td.captionID;
+			Console.WriteLine("  tariff {0} {1} \"{2}\"", td.index, td.captionID, Caption(td.captionID));
+		}
+		DATA_INFO info = new DATA_INFO();
+		info.DataID = item;
+		int result = Check(Module1.GetDataInfo(session, device, &info, 1), "GetDataInfo");
+		Console.WriteLine("data info: value type {0}, period type {1}, period count {2}", info.ValueType, info.PeriodType, info.PeriodCount);
+		MC_INFO* mcInfo = stackalloc MC_INFO[Math.Max(dd.MCcount, 1)];
+		for (int i = 0; i < dd.MCcount; i++)
+		{
+			mcInfo[i].DataID = item;
+			mcInfo[i].MC = i;
+		}
+		result |= Check(Module1.GetMCInfo(session, device, mcInfo, (uint)dd.MCcount, null), "GetMCInfo");
+		for (int i = 0; i < dd.MCcount; i++)
+			Console.WriteLine("  channel {0} \"{1}\": group {2}, quantity {3}, unit {4}", i, Caption(mcCaptions[i]), mcInfo[i].PQGroup, mcInfo[i].PQType, mcInfo[i].PQMSU);
+
+		DT gmt, local;
+		byte zone, dst;
+		result |= Check(Module1.GetDateTime(session, device, &gmt, &local, &zone, &dst), "GetDateTime");
+		DateTime now = new DateTime(local.Year, local.Month, local.Day, local.Hour, local.Minute, local.Second);
+		Console.WriteLine("meter time {0}", DateText(ToDATETIME(now)));
+		byte periodType = info.PeriodType != 0 ? info.PeriodType : dd.PeriodType;
+		int periodCount = info.PeriodCount != 0 ? info.PeriodCount : dd.PeriodCount;
+		// value type 7 is the value of the current (last) period: one record, at the meter's clock
+		List<DateTime> times = dd.ValueType == 7 ? new List<DateTime> { now } : Periods(now, periodType, periodCount);
+
+		// the records: newest period first, each with every channel x tariff; empty until the driver fills them
+		List<DATA> records = new List<DATA>();
+		List<uint> indexes = new List<uint>();
+		for (int k = 0; k < times.Count; k++)
+			for (int mc = 0; mc < dd.MCcount; mc++)
+				for (int t = 0; t < Math.Max(dd.tariffCount, 1); t++)
+				{
+					DATA d = new DATA();
+					d.DataID = item; d.MCID = mc; d.TariffID = t;
+					d.Time = ToDATETIME(times[k]);
+					d.Value = 0;
+					d.State = unchecked((int)0x80000000);
+					records.Add(d);
+					indexes.Add((uint)(k + 1));
+				}
+		DATA[] array = records.ToArray();
+		fixed (DATA* pData = array)
+			result |= Check(Module1.GetData(session, device, pData, (uint)array.Length, null), "GetData");
+		Console.WriteLine("GetData:");
+		foreach (DATA d in array)
+			Console.WriteLine("  {0} | {1} | {2}: {3}", DateText(d.Time), Caption(mcCaptions[d.MCID]), TariffText(dd, tariffCaptions, d.TariffID), DataText(d.State, d.Value));
+
+		// GetData40 where the item has a handler for it: records by index (1 = the newest period), up to the last index
+		TPO.Data.DataItem dataItem = SupportMeters.GetMeter(device).Meter.Data.GetItem(item);
+		if (typeof(TPO.Data.DataItem).GetField("getData40Handler", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dataItem) == null)
+			return result;
+		uint last;
+		Module1.GetDataLastIndex(device, item, &last);
+		List<DATA40> records40 = new List<DATA40>();
+		for (int i = 0; i < records.Count; i++)
+		{
+			if (last > 0 && indexes[i] > last)
+				continue;
+			DATA40 d = new DATA40();
+			d.DataID = records[i].DataID; d.MCID = records[i].MCID; d.TariffID = records[i].TariffID;
+			d.Time = records[i].Time;
+			d.Value = 0;
+			d.State = unchecked((int)0x80000000);
+			d.Index = indexes[i];
+			records40.Add(d);
+		}
+		DATA40[] array40 = records40.ToArray();
+		fixed (DATA40* pData = array40)
+			result |= Check(Module1.GetData40(session, device, pData, (uint)array40.Length, null), "GetData40");
+		Console.WriteLine("GetData40 (last index {0}):", last);
+		foreach (DATA40 d in array40)
+			Console.WriteLine("  [{0}] {1} | {2} | {3}: {4}{5}", d.Index, DateText(d.Time), Caption(mcCaptions[d.MCID]), TariffText(dd, tariffCaptions, d.TariffID), DataText(d.State, d.Value), d.OldDataFl ? " (old)" : "");
+		return result;
+	}
+
+	static List<DateTime> Periods(DateTime now, byte periodType, int periodCount)
+	{
+		List<DateTime> times = new List<DateTime>();
+		DateTime day = now.Date;
+		switch (periodType)
+		{
+			case 1: // minutes
+				for (DateTime t = day.AddMinutes(Math.Max(periodCount, 1)); t <= now; t = t.AddMinutes(Math.Max(periodCount, 1)))
+					times.Insert(0, t);
+				break;
+			case 3: // days
+				for (int i = 0; i < 3; i++) times.Add(day.AddDays(-i));
+				break;
+			case 4: // months
+				for (int i = 0; i < 3; i++) times.Add(new DateTime(now.Year, now.Month, 1).AddMonths(-i));
+				break;
+			case 5: // years
+				for (int i = 0; i < 3; i++) times.Add(new DateTime(now.Year - i, 1, 1));
+				break;
+			default:
+				times.Add(now);
+				break;
+		}
+		return times;
+	}
+
+	static string TariffText(DATA_DESC dd, int[] tariffCaptions, int tariff)
+	{
+		return dd.tariffCount > 0 ? Caption(tariffCaptions[tariff]) : "-";
+	}
+
+	// DATA.State: 0x80000000 = not read (empty); else flags
+	static string DataText(int state, double value)
+	{
+		if (state == int.MinValue)
+			return "(empty)";
+		string[] names = { "valid", "period not complete", "hand correction", "magnetic field", "not reliable" };
+		List<string> flags = new List<string>();
+		for (int i = 0; i < 32; i++)
+			if ((state & (1 << i)) != 0)
+				flags.Add(i < names.Length ? names[i] : string.Format("0x{0:X}", 1 << i));
+		return string.Format("{0} [state 0x{1:X}{2}]", value, state, flags.Count > 0 ? ": " + string.Join(", ", flags) : "");
 	}
 
 	// ---- journals ----

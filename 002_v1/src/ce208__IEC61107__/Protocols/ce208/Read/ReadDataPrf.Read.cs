@@ -37,6 +37,7 @@ namespace v1
             ReadTaver(Session, IsOpenSes, false, this.spodes);
             if (taver <= 0)
                 return;
+            ReadDataTools.OpenSes(Session, IsOpenSes);
             DateTime DTcurr = ReadDataTools.GetCurrentDTTime(Session);
 
             for (int mc = 0; mc < 6; mc++)
