@@ -123,3 +123,31 @@ static unsafe class State
 		return items.ToArray();
 	}
 }
+
+// One record of a data item, read as the host does (DataSection over DATA[]).
+static unsafe class Data
+{
+	public static int Channel(int device, int item, int captionID)
+	{
+		DATA_DESC dd;
+		Module1.GetDataDesc(device, item, &dd);
+		for (int i = 0; i < dd.MCcount; i++)
+		{
+			MC_DESC md;
+			Module1.GetMCDesc(device, item, i, &md);
+			if (md.captionID == captionID)
+				return md.MCID;
+		}
+		return -1;
+	}
+
+	public static DATA Read(SESSION session, int device, int item, System.DateTime time, int mc, int tariff)
+	{
+		DATA_INFO info = new DATA_INFO { DataID = item };
+		Assert.Equal(0, Module1.GetDataInfo(session, device, &info, 1));
+		DATA data = new DATA { DataID = item, MCID = mc, TariffID = tariff, State = unchecked((int)0x80000000) };
+		data.Time = new DATETIME { Year = (short)time.Year, Month = (short)time.Month, Day = (short)time.Day, Hour = (short)time.Hour, Minute = (short)time.Minute, Second = (short)time.Second };
+		Assert.Equal(0, Module1.GetData(session, device, &data, 1, null));
+		return data;
+	}
+}

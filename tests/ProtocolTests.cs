@@ -22,7 +22,7 @@ public unsafe class ProtocolTests
 		SESSION session = Meter.Session();
 		Prot.dll.OpenSesWhithIdentif(session, false);
 		Prot.dll.Read("LST01(2,3)");
-		Assert.Equal(new[] { "01.04.24", "01.03.24", "01.02.24" }, Prot.dll.valuesArr.ToArray());
+		Assert.Equal(new[] { "13.05.24", "12.05.24", "11.05.24" }, Prot.dll.valuesArr.ToArray());
 		Prot.dll.CloseSes();
 	}
 
@@ -45,7 +45,7 @@ public unsafe class ProtocolTests
 		SESSION session = Meter.Session();
 		Prot.dll.ReadFastWithERR(session, "SNUMB()LST01(6,3)");
 		Assert.Equal("011075109012345", Prot.dll.groupValues["SNUMB"][0]);
-		Assert.Equal(new[] { "01.12.23", "01.11.23", "ERR01" }, Prot.dll.groupValues["LST01"]);
+		Assert.Equal(new[] { "09.05.24", "08.05.24", "ERR01" }, Prot.dll.groupValues["LST01"]);
 	}
 
 	[Fact]
