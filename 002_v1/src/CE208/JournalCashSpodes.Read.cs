@@ -21,7 +21,7 @@ namespace v3
         /// <summary>
         /// Читает общий кэш GLLUP(C,n): n записей начиная с записи кэша номер C (первая доступная - из GLLUP(1,1)).
         /// Номера записи "C-L-R" / "L-R" - журнал событий, "C=L=R" / "L=R" - журнал изменений;
-        /// ответ из одного номера кэша - записей больше нет.
+        /// ответ из одного номера кэша - записей больше нет; ответ, кончающийся ERR22, не поместился - спросить дальше.
         /// </summary>
         unsafe public override void GetJournalEvents(SESSION Session, DATETIME StartDT, DATETIME EndDT, uint* pCount, void* pProcessCallBack)
         {
@@ -39,7 +39,7 @@ namespace v3
                 int loghex = 0, rechex = 0;
                 int read = 0;
 
-                dll.Read(string.Format("GLLUP({0},{1})", this.IndexXX, this.COUNTXX));
+                dll.ReadAllWithError(string.Format("GLLUP({0},{1})", this.IndexXX, this.COUNTXX));
                 for (int i = 0; i < dll.valuesArr.Count; i++)
                 {
                     string numbers;
@@ -47,6 +47,8 @@ namespace v3
                     int hex8;
                     string hex32;
 
+                    if (dll.valuesArr[i] == "ERR22")
+                        break;
                     if (dll.valuesArr[i].Contains("ERR")
                         || (i == 0 && this.ParseNumbersAndReturnIsLast(dll.valuesArr[0].Split(',')[0], &cashhex, &loghex, &rechex))
                         || !v1.CashRecords.Parse(dll.valuesArr[i], out numbers, out dt, out hex8, out hex32))
@@ -63,7 +65,7 @@ namespace v3
                     read++;
                 }
                 this.lastIndex = cashhex;
-                if (read < this.COUNTXX)
+                if (read < this.COUNTXX && !dll.valuesArr.Contains("ERR22"))
                     break;
                 this.IndexXX = cashhex + 1;
             }

@@ -20,14 +20,10 @@ namespace v3
             v2.IecJournalRecords.OpenSession(Session, false);
             for (int index = 1; ; index += 10)
             {
-                dll.Read(string.Format("{0}({1},10)", name, index));
-                foreach (string value in dll.valuesArr)
-                {
-                    if (value.Contains("ERR") || value == "")
-                        return records;
+                List<string> part = v2.IecJournalRecords.ReadList(name, index, 10);
+                foreach (string value in part)
                     records.Add(value.Split(','));
-                }
-                if (dll.valuesArr.Count < 10)
+                if (part.Count < 10)
                     return records;
             }
         }

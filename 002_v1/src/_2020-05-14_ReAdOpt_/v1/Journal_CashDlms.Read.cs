@@ -48,7 +48,7 @@ namespace v1
 
         /// <summary>
         /// Читает кэш GELcc(C,n,1): n записей начиная с записи кэша номер C (первая доступная - из GELcc(1,1,1)),
-        /// пока ответ не короче запроса; в список - события интервала.
+        /// пока ответ не короче запроса (или кончается ERR22 - не поместился); в список - события интервала.
         /// </summary>
         public override unsafe void GetJournalEvents(SESSION Session, DATETIME StartDT, DATETIME EndDT, uint* pCount, void* pProcessCallBack)
         {
@@ -65,7 +65,7 @@ namespace v1
                 int loghex = 0, rechex = 0;
                 int read = 0;
 
-                dll.Read(string.Format("GEL{0:D2}({1},{2},1)", numbCash, IndexXX, COUNTXX));
+                dll.ReadAllWithError(string.Format("GEL{0:D2}({1},{2},1)", numbCash, IndexXX, COUNTXX));
                 for (int i = 0; i < dll.valuesArr.Count; i++)
                 {
                     string numbers;
@@ -84,7 +84,7 @@ namespace v1
                     read++;
                 }
                 lastIndex = cashhex;
-                if (read < COUNTXX)
+                if (read < COUNTXX && !dll.valuesArr.Contains("ERR22"))
                     break;
                 IndexXX = cashhex + 1;
             }

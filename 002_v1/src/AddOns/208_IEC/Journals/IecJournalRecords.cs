@@ -85,12 +85,36 @@ namespace v2
 				DateTime dt;
 				int[] values;
 
-				dll.Read(string.Format("{0}({1})", logName, index));
+				dll.ReadAllWithError(string.Format("{0}({1})", logName, index));
 				if (!Parse(dll.valuesArr.Count > 0 ? dll.valuesArr[0] : null, out dt, out values) || dt < start)
 					break;
 				list.AddEvent(new JournalEvent(dt, index, values), start, end);
 			}
 			lastIndex = (uint)pointer;
+		}
+
+		/// <summary>Записи списка NAME(i,n) начиная с from, не больше count: ответ, не поместившийся целиком, кончается
+		/// ERR22 - спросить дальше со следующей записи; другая ошибка или пустая запись - записей больше нет</summary>
+		public static List<string> ReadList(string name, int from, int count)
+		{
+			List<string> records = new List<string>();
+			bool more = true;
+
+			while (more && records.Count < count)
+			{
+				more = false;
+				dll.ReadAllWithError(string.Format("{0}({1},{2})", name, from + records.Count, count - records.Count));
+				foreach (string value in dll.valuesArr)
+				{
+					if (value == "" || value.StartsWith("ERR"))
+					{
+						more = value == "ERR22";
+						break;
+					}
+					records.Add(value);
+				}
+			}
+			return records;
 		}
 
 		/// <summary>Читает все записи журнала группами NAME(i,n) и оставляет попавшие в интервал</summary>

@@ -42,7 +42,7 @@ namespace v2
 			DateTime dt = journalEvent.GetDT();
 
 			Tools.SetDateToBuffer(pEventDT, dt);
-			Tools.StrToWchar(Tools.GetCaption(codeCaption), pValue->pText);
+			Tools.IntToBin((uint)journalEvent.GetValues()[0], (byte*)pValue->pText, pValue->nTextLength);
 			
 		}
 

@@ -66,9 +66,8 @@ namespace v1
             list.ClearList();
             IndexXX = 1;
             COUNTXX = (uint)maxCount;
-            dll.Read(String.Format("{0}{1:D2}({2},{3})", isWriteJournal ? "LGW" : "LGE", logNumber, IndexXX, COUNTXX));
             lastIndex = 0;
-            foreach (String readVal in dll.valuesArr)
+            foreach (String readVal in v2.IecJournalRecords.ReadList(String.Format("{0}{1:D2}", isWriteJournal ? "LGW" : "LGE", logNumber), (int)IndexXX, (int)COUNTXX))
             {
                 String numbers, hex32;
                 DateTime dt;
