@@ -151,3 +151,29 @@ static unsafe class Data
 		return data;
 	}
 }
+
+// Events of a journal source in an interval, read as the host does.
+static unsafe class Journal
+{
+	static DATETIME At(System.DateTime t)
+	{
+		return new DATETIME { Year = (short)t.Year, Month = (short)t.Month, Day = (short)t.Day, Hour = (short)t.Hour, Minute = (short)t.Minute, Second = (short)t.Second };
+	}
+
+	public static uint Read(SESSION session, int device, int item, int source, System.DateTime from, System.DateTime to)
+	{
+		uint count;
+		Assert.Equal(0, Module1.GetJournalEvents(session, device, item, source, At(from), At(to), &count, null));
+		return count;
+	}
+
+	// time and code of event i
+	public static System.DateTime Time(int device, int item, int source, int i, out long code)
+	{
+		DATETIME dt;
+		long c;
+		Module1.GetJournalEventCode(device, item, source, i, &dt, &c);
+		code = c;
+		return new System.DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
+	}
+}
