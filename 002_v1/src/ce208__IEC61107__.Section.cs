@@ -31,9 +31,10 @@ namespace TPO.Config
 			return AddEditor(new NumbLimitEditor(min, max));
 		}
 
+		// вещественное значение min..max (признаки заданы как double)
 		public int AddEditor(double flags, long min, long max, int unitCaptionID)
 		{
-			return AddEditor(new NumbLimitEditor(min, max));
+			return AddEditor(new NumberEditor(min, max));
 		}
 
 		//----------------------------------------------------------------

@@ -318,7 +318,7 @@ unsafe class Program
 				{
 					EDITOR_ITEM_DESC id;
 					Module1.GetEditorItemDesc(device, v.ConfigID, EditorOf(device, v), i, &id);
-					if (ed.type == 10 ? (v.Value & id.value) != 0 : v.Value == id.value)
+					if (ed.type == 10 ? (v.Value & (1L << i)) != 0 : v.Value == id.value)
 						items.Add(Caption(id.captionID));
 				}
 				return v.Value + (items.Count > 0 ? " (" + string.Join("; ", items) + ")" : "");

@@ -45,7 +45,7 @@ namespace v1
             VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
             if (!IecParamTools.IsUsed(v))
                 return;
-            string text = IecParamTools.GetText(v);
+            string text = ConfigParamTools.GetText(v);
             IecParamTools.SetError(v, text.Length == 0 || !IsNumericString(text));
         }
 
@@ -55,7 +55,7 @@ namespace v1
             VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
             if (!IecParamTools.IsUsed(v))
                 return;
-            IecParamTools.SetError(v, !IsUTF7String(IecParamTools.GetText(v)));
+            IecParamTools.SetError(v, !IsUTF7String(ConfigParamTools.GetText(v)));
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using TPO;
 using TPO.Config;
 using static ce308.Prot;
 
@@ -30,7 +29,7 @@ internal static unsafe class IecParamTools
 	// значение есть в списке хоста и его не просят пропустить
 	public static bool IsUsed(VALUE* v)
 	{
-		return v != null && v->Error != 1;
+		return !ConfigParamTools.IsSkipped(v);
 	}
 
 	public static void SetError(VALUE* v, bool error)
@@ -65,9 +64,7 @@ internal static unsafe class IecParamTools
 	// "NAME()" или "NAME(i)"
 	public static string Cmd(string name, int index)
 	{
-		if (index < 0)
-			return name + "()";
-		return string.Format("{0}({1})", name, index);
+		return ConfigParamTools.Request(name, index);
 	}
 
 	// адрес из команды чтения: "NAME(1,2)" -> "1,2"
@@ -140,12 +137,12 @@ internal static unsafe class IecParamTools
 	//----------------------------------------------------------------
 	public static bool ParseHex(string s, out long v)
 	{
-		return long.TryParse(s.Trim(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out v);
+		return ConfigParamTools.TryParse(s, 16, out v);
 	}
 
 	public static bool ParseDec(string s, out long v)
 	{
-		return long.TryParse(s.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out v);
+		return ConfigParamTools.TryParse(s, 10, out v);
 	}
 
 	public static bool ParseDouble(string s, out double v)
@@ -164,22 +161,6 @@ internal static unsafe class IecParamTools
 	}
 
 	//----------------------------------------------------------------
-	public static string GetText(VALUE* v)
-	{
-		if (v->pText == null)
-			return "";
-		return new string(v->pText);
-	}
-
-	public static void SetText(VALUE* v, string s)
-	{
-		if (v->pText == null)
-			return;
-		if (v->TextLength > 0 && s.Length >= v->TextLength)
-			s = s.Substring(0, v->TextLength - 1);
-		Tools.StrToWchar(s, v->pText);
-	}
-
 	public static void SetDate(VALUE* v, int year, int month, int day, int hour, int minute, int second)
 	{
 		DATETIME* p = v->pDateTime;
@@ -213,7 +194,7 @@ internal static unsafe class IecParamTools
 				v->DoubleValue = d;
 				return true;
 			default:
-				SetText(v, s);
+				ConfigParamTools.SetText(v, s);
 				return true;
 		}
 	}
@@ -230,7 +211,7 @@ internal static unsafe class IecParamTools
 			case Fmt.Double:
 				return Dbl(v->DoubleValue);
 			default:
-				return GetText(v);
+				return ConfigParamTools.GetText(v);
 		}
 	}
 

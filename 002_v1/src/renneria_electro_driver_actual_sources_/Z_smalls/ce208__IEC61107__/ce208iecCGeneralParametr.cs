@@ -46,7 +46,7 @@ namespace v2
             VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
             if (!IecParamTools.IsUsed(v))
                 return;
-            string text = IecParamTools.GetText(v);
+            string text = ConfigParamTools.GetText(v);
             IecParamTools.SetError(v, text.Length == 0 || !IsUTF7String(text));
         }
 
@@ -56,7 +56,7 @@ namespace v2
             VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0);
             if (!IecParamTools.IsUsed(v))
                 return;
-            IecParamTools.SetError(v, !IsUTF7String(IecParamTools.GetText(v)));
+            IecParamTools.SetError(v, !IsUTF7String(ConfigParamTools.GetText(v)));
         }
     }
 }

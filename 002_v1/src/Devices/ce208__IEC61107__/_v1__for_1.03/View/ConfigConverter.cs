@@ -261,7 +261,7 @@ namespace v1
             cokEdit.AddItem(4572, 1);
             var eCtrlOnOff_ID = AddEditor(cokEdit);
 
-            var eQUALU_ID = AddEditor(new NumericUpDownLong(0, 255));
+            var eQUALU_ID = AddEditor(new NumericUpDownDbl(0.01, 300000, "F2"));
             var eLQBzz_ID = AddEditor(new NumericUpDownLong(0, 255));
 
             ConfigCollection cokAlarm = new ConfigCollection();

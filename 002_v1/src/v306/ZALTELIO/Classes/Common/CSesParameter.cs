@@ -34,7 +34,7 @@ namespace v2
 					if (i == 0)
 						v->Value = seson.isnull() ? 0 : 1;
 					else if (i == 1)
-						IecParamTools.SetDate(v, 2000, seson.mm, seson.dd, 0, 0, 0);
+						IecParamTools.SetDate(v, 2000, seson.mm < 1 ? 1 : seson.mm, seson.dd < 1 ? 1 : seson.dd, 0, 0, 0);
 					else
 						v->Value = seson.gr[i - 2];
 				}

@@ -4,7 +4,7 @@ using TPO.Config;
 namespace v1
 {
     // Исключительные дни набора тарификации (0 - действующий, только чтение; 1 - записываемый):
-    // 16 строк EXDAY(набор,первая,количество), в строке дата (дд.ММ) и номер суточного графика
+    // 16 строк EXDAY(набор,первая,количество), в строке признак дня, дата (дд.ММ) и номер суточного графика
     internal class CExdayItem : ConfigItem
     {
         private int tarificationNumb;
@@ -23,8 +23,10 @@ namespace v1
                 for (int i = 0x136; i < 0x156; i++)
                     numEditor.AddItem(i, i - 309);
                 int nNumEditor_ID = base.AddEditor(numEditor);
+                int eSWITCH_ID = base.AddEditor(new CheckEditor());
                 ConfigGroup group = new ConfigGroup(886);
                 group.AddValue(6003);
+                group.AddValue(881);
                 group.AddValue(882);
                 int d = (tarificationNumb == 0) ? 1 : 0;
                 int dd = (d == 0) ? 2 : 0;
@@ -36,6 +38,7 @@ namespace v1
                     param.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(CExdayParameter.BeforeWrite);
                     param.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CExdayParameter.GetToReadParam);
                     param.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CExdayParameter.SetReadValue);
+                    param.AddEditor(eSWITCH_ID);
                     param.AddEditor(nDateEditor_ID);
                     param.AddEditor(nNumEditor_ID);
                     group.AddParametr(param);
