@@ -63,25 +63,36 @@ namespace TPO.Config
 				*IsOpenSes = true;
 			}
 
-			dll.groupValues.Clear();
+			Dictionary<string, string[]> answers = new Dictionary<string, string[]>();
 			string request = "";
 			foreach (string param in toRead)
 			{
 				if (request.Length + param.Length > GROUP_REQUEST_LENGTH)
 				{
-					dll.ReadFastWithERR(Session, request);
+					ReadGroup(Session, request, answers);
 					request = "";
 				}
 				request += param;
 			}
 			if (request.Length > 0)
-				dll.ReadFastWithERR(Session, request);
+				ReadGroup(Session, request, answers);
+			dll.groupValues.Clear();
+			foreach (KeyValuePair<string, string[]> answer in answers)
+				dll.groupValues[answer.Key] = answer.Value;
 
 			for (int i = 0; i < groupList.Count; i++)
 				GetGroup(i).SetToReadParam(Session, Action, ConfigID, i, cValueList, pProcessCallBack, IsOpenSes);
 		}
 
 		const int GROUP_REQUEST_LENGTH = 120;
+
+		// один групповой запрос F; ответы копятся (каждый запрос заново заполняет groupValues)
+		internal static void ReadGroup(SESSION Session, string request, Dictionary<string, string[]> answers)
+		{
+			dll.ReadFastWithERR(Session, request);
+			foreach (KeyValuePair<string, string[]> answer in dll.groupValues)
+				answers[answer.Key] = answer.Value;
+		}
 	}
 
 	internal partial class ConfigSection

@@ -42,7 +42,7 @@ namespace TPO.Information
         {
             List<InfoItem> items = GetRequested(pInfo, Count);
             dll.OpenSesWhithIdentif(Session, true);
-            dll.groupValues.Clear();
+            Dictionary<string, string[]> answers = new Dictionary<string, string[]>();
             string request = "";
             foreach (InfoItem item in items)
             {
@@ -52,13 +52,16 @@ namespace TPO.Information
                     continue;
                 if (request.Length + cmd.Length > GROUP_REQUEST_LENGTH)
                 {
-                    dll.ReadFastWithERR(Session, request);
+                    TPO.Config.ConfigItem.ReadGroup(Session, request, answers);
                     request = "";
                 }
                 request += cmd;
             }
             if (request.Length > 0)
-                dll.ReadFastWithERR(Session, request);
+                TPO.Config.ConfigItem.ReadGroup(Session, request, answers);
+            dll.groupValues.Clear();
+            foreach (KeyValuePair<string, string[]> answer in answers)
+                dll.groupValues[answer.Key] = answer.Value;
             for (int i = 0; i < items.Count; i++)
             {
                 if (!items[i].SetReadParam(pInfo[i].pText))
