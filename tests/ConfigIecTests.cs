@@ -11,7 +11,9 @@ public unsafe class ConfigIecTests
 		Assert.Equal(7, Config.Find(schedule, 0, 0, 0).pDateTime->Hour);
 		Assert.Equal(1, Config.Find(schedule, 0, 0, 1).Value);
 		Assert.Equal("stand-in", new string(Config.Find(Config.Read(session, 0, 102), 0, 2, 0).pText));
-		Assert.Equal(1.5, Config.Find(Config.Read(session, 1, 100), 0, 0, 0).DoubleValue);
+		VALUE[] clock = Config.Read(session, 1, 100);
+		Assert.Equal(1.5, Config.Find(clock, 0, 0, 0).DoubleValue);
+		Assert.Equal(0x1E, Config.Find(clock, 2, 2, 0).Value);
 		Assert.Equal(30, Config.Find(Config.Read(session, 5, 144), 1, 0, 0).Value);
 	}
 
