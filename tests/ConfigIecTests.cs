@@ -8,8 +8,8 @@ public unsafe class ConfigIecTests
 	{
 		SESSION session = Meter.Session();
 		VALUE[] schedule = Config.Read(session, 5, 101);
-		Assert.Equal(7, Config.Find(schedule, 0, 0, 0).pDateTime->Hour);
-		Assert.Equal(1, Config.Find(schedule, 0, 0, 1).Value);
+		Assert.Equal(10, Config.Find(schedule, 0, 0, 2).pDateTime->Hour);
+		Assert.Equal(2, Config.Find(schedule, 0, 0, 3).Value);
 		Assert.Equal("stand-in", new string(Config.Find(Config.Read(session, 0, 102), 0, 2, 0).pText));
 		VALUE[] clock = Config.Read(session, 1, 100);
 		Assert.Equal(1.5, Config.Find(clock, 0, 0, 0).DoubleValue);
