@@ -31,6 +31,20 @@ static class CReleNames
 		ConfigParamTools.SetError(cValueList, ConfigID, fields);
 		return true;
 	}
+
+	/// <summary>Reads the relay's fields (hexadecimal) unless the relay is missing.</summary>
+	public static unsafe void Read(string name, ConfigParametr sender, Dictionary<string, IntPtr> cValueList, int ConfigID, Field[] fields, int GroupID, int ParameterID)
+	{
+		if (!IsMissing(cValueList, ConfigID, fields))
+			ConfigParamTools.Read(Request(name, sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+	}
+
+	/// <summary>Writes the relay's fields (hexadecimal) unless the relay is missing.</summary>
+	public static unsafe void Write(string name, ConfigParametr sender, Dictionary<string, IntPtr> cValueList, int ConfigID, Field[] fields, int GroupID, int ParameterID)
+	{
+		if (!IsMissing(cValueList, ConfigID, fields))
+			ConfigParamTools.Write(Name(name, sender), Request(name, sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+	}
 }
 
 /// <summary>RCOnn of relays 1 and 2: the group's parameters 0..2 are mode, event and flags.</summary>
@@ -53,16 +67,12 @@ class CRCOParametr
 
 	public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 	{
-		Field[] fields = Fields(GroupID);
-		if (!CReleNames.IsMissing(cValueList, ConfigID, fields))
-			ConfigParamTools.Read(CReleNames.Request("RCO", sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+		CReleNames.Read("RCO", sender, cValueList, ConfigID, Fields(GroupID), GroupID, ParameterID);
 	}
 
 	public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 	{
-		Field[] fields = Fields(GroupID);
-		if (!CReleNames.IsMissing(cValueList, ConfigID, fields))
-			ConfigParamTools.Write(CReleNames.Name("RCO", sender), CReleNames.Request("RCO", sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+		CReleNames.Write("RCO", sender, cValueList, ConfigID, Fields(GroupID), GroupID, ParameterID);
 	}
 }
 
@@ -86,16 +96,12 @@ class CRCO34Parametr
 
 	public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 	{
-		Field[] fields = Fields(GroupID);
-		if (!CReleNames.IsMissing(cValueList, ConfigID, fields))
-			ConfigParamTools.Read(CReleNames.Request("RCO", sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+		CReleNames.Read("RCO", sender, cValueList, ConfigID, Fields(GroupID), GroupID, ParameterID);
 	}
 
 	public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 	{
-		Field[] fields = Fields(GroupID);
-		if (!CReleNames.IsMissing(cValueList, ConfigID, fields))
-			ConfigParamTools.Write(CReleNames.Name("RCO", sender), CReleNames.Request("RCO", sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+		CReleNames.Write("RCO", sender, cValueList, ConfigID, Fields(GroupID), GroupID, ParameterID);
 	}
 }
 
@@ -123,16 +129,12 @@ class CRCO4SpodesParametr
 
 	public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 	{
-		Field[] fields = Fields();
-		if (!CReleNames.IsMissing(cValueList, ConfigID, fields))
-			ConfigParamTools.Read(CReleNames.Request("RCO", sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+		CReleNames.Read("RCO", sender, cValueList, ConfigID, Fields(), GroupID, ParameterID);
 	}
 
 	public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 	{
-		Field[] fields = Fields();
-		if (!CReleNames.IsMissing(cValueList, ConfigID, fields))
-			ConfigParamTools.Write(CReleNames.Name("RCO", sender), CReleNames.Request("RCO", sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+		CReleNames.Write("RCO", sender, cValueList, ConfigID, Fields(), GroupID, ParameterID);
 	}
 
 	public static void CheckRele2Аvailability(ConfigGroup sender, SESSION Session, int ConfigID, int GroupID)
@@ -171,16 +173,12 @@ class CRCT_1Parametr
 
 	public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 	{
-		Field[] fields = Fields(GroupID, ParameterID);
-		if (!CReleNames.IsMissing(cValueList, ConfigID, fields))
-			ConfigParamTools.Read(CReleNames.Request("RCT", sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+		CReleNames.Read("RCT", sender, cValueList, ConfigID, Fields(GroupID, ParameterID), GroupID, ParameterID);
 	}
 
 	public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 	{
-		Field[] fields = Fields(GroupID, ParameterID);
-		if (!CReleNames.IsMissing(cValueList, ConfigID, fields))
-			ConfigParamTools.Write(CReleNames.Name("RCT", sender), CReleNames.Request("RCT", sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+		CReleNames.Write("RCT", sender, cValueList, ConfigID, Fields(GroupID, ParameterID), GroupID, ParameterID);
 	}
 }
 
@@ -204,16 +202,12 @@ class CRTPParametr
 
 	public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 	{
-		Field[] fields = Fields(GroupID);
-		if (!CReleNames.IsMissing(cValueList, ConfigID, fields))
-			ConfigParamTools.Read(CReleNames.Request("RTP", sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+		CReleNames.Read("RTP", sender, cValueList, ConfigID, Fields(GroupID), GroupID, ParameterID);
 	}
 
 	public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 	{
-		Field[] fields = Fields(GroupID);
-		if (!CReleNames.IsMissing(cValueList, ConfigID, fields))
-			ConfigParamTools.Write(CReleNames.Name("RTP", sender), CReleNames.Request("RTP", sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+		CReleNames.Write("RTP", sender, cValueList, ConfigID, Fields(GroupID), GroupID, ParameterID);
 	}
 }
 
@@ -237,15 +231,11 @@ class CRTPParametrForLoadReley
 
 	public static unsafe void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 	{
-		Field[] fields = Fields(GroupID, ParameterID);
-		if (!CReleNames.IsMissing(cValueList, ConfigID, fields))
-			ConfigParamTools.Read(CReleNames.Request("RTP", sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+		CReleNames.Read("RTP", sender, cValueList, ConfigID, Fields(GroupID, ParameterID), GroupID, ParameterID);
 	}
 
 	public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 	{
-		Field[] fields = Fields(GroupID, ParameterID);
-		if (!CReleNames.IsMissing(cValueList, ConfigID, fields))
-			ConfigParamTools.Write(CReleNames.Name("RTP", sender), CReleNames.Request("RTP", sender), cValueList, ConfigID, fields, GroupID, ParameterID, 16);
+		CReleNames.Write("RTP", sender, cValueList, ConfigID, Fields(GroupID, ParameterID), GroupID, ParameterID);
 	}
 }

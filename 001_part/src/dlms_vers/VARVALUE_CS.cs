@@ -82,6 +82,12 @@ namespace dlms_vers
 			}
 		}
 
+		// strings and dates: their value is Bytes
+		private static bool HasBytes(DlmsType type) {
+			return type == DlmsType.OctetString || type == DlmsType.VisibleString || type == DlmsType.Utf8String || type == DlmsType.BitString
+				|| type == DlmsType.DateTime || type == DlmsType.Date || type == DlmsType.Time;
+		}
+
 		private static int Length(byte[] raw, ref int pos) {
 			int first = raw[pos++];
 			if (first < 0x80) {
@@ -96,26 +102,19 @@ namespace dlms_vers
 
 		private void Decode(byte[] raw, ref int pos) {
 			this.Type = (DlmsType)raw[pos++];
-			switch (this.Type) {
-				case DlmsType.Array:
-				case DlmsType.Structure:
-					for (int n = Length(raw, ref pos); n > 0; n--) {
-						this.Items.Add(new VARVALUE_CS(raw, ref pos));
-					}
-					return;
-				case DlmsType.OctetString:
-				case DlmsType.VisibleString:
-				case DlmsType.Utf8String:
-				case DlmsType.BitString:
-				case DlmsType.DateTime:
-				case DlmsType.Date:
-				case DlmsType.Time:
-					int size = this.Type == DlmsType.BitString ? (Length(raw, ref pos) + 7) / 8
-						: Size(this.Type) > 1 ? Size(this.Type) : Length(raw, ref pos);
-					this.Bytes = new byte[size];
-					Array.Copy(raw, pos, this.Bytes, 0, size);
-					pos += size;
-					return;
+			if (this.Type == DlmsType.Array || this.Type == DlmsType.Structure) {
+				for (int n = Length(raw, ref pos); n > 0; n--) {
+					this.Items.Add(new VARVALUE_CS(raw, ref pos));
+				}
+				return;
+			}
+			if (HasBytes(this.Type)) {
+				int size = this.Type == DlmsType.BitString ? (Length(raw, ref pos) + 7) / 8
+					: Size(this.Type) > 1 ? Size(this.Type) : Length(raw, ref pos);
+				this.Bytes = new byte[size];
+				Array.Copy(raw, pos, this.Bytes, 0, size);
+				pos += size;
+				return;
 			}
 			ulong u = 0;
 			int bytes = Size(this.Type);
@@ -156,26 +155,19 @@ namespace dlms_vers
 
 		private void Encode(List<byte> raw) {
 			raw.Add((byte)this.Type);
-			switch (this.Type) {
-				case DlmsType.Array:
-				case DlmsType.Structure:
-					AddLength(raw, this.Items.Count);
-					foreach (VARVALUE_CS item in this.Items) {
-						item.Encode(raw);
-					}
-					return;
-				case DlmsType.OctetString:
-				case DlmsType.VisibleString:
-				case DlmsType.Utf8String:
-				case DlmsType.BitString:
-				case DlmsType.DateTime:
-				case DlmsType.Date:
-				case DlmsType.Time:
-					if (Size(this.Type) <= 1) {
-						AddLength(raw, this.Type == DlmsType.BitString ? this.Bytes.Length * 8 : this.Bytes.Length);
-					}
-					raw.AddRange(this.Bytes);
-					return;
+			if (this.Type == DlmsType.Array || this.Type == DlmsType.Structure) {
+				AddLength(raw, this.Items.Count);
+				foreach (VARVALUE_CS item in this.Items) {
+					item.Encode(raw);
+				}
+				return;
+			}
+			if (HasBytes(this.Type)) {
+				if (Size(this.Type) <= 1) {
+					AddLength(raw, this.Type == DlmsType.BitString ? this.Bytes.Length * 8 : this.Bytes.Length);
+				}
+				raw.AddRange(this.Bytes);
+				return;
 			}
 			ulong u = this.Type == DlmsType.Float32 ? BitConverter.ToUInt32(BitConverter.GetBytes((float)this.DoubleValue), 0)
 				: this.Type == DlmsType.Float64 ? (ulong)BitConverter.DoubleToInt64Bits(this.DoubleValue) : (ulong)this.IntValue;

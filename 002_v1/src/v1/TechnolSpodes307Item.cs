@@ -10,46 +10,10 @@ namespace v1
 			this.InitGeneral();
 		}
 
-		// Редакторы и группы пункта: доступ (идентификатор, пароли), QUART и технологические коэффициенты по фазам
+		// Редакторы и группы пункта - как у TechnolSpodesItem
 		private void InitGeneral()
 		{
-			int eIDPAS_ID = AddEditor(new TPO.Config.q(0L, 17L));
-			int ePSW_ID = AddEditor(new TPO.Config.s(0L, 8L));
-			int eADLMS_ID = AddEditor(new TPO.Config.o(0L, 0x3FFFL));
-			int ePSW_User_ID = AddEditor(new TPO.Config.s(0L, 8L));
-			AddGroup(CreateACSESSGroup(eIDPAS_ID, ePSW_ID, eADLMS_ID, ePSW_User_ID));
-
-			int eQUART_ID = AddEditor(new TPO.Config.n(0.0, 10000.0, "F3"));
-			ConfigGroup quart = new ConfigGroup(7626);
-			quart.AddValue(6002);
-			ConfigParametr QUART = new ConfigParametr(7626, (byte)2, 1, "QUART", -1);
-			QUART.OnRead += new ConfigParametr.ExecuteValueHandler(CDoubleParametr.ReadValue);
-			QUART.OnWrite += new ConfigParametr.ExecuteValueHandler(CDoubleParametr.WriteValue);
-			QUART.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CDoubleParametr.GetToReadParam);
-			QUART.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CDoubleParametr.SetReadValue);
-			QUART.AddEditor(eQUART_ID);
-			quart.AddParametr(QUART);
-			AddGroup(quart);
-
-			int eCoef_ID = AddEditor(new TPO.Config.n(0.0, 100000.0, "F3"));
-			ConfigGroup coef = new ConfigGroup(7627);
-			coef.AddValue(0x4BB);
-			coef.AddValue(0x4BC);
-			coef.AddValue(0x4BD);
-			string[] IdParam = { "LGAIN", "UGAIN", "IGAIN", "LPHI_", "LOFFS", "ROFFS" };
-			for (int i = 0; i < IdParam.Length; i++)
-			{
-				ConfigParametr COEF = new ConfigParametr(7620 + i, (byte)2, -1, IdParam[i], -1);
-				COEF.OnRead += new ConfigParametr.ExecuteValueHandler(TechCoefParametr.ReadValue);
-				COEF.OnWrite += new ConfigParametr.ExecuteValueHandler(TechCoefParametr.WriteValue);
-				COEF.OnGetToRead += new ConfigParametr.GetToReadValueHandler(TechCoefParametr.GetToReadParam);
-				COEF.OnSetReadData += new ConfigParametr.ExecuteValueHandler(TechCoefParametr.SetReadValue);
-				COEF.AddEditor(eCoef_ID);
-				COEF.AddEditor(eCoef_ID);
-				COEF.AddEditor(eCoef_ID);
-				coef.AddParametr(COEF);
-			}
-			AddGroup(coef);
+			TechnolSpodesItem.InitGeneral(this, CreateACSESSGroup);
 		}
 
 		private ConfigGroup CreateACSESSGroup(int eIDPAS_ID, int ePSW_ID, int eADLMS_ID, int ePSW_User_ID)

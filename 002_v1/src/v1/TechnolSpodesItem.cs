@@ -13,13 +13,19 @@ namespace v1
 		// Редакторы и группы пункта: доступ (идентификатор, пароли), QUART и технологические коэффициенты по фазам
 		private void InitGeneral()
 		{
-			int eIDPAS_ID = AddEditor(new TPO.Config.q(0L, 17L));
-			int ePSW_ID = AddEditor(new TPO.Config.s(0L, 8L));
-			int eADLMS_ID = AddEditor(new TPO.Config.o(0L, 0x3FFFL));
-			int ePSW_User_ID = AddEditor(new TPO.Config.s(0L, 8L));
-			AddGroup(CreateACSESSGroup(eIDPAS_ID, ePSW_ID, eADLMS_ID, ePSW_User_ID));
+			InitGeneral(this, CreateACSESSGroup);
+		}
 
-			int eQUART_ID = AddEditor(new TPO.Config.n(0.0, 10000.0, "F3"));
+		// также у TechnolSpodes307Item
+		internal static void InitGeneral(ConfigItem item, System.Func<int, int, int, int, ConfigGroup> createACSESSGroup)
+		{
+			int eIDPAS_ID = item.AddEditor(new TPO.Config.q(0L, 17L));
+			int ePSW_ID = item.AddEditor(new TPO.Config.s(0L, 8L));
+			int eADLMS_ID = item.AddEditor(new TPO.Config.o(0L, 0x3FFFL));
+			int ePSW_User_ID = item.AddEditor(new TPO.Config.s(0L, 8L));
+			item.AddGroup(createACSESSGroup(eIDPAS_ID, ePSW_ID, eADLMS_ID, ePSW_User_ID));
+
+			int eQUART_ID = item.AddEditor(new TPO.Config.n(0.0, 10000.0, "F3"));
 			ConfigGroup quart = new ConfigGroup(7626);
 			quart.AddValue(6002);
 			ConfigParametr QUART = new ConfigParametr(7626, (byte)2, 1, "QUART", -1);
@@ -29,9 +35,9 @@ namespace v1
 			QUART.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CDoubleParametr.SetReadValue);
 			QUART.AddEditor(eQUART_ID);
 			quart.AddParametr(QUART);
-			AddGroup(quart);
+			item.AddGroup(quart);
 
-			int eCoef_ID = AddEditor(new TPO.Config.n(0.0, 100000.0, "F3"));
+			int eCoef_ID = item.AddEditor(new TPO.Config.n(0.0, 100000.0, "F3"));
 			ConfigGroup coef = new ConfigGroup(7627);
 			coef.AddValue(0x4BB);
 			coef.AddValue(0x4BC);
@@ -49,7 +55,7 @@ namespace v1
 				COEF.AddEditor(eCoef_ID);
 				coef.AddParametr(COEF);
 			}
-			AddGroup(coef);
+			item.AddGroup(coef);
 		}
 
 		private ConfigGroup CreateACSESSGroup(int eIDPAS_ID, int ePSW_ID, int eADLMS_ID, int ePSW_User_ID)

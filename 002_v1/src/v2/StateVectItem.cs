@@ -13,6 +13,12 @@ namespace v2
     {
         public static unsafe StateItem GetItem(int idItem)
         {
+            return GetItem(idItem, GetVectEventExecute);
+        }
+
+        // тот же пункт с другим чтением (также у dlms_vers_v3.StateItemVect)
+        internal static unsafe StateItem GetItem(int idItem, StateGroup.GetGroupValueExecute getGroupValue)
+        {
             StateItem item = new StateItem(idItem, 11120, true);
             int viewer = item.AddViewer(new NumberEditor((double)0, (double)0, "F2"));
 
@@ -26,7 +32,7 @@ namespace v2
                     parametr.AddViewer(viewer);
                 group.AddParametr(parametr);
             }
-            group.OnGetGroupValue += new StateGroup.GetGroupValueExecute(GetVectEventExecute);
+            group.OnGetGroupValue += getGroupValue;
             item.AddGroup(group);
             return item;
         }

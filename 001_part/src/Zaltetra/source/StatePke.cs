@@ -15,23 +15,8 @@ namespace dlms_vers_v3
         /// </summary>
         public static StateItem GetItem(int idItem)
         {
-            StateItem item = new StateItem(idItem, 11110, true);
+            StateItem item = v0.StateItemPkeVolta.GetItem(idItem, new TPO.Config.v(), GetPkeEventExecute);
             item.NeedOpenSession = false;
-            TPO.Config.v viewer = new TPO.Config.v();
-            for (int i = 0; i < 2; i++)
-                viewer.AddItem(7855 + i, 1);
-            item.AddViewer(viewer);
-
-            StateGroup group = new StateGroup(11110);
-            group.AddValue(6002);
-            for (int i = 0; i < 3; i++)
-            {
-                StateParametr parametr = new StateParametr(11111 + i, -1);
-                parametr.AddViewer(0);
-                group.AddParametr(parametr);
-            }
-            group.OnGetGroupValue += new StateGroup.GetGroupValueExecute(GetPkeEventExecute);
-            item.AddGroup(group);
             return item;
         }
 

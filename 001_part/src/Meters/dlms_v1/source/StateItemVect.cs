@@ -11,26 +11,12 @@ namespace dlms_vers_v3
     unsafe class StateItemVect
     {
         /// <summary>
-        /// Векторная диаграмма: по фазам A, B, C напряжение, ток и их углы
+        /// Векторная диаграмма: по фазам A, B, C напряжение, ток и их углы (пункт как у v2.StateVectItem)
         /// </summary>
         public static StateItem GetItem(int idItem)
         {
-            StateItem item = new StateItem(idItem, 11120, true);
+            StateItem item = v2.StateVectItem.GetItem(idItem, GetVectEventExecute);
             item.NeedOpenSession = false;
-            int viewer = item.AddViewer(new NumberEditor((double)0, (double)0, "F2"));
-
-            StateGroup group = new StateGroup(11120);
-            for (int i = 0; i < 4; i++)
-                group.AddValue(11121 + i);
-            for (int f = 0; f < 3; f++)
-            {
-                StateParametr parametr = new StateParametr(11111 + f, -1);
-                for (int i = 0; i < 4; i++)
-                    parametr.AddViewer(viewer);
-                group.AddParametr(parametr);
-            }
-            group.OnGetGroupValue += new StateGroup.GetGroupValueExecute(GetVectEventExecute);
-            item.AddGroup(group);
             return item;
         }
 

@@ -13,8 +13,13 @@ namespace v0
     {
         public static unsafe StateItem GetItem(int idItem)
         {
+            return GetItem(idItem, new p(), GetPkeVoltaEventExecute);
+        }
+
+        // тот же пункт с другим просмотрщиком флагов и чтением (также у dlms_vers_v3.StatePke)
+        internal static unsafe StateItem GetItem(int idItem, FlagListEditor viewer, StateGroup.GetGroupValueExecute getGroupValue)
+        {
             StateItem item = new StateItem(idItem, 11110, true);
-            p viewer = new p();
             for (int i = 0; i < 2; i++)
                 viewer.AddItem(7855 + i, 1);
             item.AddViewer(viewer);
@@ -27,7 +32,7 @@ namespace v0
                 parametr.AddViewer(0);
                 group.AddParametr(parametr);
             }
-            group.OnGetGroupValue += new StateGroup.GetGroupValueExecute(GetPkeVoltaEventExecute);
+            group.OnGetGroupValue += getGroupValue;
             item.AddGroup(group);
             return item;
         }

@@ -1,15 +1,8 @@
 namespace TPO.Config
 {
-    /// <summary>One item of a list editor: the caption shown and the value it stands for.</summary>
-    class EditorListItem
+    /// <summary>One item of a list editor: the caption shown and the value it stands for (aa).</summary>
+    class EditorListItem : aa
     {
-        public int captionID;
-        public long value;
-
-        public EditorListItem(int captionID, long value)
-        {
-            this.captionID = captionID;
-            this.value = value;
-        }
+        public EditorListItem(int captionID, long value) : base(captionID, value) { }
     }
 }

@@ -15,17 +15,10 @@ namespace TPO.Config
             pDesc->value = this.items[itemID].value;
         }
 
-        /// <summary>One relay choice: its caption and the value sent.</summary>
-        class Item
+        /// <summary>One relay choice: its caption and the value sent (aa).</summary>
+        class Item : aa
         {
-            public int captionID;
-            public long value;
-
-            public Item(int captionID, long value)
-            {
-                this.captionID = captionID;
-                this.value = value;
-            }
+            public Item(int captionID, long value) : base(captionID, value) { }
         }
     }
 }
