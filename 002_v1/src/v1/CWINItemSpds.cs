@@ -26,15 +26,7 @@ namespace v1
 
 		private unsafe void InitItem()
 		{
-			int count = (int)ConstS.WINZZ_COUNT + 1;
-			int* wins_ids = stackalloc int[count];
-			int* wins_id = stackalloc int[count];
-			int* wins_defaults = stackalloc int[count];
-			int* wins_bat_defs = stackalloc int[count];
-			int eWinNumGr_ID, epriznak_ID, eShowDef_ID, eShowNDef_ID;
-			CWINTools.AddEditors(this, &eWinNumGr_ID, &epriznak_ID, &eShowDef_ID, &eShowNDef_ID);
-			CWINTools.FillWins(count, wins_ids, wins_id, wins_defaults, wins_bat_defs, eShowDef_ID, eShowNDef_ID);
-			AddWIN(wins_ids, wins_id, wins_defaults, eWinNumGr_ID, epriznak_ID, eShowDef_ID, eShowNDef_ID, wins_bat_defs);
+			CWINTools.InitItem(this, (int)ConstS.WINZZ_COUNT + 1, AddWIN);
 		}
 
 		private unsafe void AddWIN(int* wins_ids, int* wins_id, int* wins_defaults, int eWinNumGr_ID, int epriznak_ID, int eShowDef_ID, int eShowNDef_ID, int* wins_bat_defs)
@@ -99,15 +91,7 @@ namespace v1
 
         private unsafe void InitItem()
         {
-            int count = (int)ConstS.WINZZ_COUNT_MODIFIED;
-            int* wins_ids = stackalloc int[count];
-            int* wins_id = stackalloc int[count];
-            int* wins_defaults = stackalloc int[count];
-            int* wins_bat_defs = stackalloc int[count];
-            int eWinNumGr_ID, epriznak_ID, eShowDef_ID, eShowNDef_ID;
-            CWINTools.AddEditors(this, &eWinNumGr_ID, &epriznak_ID, &eShowDef_ID, &eShowNDef_ID);
-            CWINTools.FillWins(count, wins_ids, wins_id, wins_defaults, wins_bat_defs, eShowDef_ID, eShowNDef_ID);
-            AddWIN(wins_ids, wins_id, wins_defaults, eWinNumGr_ID, epriznak_ID, eShowDef_ID, eShowNDef_ID, wins_bat_defs);
+            CWINTools.InitItem(this, (int)ConstS.WINZZ_COUNT_MODIFIED, AddWIN);
         }
 
         private unsafe void AddWIN(int* wins_ids, int* wins_id, int* wins_defaults, int eWinNumGr_ID, int epriznak_ID, int eShowDef_ID, int eShowNDef_ID, int* wins_bat_defs)
@@ -155,6 +139,21 @@ namespace v1
     // по умолчанию показывается; первое окно показывается всегда
     static class CWINTools
     {
+        public unsafe delegate void AddWINHandler(int* wins_ids, int* wins_id, int* wins_defaults, int eWinNumGr_ID, int epriznak_ID, int eShowDef_ID, int eShowNDef_ID, int* wins_bat_defs);
+
+        // редакторы и count окон пункта, группа окон - addWIN пункта
+        public static unsafe void InitItem(ConfigItem item, int count, AddWINHandler addWIN)
+        {
+            int* wins_ids = stackalloc int[count];
+            int* wins_id = stackalloc int[count];
+            int* wins_defaults = stackalloc int[count];
+            int* wins_bat_defs = stackalloc int[count];
+            int eWinNumGr_ID, epriznak_ID, eShowDef_ID, eShowNDef_ID;
+            AddEditors(item, &eWinNumGr_ID, &epriznak_ID, &eShowDef_ID, &eShowNDef_ID);
+            FillWins(count, wins_ids, wins_id, wins_defaults, wins_bat_defs, eShowDef_ID, eShowNDef_ID);
+            addWIN(wins_ids, wins_id, wins_defaults, eWinNumGr_ID, epriznak_ID, eShowDef_ID, eShowNDef_ID, wins_bat_defs);
+        }
+
         public static unsafe void AddEditors(ConfigItem item, int* eWinNumGr_ID, int* epriznak_ID, int* eShowDef_ID, int* eShowNDef_ID)
         {
             *eWinNumGr_ID = item.AddEditor(new PARAMETER_EDITOR_DESCRIPTION_NUM((long)PARAM_FLAGS.SIGN_NONE, 99));

@@ -96,49 +96,16 @@ namespace v2
                 });
                 if (list.Count == 0)
                     continue;
-                List<GroupTarifsChanels> groups = OldGroupReading.GrouppingByTarifsAndChanels(Session, list);
-                OldGroupReading read = new OldGroupReading();
-                for (int g = 0; g < groups.Count; g++)
-                {
-                    int count = Tools.GetSetBitsCount(groups[g].Tarifs) * Tools.GetSetBitsCount(groups[g].Chanels);
-                    read.AddToList(string.Format("{0}({1})", command(groups[g].Chanels), date(dates[d], groups[g].Tarifs)), count * 12 + 6);
-                }
-                List<string> commands = read.CreateCommandList(OldGroupReading.GetMaxLength(Session));
-                for (int i = 0; i < commands.Count; i++)
-                {
-                    dll.GroupReadIecOld(Session, string.Format("GROUP({0})", commands[i]));
-                    read.GroupValuesIECOld.AddRange(dll.GroupValuesIECOld);
-                }
-
-                Dictionary<string, int> offsets = new Dictionary<string, int>();
-                for (int g = 0; g < groups.Count; g++)
-                {
-                    string key = command(groups[g].Chanels);
-                    int k;
-                    if (!offsets.TryGetValue(key, out k))
-                        k = 0;
-                    for (int mc = 0; mc < 4; mc++)
+                v1.ReadDataArhiv.ReadOldGroup(Session, OldGroupReading.GrouppingByTarifsAndChanels(Session, list), command,
+                    delegate (int tarifs) { return date(dates[d], tarifs); },
+                    delegate (int mc, int t, string value)
                     {
-                        if ((groups[g].Chanels & (1 << mc)) == 0)
-                            continue;
-                        for (int t = 0; t < 6; t++)
+                        for (int i = 0; i < list.Count; i++)
                         {
-                            if ((groups[g].Tarifs & (1 << t)) == 0)
-                                continue;
-                            if (!read.GroupValuesIECOld.IsErrorInValue(key, k))
-                            {
-                                string value = read.GroupValuesIECOld.GetValues(key, k);
-                                for (int i = 0; i < list.Count; i++)
-                                {
-                                    if (list[i].MCID == mc && list[i].TariffID == t)
-                                        ReadDataTools.SetValue(list[i], value);
-                                }
-                            }
-                            k++;
+                            if (list[i].MCID == mc && list[i].TariffID == t)
+                                ReadDataTools.SetValue(list[i], value);
                         }
-                    }
-                    offsets[key] = k;
-                }
+                    });
                 if (bySumm && dates[d] == DTcurr)
                     SetIncomplete(list);
             }

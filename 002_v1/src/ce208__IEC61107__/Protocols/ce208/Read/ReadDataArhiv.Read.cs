@@ -244,19 +244,32 @@ namespace v1
                     });
                     if (list.Count == 0)
                         continue;
-                    ReadOldGroup(Session, OldGroupReading.GrouppingByTarifsAndChanels(Session, list), list, dateInArhiv, energy, dates[d], current, isByDate, pProcessCallBack);
+                    ReadOldGroup(Session, OldGroupReading.GrouppingByTarifsAndChanels(Session, list),
+                        delegate (int chanels) { return Module1.FormatArchiveCommand(dateInArhiv, energy, chanels); },
+                        delegate (int tarifs) { return Module1.FormatArchiveDate(dateInArhiv, dates[d], tarifs); },
+                        delegate (int mc, int t, string value)
+                        {
+                            for (int i = 0; i < list.Count; i++)
+                            {
+                                if (list[i].MCID == mc && list[i].TariffID == t && value.Length > 0)
+                                    SetValueToDayData(value, list[i], current, 1, isByDate, pProcessCallBack);
+                            }
+                        });
                 }
             }
             GetDayDataXXNormal(Session, listNumb, isByDate, maxRetroLength, datas, pProcessCallBack, IsOpenSes, valueType);
         }
 
-        private static unsafe void ReadOldGroup(SESSION Session, List<GroupTarifsChanels> groups, List<CData> datas, DateInArhiv dateInArhiv, EnergyInArhiv energy, DateTime dt, DateTime current, bool isByDate, void* pProcessCallBack)
+        // старое групповое чтение одной даты (также у v2.DataArhiv): по группе тарифов и каналов команда
+        // "{command(маска каналов)}({date(маска тарифов)})", ответ - значения по каналам маски, в каждом по тарифам маски;
+        // значение канала mc тарифа t - в set(mc, t, value)
+        internal static void ReadOldGroup(SESSION Session, List<GroupTarifsChanels> groups, Func<int, string> command, Func<int, string> date, Action<int, int, string> set)
         {
             OldGroupReading read = new OldGroupReading();
             for (int g = 0; g < groups.Count; g++)
             {
                 int count = Tools.GetSetBitsCount(groups[g].Tarifs) * Tools.GetSetBitsCount(groups[g].Chanels);
-                read.AddToList(string.Format("{0}({1})", Module1.FormatArchiveCommand(dateInArhiv, energy, groups[g].Chanels), Module1.FormatArchiveDate(dateInArhiv, dt, groups[g].Tarifs)), count * 12 + 6);
+                read.AddToList(string.Format("{0}({1})", command(groups[g].Chanels), date(groups[g].Tarifs)), count * 12 + 6);
             }
             List<string> commands = read.CreateCommandList(OldGroupReading.GetMaxLength(Session));
             for (int i = 0; i < commands.Count; i++)
@@ -268,7 +281,7 @@ namespace v1
             Dictionary<string, int> offsets = new Dictionary<string, int>();
             for (int g = 0; g < groups.Count; g++)
             {
-                string key = Module1.FormatArchiveCommand(dateInArhiv, energy, groups[g].Chanels);
+                string key = command(groups[g].Chanels);
                 int k;
                 if (!offsets.TryGetValue(key, out k))
                     k = 0;
@@ -281,14 +294,7 @@ namespace v1
                         if ((groups[g].Tarifs & (1 << t)) == 0)
                             continue;
                         if (!read.GroupValuesIECOld.IsErrorInValue(key, k))
-                        {
-                            string value = read.GroupValuesIECOld.GetValues(key, k);
-                            for (int i = 0; i < datas.Count; i++)
-                            {
-                                if (datas[i].MCID == mc && datas[i].TariffID == t && value.Length > 0)
-                                    SetValueToDayData(value, datas[i], current, 1, isByDate, pProcessCallBack);
-                            }
-                        }
+                            set(mc, t, read.GroupValuesIECOld.GetValues(key, k));
                         k++;
                     }
                 }
