@@ -131,38 +131,23 @@ namespace v1
         // значения: 0 - день задан, 1 - дата (dd.MM), 2 - номер графика
         public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            bool ok = IecParamTools.Read(String.Format("EXDAY({0},{1},1)", sender.paramIndex0, ParameterID + 1), out values);
-            SetDay(ok ? values[0] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.ReadRecord("EXDAY", sender, cValueList, ConfigID, GroupID, ParameterID, SetDay);
         }
 
         public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            int k = ParameterID + 1 - firstIndex;
-            bool ok = IecParamTools.GroupRead("EXDAY", out values) && k >= 0 && k < values.Count;
-            SetDay(ok ? values[k] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.SetReadRecord("EXDAY", firstIndex, cValueList, ConfigID, GroupID, ParameterID, SetDay);
         }
 
         public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            string cmd = IecParamTools.WriteCmd("EXDAY", String.Format("{0},{1}", sender.paramIndex0, ParameterID + 1), GetDay(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
-            IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, !IecParamTools.Write(cmd));
+            IecParamTools.WriteRecord("EXDAY", sender, cValueList, ConfigID, GroupID, ParameterID, () => GetDay(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
         }
 
         // Проверка перед записью: у заданного дня есть график
         public unsafe static void BeforeWrite(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            if (GetDay(ConfigID, GroupID, ParameterID, cValueList).isError())
-                IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+            IecParamTools.CheckRecord(cValueList, ConfigID, GroupID, ParameterID, () => GetDay(ConfigID, GroupID, ParameterID, cValueList).isError());
         }
 
         unsafe static void SetDay(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
@@ -422,38 +407,23 @@ namespace v1
         // значения: 0 - дата задана, 1 - день, 2 - месяц, 3 - год, 4 - номер расписания
         public unsafe static void ReadValueSPODES(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            bool ok = IecParamTools.Read(String.Format("EXFIX({0},{1},1)", sender.paramIndex0, ParameterID + 1), out values);
-            SetDaySpodes(ok ? values[0] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.ReadRecord("EXFIX", sender, cValueList, ConfigID, GroupID, ParameterID, SetDaySpodes);
         }
 
         public unsafe static void SetReadValueSPODES(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            int k = ParameterID + 1 - firstIndex;
-            bool ok = IecParamTools.GroupRead("EXFIX", out values) && k >= 0 && k < values.Count;
-            SetDaySpodes(ok ? values[k] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.SetReadRecord("EXFIX", firstIndex, cValueList, ConfigID, GroupID, ParameterID, SetDaySpodes);
         }
 
         public unsafe static void WriteValueSPODES(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            string cmd = IecParamTools.WriteCmd("EXFIX", String.Format("{0},{1}", sender.paramIndex0, ParameterID + 1), GetDaySpodes(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
-            IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, !IecParamTools.Write(cmd));
+            IecParamTools.WriteRecord("EXFIX", sender, cValueList, ConfigID, GroupID, ParameterID, () => GetDaySpodes(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
         }
 
         // Проверка перед записью: у заданной даты есть расписание
         public unsafe static void BeforeWriteSpodes(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            if (GetDaySpodes(ConfigID, GroupID, ParameterID, cValueList).IsError())
-                IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+            IecParamTools.CheckRecord(cValueList, ConfigID, GroupID, ParameterID, () => GetDaySpodes(ConfigID, GroupID, ParameterID, cValueList).IsError());
         }
 
         unsafe static void SetDaySpodes(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
@@ -502,38 +472,23 @@ namespace v1
         // Особые даты EXFIX(d,i): "dd.mm.yy,g"; значения: 0 - дата задана, 1 - дата (dd.MM.yy), 2 - номер графика
         public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            bool ok = IecParamTools.Read(String.Format("EXFIX({0},{1},1)", sender.paramIndex0, ParameterID + 1), out values);
-            SetDay(ok ? values[0] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.ReadRecord("EXFIX", sender, cValueList, ConfigID, GroupID, ParameterID, SetDay);
         }
 
         public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            int k = ParameterID + 1 - firstIndex;
-            bool ok = IecParamTools.GroupRead("EXFIX", out values) && k >= 0 && k < values.Count;
-            SetDay(ok ? values[k] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.SetReadRecord("EXFIX", firstIndex, cValueList, ConfigID, GroupID, ParameterID, SetDay);
         }
 
         public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            string cmd = IecParamTools.WriteCmd("EXFIX", String.Format("{0},{1}", sender.paramIndex0, ParameterID + 1), GetDay(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
-            IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, !IecParamTools.Write(cmd));
+            IecParamTools.WriteRecord("EXFIX", sender, cValueList, ConfigID, GroupID, ParameterID, () => GetDay(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
         }
 
         // Проверка перед записью: у заданной даты есть график
         public unsafe static void BeforeWrite(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            if (GetDay(ConfigID, GroupID, ParameterID, cValueList).IsError())
-                IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+            IecParamTools.CheckRecord(cValueList, ConfigID, GroupID, ParameterID, () => GetDay(ConfigID, GroupID, ParameterID, cValueList).IsError());
         }
 
         unsafe static void SetDay(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)

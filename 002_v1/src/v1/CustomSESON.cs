@@ -151,21 +151,12 @@ namespace v1
         // значения: 0 - сезон задан, 1 - дата начала, 2..8 - графики дней (gr[0..6])
         public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            bool ok = IecParamTools.Read(String.Format("SESON({0},{1},1)", sender.paramIndex0, ParameterID + 1), out values);
-            SetSeson(ok ? values[0] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.ReadRecord("SESON", sender, cValueList, ConfigID, GroupID, ParameterID, SetSeson);
         }
 
         public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            int k = ParameterID + 1 - firstIndex;
-            bool ok = IecParamTools.GroupRead("SESON", out values) && k >= 0 && k < values.Count;
-            SetSeson(ok ? values[k] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.SetReadRecord("SESON", firstIndex, cValueList, ConfigID, GroupID, ParameterID, SetSeson);
         }
 
         public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)

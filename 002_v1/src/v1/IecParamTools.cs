@@ -236,6 +236,48 @@ internal static unsafe class IecParamTools
 	}
 
 	//----------------------------------------------------------------
+	// Запись ParameterID+1 программы sender.paramIndex0 (особые дни EXDAY, EXFIX, сезоны SESON): set заполняет
+	// значения параметра по тексту записи (null - не прочитана)
+	public delegate void RecordSetter(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> list);
+
+	// чтение R: name(программа,запись,1)
+	public static void ReadRecord(string name, ConfigParametr sender, Dictionary<string, IntPtr> list, int ConfigID, int GroupID, int ParameterID, RecordSetter set)
+	{
+		if (!IsParamUsed(list, ConfigID, GroupID, ParameterID))
+			return;
+		List<string> values;
+		bool ok = Read(String.Format("{0}({1},{2},1)", name, sender.paramIndex0, ParameterID + 1), out values);
+		set(ok ? values[0] : null, ConfigID, GroupID, ParameterID, list);
+	}
+
+	// из группового ответа name: записи от firstIndex
+	public static void SetReadRecord(string name, int firstIndex, Dictionary<string, IntPtr> list, int ConfigID, int GroupID, int ParameterID, RecordSetter set)
+	{
+		if (!IsParamUsed(list, ConfigID, GroupID, ParameterID))
+			return;
+		List<string> values;
+		int k = ParameterID + 1 - firstIndex;
+		bool ok = GroupRead(name, out values) && k >= 0 && k < values.Count;
+		set(ok ? values[k] : null, ConfigID, GroupID, ParameterID, list);
+	}
+
+	// запись W: name(программа,запись)(value)
+	public static void WriteRecord(string name, ConfigParametr sender, Dictionary<string, IntPtr> list, int ConfigID, int GroupID, int ParameterID, Func<string> value)
+	{
+		if (!IsParamUsed(list, ConfigID, GroupID, ParameterID))
+			return;
+		string cmd = WriteCmd(name, String.Format("{0},{1}", sender.paramIndex0, ParameterID + 1), value());
+		SetParamError(list, ConfigID, GroupID, ParameterID, !Write(cmd));
+	}
+
+	// проверка перед записью: isError - значения параметра получают признак ошибки
+	public static void CheckRecord(Dictionary<string, IntPtr> list, int ConfigID, int GroupID, int ParameterID, Func<bool> isError)
+	{
+		if (IsParamUsed(list, ConfigID, GroupID, ParameterID) && isError())
+			SetParamError(list, ConfigID, GroupID, ParameterID, true);
+	}
+
+	//----------------------------------------------------------------
 	// Составной параметр: поля через ','
 	public static bool GetFields(string cmd, bool isGroup, out string[] fields, char sep = ',')
 	{
