@@ -79,8 +79,7 @@ namespace dlms_vers_v1
             if (!DlmsConfigTools.IsFirstParam(request))
                 return;
             List<int> parameters = DlmsConfigTools.GetParams(request);
-            DlmsConfigTools.Open(Session);
-            try
+            DlmsConfigTools.RunTable(Session, request, parameters, () =>
             {
                 List<WeekSheduleValue> weeks;
                 List<SesonDlmsValue> sesons = DlmsCalendar.ReadSeasons(Session,
@@ -112,16 +111,7 @@ namespace dlms_vers_v1
                         DlmsConfigTools.SetError(v, false);
                     }
                 }
-            }
-            catch (ce308.ProtocolException)
-            {
-                foreach (int p in parameters)
-                    DlmsConfigTools.SetParamError(request, p, true);
-            }
-            finally
-            {
-                DlmsConfigTools.Close(Session);
-            }
+            });
         }
 
         // The passive seasons as they are, with those of the request put in; then the week table and the season
@@ -133,8 +123,7 @@ namespace dlms_vers_v1
             List<int> used = DlmsConfigTools.GetParams(request).FindAll(p => p < count && DlmsConfigTools.IsParamUsed(request, p));
             if (used.Count == 0)
                 return;
-            DlmsConfigTools.Open(Session);
-            try
+            DlmsConfigTools.RunTable(Session, request, used, () =>
             {
                 List<WeekSheduleValue> weeks;
                 List<SesonDlmsValue> sesons = DlmsCalendar.ReadSeasons(Session, DlmsCalendar.SeasonsPassive, DlmsCalendar.WeeksPassive, true, out weeks);
@@ -165,16 +154,7 @@ namespace dlms_vers_v1
                     && DlmsConfigTools.Set(Session, DlmsCalendar.Obis, DlmsCalendar.ClassId, DlmsCalendar.SeasonsPassive, seasonTable);
                 foreach (int p in used)
                     DlmsConfigTools.SetParamError(request, p, !ok);
-            }
-            catch (ce308.ProtocolException)
-            {
-                foreach (int p in used)
-                    DlmsConfigTools.SetParamError(request, p, true);
-            }
-            finally
-            {
-                DlmsConfigTools.Close(Session);
-            }
+            });
         }
     }
 }

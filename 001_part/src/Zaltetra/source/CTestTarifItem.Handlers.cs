@@ -28,8 +28,7 @@ namespace dlms_vers_v3
             if (!DlmsConfigTools.IsFirstParam(request))
                 return;
             List<int> parameters = DlmsConfigTools.GetParams(request);
-            DlmsConfigTools.Open(Session);
-            try
+            DlmsConfigTools.RunTable(Session, request, parameters, () =>
             {
                 VARVALUE_CS table = DlmsConfigTools.Get(Session, DlmsCalendar.Obis, DlmsCalendar.ClassId, daysAttribute);
                 foreach (int p in parameters)
@@ -43,16 +42,7 @@ namespace dlms_vers_v3
                     }
                     DlmsCalendar.DayToValues(day, request, p, 1);
                 }
-            }
-            catch (ce308.ProtocolException)
-            {
-                foreach (int p in parameters)
-                    DlmsConfigTools.SetParamError(request, p, true);
-            }
-            finally
-            {
-                DlmsConfigTools.Close(Session);
-            }
+            });
         }
 
         // Passive day schedules: those of the request take their places (day_id 0 without switches: removed).
@@ -64,8 +54,7 @@ namespace dlms_vers_v3
             List<int> used = DlmsConfigTools.GetParams(request).FindAll(p => DlmsConfigTools.IsParamUsed(request, p));
             if (used.Count == 0)
                 return;
-            DlmsConfigTools.Open(Session);
-            try
+            DlmsConfigTools.RunTable(Session, request, used, () =>
             {
                 List<VARVALUE_CS> days = new List<VARVALUE_CS>(DlmsConfigTools.Get(Session, DlmsCalendar.Obis, DlmsCalendar.ClassId, DlmsCalendar.DaysPassive).Items);
                 foreach (int p in used)
@@ -81,16 +70,7 @@ namespace dlms_vers_v3
                 bool ok = DlmsConfigTools.Set(Session, DlmsCalendar.Obis, DlmsCalendar.ClassId, DlmsCalendar.DaysPassive, new VARVALUE_CS(DlmsType.Array, days.ToArray()));
                 foreach (int p in used)
                     DlmsConfigTools.SetParamError(request, p, !ok);
-            }
-            catch (ce308.ProtocolException)
-            {
-                foreach (int p in used)
-                    DlmsConfigTools.SetParamError(request, p, true);
-            }
-            finally
-            {
-                DlmsConfigTools.Close(Session);
-            }
+            });
         }
 
         // Passive seasons: those of the request take their places (not in use: removed).
@@ -102,8 +82,7 @@ namespace dlms_vers_v3
             List<int> used = DlmsConfigTools.GetParams(request).FindAll(p => p < CSesParameter.count && DlmsConfigTools.IsParamUsed(request, p));
             if (used.Count == 0)
                 return;
-            DlmsConfigTools.Open(Session);
-            try
+            DlmsConfigTools.RunTable(Session, request, used, () =>
             {
                 DLMSClasses* record = Prot.dll.dlms_GetData(Session, DlmsCalendar.Obis, DlmsCalendar.ClassId, DlmsCalendar.SeasonsPassive);
                 List<SesonDlmsValue> sesons = new List<SesonDlmsValue>();
@@ -133,16 +112,7 @@ namespace dlms_vers_v3
                 bool ok = DlmsConfigTools.Set(Session, DlmsCalendar.Obis, DlmsCalendar.ClassId, DlmsCalendar.SeasonsPassive, table);
                 foreach (int p in used)
                     DlmsConfigTools.SetParamError(request, p, !ok);
-            }
-            catch (ce308.ProtocolException)
-            {
-                foreach (int p in used)
-                    DlmsConfigTools.SetParamError(request, p, true);
-            }
-            finally
-            {
-                DlmsConfigTools.Close(Session);
-            }
+            });
         }
 
         // Passive weeks: those of the request take their places (not in use: removed).
@@ -154,8 +124,7 @@ namespace dlms_vers_v3
             List<int> used = DlmsConfigTools.GetParams(request).FindAll(p => DlmsConfigTools.IsParamUsed(request, p));
             if (used.Count == 0)
                 return;
-            DlmsConfigTools.Open(Session);
-            try
+            DlmsConfigTools.RunTable(Session, request, used, () =>
             {
                 DLMSClasses* record = Prot.dll.dlms_GetData(Session, DlmsCalendar.Obis, DlmsCalendar.ClassId, DlmsCalendar.WeeksPassive);
                 int count = Math.Max(new VARVALUE_CS(record->Variable).Items.Count, used[used.Count - 1] + 1);
@@ -187,16 +156,7 @@ namespace dlms_vers_v3
                 bool ok = DlmsConfigTools.Set(Session, DlmsCalendar.Obis, DlmsCalendar.ClassId, DlmsCalendar.WeeksPassive, table);
                 foreach (int p in used)
                     DlmsConfigTools.SetParamError(request, p, !ok);
-            }
-            catch (ce308.ProtocolException)
-            {
-                foreach (int p in used)
-                    DlmsConfigTools.SetParamError(request, p, true);
-            }
-            finally
-            {
-                DlmsConfigTools.Close(Session);
-            }
+            });
         }
 
         // Season index into the values of parameter index: in use, start, week name.

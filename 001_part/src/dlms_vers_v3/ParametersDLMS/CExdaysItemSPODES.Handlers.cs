@@ -21,8 +21,7 @@ namespace dlms_vers_v3
             if (!DlmsConfigTools.IsFirstParam(request))
                 return;
             List<int> parameters = DlmsConfigTools.GetParams(request);
-            DlmsConfigTools.Open(Session);
-            try
+            DlmsConfigTools.RunTable(Session, request, parameters, () =>
             {
                 VARVALUE_CS table = DlmsConfigTools.Get(Session, Obis, ClassId, 2);
                 foreach (int p in parameters)
@@ -43,16 +42,7 @@ namespace dlms_vers_v3
                         DlmsConfigTools.SetError(v, false);
                     }
                 }
-            }
-            catch (ce308.ProtocolException)
-            {
-                foreach (int p in parameters)
-                    DlmsConfigTools.SetParamError(request, p, true);
-            }
-            finally
-            {
-                DlmsConfigTools.Close(Session);
-            }
+            });
         }
 
         public static unsafe void WriteValueSPODES(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
@@ -63,8 +53,7 @@ namespace dlms_vers_v3
             List<int> used = DlmsConfigTools.GetParams(request).FindAll(p => DlmsConfigTools.IsParamUsed(request, p));
             if (used.Count == 0)
                 return;
-            DlmsConfigTools.Open(Session);
-            try
+            DlmsConfigTools.RunTable(Session, request, used, () =>
             {
                 List<VARVALUE_CS> entries = new List<VARVALUE_CS>(DlmsConfigTools.Get(Session, Obis, ClassId, 2).Items);
                 foreach (int p in used)
@@ -82,16 +71,7 @@ namespace dlms_vers_v3
                 bool ok = DlmsConfigTools.Set(Session, Obis, ClassId, 2, new VARVALUE_CS(DlmsType.Array, entries.ToArray()));
                 foreach (int p in used)
                     DlmsConfigTools.SetParamError(request, p, !ok);
-            }
-            catch (ce308.ProtocolException)
-            {
-                foreach (int p in used)
-                    DlmsConfigTools.SetParamError(request, p, true);
-            }
-            finally
-            {
-                DlmsConfigTools.Close(Session);
-            }
+            });
         }
 
         // A special day in use is refused (its values flagged) without a day schedule or a full date.

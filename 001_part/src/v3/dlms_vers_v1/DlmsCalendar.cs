@@ -111,22 +111,12 @@ namespace dlms_vers_v1
             if (!DlmsConfigTools.IsFirstParam(request))
                 return;
             List<int> parameters = DlmsConfigTools.GetParams(request);
-            DlmsConfigTools.Open(Session);
-            try
+            DlmsConfigTools.RunTable(Session, request, parameters, () =>
             {
                 VARVALUE_CS table = DlmsConfigTools.Get(Session, Obis, ClassId, daysAttribute);
                 foreach (int p in parameters)
                     DayToValues(FindDay(table, p + 1), request, p, 0);
-            }
-            catch (ce308.ProtocolException)
-            {
-                foreach (int p in parameters)
-                    DlmsConfigTools.SetParamError(request, p, true);
-            }
-            finally
-            {
-                DlmsConfigTools.Close(Session);
-            }
+            });
         }
 
         /// <summary>Writes the request's day schedules (parameter p = day_id p + 1) into the passive program; the
@@ -138,8 +128,7 @@ namespace dlms_vers_v1
             List<int> used = DlmsConfigTools.GetParams(request).FindAll(p => DlmsConfigTools.IsParamUsed(request, p));
             if (used.Count == 0)
                 return;
-            DlmsConfigTools.Open(Session);
-            try
+            DlmsConfigTools.RunTable(Session, request, used, () =>
             {
                 List<VARVALUE_CS> days = new List<VARVALUE_CS>(DlmsConfigTools.Get(Session, Obis, ClassId, DaysPassive).Items);
                 foreach (int p in used)
@@ -150,16 +139,7 @@ namespace dlms_vers_v1
                 bool ok = DlmsConfigTools.Set(Session, Obis, ClassId, DaysPassive, new VARVALUE_CS(DlmsType.Array, days.ToArray()));
                 foreach (int p in used)
                     DlmsConfigTools.SetParamError(request, p, !ok);
-            }
-            catch (ce308.ProtocolException)
-            {
-                foreach (int p in used)
-                    DlmsConfigTools.SetParamError(request, p, true);
-            }
-            finally
-            {
-                DlmsConfigTools.Close(Session);
-            }
+            });
         }
 
         //----------------------------------------------------------------

@@ -107,6 +107,28 @@ namespace dlms_vers_v1
             return list.Count > 0 && list[0] == request.ParameterID;
         }
 
+        /// <summary>
+        /// The requests of a table (body) in a DLMS session; when the meter refuses one (ProtocolException), the
+        /// parameters' values are flagged.
+        /// </summary>
+        public static void RunTable(SESSION Session, ConfigRequest request, List<int> parameters, Action body)
+        {
+            Open(Session);
+            try
+            {
+                body();
+            }
+            catch (ce308.ProtocolException)
+            {
+                foreach (int p in parameters)
+                    SetParamError(request, p, true);
+            }
+            finally
+            {
+                Close(Session);
+            }
+        }
+
         //----------------------------------------------------------------
         // Scalar attributes
 

@@ -101,8 +101,7 @@ namespace dlms_vers_v1
             if (!DlmsConfigTools.IsFirstParam(request))
                 return;
             List<int> parameters = DlmsConfigTools.GetParams(request);
-            DlmsConfigTools.Open(Session);
-            try
+            DlmsConfigTools.RunTable(Session, request, parameters, () =>
             {
                 byte[] b = ReadSettings(Session, ActivePrfObis);
                 foreach (int p in parameters)
@@ -116,16 +115,7 @@ namespace dlms_vers_v1
                         DlmsConfigTools.SetError(v, false);
                     }
                 }
-            }
-            catch (ce308.ProtocolException)
-            {
-                foreach (int p in parameters)
-                    DlmsConfigTools.SetParamError(request, p, true);
-            }
-            finally
-            {
-                DlmsConfigTools.Close(Session);
-            }
+            });
         }
 
         private static unsafe void WritePrfValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
@@ -136,8 +126,7 @@ namespace dlms_vers_v1
             List<int> used = DlmsConfigTools.GetParams(request).FindAll(p => p < ChannelCount && DlmsConfigTools.IsParamUsed(request, p));
             if (used.Count == 0)
                 return;
-            DlmsConfigTools.Open(Session);
-            try
+            DlmsConfigTools.RunTable(Session, request, used, () =>
             {
                 byte[] b = ReadSettings(Session, PassivePrfObis);
                 foreach (int p in used)
@@ -152,16 +141,7 @@ namespace dlms_vers_v1
                 bool ok = DlmsConfigTools.Set(Session, PassivePrfObis, 1, 2, new VARVALUE_CS(DlmsType.OctetString, b));
                 foreach (int p in used)
                     DlmsConfigTools.SetParamError(request, p, !ok);
-            }
-            catch (ce308.ProtocolException)
-            {
-                foreach (int p in used)
-                    DlmsConfigTools.SetParamError(request, p, true);
-            }
-            finally
-            {
-                DlmsConfigTools.Close(Session);
-            }
+            });
         }
 
         // A channel is refused (its values flagged) when a value is out of its bits' range.
