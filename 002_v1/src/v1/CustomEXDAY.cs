@@ -152,29 +152,15 @@ namespace v1
 
         unsafe static void SetDay(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
         {
-            ExDate day = null;
-            if (data != null && !IecParamTools.IsErr(data))
+            IecParamTools.SetRecordValues(data, s => new ExDate(s), 3, (v, i, day) =>
             {
-                try { day = new ExDate(data); }
-                catch (FormatException) { }
-                catch (IndexOutOfRangeException) { }
-            }
-            for (int i = 0; i < 3; i++)
-            {
-                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
-                if (!IecParamTools.IsUsed(v))
-                    continue;
-                if ((object)day != null)
-                {
-                    if (i == 0)
-                        v->Value = day.isnull() ? 0 : 1;
-                    else if (i == 1)
-                        IecParamTools.SetDate(v, 2000, day.mm < 1 ? 1 : day.mm, day.dd < 1 ? 1 : day.dd, 0, 0, 0);
-                    else
-                        v->Value = day.gr;
-                }
-                IecParamTools.SetError(v, (object)day == null);
-            }
+                if (i == 0)
+                    v->Value = day.isnull() ? 0 : 1;
+                else if (i == 1)
+                    IecParamTools.SetDate(v, 2000, day.mm < 1 ? 1 : day.mm, day.dd < 1 ? 1 : day.dd, 0, 0, 0);
+                else
+                    v->Value = day.gr;
+            }, cValueList, ConfigID, GroupID, ParameterID);
         }
 
         unsafe static ExDate GetDay(int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
@@ -428,31 +414,17 @@ namespace v1
 
         unsafe static void SetDaySpodes(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
         {
-            v1.ExDateFixedSpodes day = null;
-            if (data != null && !IecParamTools.IsErr(data))
+            IecParamTools.SetRecordValues(data, s => new v1.ExDateFixedSpodes(s), 5, (v, i, day) =>
             {
-                try { day = new v1.ExDateFixedSpodes(data); }
-                catch (FormatException) { }
-                catch (IndexOutOfRangeException) { }
-            }
-            for (int i = 0; i < 5; i++)
-            {
-                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
-                if (!IecParamTools.IsUsed(v))
-                    continue;
-                if ((object)day != null)
+                switch (i)
                 {
-                    switch (i)
-                    {
-                        case 0: v->Value = day.IsNull() ? 0 : 1; break;
-                        case 1: v->Value = day.dd; break;
-                        case 2: v->Value = day.mm; break;
-                        case 3: v->Value = day.yy; break;
-                        default: v->Value = day.gr; break;
-                    }
+                    case 0: v->Value = day.IsNull() ? 0 : 1; break;
+                    case 1: v->Value = day.dd; break;
+                    case 2: v->Value = day.mm; break;
+                    case 3: v->Value = day.yy; break;
+                    default: v->Value = day.gr; break;
                 }
-                IecParamTools.SetError(v, (object)day == null);
-            }
+            }, cValueList, ConfigID, GroupID, ParameterID);
         }
 
         unsafe static v1.ExDateFixedSpodes GetDaySpodes(int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
@@ -493,29 +465,15 @@ namespace v1
 
         unsafe static void SetDay(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
         {
-            v1.ExDateFixed day = null;
-            if (data != null && !IecParamTools.IsErr(data))
+            IecParamTools.SetRecordValues(data, s => new v1.ExDateFixed(s), 3, (v, i, day) =>
             {
-                try { day = new v1.ExDateFixed(data); }
-                catch (FormatException) { }
-                catch (IndexOutOfRangeException) { }
-            }
-            for (int i = 0; i < 3; i++)
-            {
-                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
-                if (!IecParamTools.IsUsed(v))
-                    continue;
-                if ((object)day != null)
-                {
-                    if (i == 0)
-                        v->Value = day.isnull() ? 0 : 1;
-                    else if (i == 1)
-                        IecParamTools.SetDate(v, day.yy, day.mm < 1 ? 1 : day.mm, day.dd < 1 ? 1 : day.dd, 0, 0, 0);
-                    else
-                        v->Value = day.gr;
-                }
-                IecParamTools.SetError(v, (object)day == null);
-            }
+                if (i == 0)
+                    v->Value = day.isnull() ? 0 : 1;
+                else if (i == 1)
+                    IecParamTools.SetDate(v, day.yy, day.mm < 1 ? 1 : day.mm, day.dd < 1 ? 1 : day.dd, 0, 0, 0);
+                else
+                    v->Value = day.gr;
+            }, cValueList, ConfigID, GroupID, ParameterID);
         }
 
         unsafe static v1.ExDateFixed GetDay(int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)

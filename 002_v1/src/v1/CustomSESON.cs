@@ -185,29 +185,15 @@ namespace v1
 
         unsafe static void SetSeson(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
         {
-            SesonValue seson = null;
-            if (data != null && !IecParamTools.IsErr(data))
+            IecParamTools.SetRecordValues(data, s => new SesonValue(s), 9, (v, i, seson) =>
             {
-                try { seson = new SesonValue(data); }
-                catch (FormatException) { }
-                catch (IndexOutOfRangeException) { }
-            }
-            for (int i = 0; i < 9; i++)
-            {
-                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
-                if (!IecParamTools.IsUsed(v))
-                    continue;
-                if (seson != null)
-                {
-                    if (i == 0)
-                        v->Value = seson.isnull() ? 0 : 1;
-                    else if (i == 1)
-                        IecParamTools.SetDate(v, 2000, seson.mm < 1 ? 1 : seson.mm, seson.dd < 1 ? 1 : seson.dd, 0, 0, 0);
-                    else
-                        v->Value = seson.gr[i - 2];
-                }
-                IecParamTools.SetError(v, seson == null);
-            }
+                if (i == 0)
+                    v->Value = seson.isnull() ? 0 : 1;
+                else if (i == 1)
+                    IecParamTools.SetDate(v, 2000, seson.mm < 1 ? 1 : seson.mm, seson.dd < 1 ? 1 : seson.dd, 0, 0, 0);
+                else
+                    v->Value = seson.gr[i - 2];
+            }, cValueList, ConfigID, GroupID, ParameterID);
         }
 
         unsafe static SesonValue GetSeson(int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)

@@ -250,6 +250,30 @@ internal static unsafe class IecParamTools
 		set(ok ? values[0] : null, ConfigID, GroupID, ParameterID, list);
 	}
 
+	// значения параметра по тексту записи data (null, ERR или не разобрана - значения получают признак ошибки):
+	// parse разбирает запись, fill ставит значение i из неё
+	public delegate void RecordValue<T>(VALUE* v, int i, T record);
+
+	public static void SetRecordValues<T>(string data, Func<string, T> parse, int count, RecordValue<T> fill, Dictionary<string, IntPtr> list, int ConfigID, int GroupID, int ParameterID) where T : class
+	{
+		T record = null;
+		if (data != null && !IsErr(data))
+		{
+			try { record = parse(data); }
+			catch (FormatException) { }
+			catch (IndexOutOfRangeException) { }
+		}
+		for (int i = 0; i < count; i++)
+		{
+			VALUE* v = Value(list, ConfigID, GroupID, ParameterID, i);
+			if (!IsUsed(v))
+				continue;
+			if (record != null)
+				fill(v, i, record);
+			SetError(v, record == null);
+		}
+	}
+
 	// из группового ответа name: записи от firstIndex
 	public static void SetReadRecord(string name, int firstIndex, Dictionary<string, IntPtr> list, int ConfigID, int GroupID, int ParameterID, RecordSetter set)
 	{

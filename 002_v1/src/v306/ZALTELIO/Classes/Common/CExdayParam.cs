@@ -14,31 +14,18 @@ namespace v2
 			if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
 				return;
 			List<string> values;
-			ExDate day = null;
-			if (IecParamTools.Read(String.Format("EXDAY({0})", ParameterID + 1), out values))
+			bool ok = IecParamTools.Read(String.Format("EXDAY({0})", ParameterID + 1), out values);
+			IecParamTools.SetRecordValues(ok ? values[0] : null, s => new ExDate(s), 4, (v, i, day) =>
 			{
-				try { day = new ExDate(values[0]); }
-				catch (FormatException) { }
-				catch (IndexOutOfRangeException) { }
-			}
-			for (int i = 0; i < 4; i++)
-			{
-				VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
-				if (!IecParamTools.IsUsed(v))
-					continue;
-				if ((object)day != null)
-				{
-					if (i == 0)
-						v->Value = day.isnull() ? 0 : 1;
-					else if (i == 1)
-						IecParamTools.SetDate(v, 2000, day.mm < 1 ? 1 : day.mm, day.dd < 1 ? 1 : day.dd, 0, 0, 0);
-					else if (i == 2)
-						v->Value = day.gr;
-					else
-						v->Value = day.workDay ? 1 : 0;
-				}
-				IecParamTools.SetError(v, (object)day == null);
-			}
+				if (i == 0)
+					v->Value = day.isnull() ? 0 : 1;
+				else if (i == 1)
+					IecParamTools.SetDate(v, 2000, day.mm < 1 ? 1 : day.mm, day.dd < 1 ? 1 : day.dd, 0, 0, 0);
+				else if (i == 2)
+					v->Value = day.gr;
+				else
+					v->Value = day.workDay ? 1 : 0;
+			}, cValueList, ConfigID, GroupID, ParameterID);
 		}
 
 		public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)

@@ -17,29 +17,16 @@ namespace v2
 			if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
 				return;
 			List<string> values;
-			SesonValue seson = null;
-			if (IecParamTools.Read(String.Format("SESON({0})", ParameterID + 1), out values))
+			bool ok = IecParamTools.Read(String.Format("SESON({0})", ParameterID + 1), out values);
+			IecParamTools.SetRecordValues(ok ? values[0] : null, s => new SesonValue(s), 9, (v, i, seson) =>
 			{
-				try { seson = new SesonValue(values[0]); }
-				catch (FormatException) { }
-				catch (IndexOutOfRangeException) { }
-			}
-			for (int i = 0; i < 9; i++)
-			{
-				VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
-				if (!IecParamTools.IsUsed(v))
-					continue;
-				if (seson != null)
-				{
-					if (i == 0)
-						v->Value = seson.isnull() ? 0 : 1;
-					else if (i == 1)
-						IecParamTools.SetDate(v, 2000, seson.mm < 1 ? 1 : seson.mm, seson.dd < 1 ? 1 : seson.dd, 0, 0, 0);
-					else
-						v->Value = seson.gr[i - 2];
-				}
-				IecParamTools.SetError(v, seson == null);
-			}
+				if (i == 0)
+					v->Value = seson.isnull() ? 0 : 1;
+				else if (i == 1)
+					IecParamTools.SetDate(v, 2000, seson.mm < 1 ? 1 : seson.mm, seson.dd < 1 ? 1 : seson.dd, 0, 0, 0);
+				else
+					v->Value = seson.gr[i - 2];
+			}, cValueList, ConfigID, GroupID, ParameterID);
 		}
 
 		public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
