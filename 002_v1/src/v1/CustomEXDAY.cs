@@ -131,65 +131,36 @@ namespace v1
         // значения: 0 - день задан, 1 - дата (dd.MM), 2 - номер графика
         public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            bool ok = IecParamTools.Read(String.Format("EXDAY({0},{1},1)", sender.paramIndex0, ParameterID + 1), out values);
-            SetDay(ok ? values[0] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.ReadRecord("EXDAY", sender, cValueList, ConfigID, GroupID, ParameterID, SetDay);
         }
 
         public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            int k = ParameterID + 1 - firstIndex;
-            bool ok = IecParamTools.GroupRead("EXDAY", out values) && k >= 0 && k < values.Count;
-            SetDay(ok ? values[k] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.SetReadRecord("EXDAY", firstIndex, cValueList, ConfigID, GroupID, ParameterID, SetDay);
         }
 
         public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            string cmd = IecParamTools.WriteCmd("EXDAY", String.Format("{0},{1}", sender.paramIndex0, ParameterID + 1), GetDay(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
-            IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, !IecParamTools.Write(cmd));
+            IecParamTools.WriteRecord("EXDAY", sender, cValueList, ConfigID, GroupID, ParameterID, () => GetDay(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
         }
 
         // Проверка перед записью: у заданного дня есть график
         public unsafe static void BeforeWrite(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            if (GetDay(ConfigID, GroupID, ParameterID, cValueList).isError())
-                IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+            IecParamTools.CheckRecord(cValueList, ConfigID, GroupID, ParameterID, () => GetDay(ConfigID, GroupID, ParameterID, cValueList).isError());
         }
 
         unsafe static void SetDay(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
         {
-            ExDate day = null;
-            if (data != null && !IecParamTools.IsErr(data))
+            IecParamTools.SetRecordValues(data, s => new ExDate(s), 3, (v, i, day) =>
             {
-                try { day = new ExDate(data); }
-                catch (FormatException) { }
-                catch (IndexOutOfRangeException) { }
-            }
-            for (int i = 0; i < 3; i++)
-            {
-                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
-                if (!IecParamTools.IsUsed(v))
-                    continue;
-                if ((object)day != null)
-                {
-                    if (i == 0)
-                        v->Value = day.isnull() ? 0 : 1;
-                    else if (i == 1)
-                        IecParamTools.SetDate(v, 2000, day.mm < 1 ? 1 : day.mm, day.dd < 1 ? 1 : day.dd, 0, 0, 0);
-                    else
-                        v->Value = day.gr;
-                }
-                IecParamTools.SetError(v, (object)day == null);
-            }
+                if (i == 0)
+                    v->Value = day.isnull() ? 0 : 1;
+                else if (i == 1)
+                    IecParamTools.SetDate(v, 2000, day.mm < 1 ? 1 : day.mm, day.dd < 1 ? 1 : day.dd, 0, 0, 0);
+                else
+                    v->Value = day.gr;
+            }, cValueList, ConfigID, GroupID, ParameterID);
         }
 
         unsafe static ExDate GetDay(int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
@@ -422,67 +393,38 @@ namespace v1
         // значения: 0 - дата задана, 1 - день, 2 - месяц, 3 - год, 4 - номер расписания
         public unsafe static void ReadValueSPODES(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            bool ok = IecParamTools.Read(String.Format("EXFIX({0},{1},1)", sender.paramIndex0, ParameterID + 1), out values);
-            SetDaySpodes(ok ? values[0] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.ReadRecord("EXFIX", sender, cValueList, ConfigID, GroupID, ParameterID, SetDaySpodes);
         }
 
         public unsafe static void SetReadValueSPODES(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            int k = ParameterID + 1 - firstIndex;
-            bool ok = IecParamTools.GroupRead("EXFIX", out values) && k >= 0 && k < values.Count;
-            SetDaySpodes(ok ? values[k] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.SetReadRecord("EXFIX", firstIndex, cValueList, ConfigID, GroupID, ParameterID, SetDaySpodes);
         }
 
         public unsafe static void WriteValueSPODES(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            string cmd = IecParamTools.WriteCmd("EXFIX", String.Format("{0},{1}", sender.paramIndex0, ParameterID + 1), GetDaySpodes(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
-            IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, !IecParamTools.Write(cmd));
+            IecParamTools.WriteRecord("EXFIX", sender, cValueList, ConfigID, GroupID, ParameterID, () => GetDaySpodes(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
         }
 
         // Проверка перед записью: у заданной даты есть расписание
         public unsafe static void BeforeWriteSpodes(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            if (GetDaySpodes(ConfigID, GroupID, ParameterID, cValueList).IsError())
-                IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+            IecParamTools.CheckRecord(cValueList, ConfigID, GroupID, ParameterID, () => GetDaySpodes(ConfigID, GroupID, ParameterID, cValueList).IsError());
         }
 
         unsafe static void SetDaySpodes(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
         {
-            v1.ExDateFixedSpodes day = null;
-            if (data != null && !IecParamTools.IsErr(data))
+            IecParamTools.SetRecordValues(data, s => new v1.ExDateFixedSpodes(s), 5, (v, i, day) =>
             {
-                try { day = new v1.ExDateFixedSpodes(data); }
-                catch (FormatException) { }
-                catch (IndexOutOfRangeException) { }
-            }
-            for (int i = 0; i < 5; i++)
-            {
-                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
-                if (!IecParamTools.IsUsed(v))
-                    continue;
-                if ((object)day != null)
+                switch (i)
                 {
-                    switch (i)
-                    {
-                        case 0: v->Value = day.IsNull() ? 0 : 1; break;
-                        case 1: v->Value = day.dd; break;
-                        case 2: v->Value = day.mm; break;
-                        case 3: v->Value = day.yy; break;
-                        default: v->Value = day.gr; break;
-                    }
+                    case 0: v->Value = day.IsNull() ? 0 : 1; break;
+                    case 1: v->Value = day.dd; break;
+                    case 2: v->Value = day.mm; break;
+                    case 3: v->Value = day.yy; break;
+                    default: v->Value = day.gr; break;
                 }
-                IecParamTools.SetError(v, (object)day == null);
-            }
+            }, cValueList, ConfigID, GroupID, ParameterID);
         }
 
         unsafe static v1.ExDateFixedSpodes GetDaySpodes(int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
@@ -502,65 +444,36 @@ namespace v1
         // Особые даты EXFIX(d,i): "dd.mm.yy,g"; значения: 0 - дата задана, 1 - дата (dd.MM.yy), 2 - номер графика
         public unsafe static void ReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            bool ok = IecParamTools.Read(String.Format("EXFIX({0},{1},1)", sender.paramIndex0, ParameterID + 1), out values);
-            SetDay(ok ? values[0] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.ReadRecord("EXFIX", sender, cValueList, ConfigID, GroupID, ParameterID, SetDay);
         }
 
         public unsafe static void SetReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            List<string> values;
-            int k = ParameterID + 1 - firstIndex;
-            bool ok = IecParamTools.GroupRead("EXFIX", out values) && k >= 0 && k < values.Count;
-            SetDay(ok ? values[k] : null, ConfigID, GroupID, ParameterID, cValueList);
+            IecParamTools.SetReadRecord("EXFIX", firstIndex, cValueList, ConfigID, GroupID, ParameterID, SetDay);
         }
 
         public unsafe static void WriteValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            string cmd = IecParamTools.WriteCmd("EXFIX", String.Format("{0},{1}", sender.paramIndex0, ParameterID + 1), GetDay(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
-            IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, !IecParamTools.Write(cmd));
+            IecParamTools.WriteRecord("EXFIX", sender, cValueList, ConfigID, GroupID, ParameterID, () => GetDay(ConfigID, GroupID, ParameterID, cValueList).GetWriteValue());
         }
 
         // Проверка перед записью: у заданной даты есть график
         public unsafe static void BeforeWrite(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack)
         {
-            if (!IecParamTools.IsParamUsed(cValueList, ConfigID, GroupID, ParameterID))
-                return;
-            if (GetDay(ConfigID, GroupID, ParameterID, cValueList).IsError())
-                IecParamTools.SetParamError(cValueList, ConfigID, GroupID, ParameterID, true);
+            IecParamTools.CheckRecord(cValueList, ConfigID, GroupID, ParameterID, () => GetDay(ConfigID, GroupID, ParameterID, cValueList).IsError());
         }
 
         unsafe static void SetDay(string data, int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
         {
-            v1.ExDateFixed day = null;
-            if (data != null && !IecParamTools.IsErr(data))
+            IecParamTools.SetRecordValues(data, s => new v1.ExDateFixed(s), 3, (v, i, day) =>
             {
-                try { day = new v1.ExDateFixed(data); }
-                catch (FormatException) { }
-                catch (IndexOutOfRangeException) { }
-            }
-            for (int i = 0; i < 3; i++)
-            {
-                VALUE* v = ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i);
-                if (!IecParamTools.IsUsed(v))
-                    continue;
-                if ((object)day != null)
-                {
-                    if (i == 0)
-                        v->Value = day.isnull() ? 0 : 1;
-                    else if (i == 1)
-                        IecParamTools.SetDate(v, day.yy, day.mm < 1 ? 1 : day.mm, day.dd < 1 ? 1 : day.dd, 0, 0, 0);
-                    else
-                        v->Value = day.gr;
-                }
-                IecParamTools.SetError(v, (object)day == null);
-            }
+                if (i == 0)
+                    v->Value = day.isnull() ? 0 : 1;
+                else if (i == 1)
+                    IecParamTools.SetDate(v, day.yy, day.mm < 1 ? 1 : day.mm, day.dd < 1 ? 1 : day.dd, 0, 0, 0);
+                else
+                    v->Value = day.gr;
+            }, cValueList, ConfigID, GroupID, ParameterID);
         }
 
         unsafe static v1.ExDateFixed GetDay(int ConfigID, int GroupID, int ParameterID, Dictionary<String, IntPtr> cValueList)
