@@ -518,10 +518,7 @@ unsafe class Program
 		foreach (DATA d in array)
 			Console.WriteLine("  {0} | {1} | {2}: {3}", DateText(d.Time), Caption(mcCaptions[d.MCID]), TariffText(dd, tariffCaptions, d.TariffID), DataText(d.State, d.Value));
 
-		// GetData40 where the item has a handler for it: records by index (1 = the newest period), up to the last index
-		TPO.Data.DataItem dataItem = SupportMeters.GetMeter(device).Meter.Data.GetItem(item);
-		if (typeof(TPO.Data.DataItem).GetField("getData40Handler", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dataItem) == null)
-			return result;
+		// GetData40: records by index (1 = the newest period), up to the last index; printed where the item fills them
 		uint last;
 		Module1.GetDataLastIndex(device, item, &last);
 		List<DATA40> records40 = new List<DATA40>();
@@ -540,6 +537,8 @@ unsafe class Program
 		DATA40[] array40 = records40.ToArray();
 		fixed (DATA40* pData = array40)
 			result |= Check(Module1.GetData40(session, device, pData, (uint)array40.Length, null), "GetData40");
+		if (Array.TrueForAll(array40, d => d.State == unchecked((int)0x80000000)))
+			return result;
 		Console.WriteLine("GetData40 (last index {0}):", last);
 		foreach (DATA40 d in array40)
 			Console.WriteLine("  [{0}] {1} | {2} | {3}: {4}{5}", d.Index, DateText(d.Time), Caption(mcCaptions[d.MCID]), TariffText(dd, tariffCaptions, d.TariffID), DataText(d.State, d.Value), d.OldDataFl ? " (old)" : "");
