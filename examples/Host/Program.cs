@@ -111,6 +111,7 @@ unsafe class Program
 		Module1.GetDllDescription(&caption);
 		Module1.GetDllInfo(&conception);
 		Module1.GetDeviceDllInfo(&deviceType);
+		Check(Module1.SetUserType(0, null, null), "SetUserType");
 		Console.WriteLine("driver type {0}, conception {1}, device type {2}", type, conception, deviceType);
 		Console.WriteLine("description {0}: {1}", caption, Caption(caption));
 		Module1.GetDeviceDescription(&caption, &count);
