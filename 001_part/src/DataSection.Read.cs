@@ -50,6 +50,12 @@ namespace TPO.Data
       if (datas.Count > 0 && this.IsItem(s))
         this.GetItem(s).GetData(Session, datas, pProcessCallBack, &isOpenSes);
 
+      CloseSession(Session, isOpenSes);
+    }
+
+    /// <summary>Закрывает сессию, открытую обработчиками: DLMS (Module1.co) или IEC (isOpenSes)</summary>
+    internal static void CloseSession(SESSION Session, bool isOpenSes)
+    {
       if (Module1.co)
         dlms_vers.Prot.dll.dlms_CloseSession(Session);
       else if (isOpenSes)
@@ -87,10 +93,7 @@ namespace TPO.Data
       if (datas.Count > 0 && this.IsItem(s))
         this.GetItem(s).GetData40(Session, datas, pProcessCallBack, &isOpenSes);
 
-      if (Module1.co)
-        dlms_vers.Prot.dll.dlms_CloseSession(Session);
-      else if (isOpenSes)
-        ce308.Prot.dll.CloseSes();
+      CloseSession(Session, isOpenSes);
     }
   }
 }

@@ -33,7 +33,7 @@ internal partial class Module1
 			bool isOpenSes = false;
 			co = false;
 			SupportMeters.GetMeter(DeviceID).Meter.Data.GetDataInfo(Session, pDataInfo, Count, &isOpenSes);
-			CloseDataSession(Session, isOpenSes);
+			TPO.Data.DataSection.CloseSession(Session, isOpenSes);
 			return 0;
 		}
 		catch (ce308.ProtocolException e)
@@ -49,25 +49,12 @@ internal partial class Module1
 			bool isOpenSes = false;
 			co = false;
 			SupportMeters.GetMeter(DeviceID).Meter.Data.GetMCInfo(Session, pMCInfo, Count, pProcessCallBack, &isOpenSes);
-			CloseDataSession(Session, isOpenSes);
+			TPO.Data.DataSection.CloseSession(Session, isOpenSes);
 			return 0;
 		}
 		catch (ce308.ProtocolException e)
 		{
 			return e.Code;
-		}
-	}
-
-	// the session a data handler opened: DLMS (Module1.co) or IEC
-	static void CloseDataSession(SESSION Session, bool isOpenSes)
-	{
-		if (co)
-		{
-			dlms_vers.Prot.dll.dlms_CloseSession(Session);
-		}
-		else if (isOpenSes)
-		{
-			ce308.Prot.dll.CloseSes();
 		}
 	}
 
