@@ -63,35 +63,10 @@ namespace TPO.Config
 				*IsOpenSes = true;
 			}
 
-			Dictionary<string, string[]> answers = new Dictionary<string, string[]>();
-			string request = "";
-			foreach (string param in toRead)
-			{
-				if (request.Length + param.Length > GROUP_REQUEST_LENGTH)
-				{
-					ReadGroup(Session, request, answers);
-					request = "";
-				}
-				request += param;
-			}
-			if (request.Length > 0)
-				ReadGroup(Session, request, answers);
-			dll.groupValues.Clear();
-			foreach (KeyValuePair<string, string[]> answer in answers)
-				dll.groupValues[answer.Key] = answer.Value;
+			dll.ReadFastWithERR(Session, toRead);
 
 			for (int i = 0; i < groupList.Count; i++)
 				GetGroup(i).SetToReadParam(Session, Action, ConfigID, i, cValueList, pProcessCallBack, IsOpenSes);
-		}
-
-		const int GROUP_REQUEST_LENGTH = 120;
-
-		// один групповой запрос F; ответы копятся (каждый запрос заново заполняет groupValues)
-		internal static void ReadGroup(SESSION Session, string request, Dictionary<string, string[]> answers)
-		{
-			dll.ReadFastWithERR(Session, request);
-			foreach (KeyValuePair<string, string[]> answer in dll.groupValues)
-				answers[answer.Key] = answer.Value;
 		}
 	}
 

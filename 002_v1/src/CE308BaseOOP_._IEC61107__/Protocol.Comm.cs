@@ -248,6 +248,38 @@ namespace ce308
 			this.ReadFastWithERR(readCommands);
 		}
 
+		/// <summary>Group read of many parameters: "F" requests of at most 120 characters (each parameter once);
+		/// groupValues then holds the answers of all of them.</summary>
+		public void ReadFastWithERR(SESSION Session, IEnumerable<string> readCommands) {
+			var answers = new Dictionary<string, string[]>();
+			string request = "";
+			foreach (string command in readCommands) {
+				if (string.IsNullOrEmpty(command) || request.Contains(command)) {
+					continue;
+				}
+				if (request.Length + command.Length > 120) {
+					this.ReadFastInto(Session, request, answers);
+					request = "";
+				}
+				request += command;
+			}
+			if (request.Length > 0) {
+				this.ReadFastInto(Session, request, answers);
+			}
+			this.groupValues.Clear();
+			foreach (KeyValuePair<string, string[]> answer in answers) {
+				this.groupValues[answer.Key] = answer.Value;
+			}
+		}
+
+		// each "F" request fills groupValues anew: its answers are kept in answers
+		private void ReadFastInto(SESSION Session, string request, Dictionary<string, string[]> answers) {
+			this.ReadFastWithERR(Session, request);
+			foreach (KeyValuePair<string, string[]> answer in this.groupValues) {
+				answers[answer.Key] = answer.Value;
+			}
+		}
+
 		/// <summary>Group read "P1()P2(i,n)..." by "F" line: valuesArr gets every value in order and groupValues the
 		/// values by parameter; "ERRnn" values stay (ERR22: the list goes on, ask again from the next index).</summary>
 		public void ReadGroup(SESSION Session, string readCommands) {

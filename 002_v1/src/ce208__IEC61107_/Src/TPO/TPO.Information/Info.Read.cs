@@ -6,8 +6,6 @@ namespace TPO.Information
 {
     partial class Info
     {
-        const int GROUP_REQUEST_LENGTH = 120;
-
         /// <summary>
         /// Пункты информации, запрошенные хостом (по ItemID структур INFO_DESC)
         /// </summary>
@@ -42,26 +40,14 @@ namespace TPO.Information
         {
             List<InfoItem> items = GetRequested(pInfo, Count);
             dll.OpenSesWhithIdentif(Session, true);
-            Dictionary<string, string[]> answers = new Dictionary<string, string[]>();
-            string request = "";
+            List<string> commands = new List<string>();
             foreach (InfoItem item in items)
             {
                 string cmd;
                 item.GetReadParam(&cmd);
-                if (string.IsNullOrEmpty(cmd) || request.Contains(cmd))
-                    continue;
-                if (request.Length + cmd.Length > GROUP_REQUEST_LENGTH)
-                {
-                    TPO.Config.ConfigItem.ReadGroup(Session, request, answers);
-                    request = "";
-                }
-                request += cmd;
+                commands.Add(cmd);
             }
-            if (request.Length > 0)
-                TPO.Config.ConfigItem.ReadGroup(Session, request, answers);
-            dll.groupValues.Clear();
-            foreach (KeyValuePair<string, string[]> answer in answers)
-                dll.groupValues[answer.Key] = answer.Value;
+            dll.ReadFastWithERR(Session, commands);
             for (int i = 0; i < items.Count; i++)
             {
                 if (!items[i].SetReadParam(pInfo[i].pText))
