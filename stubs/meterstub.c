@@ -447,13 +447,18 @@ static void read_one(const char *name, const char *args)
 	snprintf(key, sizeof key, "%s(%s)", name, args);
 	app(name);
 	if ((e = resolve(find(key))) && e->val) { app(e->val); app("\r\n"); return; }
-	if (*args && sscanf(args, "%d,%d", &from, &cnt) != 2) { app("(ERR01)\r\n"); return; }
+	/* "i,n[,...]": the items NAME(i)..; "address,i,n" where the meter keeps NAME(address,i): NAME(address,i).. */
+	const char *r = args;
+	for (const char *s = args; *s; s++) if (*s == ',' && strchr(s + 1, ',')) r = s + 1;
+	snprintf(key, sizeof key, "%s(%.*s%d)", name, (int)(r - args), args, atoi(r));
+	if (r != args && !find(key)) r = args;
+	if (*args && sscanf(r, "%d,%d", &from, &cnt) != 2) { app("(ERR01)\r\n"); return; }
 	for (int i = from; cnt < 0 || i < from + cnt; i++) {
-		snprintf(key, sizeof key, "%s(%d)", name, i);
+		snprintf(key, sizeof key, "%s(%.*s%d)", name, (int)(r - args), args, i);
 		e = resolve(find(key));
 		if (!e || !e->val) { if (!got || cnt >= 0) app("(ERR01)"); break; }
 		int l = (int)strlen(e->val);
-		if (got && used + l > answer_len) { app("(ERR22)"); break; }
+		if (got && cnt < 0 && used + l > answer_len) { app("(ERR22)"); break; }
 		app(e->val);
 		used += l;
 		got++;

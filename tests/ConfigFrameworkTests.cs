@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using TPO.Config;
 using Xunit;
 
@@ -12,6 +13,31 @@ public unsafe class ConfigFrameworkTests
 		Assert.True(ConfigSection.IsKeyValueContane(key, 12, 3, -1, -1));
 		Assert.True(ConfigSection.IsKeyValueContane(key, -1, -1, 4, 5));
 		Assert.False(ConfigSection.IsKeyValueContane(key, 12, 2, -1, -1));
+	}
+
+	// the host's protocol setting (stand-in protocol DLL): 1 - group read
+	[DllImport(Meter.StandIn)]
+	static extern int SetSetting(int id, int value);
+
+	[Fact]
+	public void GroupReadGivesWhatTheDefaultReadGives()
+	{
+		SESSION session = Meter.Session();
+		SetSetting(0, 1);
+		try
+		{
+			Assert.Equal(6000, Config.Find(Config.Read(session, 10, 44), 0, 0, 0).Value);
+			VALUE[] seasons = Config.Read(session, 1, 173);
+			Assert.Equal(4, Config.Find(seasons, 0, 1, 1).pDateTime->Month);
+			Assert.Equal(3, Config.Find(seasons, 0, 1, 2).Value);
+			VALUE[] control = Config.Read(session, 1, 155);
+			Assert.Equal(0, Config.Find(control, 0, 1, 0).Value);
+			Assert.Equal(1, Config.Find(control, 1, 1, 0).Value);
+		}
+		finally
+		{
+			SetSetting(0, 0);
+		}
 	}
 
 	static EDITOR_DESC Editor(int device, int item, int group, int param, int value, out int editor)

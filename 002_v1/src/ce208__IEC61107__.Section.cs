@@ -50,12 +50,23 @@ namespace TPO.Config
 		}
 
 		//----------------------------------------------------------------
-		// Групповое чтение: параметры всех групп пункта читаются одним запросом F, ответы раздаются параметрам
+		// Групповое чтение: параметры каждой группы пункта читаются запросом F, ответы раздаются параметрам группы
+		// (у двух групп параметр может быть один, с разными адресами: MDENR() и MDENR(1))
 		public unsafe void ExecuteValueReadGroupDLMS(SESSION Session, byte Action, Int32 ConfigID, Dictionary<string, System.IntPtr> cValueList, void* pProcessCallBack, bool* IsOpenSes)
 		{
-			List<string> toRead = new List<string>();
+			List<List<string>> toRead = new List<List<string>>();
 			for (int i = 0; i < groupList.Count; i++)
-				toRead.AddRange(GetGroup(i).GetToReadParam(Session, Action, ConfigID, i, cValueList, pProcessCallBack, IsOpenSes));
+				toRead.Add(GetGroup(i).GetToReadParam(Session, Action, ConfigID, i, cValueList, pProcessCallBack, IsOpenSes));
+
+			// пункты счетчиков DLMS (001_part) не называют параметров для группового чтения: они читаются по одному,
+			// как пункт с OldGroup
+			if (toRead.TrueForAll(cmds => cmds.Count == 0))
+			{
+				OldGroup = true;
+				ExecuteValue(Session, Action, ConfigID, cValueList, pProcessCallBack, IsOpenSes);
+				OldGroup = false;
+				return;
+			}
 
 			if (!*IsOpenSes)
 			{
@@ -63,10 +74,11 @@ namespace TPO.Config
 				*IsOpenSes = true;
 			}
 
-			dll.ReadFastWithERR(Session, toRead);
-
 			for (int i = 0; i < groupList.Count; i++)
+			{
+				dll.ReadFastWithERR(Session, toRead[i]);
 				GetGroup(i).SetToReadParam(Session, Action, ConfigID, i, cValueList, pProcessCallBack, IsOpenSes);
+			}
 		}
 	}
 
