@@ -247,39 +247,35 @@ unsafe private void GetQualData(SESSION Session, List<CData> datas, void* pProce
                 Session, datas, pProcessCallBack, IsOpenSes);
             GetDLMSDatasByGroupMCID40(new string[] { "1.0.61.7.0.255" }, 0, 3, 3,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.2.7.0.255" }, 0, 4, 4,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.3.7.0.255" }, 0, 4, 4,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.3.7.0.255" }, 0, 5, 5,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.23.7.0.255" }, 0, 5, 5,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.23.7.0.255" }, 0, 6, 6,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.43.7.0.255" }, 0, 6, 6,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.43.7.0.255" }, 0, 7, 7,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.63.7.0.255" }, 0, 7, 7,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.63.7.0.255" }, 0, 8, 8,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.31.7.0.255" }, 0, 8, 8,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.4.7.0.255" }, 0, 9, 9,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.51.7.0.255" }, 0, 9, 9,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.31.7.0.255" }, 0, 10, 10,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.71.7.0.255" }, 0, 10, 10,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.51.7.0.255" }, 0, 11, 11,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.32.7.0.255" }, 0, 11, 11,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.71.7.0.255" }, 0, 12, 12,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.52.7.0.255" }, 0, 12, 12,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.32.7.0.255" }, 0, 13, 13,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.72.7.0.255" }, 0, 13, 13,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.52.7.0.255" }, 0, 14, 14,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.13.7.0.255" }, 0, 14, 14,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.72.7.0.255" }, 0, 15, 15,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.33.7.0.255" }, 0, 15, 15,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.13.7.0.255" }, 0, 16, 16,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.53.7.0.255" }, 0, 16, 16,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.33.7.0.255" }, 0, 17, 17,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.73.7.0.255" }, 0, 17, 17,
                 Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.53.7.0.255" }, 0, 18, 18,
-                Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.73.7.0.255" }, 0, 19, 19,
-                Session, datas, pProcessCallBack, IsOpenSes);
-            GetDLMSDatasByGroupMCID40(new string[] { "1.0.14.7.0.255" }, 0, 20, 20,
+            GetDLMSDatasByGroupMCID40(new string[] { "1.0.14.7.0.255" }, 0, 18, 18,
                 Session, datas, pProcessCallBack, IsOpenSes);
 
             DateTime DT = ReadDataTools.GetCurrentDTTime(Session);
@@ -333,6 +329,12 @@ unsafe private void GetQualData(SESSION Session, List<CData> datas, void* pProce
                 Session, datas, pProcessCallBack, IsOpenSes);
             GetDLMSDatasByGroupMCID(new string[] { "1.0.14.7.0.255" }, 0, 20, 20,
                 Session, datas, pProcessCallBack, IsOpenSes);
+
+            DateTime DT = ReadDataTools.GetCurrentDTTime(Session);
+            for (int i = 0; i < datas.Count; i++)
+            {
+                datas[i].DT = DT;
+            }
         }
 
         unsafe private void GetQualData308smp_40(SESSION Session, List<CData40> datas, void* pProcessCallBack, bool* IsOpenSes)
