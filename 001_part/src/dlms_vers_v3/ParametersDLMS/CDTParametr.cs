@@ -36,6 +36,11 @@ namespace dlms_vers_v3
             try
             {
                 byte[] b = DlmsConfigTools.Get(Session, ClockObis, ClockClass, sender.paramIndex0).Bytes;
+                if (b == null || b.Length < 12)
+                {
+                    DlmsConfigTools.SetError(v, true);
+                    return;
+                }
                 int value = b[sender.paramIndex1];
                 if (sender.paramIndex1 == DayByte && value >= 0xFD)
                     value = 0;
