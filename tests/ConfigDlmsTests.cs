@@ -28,6 +28,12 @@ public unsafe class ConfigDlmsTests
 		VALUE[] back = Config.Read(session, 9, 98);
 		Assert.Equal(30, Config.Find(back, 0, 0, 2).pDateTime->Minute);
 		Assert.Equal(3, Config.Find(back, 0, 0, 3).Value);
+		graph[2].pDateTime->Hour = 8;
+		graph[2].pDateTime->Minute = 0;
+		graph[3].Value = 0;
+		Config.Execute(session, 9, 1, graph);
+		Assert.Equal(1, graph[3].Error);
+		Assert.Equal(6, Config.Find(Config.Read(session, 9, 98), 0, 0, 2).pDateTime->Hour);
 	}
 
 	[Fact]

@@ -28,7 +28,7 @@ namespace dlms_vers_v1
         [return: MarshalAs(UnmanagedType.U1)]
         public bool isError()
         {
-            return hh != 0 && mm != 0 && tt == 0;
+            return (hh != 0 || mm != 0) && tt == 0;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]

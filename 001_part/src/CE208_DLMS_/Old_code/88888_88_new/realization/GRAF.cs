@@ -48,7 +48,7 @@ namespace dlms_vers_v1
         }
         public bool isError()
         {
-            return (this.hh != 0 && this.mm != 0 && this.tt == 0) ? true : false;
+            return ((this.hh != 0 || this.mm != 0) && this.tt == 0) ? true : false;
 
         }
         public static bool operator ==(GRAF x, GRAF y)
