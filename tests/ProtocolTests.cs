@@ -24,6 +24,8 @@ public unsafe class ProtocolTests
 		Prot.dll.Read("LST01(2,3)");
 		Assert.Equal(new[] { "13.05.24", "12.05.24", "11.05.24" }, Prot.dll.valuesArr.ToArray());
 		Prot.dll.CloseSes();
+		Prot.dll.ConvertAnswer("LST01(13.05.24)(12.05");
+		Assert.Equal(new[] { "13.05.24", "12.05" }, Prot.dll.valuesArr.ToArray());
 	}
 
 	[Fact]

@@ -170,7 +170,7 @@ namespace ce308
 					continue;
 				}
 				var values = new List<string>();
-				for (int i = open; i >= 0 && i < line.Length; i = line.IndexOf('(', i)) {
+				for (int i = open; i >= 0 && i < line.Length; i = i < 0 ? -1 : line.IndexOf('(', i)) {
 					int close = line.IndexOf(')', i);
 					values.Add(close < 0 ? line.Substring(i + 1) : line.Substring(i + 1, close - i - 1));
 					i = close < 0 ? -1 : close;
