@@ -396,7 +396,7 @@ namespace TPO
             int result = 0;
 
 
-            for (i = 64; i > 0; i--)
+            for (i = 32; i > 0; i--)
             {
                 if ((value & 0x1) != 0)
                     result++; ;
