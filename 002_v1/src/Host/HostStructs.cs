@@ -273,9 +273,7 @@ public unsafe struct STATE_VALUE
 	[FieldOffset(0)] public int StateID;
 	[FieldOffset(4)] public int GroupID;
 	[FieldOffset(8)] public int ParametrID;
-	[FieldOffset(8)] public int paramID;
 	[FieldOffset(12)] public int ValueID;
-	[FieldOffset(12)] public int valueID;
 	[FieldOffset(16)] public long Value;
 	[FieldOffset(16)] public char* pText;
 	[FieldOffset(16)] public double DoubleValue;

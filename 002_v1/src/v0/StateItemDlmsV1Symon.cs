@@ -113,8 +113,8 @@ namespace v0
                 do
             	{
                     ptr = StateSection.GetValue(values[idx]);
-                    if (ptr->paramID == paramrtrId &&
-                        ptr->valueID == valueId)
+                    if (ptr->ParametrID == paramrtrId &&
+                        ptr->ValueID == valueId)
                         return ptr;
                     idx++;
             	}
