@@ -52,7 +52,7 @@ namespace v1
             if (x == true)
                 return retVal;
 
-            retVal.Add(string.Format("{0}()", sender.paramName));
+            retVal.Add(IecParamTools.Cmd(sender.paramName, sender.paramIndex0));
             return retVal;
         }
         // WEN01/WEN02: значение hex "NAME()" / "NAME(i)"
@@ -86,7 +86,7 @@ namespace v1
             if (x == true)
                 return retVal;
 
-            retVal.Add(string.Format("{0}()", sender.paramName));
+            retVal.Add(IecParamTools.Cmd(sender.paramName, sender.paramIndex0));
             return retVal;
         }
         // WTR01/WTR02: значение hex "NAME()" / "NAME(i)"
