@@ -259,7 +259,7 @@ namespace v1
             p5.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CRCT_1Parametr.SetReadValue);
             p5.AddEditor(eNormClose);
 
-            ChooseEditor dataClockEditor = new ChooseEditor();
+            FlagListEditor dataClockEditor = new FlagListEditor();
             dataClockEditor.AddItem(3141, 1);
             dataClockEditor.AddItem(3142, 1);
             int eDATCL = AddEditor(dataClockEditor);
