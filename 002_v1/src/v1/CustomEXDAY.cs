@@ -111,7 +111,7 @@ namespace v1
             for (int i = 0; i < 16; i++)
             {
 
-                if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, i, 0)->isError() == 1)
+                if (firstIndex == i + 1 && ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, i, 0)->isError() == 1)
                 {
                     firstIndex = i+2;
                     count--;
@@ -196,7 +196,7 @@ namespace v1
             for (int i = 0; i < 16; i++)
             {
 
-                if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, i, 0)->isError() == 1)
+                if (firstIndex == i + 1 && ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, i, 0)->isError() == 1)
                 {
                     firstIndex = i + 2;
                     count--;
@@ -506,7 +506,7 @@ namespace v1
             for (int i = 0; i < 48; i++)
             {
 
-                if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, i, 0)->isError() == 1)
+                if (firstIndex == i + 1 && ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, i, 0)->isError() == 1)
                 {
                     firstIndex = i + 2;
                     count--;
@@ -532,7 +532,7 @@ namespace v1
             for (int i = 0; i < 64; i++)
             {
 
-                if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, i, 0)->isError() == 1)
+                if (firstIndex == i + 1 && ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, i, 0)->isError() == 1)
                 {
                     firstIndex = i + 2;
                     count--;
