@@ -15,6 +15,10 @@ public unsafe class ConfigIecTests
 		Assert.Equal(1.5, Config.Find(clock, 0, 0, 0).DoubleValue);
 		Assert.Equal(0x1E, Config.Find(clock, 2, 2, 0).Value);
 		Assert.Equal(30, Config.Find(Config.Read(session, 5, 144), 1, 0, 0).Value);
+		VALUE[] notAll = Config.Values(1, 172);
+		notAll[10].Error = 1;
+		Assert.Equal(0, Config.Execute(session, 1, 0, notAll));
+		Assert.Equal(10, Config.Find(notAll, 0, 0, 2).pDateTime->Hour);
 	}
 
 	[Fact]

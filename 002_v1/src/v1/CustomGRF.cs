@@ -282,7 +282,7 @@ namespace v1
 
             for (int i = 0; i < 16; i++)
             {
-                if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i * 2)->isError() == 1)
+                if (indexes[ParameterID] == i + 1 && ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i * 2)->isError() == 1)
                 {
                     indexes[ParameterID] = i + 2;
                     counts[ParameterID]--;
@@ -344,7 +344,7 @@ namespace v1
 
             for (int i = 0; i < 12; i++)
             {
-                if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i * 2)->isError() == 1)
+                if (indexes[ParameterID] == i + 1 && ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, i * 2)->isError() == 1)
                 {
                     indexes[ParameterID] = i + 2;
                     counts[ParameterID]--;
