@@ -131,7 +131,7 @@ namespace v1
             for (int i = 0; i < 12; i++)
             {
 
-                if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, i, 0)->isError() == 1)
+                if (firstIndex == i + 1 && ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, i, 0)->isError() == 1)
                 {
                     firstIndex = i + 2;
                     count--;
@@ -236,7 +236,7 @@ namespace v1
             for (int i = 0; i < 12; i++)
             {
 
-                if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, i, 0)->isError() == 1)
+                if (firstIndex == i + 1 && ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, i, 0)->isError() == 1)
                 {
                     firstIndex = i + 2;
                     count--;
