@@ -84,7 +84,7 @@ namespace v2
                 group.AddParametr(parametr);
                 
                 parametr = new ConfigParametr(6510,
-                    2, -1, "IDS_MTISR");
+                    2, -1, "MTISR");
                 parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
                 parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
                 TPO.Config.o timeSendEditor = new TPO.Config.o(2L, 65535L);
