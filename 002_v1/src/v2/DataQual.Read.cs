@@ -84,7 +84,7 @@ namespace v2
                     if (masks[g] != 0 && (masks[g] & (1 << bit)) == 0)
                         continue;
                     // значение k ответа - k-й бит маски по возрастанию
-                    k = 0;
+                    k = masks[g] == 0 ? bit : 0;
                     for (int b = 0; b < bit; b++)
                     {
                         if ((masks[g] & (1 << b)) != 0)
