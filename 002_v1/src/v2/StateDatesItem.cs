@@ -59,11 +59,11 @@ namespace v2
             #endregion
 
             #region Дата и время последних сбросов по профилю мощности
-            StateGroup Facts10 = new StateGroup(2002);
+            StateGroup Facts10 = new StateGroup(2003);
             item.AddGroup(Facts10);
             Facts10.OnGetGroupValue += new StateGroup.GetGroupValueExecute(GetPrfDatesEventExecute);
 
-            StateParametr stateParameter2 = new StateParametr(2002, -1);
+            StateParametr stateParameter2 = new StateParametr(2003, -1);
             Facts10.AddParametr(stateParameter2);
             for (int i = 0; i < 255; i += 1)
             {

@@ -35,10 +35,10 @@ namespace v2
                 parametr_96.AddViewer(viewer);
             }
 
-            StateGroup group_255 = new StateGroup(2002);
+            StateGroup group_255 = new StateGroup(2003);
             stateItem.AddGroup(group_255);
             group_255.OnGetGroupValue += new StateGroup.GetGroupValueExecute(StateDates208IecItem.GetPrfDatesEventExecute);
-            StateParametr parametr2 = new StateParametr(2002, -1);
+            StateParametr parametr2 = new StateParametr(2003, -1);
             group_255.AddParametr(parametr2);
             for (int i = 0; i < 255; i++)
             {
