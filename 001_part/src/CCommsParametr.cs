@@ -83,10 +83,10 @@ namespace dlms_vers_v3
             void InitGeneral()
             {
                 int iEditorProtocol = CreateEditorProtocol();
-                int iEditorTimeOut = AddEditor(new ai(3, 120));
-                int iEditorAdressCom1 = AddEditor(new z(8, 8));
-                int iEditorAdressCom2 = AddEditor(new z(16, 16));
-                int iEditorAdress = AddEditor(new ai(16, 16381));
+                int iEditorTimeOut = AddEditor(new NumbLimitEditor(3, 120));
+                int iEditorAdressCom1 = AddEditor(new TextEditor(8, 8));
+                int iEditorAdressCom2 = AddEditor(new TextEditor(16, 16));
+                int iEditorAdress = AddEditor(new NumbLimitEditor(16, 16381));
                 int iEditorBaudRate = CreateBaudRateEditor();
                 int iEditorBaudRateCom2 = CreateBaudRateEditorCom2();
 
@@ -117,7 +117,7 @@ namespace dlms_vers_v3
 
             private int CreateEditorProtocol()
             {
-                w wEditor = new w();
+                ListEditor wEditor = new ListEditor();
 
                 wEditor.AddItem(4140, 3);
                 wEditor.AddItem(4141, 0);
@@ -130,26 +130,26 @@ namespace dlms_vers_v3
 
             private int CreateEditorTimeOut()
             {
-                return AddEditor(new ai(3, 120));
+                return AddEditor(new NumbLimitEditor(3, 120));
             }
 
             private int CreateEditorPsw32()
             {
-                return AddEditor(new z(8, 8));
+                return AddEditor(new TextEditor(8, 8));
             }
 
             private int CreateEditorPsw48()
             {
-                return AddEditor(new z(16, 16));
+                return AddEditor(new TextEditor(16, 16));
             }
 
             private int CreateEditorAddress()
             {
-                return AddEditor(new ai(16, 16381));
+                return AddEditor(new NumbLimitEditor(16, 16381));
             }
             private int CreateBaudRateEditor()
             {
-                w wEditor = new w();
+                ListEditor wEditor = new ListEditor();
                 for (int n = 0; n <= 6; ++n)
                 {
                     wEditor.AddItem(4170 + n, n);
@@ -160,7 +160,7 @@ namespace dlms_vers_v3
 
             private int CreateBaudRateEditorCom2()
             {
-                w wEditor = new w();
+                ListEditor wEditor = new ListEditor();
                 for (int n = 0; n <= 9; ++n)
                 {
                     wEditor.AddItem(4170 + n, n);
@@ -179,14 +179,14 @@ namespace dlms_vers_v3
                 _item.NeedOpenSession = false;
 
                 //Фазы выключены
-                TPO.Config.v viewC32 = new TPO.Config.v();
+                TPO.Config.FlagListEditor viewC32 = new TPO.Config.FlagListEditor();
                 viewC32.AddItem(10751, 1);
                 viewC32.AddItem(10752, 1);
                 viewC32.AddItem(10753, 1);
                 _item.AddViewer(viewC32);
 
                 //Режим работы реле
-                TPO.Config.v viewStatus = new TPO.Config.v();
+                TPO.Config.FlagListEditor viewStatus = new TPO.Config.FlagListEditor();
                 viewStatus.AddItem(10707, 1);
                 viewStatus.AddItem(10708, 1);
                 viewStatus.AddItem(10709, 1);

@@ -38,7 +38,7 @@ namespace dlms_vers_v2
         public void CreateCommandSection()
         {
             TPO.Command.CommandItem _item = new TPO.Command.CommandItem(9, 3104, true);
-            TPO.Config.w eRelayRLoadSilent = new TPO.Config.w();
+            TPO.Config.ListEditor eRelayRLoadSilent = new TPO.Config.ListEditor();
             eRelayRLoadSilent.AddItem(8106, 0);   //выкл
             eRelayRLoadSilent.AddItem(8105, 1); //вкл
 

@@ -48,20 +48,20 @@ namespace v1
 
 		private void InitProt()
 		{
-			int eBD_ID_INTV = this.AddEditor(new global::TPO.Config.o(2L, 120L));
-			global::TPO.Config.r speedList = new global::TPO.Config.r();
+			int eBD_ID_INTV = this.AddEditor(new global::TPO.Config.NumbLimitEditor(2L, 120L));
+			global::TPO.Config.ListEditor speedList = new global::TPO.Config.ListEditor();
 			int speedCount = (this.numberPort != 3) ? 7 : 10;
 			for (int speed = 0; speed < speedCount; speed++)
 			{
 				speedList.AddItem(4170 + speed, speed);
 			}
 			int eBD_ID_SPEED = this.AddEditor(speedList);
-			int eNPORT_ID = this.AddEditor(new global::TPO.Config.o(0L, 200L));
-			global::TPO.Config.r cdpList = new global::TPO.Config.r();
+			int eNPORT_ID = this.AddEditor(new global::TPO.Config.NumbLimitEditor(0L, 200L));
+			global::TPO.Config.ListEditor cdpList = new global::TPO.Config.ListEditor();
 			cdpList.AddItem(2741, 0L);
 			cdpList.AddItem(2740, 1L);
 			int eCDP_ID = this.AddEditor(cdpList);
-			global::TPO.Config.r portList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor portList = new global::TPO.Config.ListEditor();
 			int portCaption = 4140;
 			uint portCount = 3u;
 			do
@@ -73,22 +73,22 @@ namespace v1
 			while (portCount > 0u);
 			portList.AddItem(4143, 0L);
 			int eBDT_ID_PORT = this.AddEditor(portList);
-			global::TPO.Config.r sizCheckList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor sizCheckList = new global::TPO.Config.ListEditor();
 			sizCheckList.AddItem(4192, 0L);
 			sizCheckList.AddItem(4193, 1L);
 			int eSIZCheck_ID = this.AddEditor(sizCheckList);
-			int eSIZ_ID = this.AddEditor(new global::TPO.Config.o(80L, 60000L));
-			global::TPO.Config.r hiddenList = new global::TPO.Config.r();
+			int eSIZ_ID = this.AddEditor(new global::TPO.Config.NumbLimitEditor(80L, 60000L));
+			global::TPO.Config.ListEditor hiddenList = new global::TPO.Config.ListEditor();
 			hiddenList.AddItem(3321, 0L);
 			hiddenList.AddItem(3322, 1L);
 			this.AddEditor(hiddenList);
-			global::TPO.Config.r fullSpeedList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor fullSpeedList = new global::TPO.Config.ListEditor();
 			for (int speed = 0; speed < 10; speed++)
 			{
 				fullSpeedList.AddItem(4170 + speed, speed);
 			}
 			this.AddEditor(fullSpeedList);
-			int eRange_ID = this.AddEditor(new global::TPO.Config.o(16L, 16381L));
+			int eRange_ID = this.AddEditor(new global::TPO.Config.NumbLimitEditor(16L, 16381L));
 			base.AddGroup(this.CreatePortGroup(this.numberPort, 4120, eBDT_ID_PORT, eBD_ID_INTV, eBD_ID_SPEED, eNPORT_ID, eRange_ID));
 			base.AddGroup(this.CreateCDPGroup(this.numberPort, eCDP_ID));
 			base.AddGroup(this.CreateSIZGroup(eSIZCheck_ID, eSIZ_ID));

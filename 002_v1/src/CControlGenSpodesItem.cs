@@ -9,15 +9,15 @@ namespace v1
 			try
 			{
 				base.Init(idItem, (int)CONF_ID.CF_MDENR, true);
-				global::TPO.Config.r checkList = new global::TPO.Config.r();
+				global::TPO.Config.ListEditor checkList = new global::TPO.Config.ListEditor();
 				checkList.AddItem((int)TARIF_CAPTION.LCTLB_MAIN_PROG, 0L);
 				checkList.AddItem((int)TARIF_CAPTION.LCTLB_MAIN_PROG - 1, 1L);
 				int checkEditorId = this.AddEditor(checkList);
-				global::TPO.Config.r energyList = new global::TPO.Config.r();
+				global::TPO.Config.ListEditor energyList = new global::TPO.Config.ListEditor();
 				energyList.AddItem((int)TARIF_CAPTION.LCTLB_ENERG, 0L);
 				energyList.AddItem((int)TARIF_CAPTION.LCTLB_ENERG + 1, 1L);
 				int energyEditorId = this.AddEditor(energyList);
-				global::TPO.Config.r heapList = new global::TPO.Config.r();
+				global::TPO.Config.ListEditor heapList = new global::TPO.Config.ListEditor();
 				for (int i = 0; i < 11; i++)
 				{
 					heapList.AddItem((int)TARIF_CAPTION.HCL0 + i, i);

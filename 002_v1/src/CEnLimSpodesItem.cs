@@ -23,7 +23,7 @@ namespace v1
 
 		public void InitBuff()
 		{
-			int lenEditorId = this.AddEditor(new global::TPO.Config.n(0.0, 9999.999, "F3"));
+			int lenEditorId = this.AddEditor(new global::TPO.Config.NumberEditor(0.0, 9999.999, "F3"));
 			global::TPO.Config.ConfigGroup lenGroup = new global::TPO.Config.ConfigGroup((int)CAPTION.ELC);
 			lenGroup.isOneBefore = true;
 			lenGroup.isStopByGroup = true;
@@ -46,7 +46,7 @@ namespace v1
 			while (count > 0u);
 			base.AddGroup(lenGroup);
 
-			int byteEditorId = this.AddEditor(new global::TPO.Config.o(0L, 255L));
+			int byteEditorId = this.AddEditor(new global::TPO.Config.NumbLimitEditor(0L, 255L));
 			global::TPO.Config.ConfigGroup perceGroup = new global::TPO.Config.ConfigGroup((int)CAPTION.PERCE);
 			perceGroup.AddValue((int)FormData.HLIMITE);
 			global::TPO.Config.ConfigParametr perce = new global::TPO.Config.ConfigParametr((int)COMAND.PERCE, 2, -1, "PERCE", -1);

@@ -9,7 +9,7 @@ namespace v1
 			{
 				this.tarificationNumb = tarificationNumb;
 				base.Init(ID, 2173, true);
-				global::TPO.Config.r scheduleList = new global::TPO.Config.r();
+				global::TPO.Config.ListEditor scheduleList = new global::TPO.Config.ListEditor();
 				scheduleList.AddItem(4276, 0L);
 				int scheduleCaption = 310;
 				uint scheduleCount = 32u;
@@ -22,7 +22,7 @@ namespace v1
 				while (scheduleCount > 0u);
 				int scheduleEditorId = this.AddEditor(scheduleList);
 				int checkEditorId = this.AddEditor(new global::TPO.Config.CheckEditor());
-				global::TPO.Config.r dayList = new global::TPO.Config.r();
+				global::TPO.Config.ListEditor dayList = new global::TPO.Config.ListEditor();
 				dayList.AddItem(4276, 0L);
 				int dayCaption = 32502;
 				uint dayCount = 31u;
@@ -35,7 +35,7 @@ namespace v1
 				while (dayCount > 0u);
 				dayList.AddItem(4270, 255L);
 				int dayEditorId = this.AddEditor(dayList);
-				global::TPO.Config.r monthList = new global::TPO.Config.r();
+				global::TPO.Config.ListEditor monthList = new global::TPO.Config.ListEditor();
 				monthList.AddItem(4276, 0L);
 				int monthCaption = 1640;
 				uint monthCount = 12u;
@@ -48,7 +48,7 @@ namespace v1
 				while (monthCount > 0u);
 				monthList.AddItem(4271, 255L);
 				int monthEditorId = this.AddEditor(monthList);
-				global::TPO.Config.r yearList = new global::TPO.Config.r();
+				global::TPO.Config.ListEditor yearList = new global::TPO.Config.ListEditor();
 				yearList.AddItem(4276, 0L);
 				yearList.AddItem(4272, 255L);
 				int year = 1;

@@ -24,11 +24,11 @@ namespace v1
 
 		private void InitBuff()
 		{
-			global::TPO.Config.r checkList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor checkList = new global::TPO.Config.ListEditor();
 			checkList.AddItem((int)TARIF_CAPTION.LCTLB_MAIN_PROG, 0L);
 			checkList.AddItem((int)TARIF_CAPTION.LCTLB_MAIN_PROG - 1, 1L);
 			int checkEditorId = this.AddEditor(checkList);
-			global::TPO.Config.r taverList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor taverList = new global::TPO.Config.ListEditor();
 			int[] taverMinutes = { 3, 5, 10, 15, 30, 60 };
 			int[] taverCaptions = { 9130, 9131, 9132, 9133, 9134, 9136 };
 			for (int i = 0; i < taverMinutes.Length; i++)
@@ -36,19 +36,19 @@ namespace v1
 				taverList.AddItem(taverCaptions[i], taverMinutes[i]);
 			}
 			int taverEditorId = this.AddEditor(taverList);
-			global::TPO.Config.r onOffList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor onOffList = new global::TPO.Config.ListEditor();
 			onOffList.AddItem(5508, 0L);
 			onOffList.AddItem(5507, 1L);
 			int onOffEditorId = this.AddEditor(onOffList);
-			global::TPO.Config.r zoneList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor zoneList = new global::TPO.Config.ListEditor();
 			for (int i = 0; i < 3; i++)
 			{
 				zoneList.AddItem((int)FormData.dLZN + i, i);
 			}
 			int zoneEditorId = this.AddEditor(zoneList);
 			int timeEditorId = this.AddEditor(new global::TPO.Config.DateTimeEditor("HH:mm"));
-			int lnzEditorId = this.AddEditor(new global::TPO.Config.n(0.0, 99999.999, "F3"));
-			int byteEditorId = this.AddEditor(new global::TPO.Config.o(0L, 255L));
+			int lnzEditorId = this.AddEditor(new global::TPO.Config.NumberEditor(0.0, 99999.999, "F3"));
+			int byteEditorId = this.AddEditor(new global::TPO.Config.NumbLimitEditor(0L, 255L));
 
 			global::TPO.Config.ConfigGroup limitGroup = new global::TPO.Config.ConfigGroup((int)CAPTION.ENLZ);
 			limitGroup.AddValue((int)FormData.HLIMITE);

@@ -22,8 +22,8 @@ namespace v1
 
 		public void InitBuff()
 		{
-			int cteEditorId = this.AddEditor(new global::TPO.Config.n(0.0, 1000000.0, "F3"));
-			int cenEditorId = this.AddEditor(new global::TPO.Config.n(0.0, 10000000.0, "F2"));
+			int cteEditorId = this.AddEditor(new global::TPO.Config.NumberEditor(0.0, 1000000.0, "F3"));
+			int cenEditorId = this.AddEditor(new global::TPO.Config.NumberEditor(0.0, 10000000.0, "F2"));
 			base.AddGroup(this.CreateGroupCTE(0, cteEditorId, 0, 4312));
 			base.AddGroup(this.CreateGroupCEN(0, cenEditorId, 1, 4313));
 		}

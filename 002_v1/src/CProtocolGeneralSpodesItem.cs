@@ -61,14 +61,14 @@ namespace v1
 
 		private void InitProt()
 		{
-			int eIDPAS_ID = this.AddEditor(new global::TPO.Config.q(0L, 17L));
-			int eADLMS_ID = this.AddEditor(new global::TPO.Config.o(0L, 0x3FFFL));
-			int ePSW_ID = this.AddEditor(new global::TPO.Config.s(0L, 8L));
-			int ePSW_User_ID = this.AddEditor(new global::TPO.Config.s(0L, 8L));
+			int eIDPAS_ID = this.AddEditor(new global::TPO.Config.TextEditor(0L, 17L));
+			int eADLMS_ID = this.AddEditor(new global::TPO.Config.NumbLimitEditor(0L, 0x3FFFL));
+			int ePSW_ID = this.AddEditor(new global::TPO.Config.CPasswordEditor(0L, 8L));
+			int ePSW_User_ID = this.AddEditor(new global::TPO.Config.CPasswordEditor(0L, 8L));
 			base.AddGroup(this.CreateACSESSGroup(eIDPAS_ID, ePSW_ID, eADLMS_ID, ePSW_User_ID));
 
-			int eCMDDI_L_ID = this.AddEditor(new global::TPO.Config.o(0L, 255L));
-			global::TPO.Config.r cmdList = new global::TPO.Config.r();
+			int eCMDDI_L_ID = this.AddEditor(new global::TPO.Config.NumbLimitEditor(0L, 255L));
+			global::TPO.Config.ListEditor cmdList = new global::TPO.Config.ListEditor();
 			cmdList.AddItem(CAPTION_ID.ID_PARAMETER_GENERAL_ACSESS_WRITE1, ConstS.CMDDI_LOCAL_WRITE1);
 			cmdList.AddItem(CAPTION_ID.ID_PARAMETER_GENERAL_ACSESS_WRITE2, ConstS.CMDDI_LOCAL_WRITE2);
 			cmdList.AddItem(CAPTION_ID.ID_PARAMETER_GENERAL_ACSESS_WRITE3, ConstS.CMDDI_LOCAL_WRITE3);

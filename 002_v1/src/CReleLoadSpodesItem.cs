@@ -29,12 +29,12 @@ namespace v1
 			global::TPO.Config.ConfigGroup configGroup = new global::TPO.Config.ConfigGroup(3109);
 			configGroup.AddValue(6002);
 			configGroup.OnBeforeExecuteGroup += new global::TPO.Config.ConfigGroup.ExecuteGroupHandler(global::CRCO4SpodesParametr.CheckReleLoadАvailability);
-			global::TPO.Config.r modeList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor modeList = new global::TPO.Config.ListEditor();
 			modeList.AddItem(3160, 0L);
 			modeList.AddItem(3152, 2L);
 			modeList.AddItem(3153, 3L);
 			int modeEditorId = this.AddEditor(modeList);
-			global::TPO.Config.p flagList = new global::TPO.Config.p();
+			global::TPO.Config.FlagListEditor flagList = new global::TPO.Config.FlagListEditor();
 			flagList.AddItem(3141, 1L);
 			flagList.AddItem(3142, 1L);
 			int flagEditorId = this.AddEditor(flagList);
@@ -60,7 +60,7 @@ namespace v1
 			global::TPO.Config.ConfigGroup configGroup = new global::TPO.Config.ConfigGroup(10635);
 			configGroup.OnBeforeExecuteGroup += new global::TPO.Config.ConfigGroup.ExecuteGroupHandler(global::CRCO4SpodesParametr.CheckReleLoadАvailability);
 			configGroup.AddValue(6002);
-			global::TPO.Config.r algorithmList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor algorithmList = new global::TPO.Config.ListEditor();
 			algorithmList.AddItem(10636, 0L);
 			algorithmList.AddItem(10637, 1L);
 			int algorithmEditorId = this.AddEditor(algorithmList);
@@ -76,7 +76,7 @@ namespace v1
 
 		private global::TPO.Config.ConfigGroup CreateReleEventMatrixGroup()
 		{
-			global::TPO.Config.r eventList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor eventList = new global::TPO.Config.ListEditor();
 			eventList.AddItem(5508, 0L);
 			eventList.AddItem(5507, 1L);
 			int eventEditorId = this.AddEditor(eventList);
@@ -117,7 +117,7 @@ namespace v1
 			global::TPO.Config.ConfigGroup configGroup = new global::TPO.Config.ConfigGroup(3106);
 			configGroup.AddValue(6002);
 			configGroup.OnBeforeExecuteGroup += new global::TPO.Config.ConfigGroup.ExecuteGroupHandler(global::CRCO4SpodesParametr.CheckReleLoadАvailability);
-			global::TPO.Config.r stateList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor stateList = new global::TPO.Config.ListEditor();
 			if (this.relNumb != 3)
 			{
 				stateList.AddItem(3206, 0L);
@@ -131,7 +131,7 @@ namespace v1
 			configParametr.OnSetReadData += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CRCT_1Parametr.SetReadValue);
 			configParametr.AddEditor(stateEditorId);
 			configGroup.AddParametr(configParametr);
-			int rtpEditorId = this.AddEditor(new global::TPO.Config.o(0L, 15L));
+			int rtpEditorId = this.AddEditor(new global::TPO.Config.NumbLimitEditor(0L, 15L));
 			global::TPO.Config.ConfigParametr configParametr2 = new global::TPO.Config.ConfigParametr(3221, 2, -1, "", this.relNumb);
 			configParametr2.OnRead += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CRTPParametrForLoadReley.ReadValue);
 			configParametr2.OnWrite += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CRTPParametrForLoadReley.WriteValue);
@@ -139,7 +139,7 @@ namespace v1
 			configParametr2.OnSetReadData += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CRTPParametrForLoadReley.SetReadValue);
 			configParametr2.AddEditor(rtpEditorId);
 			configGroup.AddParametr(configParametr2);
-			int rtcEditorId = this.AddEditor(new global::TPO.Config.o(0L, 255L));
+			int rtcEditorId = this.AddEditor(new global::TPO.Config.NumbLimitEditor(0L, 255L));
 			global::TPO.Config.ConfigParametr configParametr3 = new global::TPO.Config.ConfigParametr(3222, 2, -1, "RTC", this.relNumb + 1);
 			configParametr3.OnRead += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CHexParametrWithIndex.ReadValue);
 			configParametr3.OnWrite += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CHexParametrWithIndex.WriteValue);
@@ -147,7 +147,7 @@ namespace v1
 			configParametr3.OnSetReadData += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CHexParametrWithIndex.SetReadValue);
 			configParametr3.AddEditor(rtcEditorId);
 			configGroup.AddParametr(configParametr3);
-			int rtdEditorId = this.AddEditor(new global::TPO.Config.o(0L, 255L));
+			int rtdEditorId = this.AddEditor(new global::TPO.Config.NumbLimitEditor(0L, 255L));
 			global::TPO.Config.ConfigParametr configParametr4 = new global::TPO.Config.ConfigParametr(3223, 2, -1, "RTD", this.relNumb + 1);
 			configParametr4.OnRead += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CHexParametrWithIndex.ReadValue);
 			configParametr4.OnWrite += new global::TPO.Config.ConfigParametr.ExecuteValueHandler(global::CHexParametrWithIndex.WriteValue);

@@ -22,20 +22,20 @@ namespace v1
 
 		private void InitGeneral()
 		{
-			global::TPO.Config.r userList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor userList = new global::TPO.Config.ListEditor();
 			int i;
 			for (i = 0; i < 2; i++)
 			{
 				userList.AddItem(952 + i, i);
 			}
 			int userEditorId = this.AddEditor(userList);
-			global::TPO.Config.r secondList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor secondList = new global::TPO.Config.ListEditor();
 			for (i = 0; i < 2; i++)
 			{
 				secondList.AddItem(955 + i, i);
 			}
 			int secondEditorId = this.AddEditor(secondList);
-			global::TPO.Config.r thirdList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor thirdList = new global::TPO.Config.ListEditor();
 			for (i = 0; i < 2; i++)
 			{
 				thirdList.AddItem(958 + i, i);
@@ -65,7 +65,7 @@ namespace v1
 			configGroup.AddParametr(configParametr2);
 			configGroup.AddParametr(configParametr3);
 			base.AddGroup(configGroup);
-			global::TPO.Config.r billingList = new global::TPO.Config.r();
+			global::TPO.Config.ListEditor billingList = new global::TPO.Config.ListEditor();
 			billingList.AddItem(2082, 0L);
 			int billingCaption = 32503;
 			uint billingCount = 27u;

@@ -60,7 +60,7 @@ namespace dlms_vers_v2
         {
             CommandItem cit = new CommandItem(9, 3104, true);
 
-            TPO.Config.w ra_cfg = new w();
+            TPO.Config.ListEditor ra_cfg = new ListEditor();
 
             ra_cfg.AddItem(8106, 0L);
             ra_cfg.AddItem(8105, 1L);

@@ -16,7 +16,7 @@ namespace dlms_vers_v2
                                     true);
             item2.NeedOpenSession = false;
 
-            TPO.Config.v cfg_Rele = new v();
+            TPO.Config.FlagListEditor cfg_Rele = new FlagListEditor();
 
             cfg_Rele.AddItem(8103, 1L);
             cfg_Rele.AddItem(8104, 1L);

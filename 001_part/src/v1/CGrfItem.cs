@@ -24,8 +24,8 @@ namespace dlms_vers_v1
                 DateTimeEditor dateTimeEditor = new DateTimeEditor("HH:mm");
                 dateEditor = AddEditor(dateTimeEditor);
 
-                w wOwner;
-                wOwner = new w();
+                ListEditor wOwner;
+                wOwner = new ListEditor();
                 for (int i = 0; i < 9; i++)
                 {
                     wOwner.AddItem(i + 700, i);

@@ -73,11 +73,11 @@ namespace dlms_vers_v1
 
             int wReleCurrentGroup = Meter.AddTreeItem(3134, true, wRele, SectionType.COMMAND);
             CommandItem item;
-            w wcmdRele;
+            ListEditor wcmdRele;
             for (int i = 1; i <= 4; i++)
             {
                 item = new CommandItem(i + 6, i + 6 + 3094, true);
-                wcmdRele = new w();
+                wcmdRele = new ListEditor();
                 wcmdRele.AddItem(3107, 0);
                 wcmdRele.AddItem(3108, 1);
                 RelayCommandValue valrel = new RelayCommandValue(3134,item.AddEditor(wcmdRele),i);
@@ -86,7 +86,7 @@ namespace dlms_vers_v1
 
             }
             int wReleBtnGroup = Meter.AddTreeItem(3115, true, wRele, SectionType.COMMAND);
-            w wcmdReleBtn = new w();
+            ListEditor wcmdReleBtn = new ListEditor();
             wcmdReleBtn.AddItem(3117, 0);
             wcmdReleBtn.AddItem(3118, 1);
             for (int t = 1; t <= 4; t++)

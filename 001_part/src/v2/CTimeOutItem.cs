@@ -43,7 +43,7 @@ namespace dlms_vers_v2
 
         void InitGeneral()
         {
-            w wProt = new w();
+            ListEditor wProt = new ListEditor();
             for (int i = 0; i < 2; i++)
                 wProt.AddItem(i + 8183, i);
             int eProtID = AddEditor(wProt);

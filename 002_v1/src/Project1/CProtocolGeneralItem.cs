@@ -70,11 +70,11 @@ namespace v1
 
 
 			int eIDPAS_ID =
-				AddEditor(new q(0, 17));
+				AddEditor(new TextEditor(0, 17));
 
 			int eADLMS_ID = AddEditor(new PARAMETER_EDITOR_DESCRIPTION_NUM((long)PARAM_FLAGS.SIGN_SIGN_NONE, ConstS.MINA103LMS, "X4"));
-		int ePSW_ID = AddEditor(new s(0, 9));
-		int ePSW_User_ID = AddEditor(new s(0, ConstS.MAX_SECURE_L_USER - 1));
+		int ePSW_ID = AddEditor(new CPasswordEditor(0, 9));
+		int ePSW_User_ID = AddEditor(new CPasswordEditor(0, ConstS.MAX_SECURE_L_USER - 1));
 
 			AddGroup(CreateACSESSGroup(eIDPAS_ID, ePSW_ID, eADLMS_ID, ePSW_User_ID));
 

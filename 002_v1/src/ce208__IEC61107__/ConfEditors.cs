@@ -1,10 +1,5 @@
 namespace TPO.Config
 {
-    /// <summary>One of a list.</summary>
-    class ListEditor : w
-    {
-    }
-
     /// <summary>Integer in minLimit..maxLimit (a byte of the meter).</summary>
     class ByteEditor : NumbLimitEditor
     {

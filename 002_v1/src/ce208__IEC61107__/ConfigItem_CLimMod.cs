@@ -30,36 +30,36 @@ namespace v1
         {
             int EditorTime = AddEditor(new DateTimeEditor("dd.MM.yy"));
 
-            r activ = new r();
+            ListEditor activ = new ListEditor();
             activ.AddItem(4635, 0);
             activ.AddItem(4636, 1);
             activ.AddItem(4637, 2);
             int activEditor_ID = AddEditor(activ);
 
-            r check = new r();
+            ListEditor check = new ListEditor();
             check.AddItem((int)TARIF_CAPTION.LCTLB_MAIN_PROG, 0);
             check.AddItem((int)TARIF_CAPTION.LCTLB_MAIN_PROG - 1, 1);
             int eCheck_ID = AddEditor(check);
 
-            r taver = new r();
+            ListEditor taver = new ListEditor();
             int[] taverMinutes = { 3, 5, 10, 15, 30, 60 };
             int[] taverCaptions = { 9130, 9131, 9132, 9133, 9134, 9136 };
             for (int i = 0; i < taverMinutes.Length; i++)
                 taver.AddItem(taverCaptions[i], taverMinutes[i]);
             int eTAVER_ID = AddEditor(taver);
 
-            r onOff = new r();
+            ListEditor onOff = new ListEditor();
             onOff.AddItem(5508, 0);
             onOff.AddItem(5507, 1);
             int onOff_ID = AddEditor(onOff);
 
-            r zone = new r();
+            ListEditor zone = new ListEditor();
             for (int i = 0; i < 3; ++i)
                 zone.AddItem((int)FormData.dLZN + i, i);
             int zone_ID = AddEditor(zone);
 
             int time_ID = AddEditor(new DateTimeEditor("HH:mm"));
-            int lnz_ID = AddEditor(new n(0, 99999.999, "F3"));
+            int lnz_ID = AddEditor(new NumberEditor(0, 99999.999, "F3"));
 
             InitLimit();
             AddGroup(CreateGroupTAVER(4305, eTAVER_ID, groupID));

@@ -1,7 +1,7 @@
 namespace TPO.Config
 {
     /// <summary>One of a list; built from captions alone, the items stand for 0, 1, 2, ... in their order.</summary>
-    class ChooseEditor : w
+    class ChooseEditor : ListEditor
     {
         public ChooseEditor()
         {

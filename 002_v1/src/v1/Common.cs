@@ -71,7 +71,7 @@ namespace TPO.COMMON
 	}
 
 	/// <summary>One of a list (items: caption and value; a caption alone stands for its place 0, 1, 2, ...).</summary>
-	class PARAMETER_EDITOR_DESCRIPTION_OR : w
+	class PARAMETER_EDITOR_DESCRIPTION_OR : ListEditor
 	{
 		private int count;
 
@@ -112,7 +112,7 @@ namespace TPO.COMMON
 	}
 
 	/// <summary>One of count texts whose captions follow firstCaptionID; the value is the place 0..count - 1.</summary>
-	class PARAMETER_EDITOR_DESCRIPTION_STR : w
+	class PARAMETER_EDITOR_DESCRIPTION_STR : ListEditor
 	{
 		public PARAMETER_EDITOR_DESCRIPTION_STR(int firstCaptionID, int count)
 		{

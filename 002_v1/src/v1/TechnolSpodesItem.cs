@@ -19,13 +19,13 @@ namespace v1
 		// также у TechnolSpodes307Item
 		internal static void InitGeneral(ConfigItem item, System.Func<int, int, int, int, ConfigGroup> createACSESSGroup)
 		{
-			int eIDPAS_ID = item.AddEditor(new TPO.Config.q(0L, 17L));
-			int ePSW_ID = item.AddEditor(new TPO.Config.s(0L, 8L));
-			int eADLMS_ID = item.AddEditor(new TPO.Config.o(0L, 0x3FFFL));
-			int ePSW_User_ID = item.AddEditor(new TPO.Config.s(0L, 8L));
+			int eIDPAS_ID = item.AddEditor(new TPO.Config.TextEditor(0L, 17L));
+			int ePSW_ID = item.AddEditor(new TPO.Config.CPasswordEditor(0L, 8L));
+			int eADLMS_ID = item.AddEditor(new TPO.Config.NumbLimitEditor(0L, 0x3FFFL));
+			int ePSW_User_ID = item.AddEditor(new TPO.Config.CPasswordEditor(0L, 8L));
 			item.AddGroup(createACSESSGroup(eIDPAS_ID, ePSW_ID, eADLMS_ID, ePSW_User_ID));
 
-			int eQUART_ID = item.AddEditor(new TPO.Config.n(0.0, 10000.0, "F3"));
+			int eQUART_ID = item.AddEditor(new TPO.Config.NumberEditor(0.0, 10000.0, "F3"));
 			ConfigGroup quart = new ConfigGroup(7626);
 			quart.AddValue(6002);
 			ConfigParametr QUART = new ConfigParametr(7626, (byte)2, 1, "QUART", -1);
@@ -37,7 +37,7 @@ namespace v1
 			quart.AddParametr(QUART);
 			item.AddGroup(quart);
 
-			int eCoef_ID = item.AddEditor(new TPO.Config.n(0.0, 100000.0, "F3"));
+			int eCoef_ID = item.AddEditor(new TPO.Config.NumberEditor(0.0, 100000.0, "F3"));
 			ConfigGroup coef = new ConfigGroup(7627);
 			coef.AddValue(0x4BB);
 			coef.AddValue(0x4BC);

@@ -24,7 +24,7 @@ namespace v2
                     2, -1, "MCOND");
                 parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
                 parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
-                TPO.Config.r enumOnOff = new TPO.Config.r();
+                TPO.Config.ListEditor enumOnOff = new TPO.Config.ListEditor();
                 enumOnOff.AddItem(6514, 0L);
                 enumOnOff.AddItem(6515, 1L);
                 int editorIndexParamOnOFF = this.AddEditor(enumOnOff);
@@ -38,7 +38,7 @@ namespace v2
                     2, -1, "MPAPN");
                 parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
                 parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
-                TPO.Config.q apnEditor = new TPO.Config.q(0L, 31L);
+                TPO.Config.TextEditor apnEditor = new TPO.Config.TextEditor(0L, 31L);
                 editorIndexParamOnOFF = this.AddEditor(apnEditor);
                 parametr.AddEditor(editorIndexParamOnOFF);
                 group3.AddParametr(parametr);
@@ -47,7 +47,7 @@ namespace v2
                     2, -1, "MPLOG");
                 parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
                 parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
-                TPO.Config.q loginEditor = new TPO.Config.q(0L, 15L);
+                TPO.Config.TextEditor loginEditor = new TPO.Config.TextEditor(0L, 15L);
                 editorIndexParamOnOFF = this.AddEditor(loginEditor);
                 parametr.AddEditor(editorIndexParamOnOFF);
                 group3.AddParametr(parametr);
@@ -56,7 +56,7 @@ namespace v2
                     2, -1, "MPPAS");
                 parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
                 parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
-                TPO.Config.s passwordEditor = new TPO.Config.s(0L, 15L);
+                TPO.Config.CPasswordEditor passwordEditor = new TPO.Config.CPasswordEditor(0L, 15L);
                 editorIndexParamOnOFF = this.AddEditor(passwordEditor);
                 parametr.AddEditor(editorIndexParamOnOFF);
                 group3.AddParametr(parametr);
@@ -69,7 +69,7 @@ namespace v2
                 parametr.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(BeforeWriteDNSName);
                 parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
                 parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
-                TPO.Config.q dnsNameEditor = new TPO.Config.q(0L, 47L);
+                TPO.Config.TextEditor dnsNameEditor = new TPO.Config.TextEditor(0L, 47L);
                 int maskedTextDNSName = this.AddEditor(dnsNameEditor);
                 parametr.AddEditor(maskedTextDNSName);
                 group.AddParametr(parametr);
@@ -78,7 +78,7 @@ namespace v2
                     2, -1, "MPOSR");
                 parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
                 parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
-                TPO.Config.o portEditor = new TPO.Config.o(0L, 65535L);
+                TPO.Config.NumbLimitEditor portEditor = new TPO.Config.NumbLimitEditor(0L, 65535L);
                 int maskedTextPort = this.AddEditor(portEditor);
                 parametr.AddEditor(maskedTextPort);
                 group.AddParametr(parametr);
@@ -87,7 +87,7 @@ namespace v2
                     2, -1, "MTISR");
                 parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
                 parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
-                TPO.Config.o timeSendEditor = new TPO.Config.o(2L, 65535L);
+                TPO.Config.NumbLimitEditor timeSendEditor = new TPO.Config.NumbLimitEditor(2L, 65535L);
                 int numTimeSend = this.AddEditor(timeSendEditor);
                 parametr.AddEditor(numTimeSend);
                 group.AddParametr(parametr);

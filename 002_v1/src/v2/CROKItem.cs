@@ -37,11 +37,11 @@ namespace v2
                      group2.AddValue(6002);
                      this.AddGroup(group2);
 
-                TPO.Config.o volCurrEditor = new TPO.Config.o(0L, 255L);
+                TPO.Config.NumbLimitEditor volCurrEditor = new TPO.Config.NumbLimitEditor(0L, 255L);
                 int maskeTextVolCurr = this.AddEditor(volCurrEditor);
-                TPO.Config.o amperGistuEditor = new TPO.Config.o(1L, 255L);
+                TPO.Config.NumbLimitEditor amperGistuEditor = new TPO.Config.NumbLimitEditor(1L, 255L);
                 int maskeTextAmperGistu = this.AddEditor(amperGistuEditor);
-                TPO.Config.q enumParamEditor = new TPO.Config.q(0L, 12L);
+                TPO.Config.TextEditor enumParamEditor = new TPO.Config.TextEditor(0L, 12L);
                 int enumParamMaskedText = this.AddEditor(enumParamEditor);
                 int idParameter = 7111;
                 do

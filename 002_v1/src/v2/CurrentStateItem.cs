@@ -22,7 +22,7 @@ namespace v2
             DateTimeEditor dateTimeEditor = new DateTimeEditor("dd.MM.yyyy HH:mm:ss");
             int idViewDateTimeEr = item.AddViewer(dateTimeEditor);
 
-            TPO.Config.n conEditAsDouble0 = new TPO.Config.n(0d, 0d, "F5");
+            TPO.Config.NumberEditor conEditAsDouble0 = new TPO.Config.NumberEditor(0d, 0d, "F5");
             int idViewDouble0 = item.AddViewer(conEditAsDouble0);
 
             #region Текущее состояние

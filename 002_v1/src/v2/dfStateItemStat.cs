@@ -14,7 +14,7 @@ namespace v2
         {
             StateItem item = new StateItem(idItem, 3750, true);
             //Вывод в параграфе "Статус" вьювер выводит полоску
-            TPO.Config.p imageViewer_129 = new TPO.Config.p();
+            TPO.Config.FlagListEditor imageViewer_129 = new TPO.Config.FlagListEditor();
                 for (int j = 0; j < 15-1; j += 1)
                 {
                     imageViewer_129.AddItem(1170 + j, 1);
@@ -22,7 +22,7 @@ namespace v2
             item.AddViewer(imageViewer_129);
 
             //Вывод в параграфе "Статус" вьювер выводит флажки
-            TPO.Config.p imageViewer_11711 = new TPO.Config.p();
+            TPO.Config.FlagListEditor imageViewer_11711 = new TPO.Config.FlagListEditor();
                 imageViewer_11711.AddItem(1190, 1);
                 imageViewer_11711.AddItem(1191,1);
                 imageViewer_11711.AddItem(2205, 1);
@@ -42,7 +42,7 @@ namespace v2
 
 
             // Вывод текущих состояний фаз в параграфе "Статус" вьювер с выводом кода. 
-            TPO.Config.p imageViewer_CPH = new TPO.Config.p();
+            TPO.Config.FlagListEditor imageViewer_CPH = new TPO.Config.FlagListEditor();
             for (int j = 0; j < 12; j++)
             {
                 imageViewer_CPH.AddItem(458 + j, 1);
@@ -61,7 +61,7 @@ namespace v2
 
 
             //Вывод в параграфе "Статус" вьювер выводит  вскрытие
-            TPO.Config.p imageViewer_11711COVER = new TPO.Config.p();
+            TPO.Config.FlagListEditor imageViewer_11711COVER = new TPO.Config.FlagListEditor();
                 for (int j = 0; j < 7; j += 1)
                 {
                     imageViewer_11711COVER.AddItem(481 + j, 1);

@@ -16,7 +16,7 @@ namespace v2
         {
             StateItem item = new StateItem(idItem, 8687, true);
             //вывести сетку тарифного расписания в часах
-            TPO.Config.p Desc3 = new TPO.Config.p();
+            TPO.Config.FlagListEditor Desc3 = new TPO.Config.FlagListEditor();
             for (int j = 0; j < 15; j += 1)
             {
                 Desc3.AddItem(8670 + j, 1);

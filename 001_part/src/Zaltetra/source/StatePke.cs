@@ -15,7 +15,7 @@ namespace dlms_vers_v3
         /// </summary>
         public static StateItem GetItem(int idItem)
         {
-            StateItem item = v0.StateItemPkeVolta.GetItem(idItem, new TPO.Config.v(), GetPkeEventExecute);
+            StateItem item = v0.StateItemPkeVolta.GetItem(idItem, new TPO.Config.FlagListEditor(), GetPkeEventExecute);
             item.NeedOpenSession = false;
             return item;
         }

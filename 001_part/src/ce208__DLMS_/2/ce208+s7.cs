@@ -47,8 +47,8 @@ namespace dlms_vers_v2
         public void CreateCommandSection()
         {
             Command.CommandItem item = new Command.CommandItem(9, 3104, true);
-            Config.w editor;
-            editor = new Config.w(); 
+            Config.ListEditor editor;
+            editor = new Config.ListEditor(); 
             editor.AddItem(8106, 0L);
             editor.AddItem(8105, 1L);
             dlms_vers_v1.RelayLoadSMPCommandValue value = new dlms_vers_v1.RelayLoadSMPCommandValue(3134, item.AddEditor(editor));

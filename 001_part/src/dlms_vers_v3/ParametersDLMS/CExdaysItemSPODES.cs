@@ -1,8 +1,8 @@
 using TPO.Config;
 using dlms_vers;
 using static dlms_vers.Prot;
-using CEditorDay = TPO.Config.w;
-using CEditorTime = TPO.Config.w;
+using CEditorDay = TPO.Config.ListEditor;
+using CEditorTime = TPO.Config.ListEditor;
 
 namespace dlms_vers_v3
 {

@@ -1,8 +1,8 @@
 using TPO.Config;
-using CEditorTime = TPO.Config.w;
-using CEditorDay = TPO.Config.w;
-using CEditorHour = TPO.Config.w;
-using CEditorBool = TPO.Config.w;
+using CEditorTime = TPO.Config.ListEditor;
+using CEditorDay = TPO.Config.ListEditor;
+using CEditorHour = TPO.Config.ListEditor;
+using CEditorBool = TPO.Config.ListEditor;
 
 namespace dlms_vers_v3
 {

@@ -1,20 +1,15 @@
 namespace TPO.Config
 {
     // The editor kinds of the DLMS meters under the names their items use; each is one of the base kinds:
-    // w (one of a list), FlagListEditor (flags), NumbLimitEditor (integer), z (text).
+    // ListEditor (one of a list), FlagListEditor (flags), NumbLimitEditor (integer), TextEditor (text).
 
     /// <summary>One of a list (relay modes, tariffs, seasons).</summary>
-    class DropDownEditor : w
+    class DropDownEditor : ListEditor
     {
     }
 
     /// <summary>One of a list (command choices: relay on/off, button lock).</summary>
-    class ChoiceEditor : w
-    {
-    }
-
-    /// <summary>Flags viewer (relay and phase states).</summary>
-    class v : FlagListEditor
+    class ChoiceEditor : ListEditor
     {
     }
 
@@ -30,19 +25,13 @@ namespace TPO.Config
     }
 
     /// <summary>Text of minLimit..maxLimit characters (week names, limiter texts; as a viewer, state times).</summary>
-    class UnsignedEditor : z
+    class UnsignedEditor : TextEditor
     {
         public UnsignedEditor(long minLimit, long maxLimit) : base(minLimit, maxLimit) { }
     }
 
-    /// <summary>Integer (time-out in seconds, HDLC address).</summary>
-    class ai : NumbLimitEditor
-    {
-        public ai(long minLimit, long maxLimit) : base(minLimit, maxLimit) { }
-    }
-
     /// <summary>Text viewer of minLimit..maxLimit characters.</summary>
-    class Viewer : z
+    class Viewer : TextEditor
     {
         public Viewer(long minLimit, long maxLimit) : base(minLimit, maxLimit) { }
     }

@@ -13,7 +13,7 @@ namespace dlms_vers_v1
                 var ew = new TPO.Config.DateTimeEditor("dd.MM.yy");
                 var dwIdEditor = AddEditor(ew);
 
-                TPO.Config.w week_day = new TPO.Config.w();
+                TPO.Config.ListEditor week_day = new TPO.Config.ListEditor();
                 week_day.AddItem(4635, 0L);
                 week_day.AddItem(4636, 1L);
                 week_day.AddItem(4637, 2L);

@@ -67,7 +67,7 @@ namespace dlms_vers_v1
                 base.Init(ID, 883, true);
                 DateTimeEditor timeEditor = new DateTimeEditor("HH:mm");
                 int timeEditorId = AddEditor(timeEditor);
-                w wEditor = new w();
+                ListEditor wEditor = new ListEditor();
                 for (int j = 0; j < 9; j += 1)
                 {
                     wEditor.AddItem(j + 700, (long)j);

@@ -47,7 +47,7 @@ namespace dlms_vers_v1
             i = 0;
 
             string[] obis_Strid = new string[] { "0.0.20.0.0.255", "0.1.20.0.1.255", "0.0.20.0.1.255" };
-            TPO.Config.w x = new TPO.Config.w();
+            TPO.Config.ListEditor x = new TPO.Config.ListEditor();
             for (i = 0; i < 2; ++i)
             {
                 x.AddItem(i + 8183, i);
@@ -70,8 +70,8 @@ namespace dlms_vers_v1
         private void InitProt()
         {
             int ePSW_User_ID, ePSW_ID;
-            ePSW_ID = AddEditor(new z(1L, 9L));
-            ePSW_User_ID = AddEditor(new z(0L, 9L));
+            ePSW_ID = AddEditor(new TextEditor(1L, 9L));
+            ePSW_User_ID = AddEditor(new TextEditor(0L, 9L));
             AddGroup(CreateCommGroup(20058));
             AddGroup(CreateACSESSGroup(ePSW_ID, ePSW_User_ID));
 

@@ -16,7 +16,7 @@ namespace dlms_vers_v1
                 base.Init(ID, 884, true);
                 DateTimeEditor dateTimeEditor = new DateTimeEditor("dd.MM");
                 int dateEditorId = AddEditor(dateTimeEditor);
-                w wEditor = new w();
+                ListEditor wEditor = new ListEditor();
                 wEditor.AddItem(700, 0L);
                 for (int j = 310; j <= 341; j++)
                     wEditor.AddItem(j, j - 309);

@@ -136,7 +136,7 @@ namespace v1
 
         private unsafe void AddEventGroup()
         {
-            r event_editor = new r();
+            ListEditor event_editor = new ListEditor();
             event_editor.AddItem(5508, 0L);
             event_editor.AddItem(5507, 1L);
 
@@ -187,7 +187,7 @@ namespace v1
 
         private unsafe void InitRele()
         {
-            r rOpenAddEditor = new r();
+            ListEditor rOpenAddEditor = new ListEditor();
             rOpenAddEditor.AddItem(3150, 0);
 
             if (relNumb < 2)
@@ -199,21 +199,21 @@ namespace v1
             rOpenAddEditor.AddItem(3153, 3);
             int rOpenAdd_Editor = AddEditor(rOpenAddEditor);
 
-            r r2 = new r();
+            ListEditor r2 = new ListEditor();
             for (int i = 0; i < 8; i++)
             {
                 r2.AddItem(3170 + i, i);
             }
             int rNum_Editor = AddEditor(r2);
 
-            r r3 = new r();
+            ListEditor r3 = new ListEditor();
             for (int j = 0; j < 3; j++)
             {
                 r3.AddItem(3203 + j, j);
             }
             AddEditor(r3);
 
-            r rAnMcuId_Editor = new r();
+            ListEditor rAnMcuId_Editor = new ListEditor();
             if (relNumb != 3)
             {
                 rAnMcuId_Editor.AddItem(3206, 0);
@@ -222,7 +222,7 @@ namespace v1
             int AnMcuId_Editore = AddEditor(rAnMcuId_Editor);
 
 
-            p pAckRetEditor = new p();
+            FlagListEditor pAckRetEditor = new FlagListEditor();
             pAckRetEditor.AddItem(3141, 1);
             pAckRetEditor.AddItem(3142, 1);
             int AckRet_Editore = AddEditor(pAckRetEditor);
@@ -230,12 +230,12 @@ namespace v1
 
 
 
-            o secondNumberEditor_2 = new o(0, 15);
+            NumbLimitEditor secondNumberEditor_2 = new NumbLimitEditor(0, 15);
             int secondNumber_2Editore = AddEditor(secondNumberEditor_2);
-            o secondNumberEditor_255_2 = new o(0, 255);
+            NumbLimitEditor secondNumberEditor_255_2 = new NumbLimitEditor(0, 255);
             int secondNumberEditor_255_2Editore = AddEditor(secondNumberEditor_255_2);
 
-            o secondNumberEditor_255_1 = new o(0, 255);
+            NumbLimitEditor secondNumberEditor_255_1 = new NumbLimitEditor(0, 255);
             int secondNumberEditor_255_1Editore = AddEditor(secondNumberEditor_255_1);
 
 

@@ -30,33 +30,33 @@ namespace v1
         // Редакторы и группы пункта: подсветка, время усреднения, контроль по энергии, тарифы ЦТЭ/ЦЕН, лимиты LEN
         unsafe private void InitBuff()
         {
-            int eBILNG_ID = AddEditor(new o(0, 255));
+            int eBILNG_ID = AddEditor(new NumbLimitEditor(0, 255));
 
-            r taver = new r();
+            ListEditor taver = new ListEditor();
             int[] taverMinutes = { 3, 5, 10, 15, 30, 60 };
             int[] taverCaptions = { 9130, 9131, 9132, 9133, 9134, 9136 };
             for (int i = 0; i < taverMinutes.Length; i++)
                 taver.AddItem(taverCaptions[i], taverMinutes[i]);
             int eTAVER_ID = AddEditor(taver);
 
-            r check = new r();
+            ListEditor check = new ListEditor();
             check.AddItem((int)TARIF_CAPTION.LCTLB_MAIN_PROG, 0);
             check.AddItem((int)TARIF_CAPTION.LCTLB_MAIN_PROG - 1, 1);
             int eCheck_ID = AddEditor(check);
 
-            r energy = new r();
+            ListEditor energy = new ListEditor();
             energy.AddItem((int)TARIF_CAPTION.LCTLB_ENERG, 0);
             energy.AddItem((int)TARIF_CAPTION.LCTLB_ENERG + 1, 1);
             int eModeEnergy_ID = AddEditor(energy);
 
-            r heap = new r();
+            ListEditor heap = new ListEditor();
             for (int i = 0; i < 11; ++i)
                 heap.AddItem((int)TARIF_CAPTION.HCL0 + i, i);
             int eHeapEnergy_ID = AddEditor(heap);
 
-            int eCTE_ID = AddEditor(new n(0, 1000000, "F3"));
-            int eCEN_ID = AddEditor(new n(0, 10000000, "F2"));
-            int eLEN_ID = AddEditor(new n(0, 9999.999, "F3"));
+            int eCTE_ID = AddEditor(new NumberEditor(0, 1000000, "F3"));
+            int eCEN_ID = AddEditor(new NumberEditor(0, 10000000, "F2"));
+            int eLEN_ID = AddEditor(new NumberEditor(0, 9999.999, "F3"));
 
             AddGroup(CreateGroupBILNG(eBILNG_ID));
             AddGroup(CreateGroupTAVER(eTAVER_ID));

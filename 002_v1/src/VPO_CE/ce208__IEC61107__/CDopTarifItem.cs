@@ -29,7 +29,7 @@ namespace v1
 
         private void InitDop()
         {
-            r re3 = new r();
+            ListEditor re3 = new ListEditor();
             for (int iIndex = (int)TPOParametrEnum.TPOParam_GETAR_1_1; iIndex <= (int)TPOParametrEnum.TPOParam_GETAR_1_8; iIndex++)
             {
                 re3.AddItem(iIndex, iIndex - (int)TPOParametrEnum.TPOParam_GETAR_1_1 + 1);
@@ -37,7 +37,7 @@ namespace v1
 
             int id_GETAR = AddEditor(re3);
 
-            r re = new r();
+            ListEditor re = new ListEditor();
             re.AddItem((int)TPOParametrEnum.TPOParam_EXTAR, 0);
             for (int iIndex = (int)TPOParametrEnum.TPOParam_EXTAR_1; iIndex <= (int)TPOParametrEnum.TPOParam_EXTAR_8; iIndex++)
             {
@@ -46,7 +46,7 @@ namespace v1
 
             int id_EXTAR = AddEditor(re);
 
-            p p = new p();
+            FlagListEditor p = new FlagListEditor();
             for (int iIndex = (int)TPOParametrEnum.TPOParam_MDTAR_1; iIndex <= (int)TPOParametrEnum.TPOParam_MDTAR_3; iIndex++)
             {
                 p.AddItem(iIndex, 1);

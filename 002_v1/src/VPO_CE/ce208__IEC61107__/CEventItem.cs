@@ -64,7 +64,7 @@ namespace v1
 
         unsafe private void InitPred()
         {
-            p p2 = new p();
+            FlagListEditor p2 = new FlagListEditor();
             for (int iIndex = (int)TPOParametrEnum.TPOParam_HHISH1; iIndex <= (int)TPOParametrEnum.TPOParam_HHISH1 + 8; iIndex++)
             {
                 if (iIndex != (int)TPOParametrEnum.TPOParam_HHISH5)
@@ -75,7 +75,7 @@ namespace v1
 
             int id3 = AddEditor(p2);
 
-            r re = new r();
+            ListEditor re = new ListEditor();
             for (int iIndex = (int)TPOParametrEnum.TPOParam_TASEMP1; iIndex <= (int)TPOParametrEnum.TPOParam_TASEBR3; iIndex++)
             {
                 re.AddItem(iIndex, iIndex - (int)TPOParametrEnum.TPOParam_TASEMP1);
@@ -84,7 +84,7 @@ namespace v1
             int id2 = AddEditor(re);
 
 
-            r re4 = new r();
+            ListEditor re4 = new ListEditor();
             for (int iIndex = (int)TPOParametrEnum.TPOParam_DATNAL0; iIndex <= (int)TPOParametrEnum.TPOParam_DATNAL7; iIndex++)
             {
                 re4.AddItem(iIndex, iIndex - (int)TPOParametrEnum.TPOParam_DATNAL0);

@@ -64,7 +64,7 @@ namespace v1
         private void InitDop()
         {
             int id;
-            n e = new n(1, 10000, "F3");
+            NumberEditor e = new NumberEditor(1, 10000, "F3");
             id = AddEditor(e);
             AddGroup(CreateTransfItem(id));
         }

@@ -392,7 +392,7 @@ using TPO.Config;
         	TPO.Config.ConfigGroup configGroup = new TPO.Config.ConfigGroup(2672);
 			AddGroup(configGroup);
             configGroup.AddValue(2688);
-            TPO.Config.r optionStrings = new TPO.Config.r();
+            TPO.Config.ListEditor optionStrings = new TPO.Config.ListEditor();
             optionStrings.AddItem(2741, 0L);
             optionStrings.AddItem(2740, 1L);
             optionStrings.AddItem(2742, 2L);

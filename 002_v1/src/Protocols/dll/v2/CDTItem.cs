@@ -30,7 +30,7 @@ namespace v2
             ConfigParametr parametr1;
             ConfigGroup group1 = new ConfigGroup(0xa28);
             group1.AddValue(0x1772);
-            int num1 = this.AddEditor(new o(-1400L, 1400L));
+            int num1 = this.AddEditor(new NumbLimitEditor(-1400L, 1400L));
             parametr1 = new ConfigParametr(0xa28, 2, -1, "Y_CAL");
             TPO.Config.ConfigParametr.ExecuteValueHandler method;
             method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
@@ -49,19 +49,19 @@ namespace v2
             ConfigParametr parametr3;
             ConfigGroup group1 = new ConfigGroup(0xa29);
             group1.AddValue(0x1772);
-            r r1 = new r();
+            ListEditor r1 = new ListEditor();
             for (int num1 = 0; num1 < 2; num1++)
             {
                 r1.AddItem(num1 + 0x674, (uint) num1);
             }
             int num2 = this.AddEditor(r1);
-            r r2 = new r();
+            ListEditor r2 = new ListEditor();
             for (uint num3 = 0x668; num3 < 0x674; num3 += (uint) 1)
             {
                 r2.AddItem((int) num3, num3 - 0x667);
             }
             int num4 = this.AddEditor(r2);
-            r r3 = new r();
+            ListEditor r3 = new ListEditor();
             for (int num5 = 0; num5 < 0x18; num5++)
             {
                 r3.AddItem(num5 + 0x84c, (uint) num5);

@@ -13,7 +13,7 @@ namespace v2
             {
                 this.Init(idItem, 0x1198, true);
                 this.OldGroup = true;
-                o editor1 = new o(1L, 0x2710L);
+                NumbLimitEditor editor1 = new NumbLimitEditor(1L, 0x2710L);
                 ConfigGroup group1 = new ConfigGroup(0x1198);
                 group1.AddValue(0x1772);
                 int num1 = this.AddEditor(editor1);

@@ -14,7 +14,7 @@ namespace v2
                 this.Init(ID, 0xdb0, true);
                 this.OldGroup = true;
                 this.AddCondiGroup();
-                o editor1 = new o(3L, 60L);
+                NumbLimitEditor editor1 = new NumbLimitEditor(3L, 60L);
                 ConfigParametr parametr1;
                 ConfigGroup group1 = new ConfigGroup(0xac8);
                 this.AddGroup(group1);

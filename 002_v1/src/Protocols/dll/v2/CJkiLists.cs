@@ -37,7 +37,7 @@ namespace v2
             ConfigGroup group1 = new ConfigGroup(0x401);
             this.AddGroup(group1);
             group1.AddValue(0x1774);
-            p q1 = new p();
+            FlagListEditor q1 = new FlagListEditor();
             for (uint num2 = 0x5e6; num2 < 0x5ed; num2 += (uint) 1)
             {
                 q1.AddItem((int) num2, (long) 1L);
@@ -64,7 +64,7 @@ namespace v2
             ConfigGroup group1 = new ConfigGroup(0x402);
             this.AddGroup(group1);
             group1.AddValue(0x1774);
-            r r1 = new r();
+            ListEditor r1 = new ListEditor();
             r1.AddItem(0xab5, 0L);
             r1.AddItem(0x157b, 1L);
             int num2 = this.AddEditor(r1);
@@ -89,7 +89,7 @@ namespace v2
             ConfigGroup group1 = new ConfigGroup(0x403);
             this.AddGroup(group1);
             group1.AddValue(0x1774);
-            r r1 = new r();
+            ListEditor r1 = new ListEditor();
             r1.AddItem(0xab5, 0L);
             r1.AddItem(0x157b, 1L);
             int num2 = this.AddEditor(r1);
@@ -114,7 +114,7 @@ namespace v2
             ConfigGroup group1 = new ConfigGroup(0x404);
             this.AddGroup(group1);
             group1.AddValue(0x1774);
-            p q1 = new p();
+            FlagListEditor q1 = new FlagListEditor();
             for (uint num2 = 0x5e6; num2 < 0x5ec; num2 += (uint) 1)
             {
                 q1.AddItem((int) num2, (long) 1L);
@@ -141,7 +141,7 @@ namespace v2
             ConfigGroup group1 = new ConfigGroup(0x405);
             this.AddGroup(group1);
             group1.AddValue(0x1774);
-            r r1 = new r();
+            ListEditor r1 = new ListEditor();
             r1.AddItem(0xab5, 0L);
             r1.AddItem(0x157b, 1L);
             int num2 = this.AddEditor(r1);
@@ -166,7 +166,7 @@ namespace v2
             ConfigGroup group1 = new ConfigGroup(0x406);
             this.AddGroup(group1);
             group1.AddValue(0x1774);
-            p q1 = new p();
+            FlagListEditor q1 = new FlagListEditor();
             for (uint num2 = 0x5cd; num2 < 0x5d7; num2 += (uint) 1)
             {
                 q1.AddItem((int) num2, (long) 1L);

@@ -15,9 +15,9 @@ namespace v2
             {
                 this.Init(idItem, 0x42a, true);
                 this.OldGroup = true;
-                n editor1 = new n(-999999999.0, 999999999.0, "F5");
+                NumberEditor editor1 = new NumberEditor(-999999999.0, 999999999.0, "F5");
                 int num1 = this.AddEditor(editor1);
-                n editor2 = new n(-999999999.0, 999999999.0);
+                NumberEditor editor2 = new NumberEditor(-999999999.0, 999999999.0);
                 int num2 = this.AddEditor(editor2);
                 for (int num3 = 0; num3 < 2; num3++)
                 {

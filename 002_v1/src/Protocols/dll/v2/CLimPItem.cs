@@ -15,7 +15,7 @@ namespace v2
             {
                 this.Init(idItem, 0x3ee, true);
                 this.OldGroup = true;
-                o editor1 = new o(0L, 0xffL);
+                NumbLimitEditor editor1 = new NumbLimitEditor(0L, 0xffL);
                 int num1 = this.AddEditor(editor1);
                 ConfigGroup group1 = new ConfigGroup(0x456);
                 group1.AddValue(0x458);
@@ -29,7 +29,7 @@ namespace v2
                 parametr2.AddEditor(num1);
                 group1.AddParametr(parametr2);
                 this.AddGroup(group1);
-                n editor2 = new n(0.0, 999999999.0, "F3");
+                NumberEditor editor2 = new NumberEditor(0.0, 999999999.0, "F3");
                 int num2 = this.AddEditor(editor2);
                 for (int num3 = 0; num3 < 2; num3++)
                 {

@@ -14,7 +14,7 @@ namespace v2
                 this.OldGroup = true;
                 ConfigGroup group1 = new ConfigGroup(0x427);
                 group1.AddValue(0x1772);
-                o editor1 = new o(0L, 0xffL);
+                NumbLimitEditor editor1 = new NumbLimitEditor(0L, 0xffL);
                 int num1 = this.AddEditor(editor1);
                 for (int num2 = 0; num2 < 2; num2++)
                 {
@@ -33,7 +33,7 @@ namespace v2
                 ConfigGroup group2 = new ConfigGroup(0x1c98);
                 this.AddGroup(group2);
                 group2.AddValue(0x1772);
-                o editor3 = new o(0L, 0xffffL);
+                NumbLimitEditor editor3 = new NumbLimitEditor(0L, 0xffffL);
                 int num3 = this.AddEditor(editor3);
                 ConfigParametr parametr2 = new ConfigParametr(0x1c99, 2, -1, "LECUP");
                 TPO.Config.ConfigParametr.ExecuteValueHandler method3;
@@ -44,7 +44,7 @@ namespace v2
                 parametr2.OnWrite += method4;
                 parametr2.AddEditor(num3);
                 group2.AddParametr(parametr2);
-                o editor4 = new o(0L, 0xffL);
+                NumbLimitEditor editor4 = new NumbLimitEditor(0L, 0xffL);
                 int num5 = this.AddEditor(editor4);
                 ConfigParametr parametr3 = new ConfigParametr(0x1c9a, 2, -1, "TIMAX");
                 method3 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);

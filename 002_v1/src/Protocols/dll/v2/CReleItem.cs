@@ -22,27 +22,27 @@ namespace v2
                 this.Init(idItem, 3101, true);
                 this.OldGroup = true;
 
-                r modeList = new r();
+                ListEditor modeList = new ListEditor();
                 modeList.AddItem(3150, 0L);
                 modeList.AddItem(3151, 1L);
                 modeList.AddItem(3152, 2L);
                 modeList.AddItem(3153, 3L);
                 int eMode = this.AddEditor(modeList);
-                r eventList = new r();
+                ListEditor eventList = new ListEditor();
                 for (int j = 0; j < 8; j++)
                     eventList.AddItem(3170 + j, j);
                 int eEvent = this.AddEditor(eventList);
-                p flagList = new p();
+                FlagListEditor flagList = new FlagListEditor();
                 flagList.AddItem(3141, 1L);
                 flagList.AddItem(3142, 1L);
                 int eFlags = this.AddEditor(flagList);
-                r contactList = new r();
+                ListEditor contactList = new ListEditor();
                 contactList.AddItem(3206, 0L);
                 contactList.AddItem(3207, 1L);
                 int eContact = this.AddEditor(contactList);
-                int eTime = this.AddEditor(new o(0L, 15L));
-                int eByte = this.AddEditor(new o(0L, 255L));
-                r onOffList = new r();
+                int eTime = this.AddEditor(new NumbLimitEditor(0L, 15L));
+                int eByte = this.AddEditor(new NumbLimitEditor(0L, 255L));
+                ListEditor onOffList = new ListEditor();
                 onOffList.AddItem(5508, 0L);
                 onOffList.AddItem(5507, 1L);
                 int eOnOff = this.AddEditor(onOffList);

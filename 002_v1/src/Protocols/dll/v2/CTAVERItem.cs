@@ -14,7 +14,7 @@ namespace v2
             {
                 this.Init(idItem, 9103, true);
                 this.OldGroup = true;
-                r r1 = new r();
+                ListEditor r1 = new ListEditor();
                 int[] minutes = { 3, 5, 10, 15, 30, 60 };
                 int[] captions = { 9130, 9131, 9132, 9133, 9134, 9136 };
                 for (int num1 = 0; num1 < minutes.Length; num1++)

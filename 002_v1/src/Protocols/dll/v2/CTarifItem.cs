@@ -120,15 +120,15 @@ namespace v2
         {
             int num1;
             int num2;
-            r r1;
+            ListEditor r1;
             int num3, num4;
-            r r2;
+            ListEditor r2;
             CheckEditor editor1;
             DateTimeEditor editor2;
             int num5, num6;
             DateTimeEditor editor3 = new DateTimeEditor("HH:mm");
             num6 = this.AddEditor(editor3);
-            r2 = new r();
+            r2 = new ListEditor();
             for (num1 = 0; num1 < 5; num1++)
             {
                 r2.AddItem(num1 + 700, (uint) num1);
@@ -136,7 +136,7 @@ namespace v2
             num5 = this.AddEditor(r2);
             editor2 = new DateTimeEditor("dd.MM");
             num4 = this.AddEditor(editor2);
-            r1 = new r();
+            r1 = new ListEditor();
             r1.AddItem(700, 0L);
             for (uint num7 = 0x136; num7 < 0x15a; num7 += (uint) 1)
             {

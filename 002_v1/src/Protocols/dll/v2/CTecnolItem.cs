@@ -15,7 +15,7 @@ namespace v2
                 this.Init(idItem, 7600, true);
                 this.OldGroup = true;
 
-                int num1 = this.AddEditor(new n(0.0, 10000.0, "F3"));
+                int num1 = this.AddEditor(new NumberEditor(0.0, 10000.0, "F3"));
                 ConfigGroup group1 = new ConfigGroup(7626);
                 group1.AddValue(0x1772);
                 ConfigParametr parametr1 = new ConfigParametr(7626, 2, 1, "QUART", -1);
@@ -25,7 +25,7 @@ namespace v2
                 group1.AddParametr(parametr1);
                 this.AddGroup(group1);
 
-                int num2 = this.AddEditor(new n(0.0, 100000.0, "F3"));
+                int num2 = this.AddEditor(new NumberEditor(0.0, 100000.0, "F3"));
                 ConfigGroup group2 = new ConfigGroup(7627);
                 group2.AddValue(0x4BB);
                 group2.AddValue(0x4BC);

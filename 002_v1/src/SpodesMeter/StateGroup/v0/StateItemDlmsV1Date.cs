@@ -15,7 +15,7 @@ namespace v0
             StateItem item = new StateItem(idItem, 2000, true);
 
             {
-                q viewer = new q(0, 50);
+                TextEditor viewer = new TextEditor(0, 50);
                 item.AddViewer(viewer);
             }
             {
@@ -102,7 +102,7 @@ namespace v0
             StateItem item = new StateItem(idItem, 2000, true);
 
             {
-                q viewer = new q(0, 50);
+                TextEditor viewer = new TextEditor(0, 50);
                 item.AddViewer(viewer);
             }
             {

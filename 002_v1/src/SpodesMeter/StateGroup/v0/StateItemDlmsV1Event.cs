@@ -21,7 +21,7 @@ namespace v0
                 group.AddValue(7492);
                 group.OnGetGroupValue += new State.StateGroup.GetGroupValueExecute(GetFixedEventExecute);
                 {
-                    ao viewer = new ao();
+                    FlagListEditor viewer = new FlagListEditor();
                     for (int i = 0; i < 32; i++)
                     {
                         viewer.AddItem(5601 + i, 1);

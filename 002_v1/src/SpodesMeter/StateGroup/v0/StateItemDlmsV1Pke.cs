@@ -16,7 +16,7 @@ namespace v0
             group.AddValue(6002);   
             {
 
-                Config.p viewer = new Config.p();
+                Config.FlagListEditor viewer = new Config.FlagListEditor();
                 for (int i = 0; i < 2; i++)
                 {
                     viewer.AddItem(7855 + i, 1);

@@ -13,7 +13,7 @@ namespace v0
     {
         public static unsafe StateItem GetItem(int idItem)
         {
-            return GetItem(idItem, new p(), GetPkeVoltaEventExecute);
+            return GetItem(idItem, new FlagListEditor(), GetPkeVoltaEventExecute);
         }
 
         // тот же пункт с другим просмотрщиком флагов и чтением (также у dlms_vers_v3.StatePke)

@@ -18,7 +18,7 @@ namespace v0
             group.AddValue(6002);
 
             {
-                ap viewer = new ap(-10000000000, 10000000000);
+                DoubleViewer viewer = new DoubleViewer(-10000000000, 10000000000);
                 group.OnGetGroupValue += new State.StateGroup.GetGroupValueExecute(GetFixedEventExecute);
                 item.AddViewer(viewer);
             }

@@ -13,7 +13,7 @@ namespace v0
         {
             StateItem item = new StateItem(idItem, 3850, true);
             {
-                Config.p viewer = new Config.p();
+                Config.FlagListEditor viewer = new Config.FlagListEditor();
                 viewer.AddItem(3851, 1);
                 viewer.AddItem(3852, 1);
                 viewer.AddItem(3854, 1);
@@ -21,13 +21,13 @@ namespace v0
             }
 
             {
-                Config.p viewer = new Config.p();
+                Config.FlagListEditor viewer = new Config.FlagListEditor();
                 viewer.AddItem(3855, 1);
                 viewer.AddItem(3856, 1);
                 viewer.AddItem(3857, 1);
                 item.AddViewer(viewer);
             }
-            item.AddViewer(new Config.q(0, 0));
+            item.AddViewer(new Config.TextEditor(0, 0));
         {
             State.StateGroup group = new TPO.State.StateGroup(3850);
             group.AddValue(3858);

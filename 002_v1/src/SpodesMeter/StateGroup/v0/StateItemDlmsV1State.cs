@@ -15,7 +15,7 @@ namespace v0
             StateItem item = new StateItem(idItem, 3750, true);
 
             {
-                Config.p viewer = new Config.p();
+                Config.FlagListEditor viewer = new Config.FlagListEditor();
                 for (int i = 0; i < 56; i++)
                 {
                     viewer.AddItem(3751 + i, 1);

@@ -14,7 +14,7 @@ namespace v0
             StateItem item = new StateItem(idItem, 2008, true);
 
             {
-                Config.p viewer = new Config.p();
+                Config.FlagListEditor viewer = new Config.FlagListEditor();
                 for (int i = 0; i < 13; i++)
                 {
                     viewer.AddItem(3751 + i, 1);
@@ -35,7 +35,7 @@ namespace v0
         }
         private static ConfigEditor CreateStringEditor()
         {
-            return new TPO.Config.q(0, 0);
+            return new TPO.Config.TextEditor(0, 0);
         }
 
         /// <summary>

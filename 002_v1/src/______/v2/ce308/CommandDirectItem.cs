@@ -22,7 +22,7 @@ namespace v2
         public static CommandItem GetDirectButtonItem()
         {
             CommandItem item = new CommandItem(440, 1251, true);
-            w editor = new w();
+            ListEditor editor = new ListEditor();
             editor.AddItem(3107, 0L);
             editor.AddItem(3108, 1L);
             item.AddValue(new v1.WriteCommandValue(1251, item.AddEditor(editor), "DIRBT({0})"));

@@ -3,7 +3,7 @@ namespace TPO.Config
     // The editor kinds of the CE208 IEC items under the names they use.
 
     /// <summary>One of a list of values.</summary>
-    class CValueCombo : w
+    class CValueCombo : ListEditor
     {
     }
 
@@ -19,7 +19,7 @@ namespace TPO.Config
     }
 
     /// <summary>Identifier of the meter (IDPAS): text of minLimit..maxLimit characters.</summary>
-    class CIdpasEditor : z
+    class CIdpasEditor : TextEditor
     {
         public CIdpasEditor(long minLimit, long maxLimit) : base(minLimit, maxLimit) { }
     }

@@ -78,7 +78,7 @@ namespace dlms_vers_v1
 
         int AddEditorActivateNow()
         {
-            TPO.Config.w week_day = new TPO.Config.w();
+            TPO.Config.ListEditor week_day = new TPO.Config.ListEditor();
             week_day.AddItem(4635, 0L);
             week_day.AddItem(4636, 1L);
             return AddEditor(week_day);
@@ -92,7 +92,7 @@ namespace dlms_vers_v1
 
         int AddEditorPhase()
         {
-            TPO.Config.w pEditor = new TPO.Config.w();
+            TPO.Config.ListEditor pEditor = new TPO.Config.ListEditor();
             pEditor.AddItem(1215, 0L);
             pEditor.AddItem(1216, 1L);
             pEditor.AddItem(1219, 2L);

@@ -1,7 +1,7 @@
 namespace TPO.Config
 {
     /// <summary>One of a list.</summary>
-    class ConfigCollection : w
+    class ConfigCollection : ListEditor
     {
     }
 

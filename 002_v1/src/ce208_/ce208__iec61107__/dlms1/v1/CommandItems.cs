@@ -14,7 +14,7 @@ namespace v1
         public static CommandItem CreateListItem(int id, int captionID, int valueCaptionID, string format, params int[] itemCaptions)
         {
             CommandItem item = new CommandItem(id, captionID, true);
-            w editor = new w();
+            ListEditor editor = new ListEditor();
             for (int i = 0; i < itemCaptions.Length; i++)
                 editor.AddItem(itemCaptions[i], i);
             item.AddValue(new WriteCommandValue(valueCaptionID, item.AddEditor(editor), format));

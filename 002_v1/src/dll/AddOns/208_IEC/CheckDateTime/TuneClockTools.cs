@@ -7,13 +7,13 @@ namespace TPO
 	{
 		public static ConfigEditor CreateStringEditor()
 		{
-			return new q(0L, 0L);
+			return new TextEditor(0L, 0L);
 		}
 
 
 		 public static unsafe void AddSimpleGroup(TPO.State.StateItem item, int captionId, int paramCaptionId, string paramName)
 		{
-			ConfigEditor utEditor2 = new q(0L, 0L);
+			ConfigEditor utEditor2 = new TextEditor(0L, 0L);
 			int num;
 			num = item.AddViewer(utEditor2);
 			TPO.State.StateGroup stateGroup = new TPO.State.StateGroup(captionId);

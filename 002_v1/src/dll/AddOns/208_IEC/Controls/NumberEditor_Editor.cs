@@ -24,12 +24,4 @@ namespace TPO.Config
 			Tools.StrToWchar(format ?? "", pDesc->maskFormat);
 		}
 	}
-
-	/// <summary>The number editor under its short name.</summary>
-	class n : NumberEditor
-	{
-		public n(double minLimit, double maxLimit) : base(minLimit, maxLimit) { }
-
-		public n(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { }
-	}
 }

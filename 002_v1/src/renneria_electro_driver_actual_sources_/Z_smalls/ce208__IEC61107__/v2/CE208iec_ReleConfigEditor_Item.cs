@@ -16,7 +16,7 @@ namespace TPO.Config
         }
 
         /// <summary>One relay choice: its caption and the value sent (aa).</summary>
-        class Item : aa
+        class Item : EditorListItem
         {
             public Item(int captionID, long value) : base(captionID, value) { }
         }

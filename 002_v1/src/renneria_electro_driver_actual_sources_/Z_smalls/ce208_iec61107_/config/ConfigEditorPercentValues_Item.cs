@@ -16,7 +16,7 @@ namespace TPO.Config
         }
 
         /// <summary>One item of the list: its caption and value (aa).</summary>
-        class Item : aa
+        class Item : EditorListItem
         {
             public Item(int captionID, long value) : base(captionID, value) { }
         }

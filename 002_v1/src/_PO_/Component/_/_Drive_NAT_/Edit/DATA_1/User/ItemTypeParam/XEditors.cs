@@ -3,7 +3,7 @@ using TPO.Config;
 namespace TPO.Config
 {
 	/// <summary>One of a list (combo box).</summary>
-	class XComboBoxEditor : w
+	class XComboBoxEditor : ListEditor
 	{
 	}
 }

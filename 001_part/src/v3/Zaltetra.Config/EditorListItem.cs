@@ -1,10 +1,10 @@
 namespace TPO.Config
 {
-    class aa
+    class EditorListItem
     {
         public int captionID;
         public long value;
-        public aa(int captionID, long value)
+        public EditorListItem(int captionID, long value)
         {
             this.captionID = captionID;
             this.value = value;

@@ -2,7 +2,7 @@ using TPO;
 
 namespace TPO.Config
 {
-    partial class ap : ConfigEditor
+    partial class DoubleViewer : ConfigEditor
     {
         private long minLimit;
         private long maxLimit;

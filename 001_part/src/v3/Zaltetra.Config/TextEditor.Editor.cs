@@ -1,9 +1,9 @@
 namespace TPO.Config
 {
     /// <summary>Text of minLimit..maxLimit characters (passwords of fixed length, names, masked texts).</summary>
-    partial class z
+    partial class TextEditor
     {
-        public z(long minLimit, long maxLimit)
+        public TextEditor(long minLimit, long maxLimit)
         {
             this.minLimit = minLimit;
             this.maxLimit = maxLimit;

@@ -1,8 +1,8 @@
 namespace TPO.Config
 {
-    partial class ap
+    partial class DoubleViewer
     {
-        public ap(long minLimit, long maxLimit)
+        public DoubleViewer(long minLimit, long maxLimit)
         {
             this.minLimit = minLimit;
             this.maxLimit = maxLimit;

@@ -1,6 +1,6 @@
 namespace TPO.Config
 {
-    partial class z : ConfigEditor
+    partial class TextEditor : ConfigEditor
     {
         // Fields
         private string format;

@@ -2,13 +2,13 @@ using System.Collections.Generic;
 
 namespace TPO.Config
 {
-    class w : ConfigEditor
+    class ListEditor : ConfigEditor
     {
-        private List<aa> items = new List<aa>();
+        private List<EditorListItem> items = new List<EditorListItem>();
 
         public void AddItem(int captionID, long value)
         {
-            this.items.Add(new aa(captionID, value));
+            this.items.Add(new EditorListItem(captionID, value));
         }
         public override unsafe void GetEditorDesc(EDITOR_DESC* pDesc)
         {
