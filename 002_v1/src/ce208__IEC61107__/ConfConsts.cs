@@ -5,7 +5,7 @@ namespace TPO
     /// a plain parameter is read and written; of the two tariff programs the active one (in force) is only read,
     /// the passive one (to be activated) read and written.
     /// </summary>
-    static class T
+    static class ParamTypes
     {
         public const byte TBYTE = (byte)TPO.Config.ParameterAccessType.ReadWrite;
         public const byte TACTIVE = (byte)TPO.Config.ParameterAccessType.Read;

@@ -63,12 +63,12 @@ namespace v1
             int amount;
             if (group_activPassiv == 0)
             {
-                Activ = TPO.T.TPASSIVE;
+                Activ = TPO.ParamTypes.TPASSIVE;
                 amount = 0;
             }
             else
             {
-                Activ = TPO.T.TACTIVE;
+                Activ = TPO.ParamTypes.TACTIVE;
                 amount = 1;
             }
 

@@ -37,12 +37,12 @@ namespace v1
             byte Activ;
             if (groupId == (int)CEnergyTarif.Energy_export)
             {
-                Activ = TPO.T.TPASSIVE;
+                Activ = TPO.ParamTypes.TPASSIVE;
                 coeff = -1;
             }
             else
             {
-                Activ = TPO.T.TACTIVE;
+                Activ = TPO.ParamTypes.TACTIVE;
                 coeff = 1;
             }
 
@@ -86,7 +86,7 @@ namespace v1
             AddGroup(confGroup);
             ByteEditor EditorBYTE2 = new ByteEditor(0, 255);
             EditorBYTE = AddEditor(EditorBYTE2);
-            confParam2 = new ConfigParametr((int)COMAND.PERCE, TPO.T.TBYTE, (int)DataTypeItems.NONE, "PERCE", (int)DataTypeItems.NONE);
+            confParam2 = new ConfigParametr((int)COMAND.PERCE, TPO.ParamTypes.TBYTE, (int)DataTypeItems.NONE, "PERCE", (int)DataTypeItems.NONE);
             confParam2.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             confParam2.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
             confParam2.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CHexParametr.GetToReadParam);

@@ -34,14 +34,14 @@ namespace v1
             AddGroup(confGroup);
             ByteEditor EditorCHECK = new ByteEditor(0, 255);
             EcheckId = AddEditor(EditorCHECK);
-            confParam2 = new ConfigParametr((int)COMAND.LIMMP, TPO.T.TBYTE, (int)DataTypeItems.NONE, "LIMMP", (int)DataTypeItems.NONE);
+            confParam2 = new ConfigParametr((int)COMAND.LIMMP, TPO.ParamTypes.TBYTE, (int)DataTypeItems.NONE, "LIMMP", (int)DataTypeItems.NONE);
             confParam2.OnRead += new ConfigParametr.ExecuteValueHandler(CDoubleParametr.ReadValue);
             confParam2.OnWrite += new ConfigParametr.ExecuteValueHandler(CDoubleParametr.WriteValue);
             confParam2.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CDoubleParametr.GetToReadParam);
             confParam2.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CDoubleParametr.SetReadValue);
             confParam2.AddEditor(EditorDouble);
             confGroup.AddParametr(confParam2);
-            confParam = new ConfigParametr((int)COMAND.TIMMP, TPO.T.TBYTE, (int)DataTypeItems.NONE, "TIMMP", (int)DataTypeItems.NONE);
+            confParam = new ConfigParametr((int)COMAND.TIMMP, TPO.ParamTypes.TBYTE, (int)DataTypeItems.NONE, "TIMMP", (int)DataTypeItems.NONE);
             confParam.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             confParam.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
             confParam.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CHexParametr.GetToReadParam);

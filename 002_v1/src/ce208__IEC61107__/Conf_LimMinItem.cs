@@ -34,14 +34,14 @@ namespace v1
             confGroup = new ConfigGroup((int)CONF_ID.CF_LIMIT_Min);
             confGroup.AddValue((int)FormData.HLIMITE);
             AddGroup(confGroup);
-            confParam2 = new ConfigParametr((int)COMAND.LIMLE, TPO.T.TBYTE, (int)DataTypeItems.NONE, "LIMLE", (int)DataTypeItems.NONE);
+            confParam2 = new ConfigParametr((int)COMAND.LIMLE, TPO.ParamTypes.TBYTE, (int)DataTypeItems.NONE, "LIMLE", (int)DataTypeItems.NONE);
             confParam2.OnRead += new ConfigParametr.ExecuteValueHandler(CDoubleParametr.ReadValue);
             confParam2.OnWrite += new ConfigParametr.ExecuteValueHandler(CDoubleParametr.WriteValue);
             confParam2.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CDoubleParametr.GetToReadParam);
             confParam2.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CDoubleParametr.SetReadValue);
             confParam2.AddEditor(EditorDouble);
             confGroup.AddParametr(confParam2);
-            confParam = new ConfigParametr((int)COMAND.TIMLE, TPO.T.TBYTE, (int)DataTypeItems.NONE, "TIMLE", (int)DataTypeItems.NONE);
+            confParam = new ConfigParametr((int)COMAND.TIMLE, TPO.ParamTypes.TBYTE, (int)DataTypeItems.NONE, "TIMLE", (int)DataTypeItems.NONE);
             confParam.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             confParam.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
             confParam.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CHexParametr.GetToReadParam);

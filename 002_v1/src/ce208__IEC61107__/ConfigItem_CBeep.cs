@@ -90,7 +90,7 @@ namespace v1
 
             ConfigGroup conf_BEEPP = new ConfigGroup((int)CAPTION.BEEPP);
             conf_BEEPP.AddValue((int)FormData.TMDENR);
-            ConfigParametr cpBEEPP = new ConfigParametr((int)COMAND.BEEPP, TPO.T.TBYTE, 0);
+            ConfigParametr cpBEEPP = new ConfigParametr((int)COMAND.BEEPP, TPO.ParamTypes.TBYTE, 0);
 
             cpBEEPP.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             cpBEEPP.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
@@ -99,7 +99,7 @@ namespace v1
             cpBEEPP.AddEditor(EditorBYTE);
 
 
-            ConfigParametr cpBEEPD = new ConfigParametr((int)COMAND.BEEPD, TPO.T.TBYTE, 0);
+            ConfigParametr cpBEEPD = new ConfigParametr((int)COMAND.BEEPD, TPO.ParamTypes.TBYTE, 0);
             cpBEEPD.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             cpBEEPD.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
             cpBEEPD.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CBeepParametr.GetToReadParam);
@@ -113,7 +113,7 @@ namespace v1
             ConfigGroup conf_BEEPC = new ConfigGroup((int)CAPTION.BEEPC);
             conf_BEEPC.AddValue((int)FormData.TMDENR);
 
-            ConfigParametr cpBEEPC = new ConfigParametr((int)COMAND.BEEPC, TPO.T.TBYTE, 0);
+            ConfigParametr cpBEEPC = new ConfigParametr((int)COMAND.BEEPC, TPO.ParamTypes.TBYTE, 0);
 
             cpBEEPC.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             cpBEEPC.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);

@@ -37,7 +37,7 @@ namespace v1
                 int captionID = index + (int)CAPTION.HCL1A;
                 if (index == 7)
                     captionID = (int)CAPTION.HCL1B;
-                cpHCL = new ConfigParametr(captionID, TPO.T.TBYTE, 1, "HCL", 2);
+                cpHCL = new ConfigParametr(captionID, TPO.ParamTypes.TBYTE, 1, "HCL", 2);
                 cpHCL.paramIndex1 = index;
                 cpHCL.OnRead += new ConfigParametr.ExecuteValueHandler(CHLCParametr.ReadValue);
                 cpHCL.OnWrite += new ConfigParametr.ExecuteValueHandler(CHLCParametr.WriteValue);
@@ -54,7 +54,7 @@ namespace v1
             for (index = 0; index < 34; index++)
             {
                 if (index == 20) continue;
-                c = new ConfigParametr(index + (int)COMAND.iHCL, TPO.T.TBYTE, 0, "HCL", 1);
+                c = new ConfigParametr(index + (int)COMAND.iHCL, TPO.ParamTypes.TBYTE, 0, "HCL", 1);
                 c.OnRead += new ConfigParametr.ExecuteValueHandler(CHLCParametr.ReadValue);
                 c.OnWrite += new ConfigParametr.ExecuteValueHandler(CHLCParametr.WriteValue);
                 c.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CHLCParametr.GetToReadParam);

@@ -81,7 +81,7 @@ namespace v1
             cgLimit.AddValue((int)FormData.HLIMITE);
             AddGroup(cgLimit);
             int EditorBYTE = AddEditor(new ByteEditor(0, 255));
-            ConfigParametr cpLimit = new ConfigParametr((int)COMAND.PERCP, TPO.T.TBYTE, (int)DataTypeItems.NONE, "PERCP", (int)DataTypeItems.NONE);
+            ConfigParametr cpLimit = new ConfigParametr((int)COMAND.PERCP, TPO.ParamTypes.TBYTE, (int)DataTypeItems.NONE, "PERCP", (int)DataTypeItems.NONE);
             cpLimit.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             cpLimit.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
             cpLimit.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CHexParametr.GetToReadParam);
@@ -108,7 +108,7 @@ namespace v1
             confGroup.isOneBefore = true;
 
 
-            byte Activ = (group_activPassiv == CEnergyTarif.Energy_import) ? TPO.T.TACTIVE : TPO.T.TPASSIVE;
+            byte Activ = (group_activPassiv == CEnergyTarif.Energy_import) ? TPO.ParamTypes.TACTIVE : TPO.ParamTypes.TPASSIVE;
             int amount = (group_activPassiv == CEnergyTarif.Energy_import) ? 1 : 0;
 
 
@@ -139,7 +139,7 @@ namespace v1
             ConfigGroup confGroup = new ConfigGroup((int)CAPTION.CR_ACT);
             confGroup.AddValue((int)FormData.TDVR);
 
-            byte Activ = (groupID == CEnergyTarif.Energy_import) ? TPO.T.TACTIVE : TPO.T.TPASSIVE;
+            byte Activ = (groupID == CEnergyTarif.Energy_import) ? TPO.ParamTypes.TACTIVE : TPO.ParamTypes.TPASSIVE;
             int amount = (groupID == CEnergyTarif.Energy_import) ? 1 : -1;
             ConfigParametr confParam2 = new ConfigParametr(4640, Activ, (int)DataTypeItems.BCD, "DATCF", amount);
             confParam2.OnRead += new ConfigParametr.ExecuteValueHandler(CDataActivParameter.ReadValueConf);
@@ -171,7 +171,7 @@ namespace v1
             confGroup.AddValue((int)CAPTION.CR_ASUM);
             confGroup.AddValue((int)FormData.TDVR);
 
-            byte Activ = (groupID == CEnergyTarif.Energy_import) ? TPO.T.TACTIVE : TPO.T.TPASSIVE;
+            byte Activ = (groupID == CEnergyTarif.Energy_import) ? TPO.ParamTypes.TACTIVE : TPO.ParamTypes.TPASSIVE;
             int amount = (groupID == CEnergyTarif.Energy_import) ? 1 : -1;
             ConfigParametr confParam2 = new ConfigParametr(4641, Activ, (int)DataTypeItems.BCD, "DATCF", amount);
             confParam2.OnRead += new ConfigParametr.ExecuteValueHandler(CDataActivParameter.ReadValueConf);
@@ -204,7 +204,7 @@ namespace v1
             confGroup.AddValue((int)CAPTION.CR_ASUM);
             confGroup.AddValue((int)FormData.TDVR);
 
-            byte Activ = (groupID == CEnergyTarif.Energy_import) ? TPO.T.TACTIVE : TPO.T.TPASSIVE;
+            byte Activ = (groupID == CEnergyTarif.Energy_import) ? TPO.ParamTypes.TACTIVE : TPO.ParamTypes.TPASSIVE;
             int amount = (groupID == CEnergyTarif.Energy_import) ? 1 : -1;
             ConfigParametr confParam2 = new ConfigParametr(4633, Activ, (int)DataTypeItems.BCD, "DATCF", amount);
             confParam2.OnRead += new ConfigParametr.ExecuteValueHandler(CDataActivParameter.ReadValueConf);
@@ -230,7 +230,7 @@ namespace v1
                 confGroup.AddValue((int)FormData.dLZN + i);
 
 
-            byte Activ = (groupID == CEnergyTarif.Energy_import) ? TPO.T.TACTIVE : TPO.T.TPASSIVE;
+            byte Activ = (groupID == CEnergyTarif.Energy_import) ? TPO.ParamTypes.TACTIVE : TPO.ParamTypes.TPASSIVE;
             int amount = (groupID == CEnergyTarif.Energy_import) ? 1 : -1;
             int count = 0;
 
@@ -269,7 +269,7 @@ namespace v1
             confGroup.isOneBefore = true;
             byte Activ;
             int amount = group == CEnergyTarif.Energy_export ? -1 : 1;
-            Activ = group == CEnergyTarif.Energy_import ? TPO.T.TACTIVE : TPO.T.TPASSIVE;
+            Activ = group == CEnergyTarif.Energy_import ? TPO.ParamTypes.TACTIVE : TPO.ParamTypes.TPASSIVE;
 
 
             ConfigParametr confParam2 = new ConfigParametr((int)COMAND.TTAVER, Activ, (int)DataTypeItems.NONE, "TAVER", amount);
@@ -307,7 +307,7 @@ namespace v1
             confGroup.AddValue((int)TARIF_CAPTION.TNNP);
             confGroup.AddValue((int)FormData.dLZN + 2);
 
-            byte Activ = (groupID == CEnergyTarif.Energy_import) ? TPO.T.TACTIVE : TPO.T.TPASSIVE;
+            byte Activ = (groupID == CEnergyTarif.Energy_import) ? TPO.ParamTypes.TACTIVE : TPO.ParamTypes.TPASSIVE;
             int amount = (groupID == CEnergyTarif.Energy_import) ? 1 : -1;
             int count = (int)COMAND.tDZN0;
 
