@@ -15,7 +15,7 @@ namespace TPO.Config
 	{
 		public delegate void ExecuteGroupHandler(ConfigGroup sender, SESSION Session, int ConfigID, int GroupID);
 
-		private ExecuteGroupHandler jv;
+		private ExecuteGroupHandler onBeforeExecuteGroup;
 
 		public bool Visible = true;
 
@@ -36,12 +36,12 @@ namespace TPO.Config
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				jv = (ExecuteGroupHandler)Delegate.Combine(jv, value);
+				onBeforeExecuteGroup = (ExecuteGroupHandler)Delegate.Combine(onBeforeExecuteGroup, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				jv = (ExecuteGroupHandler)Delegate.Remove(jv, value);
+				onBeforeExecuteGroup = (ExecuteGroupHandler)Delegate.Remove(onBeforeExecuteGroup, value);
 			}
 		}
 
@@ -237,7 +237,7 @@ namespace TPO.Config
 				*IsOpenSes = true;
 			}
 			
-			ExecuteGroupHandler b = jv;
+			ExecuteGroupHandler b = onBeforeExecuteGroup;
 			if (b != null)
 			{
 				ExecuteGroupHandler eventi = b;
@@ -338,7 +338,7 @@ namespace TPO.Config
 
 		public void BeforeExecuteGroup(SESSION Session, int ConfigID, int GroupID)
 		{
-			ExecuteGroupHandler b = jv;
+			ExecuteGroupHandler b = onBeforeExecuteGroup;
 			if (b != null)
 			{
 				ExecuteGroupHandler eventi = b;

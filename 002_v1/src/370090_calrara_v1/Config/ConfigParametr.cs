@@ -17,21 +17,21 @@ namespace TPO.Config
 
 		public byte Visible = 1;
 
-		private ValuesStateUpdatedHandler jo;
+		private ValuesStateUpdatedHandler onValuesStateUpdated;
 
 		public bool IsReadInGroup = true;
 
-		private GetToReadValueHandler jp;
+		private GetToReadValueHandler onGetToRead;
 
-		private ExecuteValueHandler jq;
+		private ExecuteValueHandler onSetReadData;
 
-		private ExecuteValueHandler jr;
+		private ExecuteValueHandler onRead;
 
-		private ExecuteValueHandler js;
+		private ExecuteValueHandler onWrite;
 
-		private ExecuteValueHandler jt;
+		private ExecuteValueHandler onBeforeExecute;
 
-		private ExecuteValueHandler ju;
+		private ExecuteValueHandler onBeforeRead;
 
 		public string paramName = "";
 
@@ -60,12 +60,12 @@ namespace TPO.Config
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				jo = (ValuesStateUpdatedHandler)Delegate.Combine(jo, value);
+				onValuesStateUpdated = (ValuesStateUpdatedHandler)Delegate.Combine(onValuesStateUpdated, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				jo = (ValuesStateUpdatedHandler)Delegate.Remove(jo, value);
+				onValuesStateUpdated = (ValuesStateUpdatedHandler)Delegate.Remove(onValuesStateUpdated, value);
 			}
 		}
 
@@ -74,12 +74,12 @@ namespace TPO.Config
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				jp = (GetToReadValueHandler)Delegate.Combine(jp, value);
+				onGetToRead = (GetToReadValueHandler)Delegate.Combine(onGetToRead, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				jp = (GetToReadValueHandler)Delegate.Remove(jp, value);
+				onGetToRead = (GetToReadValueHandler)Delegate.Remove(onGetToRead, value);
 			}
 		}
 
@@ -88,12 +88,12 @@ namespace TPO.Config
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				jq = (ExecuteValueHandler)Delegate.Combine(jq, value);
+				onSetReadData = (ExecuteValueHandler)Delegate.Combine(onSetReadData, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				jq = (ExecuteValueHandler)Delegate.Remove(jq, value);
+				onSetReadData = (ExecuteValueHandler)Delegate.Remove(onSetReadData, value);
 			}
 		}
 
@@ -102,12 +102,12 @@ namespace TPO.Config
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				jr = (ExecuteValueHandler)Delegate.Combine(jr, value);
+				onRead = (ExecuteValueHandler)Delegate.Combine(onRead, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				jr = (ExecuteValueHandler)Delegate.Remove(jr, value);
+				onRead = (ExecuteValueHandler)Delegate.Remove(onRead, value);
 			}
 		}
 
@@ -116,12 +116,12 @@ namespace TPO.Config
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				js = (ExecuteValueHandler)Delegate.Combine(js, value);
+				onWrite = (ExecuteValueHandler)Delegate.Combine(onWrite, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				js = (ExecuteValueHandler)Delegate.Remove(js, value);
+				onWrite = (ExecuteValueHandler)Delegate.Remove(onWrite, value);
 			}
 		}
 
@@ -130,12 +130,12 @@ namespace TPO.Config
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				jt = (ExecuteValueHandler)Delegate.Combine(jt, value);
+				onBeforeExecute = (ExecuteValueHandler)Delegate.Combine(onBeforeExecute, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				jt = (ExecuteValueHandler)Delegate.Remove(jt, value);
+				onBeforeExecute = (ExecuteValueHandler)Delegate.Remove(onBeforeExecute, value);
 			}
 		}
 
@@ -144,12 +144,12 @@ namespace TPO.Config
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				ju = (ExecuteValueHandler)Delegate.Combine(ju, value);
+				onBeforeRead = (ExecuteValueHandler)Delegate.Combine(onBeforeRead, value);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				ju = (ExecuteValueHandler)Delegate.Remove(ju, value);
+				onBeforeRead = (ExecuteValueHandler)Delegate.Remove(onBeforeRead, value);
 			}
 		}
 
@@ -228,7 +228,7 @@ namespace TPO.Config
 
 		public unsafe void ReadValue(SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 		{
-			ExecuteValueHandler b = jr;
+			ExecuteValueHandler b = onRead;
 			if (b != null)
 			{
 				ExecuteValueHandler eventi = b;
@@ -239,7 +239,7 @@ namespace TPO.Config
 
 		public unsafe void WriteValue(SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 		{
-			ExecuteValueHandler b = js;
+			ExecuteValueHandler b = onWrite;
 			if (b != null)
 			{
 				ExecuteValueHandler eventi = b;
@@ -250,7 +250,7 @@ namespace TPO.Config
 
 		public unsafe void BeforWriteValue(SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 		{
-			ExecuteValueHandler b = jt;
+			ExecuteValueHandler b = onBeforeExecute;
 			if (b != null)
 			{
 				ExecuteValueHandler eventi = b;
@@ -261,7 +261,7 @@ namespace TPO.Config
 
 		public unsafe void BeforReadValue(SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 		{
-			ExecuteValueHandler b = ju;
+			ExecuteValueHandler b = onBeforeRead;
 			if (b != null)
 			{
 				ExecuteValueHandler eventi = b;
@@ -272,7 +272,7 @@ namespace TPO.Config
 
 		public unsafe void ValuesStateUpdated(int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, REFRESH_VIEW* pView)
 		{
-			ValuesStateUpdatedHandler b = jo;
+			ValuesStateUpdatedHandler b = onValuesStateUpdated;
 			if (b != null)
 			{
 				ValuesStateUpdatedHandler eventi = b;
@@ -282,7 +282,7 @@ namespace TPO.Config
 
 		public unsafe List<string> GetToRead(SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 		{
-			GetToReadValueHandler b = jp;
+			GetToReadValueHandler b = onGetToRead;
 			List<string> t;
 			if (b != null)
 			{
@@ -299,7 +299,7 @@ namespace TPO.Config
 
 		public unsafe void SetReadData(SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
 		{
-			ExecuteValueHandler b = jq;
+			ExecuteValueHandler b = onSetReadData;
 			if (b != null)
 			{
 				ExecuteValueHandler eventi = b;
