@@ -241,21 +241,21 @@ namespace TPO.Data
             {
                 lock (this)
                 {
-                    ig = (GetMCInfoEventHandler)Delegate.Combine(ig, (Delegate)value);
+                    onGetMCInfo = (GetMCInfoEventHandler)Delegate.Combine(onGetMCInfo, value);
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    ig = (GetMCInfoEventHandler)Delegate.Remove(ig, (Delegate)value);
+                    onGetMCInfo = (GetMCInfoEventHandler)Delegate.Remove(onGetMCInfo, value);
                 }
             }
         }
 
         protected unsafe void raise_OnGetMCInfo(object value0, SESSION value1, bool* value2, MC_INFO* value3)
         {
-            GetMCInfoEventHandler handler = ig;
+            GetMCInfoEventHandler handler = onGetMCInfo;
             if (handler != null)
             {
                 handler.Invoke(value0, value1, value2, value3);
@@ -268,21 +268,21 @@ namespace TPO.Data
             {
                 lock (this)
                 {
-                    ih = (GetDataByMCEventHandler)Delegate.Combine(ih, (Delegate)value);
+                    onGetData = (GetDataByMCEventHandler)Delegate.Combine(onGetData, value);
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    ih = (GetDataByMCEventHandler)Delegate.Remove(ih, (Delegate)value);
+                    onGetData = (GetDataByMCEventHandler)Delegate.Remove(onGetData, value);
                 }
             }
         }
 
         protected unsafe void raise_OnGetData(SESSION value0, List<CData> value1, void* value2, bool* value3)
         {
-            GetDataByMCEventHandler handler = ih;
+            GetDataByMCEventHandler handler = onGetData;
             if (handler != null)
             {
                 handler.Invoke(value0, value1, value2, value3);
@@ -295,21 +295,21 @@ namespace TPO.Data
             {
                 lock (this)
                 {
-                    ii = (GetData40ByMCEventHandler)Delegate.Combine(ii, (Delegate)value);
+                    onGetData40 = (GetData40ByMCEventHandler)Delegate.Combine(onGetData40, value);
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    ii = (GetData40ByMCEventHandler)Delegate.Remove(ii, (Delegate)value);
+                    onGetData40 = (GetData40ByMCEventHandler)Delegate.Remove(onGetData40, value);
                 }
             }
         }
 
         protected unsafe void raise_OnGetData40(SESSION value0, List<CData40> value1, void* value2, bool* value3)
         {
-            GetData40ByMCEventHandler handler = ii;
+            GetData40ByMCEventHandler handler = onGetData40;
             if (handler != null)
             {
                 handler.Invoke(value0, value1, value2, value3);
@@ -335,7 +335,7 @@ namespace TPO.Data
             }
             else
             {
-                GetMCInfoEventHandler handler = ig;
+                GetMCInfoEventHandler handler = onGetMCInfo;
                 if (handler != null)
                 {
                     handler.Invoke(this, Session, IsOpenSes, pDesc);
@@ -345,7 +345,7 @@ namespace TPO.Data
 
         public unsafe void GetData(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
         {
-            GetDataByMCEventHandler handler = ih;
+            GetDataByMCEventHandler handler = onGetData;
             if (handler != null)
             {
                 handler.Invoke(Session, datas, pProcessCallBack, IsOpenSes);
@@ -354,7 +354,7 @@ namespace TPO.Data
 
         public unsafe void GetData40(SESSION Session, List<CData40> datas, void* pProcessCallBack, bool* IsOpenSes)
         {
-            GetData40ByMCEventHandler handler = ii;
+            GetData40ByMCEventHandler handler = onGetData40;
             if (handler != null)
             {
                 handler.Invoke(Session, datas, pProcessCallBack, IsOpenSes);
@@ -366,9 +366,9 @@ namespace TPO.Data
             return CaptionID;
         }
 
-        private GetMCInfoEventHandler ig;
-        private GetDataByMCEventHandler ih;
-        private GetData40ByMCEventHandler ii;
+        private GetMCInfoEventHandler onGetMCInfo;
+        private GetDataByMCEventHandler onGetData;
+        private GetData40ByMCEventHandler onGetData40;
         public int MCID;
         int CaptionID;
         bool neenReadMCInfo;
