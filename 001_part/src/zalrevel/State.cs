@@ -22,21 +22,21 @@ namespace TPO.State
             {
                 lock (this)
                 {
-                    hp = (GetStateValueExecute)Delegate.Combine(hp, (Delegate)value);
+                    onGetStateValue = (GetStateValueExecute)Delegate.Combine(onGetStateValue, value);
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    hp = (GetStateValueExecute)Delegate.Remove(hp, (Delegate)value);
+                    onGetStateValue = (GetStateValueExecute)Delegate.Remove(onGetStateValue, value);
                 }
             }
         }
 
         protected unsafe void raise_OnGetStateValue(char * value0, STATE_VALUE * value1)
         {
-            GetStateValueExecute d = hp;
+            GetStateValueExecute d = onGetStateValue;
             if (d != null)
             {
                 d.Invoke(value0, value1);
@@ -51,8 +51,8 @@ namespace TPO.State
 
         public StateParametr(int captionID, int subGroupIndex)
         {
-            hq = captionID;
-            hs = subGroupIndex;
+            this.captionID = captionID;
+            this.subGroupIndex = subGroupIndex;
 
             viewersList = new List<int>();
         }
@@ -74,21 +74,21 @@ namespace TPO.State
             viewersList.Add(viewerID);
         }
 
-        private GetStateValueExecute hp;
-        private int hq;
-        private int hr;
-        private int hs;
+        private GetStateValueExecute onGetStateValue;
+        private int captionID;
+        private int parametrID;
+        private int subGroupIndex;
         private List<int> viewersList;
 
         public int CaptionID
         {
             get
             {
-                return hq;
+                return captionID;
             }
             set
             {
-                hq = value;
+                captionID = value;
             }
         }
 
@@ -96,11 +96,11 @@ namespace TPO.State
         {
             get
             {
-                return hr;
+                return parametrID;
             }
             set
             {
-                hr = value;
+                parametrID = value;
             }
         }
 
@@ -108,11 +108,11 @@ namespace TPO.State
         {
             get
             {
-                return hs;
+                return subGroupIndex;
             }
             set
             {
-                hs = value;
+                subGroupIndex = value;
             }
         }
 
@@ -135,21 +135,21 @@ namespace TPO.State
             {
                 lock (this)
                 {
-                    hu = (GetGroupValueExecute)Delegate.Combine(hu, (Delegate)value);
+                    onGetGroupValue = (GetGroupValueExecute)Delegate.Combine(onGetGroupValue, value);
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    hu = (GetGroupValueExecute)Delegate.Remove(hu, (Delegate)value);
+                    onGetGroupValue = (GetGroupValueExecute)Delegate.Remove(onGetGroupValue, value);
                 }
             }
         }
 
         protected unsafe void raise_OnGetGroupValue(object value0, SESSION value1, List<IntPtr> value2, void * value3, bool * value4)
         {
-            GetGroupValueExecute d = hu;
+            GetGroupValueExecute d = onGetGroupValue;
             if (d != null)
             {
                 d.Invoke(value0, value1, value2, value3, value4);
@@ -164,9 +164,9 @@ namespace TPO.State
 
         public StateGroup(int captionID)
         {
-            hx = false;
+            readAll = false;
 
-            hv = captionID;
+            this.captionID = captionID;
 
             parametersList = new List<StateParametr>();
             valuesList = new List<int>();
@@ -212,10 +212,10 @@ namespace TPO.State
             parametr.ParametrID = parametersList.Count - 1;
         }
 
-        private GetGroupValueExecute hu;
-        private int hv;
-        private int hw;
-        private bool hx;
+        private GetGroupValueExecute onGetGroupValue;
+        private int captionID;
+        private int groupID;
+        private bool readAll;
         private unsafe ushort * hy;
         private List<StateParametr> parametersList;
         private List<int> valuesList;
@@ -224,11 +224,11 @@ namespace TPO.State
         {
             get
             {
-                return hv;
+                return captionID;
             }
             set
             {
-                hv = value;
+                captionID = value;
             }
         }
 
@@ -236,11 +236,11 @@ namespace TPO.State
         {
             get
             {
-                return hw;
+                return groupID;
             }
             set
             {
-                hw = value;
+                groupID = value;
             }
         }
 
@@ -264,11 +264,11 @@ namespace TPO.State
         {
             get
             {
-                return hx;
+                return readAll;
             }
             set
             {
-                hx = value;
+                readAll = value;
             }
         }
 
@@ -303,21 +303,21 @@ namespace TPO.State
             {
                 lock (this)
                 {
-                    ia = (StateValueExecute)Delegate.Combine(ia, (Delegate)value);
+                    onBefoRead = (StateValueExecute)Delegate.Combine(onBefoRead, value);
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    ia = (StateValueExecute)Delegate.Remove(ia, (Delegate)value);
+                    onBefoRead = (StateValueExecute)Delegate.Remove(onBefoRead, value);
                 }
             }
         }
 
         protected unsafe void raise_OnBefoRead(SESSION value0, List<IntPtr> value1, void * value2)
         {
-            StateValueExecute d = ia;
+            StateValueExecute d = onBefoRead;
             if (d != null)
             {
                 d.Invoke(value0, value1, value2);
@@ -426,8 +426,8 @@ namespace TPO.State
             return editorList.Count - 1;
         }
 
-        private StateValueExecute ia;
-        private int ib;
+        private StateValueExecute onBefoRead;
+        private int captionID;
         private List<StateGroup> groupsList;
         private List<ConfigEditor> editorList;
 
@@ -451,11 +451,11 @@ namespace TPO.State
         {
             get
             {
-                return ib;
+                return captionID;
             }
             set
             {
-                ib = value;
+                captionID = value;
             }
         }
 
