@@ -18,12 +18,12 @@ namespace TPO.Data
     /// <summary>
     /// Чтение данных: записи хоста (DATA, шаг 40 байт) группируются по DataID (подряд идущие), каждая группа
     /// передаётся своему элементу списком CData; сессию, открытую обработчиками, секция закрывает в конце: сессию
-    /// DLMS (читатели DLMS ставят Module1.co) - dlms_CloseSession, иначе сессию IEC (IsOpenSes) - CloseSes.
+    /// DLMS (читатели DLMS ставят Module1.DlmsSessionOpen) - dlms_CloseSession, иначе сессию IEC (IsOpenSes) - CloseSes.
     /// </summary>
     public unsafe void GetData(SESSION Session, DATA* pData, uint Count, void* pProcessCallBack)
     {
       ce308.Protocol.CloseByError = true;
-      Module1.co = false;
+      Module1.DlmsSessionOpen = false;
       bool isOpenSes = false;
       List<CData> datas = new List<CData>();
       int s = -1;
@@ -53,10 +53,10 @@ namespace TPO.Data
       CloseSession(Session, isOpenSes);
     }
 
-    /// <summary>Закрывает сессию, открытую обработчиками: DLMS (Module1.co) или IEC (isOpenSes)</summary>
+    /// <summary>Закрывает сессию, открытую обработчиками: DLMS (Module1.DlmsSessionOpen) или IEC (isOpenSes)</summary>
     internal static void CloseSession(SESSION Session, bool isOpenSes)
     {
-      if (Module1.co)
+      if (Module1.DlmsSessionOpen)
         dlms_vers.Prot.dll.dlms_CloseSession(Session);
       else if (isOpenSes)
         ce308.Prot.dll.CloseSes();
@@ -66,7 +66,7 @@ namespace TPO.Data
     public unsafe void GetData40(SESSION Session, DATA40* pData, uint Count, void* pProcessCallBack)
     {
       ce308.Protocol.CloseByError = true;
-      Module1.co = false;
+      Module1.DlmsSessionOpen = false;
       bool isOpenSes = false;
       List<CData40> datas = new List<CData40>();
       int s = -1;

@@ -17,7 +17,7 @@ namespace dlms_vers_v1
     // - Архивы показаний (IC7): месячный 1.0.98.1.0.255, суточный 1.0.98.2.0.255; запись - срез на начало периода
     //   (время записи - 00:00 первого числа месяца / суток); столбцы - регистры показаний EnergyObis(канал, тариф),
     //   максимум мощности 1.0.1.6.t.255 (атрибут 2 - значение, 5 - время максимума).
-    // Сессию DLMS открывает OpenSes, закрывает секция данных в конце запроса (Module1.co).
+    // Сессию DLMS открывает OpenSes, закрывает секция данных в конце запроса (Module1.DlmsSessionOpen).
     internal static unsafe class ReadDataDLMS
     {
         public const string Profile = "1.0.99.1.0.255";
@@ -53,7 +53,7 @@ namespace dlms_vers_v1
                 dll.dlms_OpenSession(Session);
                 *IsOpenSes = true;
             }
-            Module1.co = true;
+            Module1.DlmsSessionOpen = true;
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]

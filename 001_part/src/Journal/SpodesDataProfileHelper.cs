@@ -24,7 +24,7 @@ namespace dlms_vers_v3
             {
                 dll.dlms_OpenSession(Session);
                 *IsOpenSes = true;
-                Module1.co = true;
+                Module1.DlmsSessionOpen = true;
             }
 
             DLMS_DATA* pData = dll.dlms_GetData(Session, "1.0.1.4.0.255", 5, 8);
@@ -51,7 +51,7 @@ namespace dlms_vers_v3
             {
                 dll.dlms_OpenSession(Session);
                 *IsOpenSes = true;
-                Module1.co = true;
+                Module1.DlmsSessionOpen = true;
             }
 
             DLMS_DATA* pData = dll.dlms_GetData(Session, "1.0.99.1.0.255", 7, 4);

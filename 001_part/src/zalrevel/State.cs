@@ -524,7 +524,7 @@ namespace TPO.State
 
         public unsafe void GetStateValue(SESSION Session, STATE_VALUE* pValue, uint Count, void* pProcessCallBack)
         {
-            Module1.co = false;
+            Module1.DlmsSessionOpen = false;
             dlms_vers.Protocol.CloseByError = true;
 
             int groupID = -1;
@@ -561,7 +561,7 @@ namespace TPO.State
             }
             values.Clear();
 
-            if (Module1.co)
+            if (Module1.DlmsSessionOpen)
             {
                 dlms_vers.Prot.dll.dlms_CloseSession(Session);
             }

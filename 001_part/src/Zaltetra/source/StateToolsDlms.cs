@@ -5,7 +5,7 @@ namespace TPO
 {
 	/// <summary>
 	/// Чтение объектов DLMS обработчиками состояния счётчиков DLMS. Сессию DLMS открывает первое чтение
-	/// (Module1.co = true), закрывает её StateSection.GetStateValue в конце чтения состояния.
+	/// (Module1.DlmsSessionOpen = true), закрывает её StateSection.GetStateValue в конце чтения состояния.
 	/// </summary>
 	partial class StateTools
 	{
@@ -14,10 +14,10 @@ namespace TPO
 		/// </summary>
 		public static void OpenDlms(SESSION Session)
 		{
-			if (!Module1.co)
+			if (!Module1.DlmsSessionOpen)
 			{
 				dlms_vers.Prot.dll.dlms_OpenSession(Session);
-				Module1.co = true;
+				Module1.DlmsSessionOpen = true;
 			}
 		}
 
@@ -45,7 +45,7 @@ namespace TPO
 		public static void DlmsFailed()
 		{
 			if (dlms_vers.Protocol.CloseByError)
-				Module1.co = false;
+				Module1.DlmsSessionOpen = false;
 		}
 
 		/// <summary>

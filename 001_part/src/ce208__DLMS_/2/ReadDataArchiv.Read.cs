@@ -24,7 +24,7 @@ namespace dlms_vers_v1
             DateTime current = ReadDataDLMS.PeriodOf(ReadDataTools.GetCurrentDTTime(Session), day);
             int entries = ReadDataDLMS.EntriesInUse(Session, obis);
             if (listNumb == 2)
-                Module1.bw = entries;
+                Module1.DlmsMonthArchiveLastIndex = entries;
             int back = ReadDataDLMS.PeriodsBetween(ReadDataDLMS.OldestPeriod(empty, current, day), current, day);
             if (back >= maxRetroLength)
                 back = maxRetroLength - 1;
@@ -78,7 +78,7 @@ namespace dlms_vers_v1
             ReadDataDLMS.OpenSes(Session, IsOpenSes);
             DateTime current = ReadDataDLMS.PeriodOf(ReadDataTools.GetCurrentDTTime(Session), false);
             int entries = ReadDataDLMS.EntriesInUse(Session, ReadDataDLMS.MonthArchiv);
-            Module1.bw = entries;
+            Module1.DlmsMonthArchiveLastIndex = entries;
 
             List<int> indexes = ReadDataTools.GetIndexesInDtaArr(datas);
             int max = 0;

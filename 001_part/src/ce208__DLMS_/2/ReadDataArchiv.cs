@@ -58,7 +58,7 @@ namespace dlms_vers_v1
 
         private uint GetDataLastIndexMonth()
         {
-            return (uint)Module1.bw;
+            return (uint)Module1.DlmsMonthArchiveLastIndex;
         }
 
 

@@ -28,7 +28,7 @@ namespace dlms_vers_v1
             {
                 dll.dlms_CloseSession(Session);
                 *IsOpenSes = false;
-                Module1.co = false;
+                Module1.DlmsSessionOpen = false;
             }
         }
 

@@ -312,7 +312,7 @@ namespace dlms_vers_v2
 
         private unsafe void GetProfDataInfo(SESSION Session, DATA_INFO* pDataInfo, bool* IsOpenSes)
         {
-            int iLength = Module1.eb(Session, IsOpenSes);
+            int iLength = Module1.ReadProfilePeriod(Session, IsOpenSes);
             pDataInfo[0].IsVirtualAreaFixInc = 1;
             pDataInfo[0].areaFixLen = (short)iLength;
             pDataInfo[0].totalCountLen = 5;

@@ -6,7 +6,7 @@ internal partial class Module1
 	/// Число записей месячного архива (индекс последней записи, 1 - последний месяц): глубина архива, пока список
 	/// дат LST02 не прочитан до конца; ReadDataArhiv ставит сюда, сколько записей нашлось.
 	/// </summary>
-	internal static uint ce = 40;
+	internal static uint MonthArchiveLastIndex = 40;
 
 	internal unsafe static int GetDataDesc(int DeviceID, int DataID, DATA_DESC* pDesc)
 	{
@@ -31,7 +31,7 @@ internal partial class Module1
 		try
 		{
 			bool isOpenSes = false;
-			co = false;
+			DlmsSessionOpen = false;
 			SupportMeters.GetMeter(DeviceID).Meter.Data.GetDataInfo(Session, pDataInfo, Count, &isOpenSes);
 			TPO.Data.DataSection.CloseSession(Session, isOpenSes);
 			return 0;
@@ -47,7 +47,7 @@ internal partial class Module1
 		try
 		{
 			bool isOpenSes = false;
-			co = false;
+			DlmsSessionOpen = false;
 			SupportMeters.GetMeter(DeviceID).Meter.Data.GetMCInfo(Session, pMCInfo, Count, pProcessCallBack, &isOpenSes);
 			TPO.Data.DataSection.CloseSession(Session, isOpenSes);
 			return 0;

@@ -1,8 +1,8 @@
 internal partial class Module1
 {
 	/// <summary>Сессия IEC открыта при чтении состояния (закрывается секцией состояний)</summary>
-	internal static bool cn;
+	internal static bool IecSessionOpen;
 
 	/// <summary>Сессия DLMS открыта при чтении состояния (закрывается секцией состояний)</summary>
-	internal static bool co;
+	internal static bool DlmsSessionOpen;
 }

@@ -12,7 +12,7 @@ namespace TPO.State
         /// </summary>
         public unsafe void GetStateValue(SESSION Session, List<IntPtr> values, void* pProcessCallBack)
         {
-            bool isOpenSes = Module1.cn;
+            bool isOpenSes = Module1.IecSessionOpen;
             GetGroupValueExecute before = OnBeforeGetGroupValue;
             if (before != null)
                 before(this, Session, values, pProcessCallBack, &isOpenSes);

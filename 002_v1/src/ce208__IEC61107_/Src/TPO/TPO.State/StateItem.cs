@@ -160,17 +160,17 @@ namespace TPO.State
             if (handler != (StateValueExecute)null)
                 handler(Session, values, pProcessCallBack);
 
-            if (!needOpenSession && Module1.cn)
+            if (!needOpenSession && Module1.IecSessionOpen)
             {
                 ce308.Prot.dll.CloseSes();
 
-                Module1.cn = false;
+                Module1.IecSessionOpen = false;
             }
 
-            if (needOpenSession && !Module1.cn)
+            if (needOpenSession && !Module1.IecSessionOpen)
             {
                 ce308.Prot.dll.OpenSesWhithIdentif(Session, true);      // все ок, теперь драйвер открывает сессию
-                Module1.cn = true;
+                Module1.IecSessionOpen = true;
             }
 
             for (int i = 0; i < groupsList.Count; i++)

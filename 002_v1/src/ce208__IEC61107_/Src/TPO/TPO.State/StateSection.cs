@@ -173,8 +173,8 @@ namespace TPO.State
         public unsafe void GetStateValue(SESSION Session, STATE_VALUE* pValue, uint Count, void* pProcessCallBack)
         {
 
-            Module1.cn = false;           
-            Module1.co = false;
+            Module1.IecSessionOpen = false;           
+            Module1.DlmsSessionOpen = false;
 
             ce308.Protocol.CloseByError = true;
             
@@ -222,12 +222,12 @@ namespace TPO.State
 
             stateValuesPtr.Clear();
 
-            if (Module1.cn)
+            if (Module1.IecSessionOpen)
             {
                ce308.Prot.dll.CloseSes();      
            }
 
-            if (Module1.co)
+            if (Module1.DlmsSessionOpen)
             {
                 dlms_vers.Prot.dll.dlms_CloseSession(Session);
             }

@@ -119,7 +119,7 @@ namespace v1
                 }
             }
             if (listNumb == 2 && all)
-                Module1.ce = (uint)labels.Count;
+                Module1.MonthArchiveLastIndex = (uint)labels.Count;
             return labels;
         }
 
@@ -159,7 +159,7 @@ namespace v1
                 from += got;
             }
             if (listNumb == 2 && all)
-                Module1.ce = (uint)labels.Count;
+                Module1.MonthArchiveLastIndex = (uint)labels.Count;
             return labels;
         }
 
