@@ -240,9 +240,7 @@ namespace TPO.Config
 			ExecuteGroupHandler b = onBeforeExecuteGroup;
 			if (b != null)
 			{
-				ExecuteGroupHandler eventi = b;
-				SESSION session = Session;
-				eventi(this, session, ConfigID, GroupID);
+				b(this, Session, ConfigID, GroupID);
 			}
 			int ParameterID = 0;
 			if (0 < ParametrList.Count)
@@ -341,9 +339,7 @@ namespace TPO.Config
 			ExecuteGroupHandler b = onBeforeExecuteGroup;
 			if (b != null)
 			{
-				ExecuteGroupHandler eventi = b;
-				SESSION session = Session;
-				eventi(this, session, ConfigID, GroupID);
+				b(this, Session, ConfigID, GroupID);
 			}
 		}
 	}

@@ -231,9 +231,7 @@ namespace TPO.Config
 			ExecuteValueHandler b = onRead;
 			if (b != null)
 			{
-				ExecuteValueHandler eventi = b;
-				SESSION session = Session;
-				eventi(this, session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
+				b(this, Session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
 			}
 		}
 
@@ -242,9 +240,7 @@ namespace TPO.Config
 			ExecuteValueHandler b = onWrite;
 			if (b != null)
 			{
-				ExecuteValueHandler eventi = b;
-				SESSION session = Session;
-				eventi(this, session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
+				b(this, Session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
 			}
 		}
 
@@ -253,9 +249,7 @@ namespace TPO.Config
 			ExecuteValueHandler b = onBeforeExecute;
 			if (b != null)
 			{
-				ExecuteValueHandler eventi = b;
-				SESSION session = Session;
-				eventi(this, session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
+				b(this, Session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
 			}
 		}
 
@@ -264,9 +258,7 @@ namespace TPO.Config
 			ExecuteValueHandler b = onBeforeRead;
 			if (b != null)
 			{
-				ExecuteValueHandler eventi = b;
-				SESSION session = Session;
-				eventi(this, session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
+				b(this, Session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
 			}
 		}
 
@@ -275,8 +267,7 @@ namespace TPO.Config
 			ValuesStateUpdatedHandler b = onValuesStateUpdated;
 			if (b != null)
 			{
-				ValuesStateUpdatedHandler eventi = b;
-				eventi(this, ConfigID, GroupID, ParameterID, cValueList, pView);
+				b(this, ConfigID, GroupID, ParameterID, cValueList, pView);
 			}
 		}
 
@@ -286,9 +277,7 @@ namespace TPO.Config
 			List<string> t;
 			if (b != null)
 			{
-				GetToReadValueHandler eventi = b;
-				SESSION session = Session;
-				t = eventi(this, session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
+				t = b(this, Session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
 			}
 			else
 			{
@@ -302,9 +291,7 @@ namespace TPO.Config
 			ExecuteValueHandler b = onSetReadData;
 			if (b != null)
 			{
-				ExecuteValueHandler eventi = b;
-				SESSION session = Session;
-				eventi(this, session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
+				b(this, Session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
 			}
 		}
 	}
