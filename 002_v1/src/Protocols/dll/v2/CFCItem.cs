@@ -21,12 +21,8 @@ namespace v2
                 {
                     string text1 = ((num2 == 0) ? "FCCUR" : "FCVOL");
                     ConfigParametr parametr2 = new ConfigParametr(num2 + 0x421, 2, -1, text1);
-                    TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                    method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
-                    parametr2.OnRead += method;
-                    TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                    method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
-                    parametr2.OnWrite += method2;
+                    parametr2.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
+                    parametr2.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
                     parametr2.AddEditor(num1);
                     group1.AddParametr(parametr2);
                 }

@@ -20,12 +20,8 @@ namespace v2
                 this.AddGroup(group1);
                 group1.AddValue(0x1772);
                 parametr1 = new ConfigParametr(0xace, 2, -1, "ITIME");
-                TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
-                parametr1.OnRead += method;
-                TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
-                parametr1.OnWrite += method2;
+                parametr1.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
+                parametr1.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
                 parametr1.AddEditor(this.AddEditor(editor1));
                 group1.AddParametr(parametr1);
                 flag1 = true;

@@ -46,12 +46,8 @@ namespace v2
             for (num1 = 0; num1 < 4; num1++)
             {
                 parametr1 = new ConfigParametr(num1 + 0x5dc, 2, 1, "LIST1", 1);
-                TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.ReadValue1_4_6);
-                parametr1.OnRead += method;
-                TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.WriteValue1_4_6);
-                parametr1.OnWrite += method2;
+                parametr1.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.ReadValue1_4_6);
+                parametr1.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.WriteValue1_4_6);
                 parametr1.AddEditor(num3);
                 group1.AddParametr(parametr1);
             }
@@ -71,12 +67,8 @@ namespace v2
             for (num1 = 0; num1 < 0x23; num1++)
             {
                 parametr1 = new ConfigParametr(num1 + 0x58c, 2, 1, "LIST2", 2);
-                TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.ReadValue2);
-                parametr1.OnRead += method;
-                TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.WriteValue2);
-                parametr1.OnWrite += method2;
+                parametr1.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.ReadValue2);
+                parametr1.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.WriteValue2);
                 parametr1.AddEditor(num2);
                 group1.AddParametr(parametr1);
             }
@@ -96,12 +88,8 @@ namespace v2
             for (num1 = 0; num1 < 5; num1++)
             {
                 parametr1 = new ConfigParametr(num1 + 0x582, 2, 1, "LIST3", 3);
-                TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.ReadValue3_5);
-                parametr1.OnRead += method;
-                TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.WriteValue3_5);
-                parametr1.OnWrite += method2;
+                parametr1.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.ReadValue3_5);
+                parametr1.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.WriteValue3_5);
                 parametr1.AddEditor(num2);
                 group1.AddParametr(parametr1);
             }
@@ -123,12 +111,8 @@ namespace v2
             for (num1 = 0; num1 < 8; num1++)
             {
                 parametr1 = new ConfigParametr(num1 + 0x5b9, 2, 1, "LIST4", 4);
-                TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.ReadValue1_4_6);
-                parametr1.OnRead += method;
-                TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.WriteValue1_4_6);
-                parametr1.OnWrite += method2;
+                parametr1.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.ReadValue1_4_6);
+                parametr1.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.WriteValue1_4_6);
                 parametr1.AddEditor(num3);
                 group1.AddParametr(parametr1);
             }
@@ -148,12 +132,8 @@ namespace v2
             for (num1 = 0; num1 < 12; num1++)
             {
                 parametr1 = new ConfigParametr(num1 + 0x5c1, 2, 1, "LIST5", 5);
-                TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.ReadValue3_5);
-                parametr1.OnRead += method;
-                TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.WriteValue3_5);
-                parametr1.OnWrite += method2;
+                parametr1.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.ReadValue3_5);
+                parametr1.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.WriteValue3_5);
                 parametr1.AddEditor(num2);
                 group1.AddParametr(parametr1);
             }
@@ -175,12 +155,8 @@ namespace v2
             for (num1 = 0; num1 < 4; num1++)
             {
                 parametr1 = new ConfigParametr(num1 + 0x5dc, 2, 1, "LIST6", 6);
-                TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.ReadValue1_4_6);
-                parametr1.OnRead += method;
-                TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.WriteValue1_4_6);
-                parametr1.OnWrite += method2;
+                parametr1.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.ReadValue1_4_6);
+                parametr1.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CListsJkiPatameters.WriteValue1_4_6);
                 parametr1.AddEditor(num3);
                 group1.AddParametr(parametr1);
             }

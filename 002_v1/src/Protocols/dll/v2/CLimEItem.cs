@@ -33,12 +33,8 @@ namespace v2
                         text1 = "PAIDI";
                     }
                     ConfigParametr parametr2 = new ConfigParametr(0x42d, 0, -1, text1, num3);
-                    TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                    method = new TPO.Config.ConfigParametr.ExecuteValueHandler(this.ReadValue);
-                    parametr2.OnRead += method;
-                    TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                    method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(this.WriteValue);
-                    parametr2.OnWrite += method2;
+                    parametr2.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(this.ReadValue);
+                    parametr2.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(this.WriteValue);
                     parametr2.AddEditor(num1);
                     group1.AddParametr(parametr2);
                     string text2;
@@ -51,10 +47,8 @@ namespace v2
                         text2 = "LIMAI";
                     }
                     parametr2 = new ConfigParametr(0x42e, 2, -1, text2, num3);
-                    method = new TPO.Config.ConfigParametr.ExecuteValueHandler(this.ReadValue);
-                    parametr2.OnRead += method;
-                    method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(this.WriteValue);
-                    parametr2.OnWrite += method2;
+                    parametr2.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(this.ReadValue);
+                    parametr2.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(this.WriteValue);
                     parametr2.AddEditor(num2);
                     group1.AddParametr(parametr2);
                     this.AddGroup(group1);

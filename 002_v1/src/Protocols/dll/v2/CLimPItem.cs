@@ -20,12 +20,8 @@ namespace v2
                 ConfigGroup group1 = new ConfigGroup(0x456);
                 group1.AddValue(0x458);
                 ConfigParametr parametr2 = new ConfigParametr(0x457, 2, -1, "DAPON");
-                TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
-                parametr2.OnRead += method;
-                TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
-                parametr2.OnWrite += method2;
+                parametr2.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
+                parametr2.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
                 parametr2.AddEditor(num1);
                 group1.AddParametr(parametr2);
                 this.AddGroup(group1);
@@ -39,10 +35,8 @@ namespace v2
                     {
                         string text1 = ((num3 == 0) ? "LIMPE" : "LIMPI");
                         parametr2 = new ConfigParametr(num4 + 0x2bd, 2, num3, text1, num3);
-                        method = new TPO.Config.ConfigParametr.ExecuteValueHandler(this.ReadValue);
-                        parametr2.OnRead += method;
-                        method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(this.WriteValue);
-                        parametr2.OnWrite += method2;
+                        parametr2.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(this.ReadValue);
+                        parametr2.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(this.WriteValue);
                         parametr2.AddEditor(num2);
                         group2.AddParametr(parametr2);
                     }

@@ -20,12 +20,8 @@ namespace v2
                 {
                     string text1 = ((num2 == 0) ? "LEVUP" : "LEVDN");
                     ConfigParametr parametr1 = new ConfigParametr(num2 + 0x424, 2, -1, text1);
-                    TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                    method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
-                    parametr1.OnRead += method;
-                    TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                    method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
-                    parametr1.OnWrite += method2;
+                    parametr1.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
+                    parametr1.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
                     parametr1.AddEditor(num1);
                     group1.AddParametr(parametr1);
                 }
@@ -36,21 +32,15 @@ namespace v2
                 NumbLimitEditor editor3 = new NumbLimitEditor(0L, 0xffffL);
                 int num3 = this.AddEditor(editor3);
                 ConfigParametr parametr2 = new ConfigParametr(0x1c99, 2, -1, "LECUP");
-                TPO.Config.ConfigParametr.ExecuteValueHandler method3;
-                method3 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
-                parametr2.OnRead += method3;
-                TPO.Config.ConfigParametr.ExecuteValueHandler method4;
-                method4 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
-                parametr2.OnWrite += method4;
+                parametr2.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
+                parametr2.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
                 parametr2.AddEditor(num3);
                 group2.AddParametr(parametr2);
                 NumbLimitEditor editor4 = new NumbLimitEditor(0L, 0xffL);
                 int num5 = this.AddEditor(editor4);
                 ConfigParametr parametr3 = new ConfigParametr(0x1c9a, 2, -1, "TIMAX");
-                method3 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
-                parametr3.OnRead += method3;
-                method4 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
-                parametr3.OnWrite += method4;
+                parametr3.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.ReadValue);
+                parametr3.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGeneralParametr.WriteValue);
                 parametr3.AddEditor(num5);
                 group2.AddParametr(parametr3);
                 flag1 = true;

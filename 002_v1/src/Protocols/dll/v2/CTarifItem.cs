@@ -38,14 +38,9 @@ namespace v2
             for (num2 = 0; num2 < 0x24; num2++)
             {
                 parametr1 = new ConfigParametr(num2 + 0x136, 2, -1, "");
-                TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGrfParameter.ReadValue);
-                parametr1.OnRead += method;
-                TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGrfParameter.WriteValue);
-                parametr1.OnWrite += method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CGrfParameter.BeforeWrite);
-                parametr1.OnBeforeExecute += method2;
+                parametr1.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGrfParameter.ReadValue);
+                parametr1.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGrfParameter.WriteValue);
+                parametr1.OnBeforeExecute += new TPO.Config.ConfigParametr.ExecuteValueHandler(CGrfParameter.BeforeWrite);
                 for (uint num3 = 12; num3 > 0; num3--)
                 {
                     parametr1.AddEditor(EditorTime);
@@ -67,14 +62,9 @@ namespace v2
             for (uint num1 = 0x20; num1 > 0; num1--)
             {
                 parametr1 = new ConfigParametr(0x15a, 2, 2);
-                TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CExdayParam.ReadValue);
-                parametr1.OnRead += method;
-                TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CExdayParam.WriteValue);
-                parametr1.OnWrite += method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CExdayParam.BeforeWrite);
-                parametr1.OnBeforeExecute += method2;
+                parametr1.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CExdayParam.ReadValue);
+                parametr1.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CExdayParam.WriteValue);
+                parametr1.OnBeforeExecute += new TPO.Config.ConfigParametr.ExecuteValueHandler(CExdayParam.BeforeWrite);
                 parametr1.AddEditor(check);
                 parametr1.AddEditor(EditorTime);
                 parametr1.AddEditor(EditorTarif);
@@ -97,14 +87,9 @@ namespace v2
             for (uint num2 = 12; num2 > 0; num2--)
             {
                 parametr1 = new ConfigParametr(0x15a, 2, 1, "");
-                TPO.Config.ConfigParametr.ExecuteValueHandler method;
-                method = new TPO.Config.ConfigParametr.ExecuteValueHandler(CSesParameter.ReadValue);
-                parametr1.OnRead += method;
-                TPO.Config.ConfigParametr.ExecuteValueHandler method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CSesParameter.WriteValue);
-                parametr1.OnWrite += method2;
-                method2 = new TPO.Config.ConfigParametr.ExecuteValueHandler(CSesParameter.BeforeWrite);
-                parametr1.OnBeforeExecute += method2;
+                parametr1.OnRead += new TPO.Config.ConfigParametr.ExecuteValueHandler(CSesParameter.ReadValue);
+                parametr1.OnWrite += new TPO.Config.ConfigParametr.ExecuteValueHandler(CSesParameter.WriteValue);
+                parametr1.OnBeforeExecute += new TPO.Config.ConfigParametr.ExecuteValueHandler(CSesParameter.BeforeWrite);
                 parametr1.AddEditor(check);
                 parametr1.AddEditor(EditorDT);
                 for (uint num3 = 7; num3 > 0; num3--)
