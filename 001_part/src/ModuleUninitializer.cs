@@ -8,7 +8,7 @@ using System.Security.Permissions;
 using System.Runtime.ConstrainedExecution;
 using System.Runtime.CompilerServices;
 
-namespace h
+namespace CrtImplementationDetails
 {
     /// <summary>
     /// Список обработчиков выгрузки библиотеки.
