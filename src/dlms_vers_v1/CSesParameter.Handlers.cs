@@ -40,7 +40,8 @@ namespace dlms_vers_v1
             if (!DlmsConfigTools.IsParamUsed(request, ParameterID))
                 return;
             SesonDlmsValue seson = GetSeson(request, ParameterID);
-            bool error = seson.IsNull && request.GetValue(ParameterID, 0) != null && request.GetValue(ParameterID, 0)->Value != 0;
+            VALUE* use = request.GetValue(ParameterID, 0);
+            bool error = seson.IsNull && use != null && use->Value != 0;
             if (!seson.IsNull)
             {
                 error = seson.Month < 1 || seson.Month > 12 || seson.Day < 1 || seson.Day > DateTime.DaysInMonth(2000, seson.Month);

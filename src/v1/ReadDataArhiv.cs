@@ -103,7 +103,7 @@ namespace v1
 
         private uint GetDataLastIndexMonth()
         {
-            return (uint)(Module1.MonthArchiveLastIndex);
+            return Module1.MonthArchiveLastIndex;
         }
 
         private void GetDTCurrAndParamName(SESSION Session, int valueType, out DateTime DTcurr, out string param)
