@@ -154,7 +154,7 @@ internal partial class Module1
 		}
 		if ((num & 1u) == 0)
 		{
-			*(int*)ptr = (int)num | 0x10;
+			*(int*)ptr = (int)num | 0x11;
 		}
 		ptr = (DATA*)((IntPtr)pData.pdata + 12);
 		num = (uint)(*(int*)ptr);
