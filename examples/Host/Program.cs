@@ -603,6 +603,7 @@ unsafe class Program
 			descs[v].format = Buffer();
 			Module1.GetEventValueDesc(device, item, v, &descs[v]);
 		}
+		EVENT_VALUE* ev = stackalloc EVENT_VALUE[Math.Max(valueCount, 1)];
 		int result = 0;
 		for (int s = 0; s < sources; s++)
 		{
@@ -615,7 +616,6 @@ unsafe class Program
 			{
 				DATETIME dt;
 				long code;
-				EVENT_VALUE* ev = stackalloc EVENT_VALUE[Math.Max(valueCount, 1)];
 				for (int v = 0; v < valueCount; v++)
 				{
 					ev[v].ValueID = v;
